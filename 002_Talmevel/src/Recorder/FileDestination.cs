@@ -1,0 +1,11 @@
+namespace Talmevel.Recorder
+{
+    /// <summary>
+    /// Where an uploaded file is sent; members take the default values 0 and 1.
+    /// </summary>
+    public enum FileDestination
+    {
+        WebServer,
+        DataServer
+    }
+}

@@ -1,0 +1,13 @@
+namespace Talmevel.Shared
+{
+    /// <summary>
+    /// Uninitialized is explicitly 0 so a default value reads as not yet checked.
+    /// </summary>
+    public enum SearchPipelineState
+    {
+        Uninitialized = 0,
+        NotPresent,
+        FoundUnhealthy,
+        Healthy,
+    }
+}

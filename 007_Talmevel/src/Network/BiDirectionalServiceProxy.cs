@@ -1,0 +1,42 @@
+using System;
+using System.ServiceModel;
+
+namespace Talmevel.Network
+{
+    /// <summary>
+    /// Client proxy for two-way contracts; the InstanceContext receives the server callbacks.
+    /// </summary>
+    public class BiDirectionalServiceProxy<T> : DuplexClientBase<T> where T : class
+    {
+        public BiDirectionalServiceProxy(InstanceContext callbackInstance) : base(callbackInstance) { }
+
+        public BiDirectionalServiceProxy(InstanceContext callbackInstance, string endpointConfigurationName) : base(callbackInstance, endpointConfigurationName) { }
+
+        public BiDirectionalServiceProxy(InstanceContext callbackInstance, string endpointConfigurationName, string remoteAddress) : base(callbackInstance, endpointConfigurationName, remoteAddress) { }
+
+        public BiDirectionalServiceProxy(InstanceContext callbackInstance, string endpointConfigurationName, EndpointAddress remoteAddress) : base(callbackInstance, endpointConfigurationName, remoteAddress) { }
+
+        public BiDirectionalServiceProxy(InstanceContext callbackInstance, System.ServiceModel.Channels.Binding binding, EndpointAddress remoteAddress) : base(callbackInstance, binding, remoteAddress) { }
+
+        /// <summary>
+        /// Exposes the protected base channel to callers.
+        /// </summary>
+        public T Channel
+        {
+            get { return base.Channel; }
+        }
+
+        /// <summary>
+        /// Uses the scheme-based binding with no size override, so the 64 MiB default limit and no
+        /// custom timeouts apply.
+        /// </summary>
+        public static BiDirectionalServiceProxy<T> CreateUsingUrl(InstanceContext callbackInstance, string sCurrentSite)
+        {
+            var endpointAddress = new EndpointAddress(sCurrentSite);
+
+            var proxy = new BiDirectionalServiceProxy<T>(callbackInstance, endpointAddress.Uri.GetWCFBinding(), endpointAddress);
+
+            return proxy;
+        }
+    }
+}

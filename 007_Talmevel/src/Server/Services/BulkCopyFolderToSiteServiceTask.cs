@@ -1,0 +1,24 @@
+using Talmevel.Data;
+using Talmevel.Data.Public.Models;
+using Talmevel.Shared.Enums;
+using System;
+using System.Runtime.Serialization;
+
+namespace Talmevel.Server.Services
+{
+    [DataContract]
+    public class BulkCopyFolderToSiteServiceTask : ServiceTask
+    {
+        /// <summary>
+        /// A nested enum of BulkCopyFolderToSiteTask that chooses how the bulk copy is committed.
+        /// </summary>
+        [DataMember]
+        public BulkCopyFolderToSiteTask.TransactionMode TransactionMode { get; set; }
+
+        [DataMember]
+        public Guid SourceFolderPublicId { get; set; }
+
+        [DataMember]
+        public int TargetAffiliationId { get; set; }
+    }
+}

@@ -1,0 +1,38 @@
+using System.ServiceModel;
+
+using Talmevel.Data.Core.Concrete;
+using Talmevel.Data.Core.Concrete.Configuration;
+using Talmevel.Data.Core.Concrete.Upload;
+using Talmevel.Data.Public.Concrete;
+
+namespace Talmevel.Server.Services
+{
+
+    /// <summary>
+    /// Service exposing administrative features.
+    /// </summary>
+    [ServiceContract]
+    public interface IAdministrationService
+    {
+        /// <summary>
+        /// Sends an email using the mailing capabilities of the WCF service.
+        /// </summary>
+        /// <param name="from">The from field of the email.</param>
+        /// <param name="recipients">The comma separated list of email recepients.</param>
+        /// <param name="subject">The subject of the email.</param>
+        /// <param name="body">The body of the email.</param>
+        [OperationContract]
+        void SendAdminEmail(string from, string recipients, string subject, string body);
+
+        /// <summary>
+        /// Sends an email using the mailing capabilities of the WCF service.
+        /// </summary>
+        /// <param name="from">The from field of the email.</param>
+        /// <param name="recipients">The comma separated list of email recepients.</param>
+        /// <param name="cc">The comma separated list of carbon copy recepients.</param>
+        /// <param name="subject">The subject of the email.</param>
+        /// <param name="body">The body of the email.</param>
+        [OperationContract]
+        void SendAdminEmailWithCC(string from, string recipients, string cc, string subject, string body);
+    }
+}

@@ -1,0 +1,15 @@
+namespace Talmevel.Iso.IsoFile
+{
+    public class MP4AudioSampleEntryBox : SampleEntryBox
+    {
+        public override BoxType BoxType
+        {
+            get { return base.BoxType; }
+        }
+
+        public override void Load(NetworkBinaryReader reader)
+        {
+            base.Load(reader);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace Talmevel.Common.OpenVideo {
+    using System.Xml.Serialization;
+
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.4084.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.imsglobal.org/xsd/ims_openvideo_v1p0")]
+    public partial class FileMarkerDType : MarkerBaseDType {
+        
+        private AttachmentDType fileField;
+        
+        /// <remarks/>
+        public AttachmentDType file {
+            get {
+                return this.fileField;
+            }
+            set {
+                this.fileField = value;
+            }
+        }
+    }
+}

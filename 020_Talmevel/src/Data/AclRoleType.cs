@@ -1,0 +1,18 @@
+namespace Talmevel.Data
+{
+	/// <summary>
+	/// Values start at 1, so 0 is not a valid role.
+	/// </summary>
+	public enum AclRoleType
+	{
+		Viewer			= 1,						
+		Creator			= 2,				
+		Admin			= 3,				
+		Videographer	= 4,
+        Service         = 5,
+        Publisher       = 6,
+        DirectViewerOnly= 7,
+        DepartmentAdmin = 8,
+        Custom          = 9
+	}
+}

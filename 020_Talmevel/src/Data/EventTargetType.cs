@@ -1,0 +1,36 @@
+using Talmevel.Shared.DescriptiveEnum;
+
+namespace Talmevel.Data
+{
+    /// <summary>
+    /// The types of things that can be targeted by an event in EventsCommon
+    /// </summary>
+    public enum EventTargetType
+    {
+        Null                  = 0,
+        PowerPoint            = 1,
+        ObjectVideo           = 2,
+        VirtualVideo          = 3,
+        Notes                 = 4,
+        TagSet                = 5,
+        Transcript            = 6,
+        PDF                   = 7,
+        MachineTranscript     = 8,
+        VideoThumbnail        = 9,
+        Primary               = 10,
+        UserCreatedTranscript = 11,
+        Comments              = 12,
+        Bookmarks             = 13,
+        /// <summary>
+        /// Questions stays defined so that stored value 14 still parses, but new code gets a
+        /// compiler warning if it uses it.
+        /// </summary>
+        [System.Obsolete]
+        Questions             = 14,
+        OcrOutput             = 15,
+        SmartOcrToc           = 16,
+        CandidateSmartOcrToc  = 17,
+        DeliveryThumbnail     = 18,
+        AudioDescription      = 19,
+    }
+}

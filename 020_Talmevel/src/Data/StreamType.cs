@@ -1,0 +1,14 @@
+namespace Talmevel.Data
+{
+    /// <summary>
+    /// Defines the stream types as understood by the CMS.
+    /// </summary>
+    public enum StreamType
+    {
+        Null            = 0,
+        Archival        = 1,
+        Streaming       = 2,
+        Virtual         = 3,
+        Image           = 4
+    }
+}

@@ -1,0 +1,65 @@
+using LightInject;
+using Talmevel.Common;
+
+namespace Talmevel.Data.Core
+{
+    /// <summary>
+    /// Represents a scoped instance inheriting from a scoped provider
+    /// </summary>
+    /// <typeparam name="TType"></typeparam>
+    public class LightScope<TType> : SafeDisposable, IScope<TType> where TType : class
+    {
+        private Scope scope;
+        
+        private TType value;
+
+        /// <inheritdoc/>
+        public TType Value
+        {
+            get
+            {
+                ChkExpect.IsNotNull(value, "Scope was already disposed and is no longer valid");
+                return value;
+            }
+        }
+
+        public LightScope(ServiceContainer serviceContainer)
+        {
+            // The bridge lookup must use this new scope so that bridges declared in its parent
+            // scopes are visible through the inherited scope chain.
+            scope = serviceContainer.BeginScope();
+
+            TType scopedInstance = LightContainerBridge.GetInstanceFromBridges<TType>(serviceContainer, scope);
+            if (scopedInstance == null)
+            {
+                scopedInstance = serviceContainer.GetInstance<TType>();
+            }
+            this.value = scopedInstance;
+
+            // A null from both the bridges and the container is rejected here, so Value never
+            // returns null before disposal.
+            ChkArg.IsNotNull(value, "Retrieved a null value for Scope");
+        }
+
+        /// <inheritDoc/>
+        protected override void CleanupDisposableObjects()
+        {
+            // A child scope still open would otherwise be left undisposed when this scope ends.
+            if (scope.ChildScope != null && !scope.ChildScope.IsDisposed)
+            {
+                scope.ChildScope.Dispose();
+            }
+
+            scope.Dispose();
+            // Clearing value makes any later Value access fail the not-null check instead of
+            // handing out an instance from a disposed scope.
+            value = null;
+        }
+
+        /// <inheritDoc/>
+        protected override void CleanupUnmanagedResources()
+        {
+            // no unmanaged resources
+        }
+    }
+}

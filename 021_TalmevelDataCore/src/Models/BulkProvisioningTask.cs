@@ -1,0 +1,70 @@
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Talmevel.Data.Core.Models
+{
+    /// <summary>
+    /// This class represents the information needed to retry or reprocess a bulk provisioning task.
+    /// </summary>
+    [DataContract]
+    public class BulkProvisioningTask
+    {
+        /// <summary>
+        /// Extended properties
+        /// </summary>
+        [DataMember]
+        private BulkProvisioningTaskExtendedProperties extendedProperties = new BulkProvisioningTaskExtendedProperties();
+
+        /// <summary>
+        /// Backing data member for the IdProviderId property.
+        /// </summary>
+        [DataMember]
+        private int _IdProviderId;
+
+        /// <summary>
+        /// Backing data member for the LMSProvisionType property.
+        /// </summary>
+        [DataMember]
+        private LmsProvisionType _LMSProvisionType;
+
+        /// <summary>
+        /// Holds additional properties that may be necessary to perform tasks
+        /// </summary>
+        [DataContract]
+        public class BulkProvisioningTaskExtendedProperties
+        {
+        }
+
+        /// <summary>
+        /// Get accessor for the ExtendedProperties property.
+        /// </summary>
+        public BulkProvisioningTaskExtendedProperties ExtendedProperties
+        {
+            // May be null after DataContractSerializer deserialization, because field initializers
+            // are skipped.
+            get { return extendedProperties; }
+            set { extendedProperties = value; }
+        }
+
+        /// <summary>
+        /// Get set accessor for the IdProviderId property. 
+        /// </summary>
+        public int IdProviderId
+        {
+            // Zero is the default and is not rejected here.
+            get { return _IdProviderId; }
+            set { _IdProviderId = value; }
+        }
+
+        /// <summary>
+        /// Get set accessor for the LMSProvisionType property, can be LmsCourseProvisioning or LmsOrganizationProvisioning
+        /// </summary>
+        public LmsProvisionType LMSProvisionType
+        {
+            // An unset enum reads as its zero member, which may not be one of the two provision
+            // types the summary names.
+            get { return _LMSProvisionType; }
+            set { _LMSProvisionType = value; }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Talmevel.Data.Core.Models
+{
+    /// <summary>
+    /// Only the public id and the extended-properties object are contract members.
+    /// </summary>
+    [DataContract]
+    public class Department
+    {
+        [DataMember]
+        private Guid _PublicId;
+
+        [DataMember]
+        private DepartmentExtendedProperties extendedProperties = new DepartmentExtendedProperties();
+        public DepartmentExtendedProperties ExtendedProperties
+        {
+            get { return this.extendedProperties; }
+            set { this.extendedProperties = value; }
+        }
+
+        public Guid PublicId
+        {
+            get { return _PublicId; }
+            set { _PublicId = value; }
+        }
+
+        /// <summary>
+        /// The properties carry no DataMember attribute, so under this DataContract none of them is
+        /// serialized.
+        /// </summary>
+        [DataContract]
+        public class DepartmentExtendedProperties
+        {
+            public string SessionGroupName { get; set; }
+
+            public Guid SessionGroupPublicId { get; set; }
+
+            public string WebLogoUrl { get; set; }
+
+            public string AccentColor { get; set; }
+        }
+    }
+}

@@ -1,0 +1,118 @@
+using Talmevel.Data.Public.Enums;
+using System;
+using System.Runtime.Serialization;
+
+namespace Talmevel.Data.Core.Models
+{
+    /// <summary>
+    /// Implicit group grant on a delivery. It has no user or group member, so the grant is known
+    /// only by its entry id and role.
+    /// </summary>
+    [DataContract]
+    public class View_Delivery_ImplicitGroupPermissions
+    {
+        [DataContract]
+        public class View_Delivery_ImplicitGroupPermissionsExtendedProperties
+        {
+        }
+
+        /// <summary>
+        /// Field initializers do not run on deserialization, so this may be null when the payload
+        /// omits it.
+        /// </summary>
+        [DataMember]
+        private View_Delivery_ImplicitGroupPermissionsExtendedProperties extendedProperties = new View_Delivery_ImplicitGroupPermissionsExtendedProperties();
+        /// <summary>
+        /// Provides a section where additional properties can reside without breaking backwards compatability
+        /// </summary>
+        public View_Delivery_ImplicitGroupPermissionsExtendedProperties ExtendedProperties
+        {
+            get { return extendedProperties; }
+            set { extendedProperties = value; }
+        }
+
+        #region Tbl_Delivery properties
+
+        [DataMember]
+        private int _AffiliationId;
+
+        #endregion
+        #region Tbl_Deliveries properties
+
+        [DataMember]
+        private int _SessionGroupId;
+
+        #endregion
+        #region Tbl_Acl properties
+
+        /// <summary>
+        /// Zero when absent, because int cannot be null. Treat 0 as "not set" only if ids start
+        /// above zero.
+        /// </summary>
+        [DataMember]
+        private int _DeliveryId;
+        /// <summary>
+        /// Defaults to the enum's zero member when missing.
+        /// </summary>
+        [DataMember]
+        private AclRoleType _RoleType;
+
+        #endregion
+        #region Tbl_AclGroups properties
+
+        /// <summary>
+        /// This is the only key for an implicit grant, since no group or user id is carried.
+        /// </summary>
+        [DataMember]
+        private int _AclGroupEntryId;
+
+        #endregion
+
+        #region Tbl_Delivery properties
+
+        public int AffiliationId
+        {
+            get { return this._AffiliationId; }
+            set { this._AffiliationId = value; }
+        }
+        #endregion
+        #region Tbl_Deliveries properties
+
+        public int SessionGroupId
+        {
+            get { return this._SessionGroupId; }
+            set { this._SessionGroupId = value; }
+        }
+        #endregion
+        #region Tbl_Acl properties
+
+        /// <summary>
+        /// Discernable identifier for delivery. 
+        /// </summary>
+        public int DeliveryId
+        {
+            get { return this._DeliveryId; }
+            set { this._DeliveryId = value; }
+        }
+        /// <summary>
+        /// Type of role to grant.
+        /// View, edit, or owner
+        /// </summary>
+        public AclRoleType RoleType
+        {
+            get { return this._RoleType; }
+            set { this._RoleType = value; }
+        }
+        #endregion
+        #region Tbl_AclGroups properties
+
+        public int AclGroupEntryId
+        {
+            get { return this._AclGroupEntryId; }
+            set { this._AclGroupEntryId = value; }
+        }
+
+        #endregion
+
+    }
+}

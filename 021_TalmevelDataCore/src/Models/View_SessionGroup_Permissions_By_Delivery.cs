@@ -1,0 +1,169 @@
+using Talmevel.Data.Public.Enums;
+using System;
+using System.Runtime.Serialization;
+
+namespace Talmevel.Data.Core.Models
+{
+    /// <summary>
+    /// User ACL entry on a session group, listed per delivery, so one grant repeats once for each
+    /// delivery in the group.
+    /// </summary>
+    [DataContract]
+    public class View_SessionGroup_Permissions_By_Delivery
+    {
+        [DataContract]
+        public class View_SessionGroup_Permissions_By_DeliveryExtendedProperties
+        {
+        }
+
+        /// <summary>
+        /// May be null after deserialization, because initializers are skipped.
+        /// </summary>
+        [DataMember]
+        private View_SessionGroup_Permissions_By_DeliveryExtendedProperties extendedProperties = new View_SessionGroup_Permissions_By_DeliveryExtendedProperties();
+        /// <summary>
+        /// Provides a section where additional properties can reside without breaking backwards compatability
+        /// </summary>
+        public View_SessionGroup_Permissions_By_DeliveryExtendedProperties ExtendedProperties
+        {
+            get { return extendedProperties; }
+            set { extendedProperties = value; }
+        }
+
+        #region Tbl_Delivery properties
+
+        [DataMember]
+        private int _AffiliationId;
+
+        #endregion
+        #region Tbl_Acl properties
+
+        /// <summary>
+        /// UserId is the grantee. SessionUserId further down is the session owner. Don't confuse
+        /// the two.
+        /// </summary>
+        [DataMember]
+        private Guid _UserId;
+
+        #endregion
+        #region Tbl_Deliveries properties
+
+        [DataMember]
+        private int _SessionGroupId;
+        /// <summary>
+        /// Because rows repeat per delivery, deduplicate on AclEntryId when counting grants.
+        /// </summary>
+        [DataMember]
+        private int _DeliveryId;
+
+        #endregion
+        #region Tbl_Acl properties
+
+        /// <summary>
+        /// Defaults to the enum's zero member if the payload omits it.
+        /// </summary>
+        [DataMember]
+        private AclRoleType _RoleType;
+        [DataMember]
+        private int _AclEntryId;
+
+        #endregion
+        #region Tbl_SessionGroups properties
+
+        /// <summary>
+        /// Both flags default to false when absent, so a missing value reads as "not a dropbox".
+        /// </summary>
+        [DataMember]
+        private bool _SessionGroupIsDropbox;
+        [DataMember]
+        private bool _SessionGroupIsDropboxViewable;
+
+        #endregion
+        #region Tbl_Users properties
+
+        /// <summary>
+        /// Guid.Empty when no owner is set.
+        /// </summary>
+        [DataMember]
+        private Guid _SessionUserId;
+
+        #endregion
+
+        #region Tbl_Delivery properties
+
+        public int AffiliationId
+        {
+            get { return this._AffiliationId; }
+            set { this._AffiliationId = value; }
+        }
+        #endregion
+        #region Tbl_Acl properties
+
+        public Guid UserId
+        {
+            get { return this._UserId; }
+            set { this._UserId = value; }
+        }
+        #endregion
+        #region Tbl_Deliveries properties
+
+        public int SessionGroupId
+        {
+            get { return this._SessionGroupId; }
+            set { this._SessionGroupId = value; }
+        }
+
+        /// <summary>
+        /// The delivery id the permission is associated with.
+        /// A delivery is linked to one session group.
+        /// </summary>
+        public int DeliveryId
+        {
+            get { return this._DeliveryId; }
+            set { this._DeliveryId = value; }
+        }
+        #endregion
+        #region Tbl_Acl properties
+
+        /// <summary>
+        /// The level of permissions the given user has with respect to a particular folder.
+        /// </summary>
+        public AclRoleType RoleType
+        {
+            get { return this._RoleType; }
+            set { this._RoleType = value; }
+        }
+        public int AclEntryId
+        {
+            get { return this._AclEntryId; }
+            set { this._AclEntryId = value; }
+        }
+        #endregion
+        #region Tbl_SessionGroups properties
+
+        public bool SessionGroupIsDropbox
+        {
+            get { return this._SessionGroupIsDropbox; }
+            set { this._SessionGroupIsDropbox = value; }
+        }
+        public bool SessionGroupIsDropboxViewable
+        {
+            get { return this._SessionGroupIsDropboxViewable; }
+            set { this._SessionGroupIsDropboxViewable = value; }
+        }
+        #endregion
+        #region Tbl_Users properties
+
+        /// <summary>
+        /// Session owner.
+        /// </summary>
+        public Guid SessionUserId
+        {
+            get { return this._SessionUserId; }
+            set { this._SessionUserId = value; }
+        }
+
+        #endregion
+
+    }
+}

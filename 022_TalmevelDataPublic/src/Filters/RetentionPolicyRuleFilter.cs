@@ -1,0 +1,9 @@
+namespace Talmevel.Data.Public.Filters
+{
+    /// <summary>
+    /// Has no criteria; an instance restricts nothing.
+    /// </summary>
+    public class RetentionPolicyRuleFilter
+    {
+    }
+}

@@ -1,0 +1,32 @@
+namespace Talmevel.Data.Public.Models
+{
+    /// <summary>
+    /// Common non-standard methods for <see cref="ModelAction"/> type values
+    /// </summary>
+    public static class ModelActionExtensions
+    {
+        /// <summary>
+        /// Tests if action is a read operation
+        /// </summary>
+        /// <param name="action">Action being performed.</param>
+        /// <returns><b>true</b> if read like operation, otherwise <b>false</b></returns>
+        public static bool IsReadOperation(this ModelAction action)
+        {
+            // Default counts as a read, so an action left unset is treated as read-like rather
+            // than as a write.
+            return action == ModelAction.Default || action == ModelAction.Read;
+        }
+
+        /// <summary>
+        /// Tests if action is a write
+        /// </summary>
+        /// <param name="action">Action being performed.</param>
+        /// <returns>True if write like operation (Create, Update, or Delete), otherwise False.</returns>
+        public static bool IsWriteOperation(this ModelAction action)
+        {
+            // Everything that is not read-like counts as a write, so any new ModelAction value
+            // becomes a write unless it is added to IsReadOperation.
+            return !action.IsReadOperation();
+        }
+    }
+}

@@ -1,0 +1,201 @@
+using System;
+
+using Talmevel.Cloud.Common.ComputeEnvironment;
+using Talmevel.Storage.ContentStore.Common;
+using Talmevel.Settings;
+using Talmevel.Log.Application;
+using Talmevel.Common;
+using Amazon.Glacier;
+using Amazon.Runtime.CredentialManagement;
+using Amazon;
+using AWSCredentials = Amazon.Runtime.AWSCredentials;
+
+namespace Talmevel.Storage.S3
+{
+    /// <summary>
+    /// Builds Glacier clients, choosing credentials in order: a named profile, then explicit access
+    /// keys, then the SDK's default credential chain.
+    /// </summary>
+    public class GlacierClientHelpers
+    {
+        // This is only for dev boxes and isn't used in production
+        public static readonly string DevBoxServiceCredsFile = @"c:\Windows\ServiceProfiles\NetworkService\.aws\credentials";
+
+        /// <summary>
+        /// Lazy&lt;T&gt; defaults to thread-safe initialization, so concurrent first callers share
+        /// one instance.
+        /// </summary>
+        private static Lazy<GlacierClientHelpers> LazyInstance { get; } = new Lazy<GlacierClientHelpers>(() =>
+        {
+            return new GlacierClientHelpers();
+        });
+
+        public static GlacierClientHelpers Instance => LazyInstance.Value;
+
+        public AmazonGlacierClient CreateGlacierClient(ContentStoreArguments contentStoreArgs)
+        {
+            AmazonGlacierClient glacierClient;
+            if (contentStoreArgs != null && !string.IsNullOrEmpty(contentStoreArgs.Profile))
+            {
+                if (TryCreateProfileClient(contentStoreArgs, out glacierClient))
+                {
+                    return glacierClient;
+                }
+            }
+
+            // Reached when no profile was given or the profile lookup failed. A null
+            // contentStoreArgs gets past the first check and throws here.
+            if (string.IsNullOrEmpty(contentStoreArgs.Username) || string.IsNullOrEmpty(contentStoreArgs.Password))
+            {
+                // Missing either key falls back to machine credentials; a username alone is never
+                // used.
+                glacierClient = CreateMachineCredsClient(contentStoreArgs);
+            }
+            else
+            {
+                glacierClient = CreateAccessKeyClient(contentStoreArgs.Username, contentStoreArgs.Password, contentStoreArgs);
+            }
+
+            return glacierClient;
+        }
+
+        /// <summary>
+        /// Gets the AWS glacier region, based on the provided body and secondary regions.
+        /// </summary>
+        /// <param name="contentStoreArgs">The Content Store Args.</param>
+        /// <param name="profileRegion">The configured profile default region, if present.</param>
+        /// <returns>The appropriate region, never null.</returns>
+        private RegionEndpoint GetRegion(ContentStoreArguments contentStoreArgs, string profileRegion = null)
+        {
+            // Region precedence: explicit argument, then the profile's region, then instance
+            // metadata, then the configured fallback. Whitespace-only values count as missing at
+            // every step.
+            var requestRegion = string.Empty;
+            if (contentStoreArgs != null && !string.IsNullOrWhiteSpace(contentStoreArgs.Region))
+            {
+                requestRegion = contentStoreArgs.Region;
+            }
+
+            if (string.IsNullOrWhiteSpace(requestRegion) && !string.IsNullOrWhiteSpace(profileRegion))
+            {
+                requestRegion = profileRegion;
+            }
+
+            if (string.IsNullOrWhiteSpace(requestRegion))
+            {
+                requestRegion = InstanceMetadata.Region;
+            }
+
+            if (string.IsNullOrWhiteSpace(requestRegion))
+            {
+                // Only this last fallback is logged, so the log shows when neither the arguments,
+                // the profile nor the instance supplied a region.
+                requestRegion = SettingsProvider<Cloud.Common.Settings>.Default.FallbackAmazonRegionEndpoint;
+
+                ApplicationLogger.LogSafe(EventDefinition.GlacierClientHelpers_RegionFallback);
+            }
+
+            // GetBySystemName returns an endpoint even for an unrecognised name, so a misspelt
+            // region surfaces only when a request is made.
+            return RegionEndpoint.GetBySystemName(requestRegion);
+        }
+
+        private bool TryCreateProfileClient(ContentStoreArguments contentStoreArgs, out AmazonGlacierClient glacierClient)
+        {
+            // Every path below reassigns this, so the initial value is never returned.
+            var foundExpectedProfile = true;
+            var profileToUse = default(CredentialProfile);
+            var profileSourceToUse = default(ICredentialProfileSource);
+
+            ChkArg.IsNotNull(contentStoreArgs, nameof(contentStoreArgs));
+            ChkArg.IsNotNullOrEmpty(contentStoreArgs.Profile, nameof(contentStoreArgs.Profile));
+
+            // The default shared credentials file is searched first, so a same-named profile there
+            // shadows the one in the dev-box file.
+            var profileSource = new SharedCredentialsFile();
+            if (profileSource != null)
+            {
+                if (profileSource.TryGetProfile(contentStoreArgs.Profile, out CredentialProfile tempProfileToUse))
+                {
+                    // Profiles that exist but cannot produce credentials are skipped as if absent.
+                    if (tempProfileToUse.CanCreateAWSCredentials)
+                    {
+                        profileToUse = tempProfileToUse;
+                        profileSourceToUse = profileSource;
+                    }
+                }
+            }
+
+            // The NetworkService profile file is tried only when the default file yielded no
+            // usable profile.
+            if (profileToUse == null)
+            {
+                var devBoxAwsCredsFile = new SharedCredentialsFile(DevBoxServiceCredsFile);
+                if (devBoxAwsCredsFile != null)
+                {
+                    if (devBoxAwsCredsFile.TryGetProfile(contentStoreArgs.Profile, out CredentialProfile tempProfileToUse))
+                    {
+                        if (tempProfileToUse.CanCreateAWSCredentials)
+                        {
+                            profileToUse = tempProfileToUse;
+                            profileSourceToUse = devBoxAwsCredsFile;
+                        }
+                    }
+                }
+            }
+
+            if (profileToUse != null)
+            {
+                ChkExpect.IsNotNull(profileSourceToUse, nameof(profileSourceToUse));
+                var credentials = AWSCredentialsFactory.GetAWSCredentials(profileToUse, profileSourceToUse);
+                // An empty profile region is treated as absent by GetRegion, so the lookup moves
+                // on to instance metadata.
+                var region = this.GetRegion(contentStoreArgs, profileToUse?.Region?.SystemName ?? string.Empty);
+                glacierClient = new AmazonGlacierClient(
+                    credentials: credentials,
+                    clientConfig: new AmazonGlacierConfig
+                    {
+                        RegionEndpoint = region,
+                        Timeout = SettingsProvider<Settings>.Default.S3ClientTimeout,
+                    });
+                foundExpectedProfile = true;
+            }
+            else
+            {
+                // Returning false with a null client lets the caller fall through to access keys
+                // or machine credentials.
+                glacierClient = null;
+                foundExpectedProfile = false;
+                // The profile-not-found event is shared with the S3 helper, so the log does not
+                // say which client type was being built.
+                ApplicationLogger.LogSafe(EventDefinition.S3ClientHelpers_ProfileNotFound, contentStoreArgs.Profile);
+            }
+
+            return foundExpectedProfile;
+        }
+
+        /// <summary>
+        /// No credentials are passed, so the SDK resolves them from its default chain, for example
+        /// environment variables or the instance role.
+        /// </summary>
+        private AmazonGlacierClient CreateMachineCredsClient(ContentStoreArguments contentStoreArgs)
+        {
+            return new AmazonGlacierClient(clientConfig: new AmazonGlacierConfig
+            {
+                RegionEndpoint = this.GetRegion(contentStoreArgs),
+                Timeout = SettingsProvider<Settings>.Default.S3ClientTimeout,
+            });
+        }
+
+        private AmazonGlacierClient CreateAccessKeyClient(string accessKey, string secretKey, ContentStoreArguments contentStoreArgs)
+        {
+            return new AmazonGlacierClient(awsAccessKeyId: accessKey,
+                                       awsSecretAccessKey: secretKey,
+                                       clientConfig: new AmazonGlacierConfig
+                                       {
+                                           RegionEndpoint = this.GetRegion(contentStoreArgs),
+                                           Timeout = SettingsProvider<Settings>.Default.S3ClientTimeout,
+                                       });
+        }
+    }
+}

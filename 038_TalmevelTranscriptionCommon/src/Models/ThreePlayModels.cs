@@ -1,0 +1,27 @@
+namespace Talmevel.Transcription.Common.Models
+{
+    public enum ThreePlayMediaJobState {
+        /// <summary>
+        /// No explicit values, so reordering members changes the underlying numbers.
+        /// </summary>
+        delivered,
+        complete,
+        in_progress,
+        pending,
+        error,
+        rejected,
+        under_investigation
+    }
+
+    public enum ThreePlayMediaTurnaroundTime {
+        /// <summary>
+        /// Numbering starts at 1, leaving 0 unnamed.
+        /// </summary>
+        standard = 1,
+        same_day = 2,
+        rush = 3,
+        expedited = 4,
+        extended = 5
+    }
+
+}

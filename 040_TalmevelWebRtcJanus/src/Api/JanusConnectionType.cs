@@ -1,0 +1,14 @@
+namespace Talmevel.WebRtc.Janus.Api
+{
+    /// <summary>
+    /// Unknown is the default value when no scheme is set.
+    /// </summary>
+    public enum JanusConnectionType
+    {
+        Unknown,
+        Http,
+        Https,
+        Ws,
+        Wss
+    }
+}

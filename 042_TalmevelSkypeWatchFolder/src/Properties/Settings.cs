@@ -1,0 +1,6 @@
+namespace Talmevel.SkypeWatchFolder.Properties
+{
+    partial class Settings
+    {
+    }
+}
