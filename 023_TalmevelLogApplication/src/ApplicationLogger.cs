@@ -7,6 +7,7 @@ namespace Talmevel.Log.Application
     using Talmevel.Log.Common;
     using Talmevel.Log.Common.Sinks;
     using Talmevel.Settings;
+    using Settings = Talmevel.Log.Common.Settings;
 
     /// <summary>
     /// A class which receives log events from application code and forwards them to an instance of a Serilog
