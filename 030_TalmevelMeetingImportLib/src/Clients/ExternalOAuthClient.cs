@@ -1,6 +1,7 @@
 using Talmevel.Common.Helpers;
 using Talmevel.LoggerLib;
 using Talmevel.Log.Application;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using System;
 using System.Net;
 using System.Net.Http;

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Talmevel.LoggerLib;
 using Talmevel.Log.Application;
-using Talmevel.MeetingImport.Lib.Logging;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.MeetingImport.Lib.Models.Api.Zoom;
 using System;
@@ -55,7 +54,7 @@ namespace Talmevel.MeetingImport.Lib.Clients
         {
             T content = default;
             var (statusCode, responseContent) = await this.SendRequestAsync(requestPath, HttpMethod.Get);
-            if (HttpApiResponseStatus.OK == statusCode)
+            if (HttpApiResponseStatus.Success == statusCode)
             {
                 content = JsonConvert.DeserializeObject<T>(responseContent);
             }

@@ -1,5 +1,6 @@
 using Talmevel.LoggerLib;
 using Talmevel.Log.Application;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using Talmevel.MeetingImport.Lib.Models;
 using System;
 using System.Diagnostics;

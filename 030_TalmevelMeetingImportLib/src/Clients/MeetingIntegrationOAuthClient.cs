@@ -38,7 +38,7 @@ namespace Talmevel.MeetingImport.Lib.Clients
 
 
         /// <summary>Constructor</summary>
-        public MeetingIntegrationOAuthClient(ITokenClientFactory tokenClientFactory, IOAuthTokenCacheProvider oAuthTokenCacheProvider, AuthenticationStyle authenticationStyle, IEncryptWithDataKey encryptWithDataKey, string apiTokenPathIdentifier)
+        public MeetingIntegrationOAuthClient(ITokenClientFactory tokenClientFactory, IOAuthTokenCacheProvider oAuthTokenCacheProvider, ClientCredentialStyle authenticationStyle, IEncryptWithDataKey encryptWithDataKey, string apiTokenPathIdentifier)
         {
             this.oAuthTokenCacheProvider = oAuthTokenCacheProvider;
 
@@ -73,12 +73,12 @@ namespace Talmevel.MeetingImport.Lib.Clients
                 // If we are using this OAuthClient for a 3LO OAuth flow, we need to exchange the authorization code for a token
                 if (!string.IsNullOrWhiteSpace(authCode) && !string.IsNullOrWhiteSpace(redirectUrl))
                 {
-                    response = await this.tokenClient.RequestAuthorizationCodeAsync(authCode, redirectUrl, codeVerifier).ConfigureAwait(false);
+                    response = await this.tokenClient.RequestAuthorizationCodeTokenAsync(authCode, redirectUrl, codeVerifier).ConfigureAwait(false);
                 }
                 else
                 {
                     // Otherwise, we are using a 2LO OAuth flow (client credentials), which fetches the token automatically.
-                    response = await this.tokenClient.RequestClientCredentialsAsync(GetApiScope()).ConfigureAwait(false);
+                    response = await this.tokenClient.RequestClientCredentialsTokenAsync(GetApiScope()).ConfigureAwait(false);
                 }
 
                 // Elapsed time is read without stopping the watch and covers only the token
@@ -324,7 +324,7 @@ namespace Talmevel.MeetingImport.Lib.Clients
                 refreshWatch.Stop();
                 // Timing and status are logged even for error responses, before IsError is
                 // checked.
-                Logger.LogSafe(Talmevel.Log.Application.EventDefinition.MeetingIntegrationOAuthClient_RefreshingOAuthToken_Timing, this.oAuthTokenCacheProvider.LoggingIdentifier, refreshWatch.ElapsedMilliseconds, response.HttpErrorStatusCode.ToString());
+                Logger.LogSafe(Talmevel.Log.Application.EventDefinition.MeetingIntegrationOAuthClient_RefreshingOAuthToken_Timing, this.oAuthTokenCacheProvider.LoggingIdentifier, refreshWatch.ElapsedMilliseconds, response.HttpStatusCode.ToString());
 
                 var telemetryMetric = new Metric($"{this.GetMetricPrefix()}_OAuthRefreshTimeInMilliseconds", refreshWatch.ElapsedMilliseconds, true, false, false, this.GetTelemetryDimensions());
                 BaseTelemetryClient.GetDefaultTelemetryClient().LogMetric(telemetryMetric);
@@ -337,7 +337,7 @@ namespace Talmevel.MeetingImport.Lib.Clients
                 }
                 else
                 {
-                    Logger.LogSafe(Talmevel.Log.Application.EventDefinition.MeetingIntegrationOAuthClient_RefreshingOAuthToken_Error, this.oAuthTokenCacheProvider.LoggingIdentifier, response.HttpErrorStatusCode.ToString(), response.Raw);
+                    Logger.LogSafe(Talmevel.Log.Application.EventDefinition.MeetingIntegrationOAuthClient_RefreshingOAuthToken_Error, this.oAuthTokenCacheProvider.LoggingIdentifier, response.HttpStatusCode.ToString(), response.Raw);
                 }
             }
             catch (Exception ex)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Talmevel.Data.Public.Models.ZoomApi;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.MeetingImport.Lib.Models.Api.Zoom;
 using Talmevel.Server.Services;

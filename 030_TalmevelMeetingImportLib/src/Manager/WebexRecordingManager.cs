@@ -1,16 +1,15 @@
 using Newtonsoft.Json;
 using Talmevel.MeetingImport.Lib.Clients.WebexIntegration;
-using Talmevel.MeetingImport.Lib.Helpers;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.MeetingImport.Lib.Models.Api.Webex.Rest;
 using Talmevel.MeetingImport.Lib.Models.Api.Webex.Xml;
-using Talmevel.Common.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 
 namespace Talmevel.MeetingImport.Lib.Manager
 {
@@ -116,7 +115,7 @@ namespace Talmevel.MeetingImport.Lib.Manager
 
                 var descriptionGenerator = new DescriptionGenerator(MeetingProviderType.Webex, timeZoneInfo);
                 webexRecording.Description = descriptionGenerator.GetDescription(
-                    Shared.ContentLanguage.English,
+                    Shared.ContentLanguage.English_USA,
                     webexRecording.MeetingId,
                     webexRecording.HostName,
                     webexRecording.MeetingStartTime,

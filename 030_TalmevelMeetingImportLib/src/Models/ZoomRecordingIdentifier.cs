@@ -1,6 +1,7 @@
 using System;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 
 namespace Talmevel.MeetingImport.Lib.Models
 {

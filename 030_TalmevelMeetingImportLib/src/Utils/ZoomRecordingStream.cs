@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using Talmevel.MeetingImport.Lib.Models;
 
 namespace Talmevel.MeetingImport.Lib.Utils

@@ -1,7 +1,8 @@
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
-using Talmevel.Common.Exceptions;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using Talmevel.MeetingImport.Lib.Clients;
+using Talmevel.MeetingImport.Lib.Configuration;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.MeetingImport.Lib.Models.Api.Microsoft.GraphApi;
 using Talmevel.MeetingImport.Lib.Utils;
@@ -19,7 +20,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.Microsoft
     public class MicrosoftGraphApiClient : HttpRestApiClient
     {
         private static readonly string ClientName = "MicrosoftGraphApiClient";
-        private static readonly string ApiDomain = "https://graph.microsoft.com";
+        private static readonly string ApiDomain = MeetingImportSettings.Default.MicrosoftGraphApiUrl;
 
         /// <summary>
         /// Static and shared by every instance, so the telemetry client is created once per
@@ -72,10 +73,10 @@ namespace Talmevel.MeetingImport.Lib.Clients.Microsoft
                     var telemetryMetric = new Talmevel.Telemetry.Metric(
                         name: ZoomTelemetryHelper.GetMetricNameFromApiRequestPath(requestPath, httpMethod, "MicrosoftGraphApi"),
                         value: responseTime,
-                        aggregate: true,
-                        logToDebugConsole: false,
-                        addMachineName: false,
-                        extraDimensions: TeamsTelemetryHelper.GetTelemetryDimensions());
+                        useRollingCounter: true,
+                        useMovingAverage: false,
+                        includePodName: false,
+                        dimensions: TeamsTelemetryHelper.GetTelemetryDimensions());
 
                     telemetryClient.LogMetric(telemetryMetric);
                 }

@@ -1,4 +1,5 @@
 using Talmevel.Common.Encryption;
+using Talmevel.MeetingImport.Lib.Configuration;
 using Talmevel.MeetingImport.Lib.Clients;
 using Talmevel.MeetingImport.Lib.Providers;
 using Talmevel.Telemetry;
@@ -25,7 +26,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.Microsoft
             : base(
                 tokenClientFactory,
                 oAuthTokenCacheProvider,
-                AuthenticationStyle.PostValues,
+                ClientCredentialStyle.PostBody,
                 encryptWithDataKey,
                 tenantId)
         {
@@ -40,7 +41,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.Microsoft
             {
                 resolvedTokenEntity = apiTokenPathIdentifier;
             }
-            return $"https://login.microsoftonline.com/{resolvedTokenEntity}/oauth2/v2.0/token";
+            return $"{MeetingImportSettings.Default.MicrosoftLoginUrl}/{resolvedTokenEntity}/oauth2/v2.0/token";
         }
 
         public override string GetApiScope()

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using Talmevel.MeetingImport.Lib.Configuration;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.MeetingImport.Lib.Models.Api;
@@ -28,7 +29,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.WebexIntegration
         private static ITelemetryClient telemetryClient;
 
         private static readonly string ClientName = "WebexRestApiClient";
-        private static readonly string ApiDomain = "https://webexapis.com";
+        private static readonly string ApiDomain = MeetingImportSettings.Default.WebexApiUrl;
 
         public WebexRestApiClient(IHttpClientFactory httpClientFactory, IOAuthClient oAuthClient)
             : base(httpClientFactory, oAuthClient, WebexRestApiClient.ClientName, WebexRestApiClient.ApiDomain)

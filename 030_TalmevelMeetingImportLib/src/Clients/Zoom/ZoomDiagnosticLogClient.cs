@@ -1,5 +1,6 @@
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.Shared.Locations;
 using Talmevel.Storage.Clients;
@@ -76,7 +77,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.Zoom
             List<ZoomRecordingIdentifier> recordings = new List<ZoomRecordingIdentifier>();
 
             string meetingFolderPath = FileLocations.GetZoomDiagnosticLogMeetingFolderPath(affiliationPublicId, zoomAccountId, meetingId);
-            string[] recordingFolders = MeetingIntegrationLogClient.GetFoldersInDirectory(meetingFolderPath, contentStoreArguments);
+            List<string> recordingFolders = MeetingIntegrationLogClient.GetFoldersInDirectory(meetingFolderPath, contentStoreArguments);
 
             foreach (var recordingFolder in recordingFolders)
             {

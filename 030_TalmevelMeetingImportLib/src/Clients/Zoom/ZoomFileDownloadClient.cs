@@ -1,6 +1,8 @@
 using Newtonsoft.Json;
+using Talmevel.Data.Public.Models.ZoomApi;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using Talmevel.MeetingImport.Lib.Configuration;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.MeetingImport.Lib.Models.Api.Zoom;
@@ -312,7 +314,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.Zoom
             if (!string.IsNullOrWhiteSpace(accessToken))
             {
                 // Test the token against 1 recording file.
-                string firstUrl = recordingFiles.FirstOrDefault()?.download_url;
+                string firstUrl = recordingFiles.FirstOrDefault()?.DownloadUrl;
                 if (!string.IsNullOrWhiteSpace(firstUrl))
                 {
                     string testDownloadUrl = WebHelpers.AddOrReplaceQueryParameterValue(firstUrl, AccessTokenQueryStringParamName, accessToken);
@@ -339,7 +341,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.Zoom
                 // parameter added or replaced.
                 foreach (SessionRecordingFile recordingFile in recordingFiles)
                 {
-                    recordingFile.download_url = WebHelpers.AddOrReplaceQueryParameterValue(recordingFile.download_url, AccessTokenQueryStringParamName, accessToken);
+                    recordingFile.DownloadUrl = WebHelpers.AddOrReplaceQueryParameterValue(recordingFile.DownloadUrl, AccessTokenQueryStringParamName, accessToken);
                 }
             }
         }

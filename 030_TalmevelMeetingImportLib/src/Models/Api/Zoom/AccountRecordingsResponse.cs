@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using Newtonsoft.Json;
+using Talmevel.Data.Public.Models.ZoomApi;
 
 namespace Talmevel.MeetingImport.Lib.Models.Api.Zoom
 {

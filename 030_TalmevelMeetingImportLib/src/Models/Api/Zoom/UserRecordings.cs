@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Talmevel.Data.Public.Models.ZoomApi;
 
 namespace Talmevel.MeetingImport.Lib.Models.Api.Zoom
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.Log.Application.EventDefinition;
 
 namespace Talmevel.MeetingImport.Lib.Models.Api.Webex.Xml
 {

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Talmevel.Telemetry;
+
+namespace Talmevel.MeetingImport.Lib.Utils
+{
+    /// <summary>
+    /// Telemetry helpers that tag metrics with the Webex integration.
+    /// </summary>
+    public class WebexTelemetryHelper
+    {
+        public static List<Dimension> GetTelemetryDimensions()
+        {
+            return new List<Dimension> { new Dimension("MeetingIntegration", "Webex") };
+        }
+    }
+}

@@ -1,0 +1,111 @@
+// PENDING (branch meetings): placeholders until s2 (020 helpers), s3 (002 LoggerLib, 002 types) and data (022)
+// land; the lead removes this file then. Only the members 030 calls.
+namespace Talmevel.LoggerLib
+{
+    using System;
+    using Talmevel.Log.Application;
+
+    public static class Logger
+    {
+        public static void LogSafe(EventDefinition eventDef, Exception e = null) => ApplicationLogger.LogSafe(eventDef, e);
+        public static void LogSafe<T1>(EventDefinition<T1> eventDef, T1 item1, Exception e = null) => ApplicationLogger.LogSafe(eventDef, item1, e);
+        public static void LogSafe<T1, T2>(EventDefinition<T1, T2> eventDef, T1 item1, T2 item2, Exception e = null) => ApplicationLogger.LogSafe(eventDef, item1, item2, e);
+        public static void LogSafe<T1, T2, T3>(EventDefinition<T1, T2, T3> eventDef, T1 item1, T2 item2, T3 item3, Exception e = null) => ApplicationLogger.LogSafe(eventDef, item1, item2, item3, e);
+    }
+}
+
+namespace Talmevel.Common
+{
+    using System;
+
+    public static class ChkArg
+    {
+        public static void IsNotNull(object value, string message) { if (value == null) throw new ArgumentException(message); }
+        public static void IsFalse(bool value, string message) { if (value) throw new ArgumentException(message); }
+        public static void IsNullOrEmpty(string value, string message) { if (!string.IsNullOrEmpty(value)) throw new ArgumentException(message); }
+        public static void IsNotNullOrEmpty(string value, string message) { if (string.IsNullOrEmpty(value)) throw new ArgumentException(message); }
+        public static void AreEqual<T>(T expected, T actual, string message) { if (!Equals(expected, actual)) throw new ArgumentException(message); }
+    }
+}
+
+namespace Talmevel.Common.Encryption
+{
+    public interface IEncryptWithDataKey : System.IDisposable
+    {
+        bool Encrypt(string plain, out string encrypted, out string encryptedEncryptionKey);
+        bool Decrypt(string encrypted, string encryptedEncryptionKey, out string plain);
+    }
+}
+
+namespace Talmevel.Common.Helpers
+{
+    public static class UrlHelpers
+    {
+        public static string AddOrReplaceQueryParameterValue(string url, string paramName, string newParamValue) =>
+            Talmevel.Shared.Helpers.WebHelpers.AddOrReplaceQueryParameterValue(url, paramName, newParamValue);
+    }
+}
+
+namespace Talmevel.Shared.Helpers
+{
+    using System;
+    using System.Linq;
+    using System.Web;
+
+    public static class WebHelpers
+    {
+        public static string AddOrReplaceQueryParameterValue(string url, string paramName, string newParamValue)
+        {
+            if (string.IsNullOrEmpty(url)) return url;
+            var builder = new UriBuilder(new Uri(url));
+            var query = HttpUtility.ParseQueryString(builder.Query);
+            query[paramName] = newParamValue;
+            builder.Query = string.Join("&", query.AllKeys.Select(k => k + "=" + Uri.EscapeDataString(query[k])));
+            return builder.Uri.ToString();
+        }
+    }
+}
+
+namespace Talmevel.Shared
+{
+    public enum ContentLanguage : byte { English_USA = 0 }
+}
+
+namespace Talmevel.Server.Services
+{
+    public enum ZoomImportStreamExperienceLevel { Basic, Standard, Premium }
+}
+
+namespace Talmevel.Data.Public.Models.ZoomApi
+{
+    using System;
+    using System.Collections.Generic;
+    using Newtonsoft.Json;
+
+    public class SessionRecordingFile
+    {
+        [JsonProperty(PropertyName = "id")] public string Id { get; set; }
+        [JsonProperty(PropertyName = "meeting_id")] public string MeetingId { get; set; }
+        [JsonProperty(PropertyName = "recording_start")] public string RecordingStartTime { get; set; }
+        [JsonProperty(PropertyName = "recording_end")] public string RecordingEndTime { get; set; }
+        [JsonProperty(PropertyName = "file_type")] public string FileType { get; set; }
+        [JsonProperty(PropertyName = "file_size")] public long FileSize { get; set; }
+        [JsonProperty(PropertyName = "download_url")] public string DownloadUrl { get; set; }
+        [JsonProperty(PropertyName = "status")] public string Status { get; set; }
+        [JsonProperty(PropertyName = "recording_type")] public string RecordingType { get; set; }
+    }
+
+    public class SessionRecording
+    {
+        [JsonProperty(PropertyName = "uuid")] public string UUID { get; set; }
+        [JsonProperty(PropertyName = "id")] public string MeetingId { get; set; }
+        [JsonProperty(PropertyName = "account_id")] public string AccountId { get; set; }
+        [JsonProperty(PropertyName = "host_id")] public string HostId { get; set; }
+        [JsonProperty(PropertyName = "topic")] public string Topic { get; set; }
+        [JsonProperty(PropertyName = "type")] public int Type { get; set; }
+        [JsonProperty(PropertyName = "start_time")] public DateTime StartTime { get; set; }
+        [JsonProperty(PropertyName = "host_email")] public string HostEmail { get; set; }
+        [JsonProperty(PropertyName = "duration")] public long Duration { get; set; }
+        [JsonProperty(PropertyName = "recording_files")] public List<SessionRecordingFile> RecordingFiles { get; set; }
+    }
+}
