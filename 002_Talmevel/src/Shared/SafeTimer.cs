@@ -1,8 +1,8 @@
 using System;
 using System.Threading;
-using Talmevel.LoggerLib;
+using Talmevel.Log.Application;
 
-namespace Talmevel.Shared
+namespace Talmevel.Common.SafeTimer
 {
     /// <summary>
     /// A thread-pool timer whose callbacks never overlap and never let an exception escape to the
@@ -75,7 +75,7 @@ namespace Talmevel.Shared
                 // decides whether they are logged.
                 if (this.LogExceptions)
                 {
-                    Logger.LogSafe(EventDefinition.SafeTimer_InvokeCallback_Exception, exception, null);
+                    ApplicationLogger.LogSafe(EventDefinition.SafeTimer_InvokeCallback_Exception, exception);
                 }
             }
             finally

@@ -11,7 +11,7 @@ namespace Talmevel.Shared.Locations
     using Talmevel.Common;
     using Talmevel.Common.Helpers;
 
-    public static class FileLocations
+    public static partial class FileLocations
     {
         #region Constants & Readonly
 

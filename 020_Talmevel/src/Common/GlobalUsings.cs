@@ -1,0 +1,10 @@
+// One class under the names its callers use. The older parts (002 and those written with it) name these helpers from
+// Talmevel.Shared, or without importing Talmevel.Common; the newer parts import Talmevel.Common and
+// Talmevel.Common.SafeTimer. These aliases let every file reach the one class by its simple name.
+global using AsyncHelper = Talmevel.Shared.AsyncHelper;
+global using ChkArg = Talmevel.Common.ChkArg;
+global using ChkExpect = Talmevel.Common.ChkExpect;
+global using SafeDisposable = Talmevel.Common.SafeDisposable;
+global using SafeTimer = Talmevel.Common.SafeTimer.SafeTimer;
+global using TalmevelGuid = Talmevel.Shared.TalmevelGuid;
+global using Win32 = Talmevel.Common.Win32;
