@@ -14,20 +14,6 @@ namespace Talmevel.LoggerLib
     }
 }
 
-namespace Talmevel.Common
-{
-    using System;
-
-    public static class ChkArg
-    {
-        public static void IsNotNull(object value, string message) { if (value == null) throw new ArgumentException(message); }
-        public static void IsFalse(bool value, string message) { if (value) throw new ArgumentException(message); }
-        public static void IsNullOrEmpty(string value, string message) { if (!string.IsNullOrEmpty(value)) throw new ArgumentException(message); }
-        public static void IsNotNullOrEmpty(string value, string message) { if (string.IsNullOrEmpty(value)) throw new ArgumentException(message); }
-        public static void AreEqual<T>(T expected, T actual, string message) { if (!Equals(expected, actual)) throw new ArgumentException(message); }
-    }
-}
-
 namespace Talmevel.Common.Encryption
 {
     public interface IEncryptWithDataKey : System.IDisposable
