@@ -21,6 +21,7 @@ namespace Talmevel.Iso.IsoFile
                 dataReader.SkipReservedBytes(sizeof(uint) * 2);
                 ChannelCount = dataReader.ReadUInt16();
                 SampleSize = dataReader.ReadUInt16();
+                dataReader.SkipReservedBytes(sizeof(ushort) * 2); // pre_defined and reserved
                 SampleRate = dataReader.ReadUInt32() / 65536.0;
             }
         }

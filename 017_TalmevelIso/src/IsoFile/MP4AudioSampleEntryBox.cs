@@ -1,6 +1,6 @@
 namespace Talmevel.Iso.IsoFile
 {
-    public class MP4AudioSampleEntryBox : SampleEntryBox
+    public class MP4AudioSampleEntryBox : AudioSampleEntryBox
     {
         public override BoxType BoxType
         {

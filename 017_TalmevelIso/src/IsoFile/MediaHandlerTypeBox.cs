@@ -19,7 +19,7 @@ namespace Talmevel.Iso.IsoFile
             {
                 dataReader.SkipReservedBytes(sizeof(int));
                 this.HandlerType = (HandlerType)dataReader.ReadUInt32();
-                dataReader.SkipReservedBytes(sizeof(uint));
+                dataReader.SkipReservedBytes(sizeof(uint) * 3);
                 Name = Encoding.UTF8.GetString(dataReader.ReadBytes(32)).Trim('\0');
             }
         }

@@ -1,5 +1,3 @@
-using Talmevel.Shared.Buffer;
-
 namespace Talmevel.Iso.IsoFile
 {
     /// <summary>
