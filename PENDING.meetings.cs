@@ -1,19 +1,5 @@
-// PENDING (branch meetings): placeholders until s2 (020 helpers), s3 (002 LoggerLib, 002 types) and data (022)
+// PENDING (branch meetings): placeholders until s2 (020 helpers), s3 (002 types) and data (022)
 // land; the lead removes this file then. Only the members 030 calls.
-namespace Talmevel.LoggerLib
-{
-    using System;
-    using Talmevel.Log.Application;
-
-    public static class Logger
-    {
-        public static void LogSafe(EventDefinition eventDef, Exception e = null) => ApplicationLogger.LogSafe(eventDef, e);
-        public static void LogSafe<T1>(EventDefinition<T1> eventDef, T1 item1, Exception e = null) => ApplicationLogger.LogSafe(eventDef, item1, e);
-        public static void LogSafe<T1, T2>(EventDefinition<T1, T2> eventDef, T1 item1, T2 item2, Exception e = null) => ApplicationLogger.LogSafe(eventDef, item1, item2, e);
-        public static void LogSafe<T1, T2, T3>(EventDefinition<T1, T2, T3> eventDef, T1 item1, T2 item2, T3 item3, Exception e = null) => ApplicationLogger.LogSafe(eventDef, item1, item2, item3, e);
-    }
-}
-
 namespace Talmevel.Common.Encryption
 {
     public interface IEncryptWithDataKey : System.IDisposable

@@ -1,7 +1,6 @@
 using Talmevel.Common.Helpers;
-using Talmevel.LoggerLib;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.Log.Application;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using System;
 using System.Net;
 using System.Net.Http;

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using Talmevel.LoggerLib;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.Log.Application;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.MeetingImport.Lib.Models.Api.Zoom;

@@ -1,6 +1,5 @@
-using Talmevel.LoggerLib;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.Log.Application;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using Talmevel.MeetingImport.Lib.Models;
 using System;
 using System.Diagnostics;

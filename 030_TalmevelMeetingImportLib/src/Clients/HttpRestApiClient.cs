@@ -1,4 +1,4 @@
-using Talmevel.LoggerLib;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.Log.Application;
 using Talmevel.MeetingImport.Lib.Models;
 using System;

@@ -8,8 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 
 namespace Talmevel.MeetingImport.Lib.Manager
 {

@@ -7,8 +7,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Talmevel.Data.Public.Models.ZoomApi;
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using Talmevel.MeetingImport.Lib.Clients;
 using Talmevel.MeetingImport.Lib.Clients.Zoom;
 using Talmevel.MeetingImport.Lib.Configuration;
@@ -96,7 +94,7 @@ namespace Talmevel.MeetingImport.Lib.Manager
             }
             catch (Exception ex)
             {
-                Logger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_InitializeTelemetry_Exception, ex);
+                ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_InitializeTelemetry_Exception, ex);
             }
         }
 
@@ -117,7 +115,7 @@ namespace Talmevel.MeetingImport.Lib.Manager
             var files = (recording.RecordingFiles ?? new List<SessionRecordingFile>()).Select(ToRecordingFile).ToList();
             if (!allowCorpZoomRecordings && onPremDownloadMapper != null && files.Any(f => onPremDownloadMapper.MapDownloadUrl(f.DownloadUrl) != f.DownloadUrl))
             {
-                Logger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_OnPremRecordingRejected, recordingId);
+                ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_OnPremRecordingRejected, recordingId);
                 return (HttpApiResponseStatus.OnPremZoomRecording, null);
             }
 
@@ -466,7 +464,7 @@ namespace Talmevel.MeetingImport.Lib.Manager
             }
             catch (Exception ex)
             {
-                Logger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_FireResponseTimeTelemetry_Exception, ex);
+                ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_FireResponseTimeTelemetry_Exception, ex);
             }
         }
 
@@ -475,13 +473,13 @@ namespace Talmevel.MeetingImport.Lib.Manager
         /// </summary>
         protected override HttpApiResponseStatus HandleBadRequestResponse(string requestPath, string content)
         {
-            Logger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_BadRequest, requestPath, content);
+            ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_BadRequest, requestPath, content);
             return HttpApiResponseStatus.BadRequest;
         }
 
         protected override HttpApiResponseStatus HandleForbiddenResponse(string requestPath, string content)
         {
-            Logger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_Forbidden, requestPath, content);
+            ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_ZoomSessionApiManager_Forbidden, requestPath, content);
             return HttpApiResponseStatus.Forbidden;
         }
     }

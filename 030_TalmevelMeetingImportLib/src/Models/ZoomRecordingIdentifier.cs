@@ -1,7 +1,6 @@
 using System;
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 
 namespace Talmevel.MeetingImport.Lib.Models
 {

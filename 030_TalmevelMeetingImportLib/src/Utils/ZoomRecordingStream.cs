@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.MeetingImport.Lib.Models;
 
 namespace Talmevel.MeetingImport.Lib.Utils

@@ -1,6 +1,5 @@
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.MeetingImport.Lib.Clients;
 using Talmevel.MeetingImport.Lib.Configuration;
 using Talmevel.MeetingImport.Lib.Models;

@@ -8,8 +8,6 @@ using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Serialization;
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
 using Talmevel.MeetingImport.Lib.Configuration;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.MeetingImport.Lib.Models.Api.Webex;
@@ -54,7 +52,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.WebexIntegration
             }
             catch (Exception ex)
             {
-                Logger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_InitializeTelemetry_Exception, ex);
+                ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_InitializeTelemetry_Exception, ex);
             }
         }
 
@@ -194,7 +192,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.WebexIntegration
                 if (reply.SelectSingleNode("/serv:message/serv:header/serv:response/serv:result", names)?.InnerText != "SUCCESS")
                 {
                     var exceptionId = reply.SelectSingleNode("//serv:response/serv:exceptionID", names)?.InnerText;
-                    Logger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_Failure, message.logMethodName, reply.SelectSingleNode("//serv:response/serv:reason", names)?.InnerText, exceptionId);
+                    ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_Failure, message.logMethodName, reply.SelectSingleNode("//serv:response/serv:reason", names)?.InnerText, exceptionId);
                     return (exceptionId == NoRecordFoundExceptionId ? HttpApiResponseStatus.NoRecordingsFound : HttpApiResponseStatus.WebexXmlApiFailure, reply, names);
                 }
 
@@ -202,7 +200,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.WebexIntegration
             }
             catch (Exception ex)
             {
-                Logger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_Exception, message.logMethodName, ex);
+                ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_Exception, message.logMethodName, ex);
                 return (HttpApiResponseStatus.UnknownError, null, null);
             }
         }
@@ -229,19 +227,19 @@ namespace Talmevel.MeetingImport.Lib.Clients.WebexIntegration
             }
             catch (Exception ex)
             {
-                Logger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_FireResponseTimeTelemetry_Exception, ex);
+                ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_FireResponseTimeTelemetry_Exception, ex);
             }
         }
 
         protected override HttpApiResponseStatus HandleBadRequestResponse(string requestPath, string content)
         {
-            Logger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_BadRequest, requestPath, content);
+            ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_BadRequest, requestPath, content);
             return HttpApiResponseStatus.BadRequest;
         }
 
         protected override HttpApiResponseStatus HandleForbiddenResponse(string requestPath, string content)
         {
-            Logger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_Forbidden, requestPath, content);
+            ApplicationLogger.LogSafe(EventDefinition.MeetingImportLib_WebexXmlApiClient_Forbidden, requestPath, content);
             return HttpApiResponseStatus.Forbidden;
         }
     }

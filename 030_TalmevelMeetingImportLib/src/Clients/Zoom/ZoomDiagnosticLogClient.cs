@@ -1,6 +1,5 @@
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.Shared.Locations;
 using Talmevel.Storage.Clients;

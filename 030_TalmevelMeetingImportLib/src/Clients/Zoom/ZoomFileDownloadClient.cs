@@ -1,8 +1,7 @@
 using Newtonsoft.Json;
 using Talmevel.Data.Public.Models.ZoomApi;
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.MeetingImport.Lib.Configuration;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.MeetingImport.Lib.Models.Api.Zoom;

@@ -3,8 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml;
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
-using EventDefinition = Talmevel.Log.Application.EventDefinition;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 
 namespace Talmevel.MeetingImport.Lib.Models.Api.Webex.Xml
 {
