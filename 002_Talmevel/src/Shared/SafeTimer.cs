@@ -44,7 +44,7 @@ namespace Talmevel.Common.SafeTimer
         /// Waits up to timeoutSecs for a running callback to finish. Zero or a negative value
         /// disposes the timer without waiting.
         /// </summary>
-        public void Shutdown(int timeoutSecs)
+        public void Shutdown(int timeoutSecs = 0)
         {
             DisposeTimer(timeoutSecs);
         }

@@ -6,5 +6,6 @@ global using ChkArg = Talmevel.Common.ChkArg;
 global using ChkExpect = Talmevel.Common.ChkExpect;
 global using SafeDisposable = Talmevel.Common.SafeDisposable;
 global using SafeTimer = Talmevel.Common.SafeTimer.SafeTimer;
+global using ScratchSpace = Talmevel.Storage.Scratch.ScratchSpace;
 global using TalmevelGuid = Talmevel.Shared.TalmevelGuid;
 global using Win32 = Talmevel.Common.Win32;

@@ -18,6 +18,14 @@ namespace Talmevel.Common
         }
 
         /// <summary>
+        /// Disposes the object unless it is null.
+        /// </summary>
+        public static void Dispose(SafeDisposable disposable)
+        {
+            disposable?.Dispose();
+        }
+
+        /// <summary>
         /// True when the object is null or has been disposed.
         /// </summary>
         public static bool IsDisposed(SafeDisposable disposable)

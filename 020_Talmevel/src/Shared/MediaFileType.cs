@@ -73,7 +73,7 @@ namespace Talmevel.Shared
         /// File which contains viewing history, such as user engagement data
         /// </summary>
         [EnumMember]
-        [EnumDescription(Description = ".hist,text/xml=")]
+        [EnumDescription(Description = ".hist,text/xml")]
         hist,
 
         /// <summary>
@@ -131,5 +131,12 @@ namespace Talmevel.Shared
         [EnumMember]
         [EnumDescription(Description = ".mkv,video/x-matroska")]
         mkv,
+
+        /// <summary>
+        /// No type chosen yet; viewer encodes treat it as HLS.
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".unspecified,application/octet-stream")]
+        unspecified,
     }
 }

@@ -362,7 +362,7 @@ namespace Talmevel.Shared
         /// </summary>
         /// <param name="filepath">The filepath that holds the filename that we want to get the prefix from.</param>
         /// <returns>Returns the filename prefix without the path.</returns>
-        public static string GetFilenamePrefixWithoutPath(string filepath)
+        public static string GetFilenamePrefixWithoutPath(this string filepath)
         {
             string fileName = Path.GetFileName(filepath);
             // A leading dot at index 0 fails the > 0 test, so names such as ".wmv" are returned

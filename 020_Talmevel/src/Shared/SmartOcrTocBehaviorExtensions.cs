@@ -11,9 +11,9 @@ namespace Talmevel.Shared
         /// <param name="smartOcrTocBehavior">The behavior</param>
         public static bool ShouldGenerate(this SmartOcrTocBehavior smartOcrTocBehavior)
         {
-            // Every value except None counts as generation, so any new enum member added later
+            // Every value except Disabled counts as generation, so any new enum member added later
             // will generate by default.
-            return smartOcrTocBehavior != SmartOcrTocBehavior.None;
+            return smartOcrTocBehavior != SmartOcrTocBehavior.Disabled;
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Talmevel.Common.Helpers
         /// </summary>
         /// <typeparam name="T">Type of the object to dispose</typeparam>
         /// <param name="pObject">The object to dispose</param>
-        public static void SafeDispose<T>(T pObject) where T: class
+        public static void SafeDispose<T>(this T pObject) where T: class
         {
             // The as-cast yields null both for a null argument and for a type without IDisposable,
             // so both are skipped.

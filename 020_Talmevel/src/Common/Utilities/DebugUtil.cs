@@ -58,7 +58,7 @@ namespace Talmevel.Common.Utilities
                     {
                         if (verbose)
                         {
-                            Console.WriteLine(EventDefinition.Common_DebuggerNotAttached_CancellationToken);
+                            Console.WriteLine(EventDefinition.Common_DebuggerNotAttached_CancellationToken.Message);
                         }
 
                         // Log the result
@@ -69,7 +69,7 @@ namespace Talmevel.Common.Utilities
                     {
                         if (verbose)
                         {
-                            Console.WriteLine(EventDefinition.Common_DebuggerNotAttached_TimeLimit);
+                            Console.WriteLine(EventDefinition.Common_DebuggerNotAttached_TimeLimit.Message);
                         }
 
                         // Log the result

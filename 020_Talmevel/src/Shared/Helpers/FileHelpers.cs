@@ -258,7 +258,7 @@ namespace Talmevel.Shared.Helpers
             return filePath.EndsWith(suffixToCheck, StringComparison.InvariantCultureIgnoreCase);
         }
 
-        public static bool FilenameHasBitrate(string filePath)
+        public static bool FilenameHasBitrate(this string filePath)
         {
             long unused;
             return GetBitrateFromFilename(filePath, out unused);

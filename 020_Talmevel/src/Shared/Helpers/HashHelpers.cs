@@ -3,7 +3,7 @@ using System.IO;
 
 namespace Talmevel.Shared.Helpers
 {
-    public class HashHelpers
+    public static class HashHelpers
     {
         /// <summary>
         /// MD5 of the whole file content, opened for reading; used for ETag values.
@@ -24,7 +24,7 @@ namespace Talmevel.Shared.Helpers
             return "\"" + hex + "\"";
         }
 
-        public static string Hexify(byte[] bytes)
+        public static string Hexify(this byte[] bytes)
         {
             var builder = new System.Text.StringBuilder();
 

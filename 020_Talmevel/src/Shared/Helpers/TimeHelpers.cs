@@ -36,7 +36,7 @@ namespace Talmevel.Shared.Helpers
         /// <summary>Returns the number of seconds, in floating point UTC, represented  by the DateTime provided</summary> 
         /// <param name="time">time to convert</param>
         /// <returns>Time in floating point seconds</returns>
-        public static double ToSeconds(DateTime time)
+        public static double ToSeconds(this DateTime time)
         {
             // File time is ticks since 1601 UTC. A Local or Unspecified kind is treated as local
             // and converted first. Dates before 1601 throw.
@@ -53,7 +53,7 @@ namespace Talmevel.Shared.Helpers
 
         /// <summary>Returns the number of floating point seconds UTC represented by the nullable
         /// DateTime provided</summary>
-        public static double? ToSeconds(DateTime? time)
+        public static double? ToSeconds(this DateTime? time)
         {
             double? seconds = null;
             try

@@ -36,7 +36,7 @@ namespace Talmevel.Shared.Media
             ChkArg.IsLessThan(0, (double)progressUpdateInterval.TotalMilliseconds, "progressUpdateInterval");
             ChkArg.IsLessThan(0, (double)encodeTimeoutInterval.TotalMilliseconds, "encodeTimeoutInterval");
             ChkArg.IsLessThan(0, (double)completeCheckTimeoutInterval.TotalMilliseconds, "completeCheckTimeoutInterval");
-            ChkArg.IsLessThan(0, (double)completeCheckTimeoutInterval.TotalMilliseconds, "encodeEOSTimeoutInterval");
+            ChkArg.IsLessThan(0, (double)encodeEOSTimeoutInterval.TotalMilliseconds, "encodeEOSTimeoutInterval");
 
             this.Callback = progressCallback;
             this.ProgressUpdateInterval = progressUpdateInterval;

@@ -75,6 +75,38 @@ namespace Talmevel.Tasks.Common
         [EnumMember]
         NotImplemented,
 
+        // The results of the task service's REST API, which reaches clients as HTTP status codes
+        // (see TaskServiceResultTranslator).
+        [EnumMember]
+        Unknown,
+
+        [EnumMember]
+        InternalServerError,
+
+        [EnumMember]
+        SqlTransientFailure,
+
+        [EnumMember]
+        DbRetryableFailure,
+
+        [EnumMember]
+        Success,
+
+        [EnumMember]
+        NotFound,
+
+        [EnumMember]
+        NameConflict,
+
+        [EnumMember]
+        InvalidParameter,
+
+        [EnumMember]
+        InvalidApp,
+
+        [EnumMember]
+        InvalidCredentials,
+
         /// <summary>
         /// Uninitialized TaskServiceResult value
         /// </summary>
