@@ -1,11 +1,11 @@
-namespace Talmevel.Shared
+namespace Talmevel.Common.SafeTimer
 {
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
-    using Talmevel.LoggerLib;
+    using Talmevel.Log.Application;
 
     /// <summary>
     /// Class for creating and managing a SafeTimerV2.
@@ -124,7 +124,7 @@ namespace Talmevel.Shared
                             // one failed invocation does not stop the schedule.
                             if (logException)
                             {
-                                Logger.LogSafe(EventDefinition.SafeTimer_InvokeCallback_Exception, exception);
+                                ApplicationLogger.LogSafe(EventDefinition.SafeTimer_InvokeCallback_Exception, exception);
                             }
                         }
 

@@ -20,7 +20,7 @@ namespace Talmevel.Common
         /// <summary>
         /// Disposes the object unless it is null.
         /// </summary>
-        public static void Dispose(SafeDisposable disposable)
+        public static void Dispose(IDisposable disposable)
         {
             disposable?.Dispose();
         }

@@ -10,6 +10,14 @@ namespace Talmevel.Common
     {
         public static partial class API
         {
+            public partial class WinError
+            {
+                /// <summary>
+                /// ERROR_ALREADY_EXISTS: the file or folder to be created exists.
+                /// </summary>
+                public const int ALREADY_EXISTS = 183;
+            }
+
             /// <summary>
             /// Find data of one file or folder, laid out as FindFirstFile returns it.
             /// </summary>
