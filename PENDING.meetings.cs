@@ -1,23 +1,5 @@
-// PENDING (branch meetings): placeholders until s2 (020 helpers), s3 (002 types) and data (022)
+// PENDING (branch meetings): placeholders until s3 (002 types) and data (022)
 // land; the lead removes this file then. Only the members 030 calls.
-namespace Talmevel.Common.Encryption
-{
-    public interface IEncryptWithDataKey : System.IDisposable
-    {
-        bool Encrypt(string plain, out string encrypted, out string encryptedEncryptionKey);
-        bool Decrypt(string encrypted, string encryptedEncryptionKey, out string plain);
-    }
-}
-
-namespace Talmevel.Common.Helpers
-{
-    public static class UrlHelpers
-    {
-        public static string AddOrReplaceQueryParameterValue(string url, string paramName, string newParamValue) =>
-            Talmevel.Shared.Helpers.WebHelpers.AddOrReplaceQueryParameterValue(url, paramName, newParamValue);
-    }
-}
-
 namespace Talmevel.Shared.Helpers
 {
     using System;
@@ -36,11 +18,6 @@ namespace Talmevel.Shared.Helpers
             return builder.Uri.ToString();
         }
     }
-}
-
-namespace Talmevel.Shared
-{
-    public enum ContentLanguage : byte { English_USA = 0 }
 }
 
 namespace Talmevel.Server.Services
