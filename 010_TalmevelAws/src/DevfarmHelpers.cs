@@ -37,9 +37,9 @@ namespace Talmevel.Aws
             var r = AsyncHelper.RunSync(() => client.DescribeInstancesAsync(config));
             // Only the first instance of the first reservation is inspected. That matches the
             // single instance ID in the request.
-            if( r != null && r.Reservations.Any() && r.Reservations.First().Instances.Any() )
+            if( r != null && r.Reservations?.Any() == true && r.Reservations.First().Instances?.Any() == true )
             {
-                foreach( var tag in r.Reservations.First().Instances.First().Tags )
+                foreach( var tag in r.Reservations.First().Instances.First().Tags ?? new List<Amazon.EC2.Model.Tag>() )
                 {
                     // Tag names are matched without regard to case, and the first matching tag
                     // wins.
@@ -53,7 +53,7 @@ namespace Talmevel.Aws
 
             // This exception is thrown both when the instance is not found and when it has no such
             // tag.
-            throw new KeyNotFoundException(tagName + " not found on instance: $" + instanceID);
+            throw new KeyNotFoundException(tagName + " not found on instance: " + instanceID);
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace Talmevel.Aws
 
             // Requested tags that are missing are simply absent from the dictionary, and this
             // method never throws for them. Callers must check for each key themselves.
-            if( response != null && response.Tags.Any() )
+            if( response != null && response.Tags?.Any() == true )
             {
                 foreach( var tag in response.Tags )
                 {
@@ -146,7 +146,10 @@ namespace Talmevel.Aws
             }
             else
             {
-                credentials = new StoredProfileAWSCredentials();
+                // The SDK's stored profile, as the removed StoredProfileAWSCredentials read it.
+                var profileName = string.IsNullOrEmpty(AWSConfigs.AWSProfileName) ? "default" : AWSConfigs.AWSProfileName;
+                credentials = new Amazon.Runtime.CredentialManagement.CredentialProfileStoreChain(AWSConfigs.AWSProfilesLocation).TryGetAWSCredentials(profileName, out var stored)
+                    ? stored : throw new AmazonClientException("No stored AWS credential profile named " + profileName + ".");
             }
 
             return credentials;
@@ -213,13 +216,13 @@ namespace Talmevel.Aws
                 r = await s3Client.ListObjectsV2Async(request, token).ConfigureAwait(false);
                 // Keys that differ only in case collapse into a single entry here, so Count can be
                 // lower than the number of objects listed.
-                result.AddRange(r.S3Objects);
+                result.AddRange(r.S3Objects ?? new List<Amazon.S3.Model.S3Object>());
                 // Each listing page is capped by the service, so pages are requested until
                 // IsTruncated is false. Each request passes on the token from the previous
                 // response. The first request sends a null token, which starts from the beginning
                 // of the prefix.
                 continuationToken = r.NextContinuationToken;
-            } while( r.IsTruncated );
+            } while( r.IsTruncated == true );
 
             return result;
         }
@@ -249,7 +252,7 @@ namespace Talmevel.Aws
         /// <summary>
         /// Lazy implementation to determine if we are running in Talmevel Cloud
         /// </summary>
-        private static Lazy<bool> LazyIsTalmevelCloudInstance { get; } = new Lazy<bool>(() => Shared.ComputeEnvironment.InstanceMetadata.ComputeEnvironmentType == Shared.ComputeEnvironmentType.Cloud);
+        private static Lazy<bool> LazyIsTalmevelCloudInstance { get; } = new Lazy<bool>(() => Cloud.Common.ComputeEnvironment.InstanceMetadata.ComputeEnvironmentType == Cloud.Common.ComputeEnvironmentType.Aws);
     }
 
     /// <summary>
@@ -373,7 +376,7 @@ namespace Talmevel.Aws
         /// <param name="s3Object">The S3 object</param>
         public void Add(Amazon.S3.Model.S3Object s3Object)
         {
-            var objectName = this.ConvertToObjectName(s3Object.Key, s3Object.Size);
+            var objectName = this.ConvertToObjectName(s3Object.Key, s3Object.Size ?? 0);
             var directoryPart = objectName.DirectoryName;
             // The directory segment is recorded before the object is inserted, so that later keys
             // in the same directory can reuse it in ConvertToObjectName.

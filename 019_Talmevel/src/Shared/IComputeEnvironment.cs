@@ -1,6 +1,6 @@
 #pragma warning disable 1591 // warnings for missing doc comments.
 
-namespace Talmevel.Shared
+namespace Talmevel.Cloud.Common
 {
     /// <summary>
     /// Shows where InstanceMetadata came from: configured settings or the AWS metadata service.

@@ -2,20 +2,27 @@ using System;
 
 using Talmevel.Log.Application;
 
-namespace Talmevel.Cloud.Common
+namespace Talmevel.Cloud.Common.ComputeEnvironment
 {
     /// <summary>
     /// Static class that provides access to resources describing the compute
     /// environment in which the current code is executing.  Note that this is
     /// a singleton object with no tenant information.  A new compute environment
     /// abstraction may be required for environments that do not fit this model.
+    /// Callers read it as ComputeEnvironment.InstanceMetadata.Region (or import this namespace and read InstanceMetadata.Region).
     /// </summary>
-    public static class ComputeEnvironment
+    public static class InstanceMetadata
     {
         /// <summary>
         /// Settable only for ease of testing.
         /// </summary>
-        public static InstanceMetadata TestInstanceMetadata { get; set; }
+        public static Common.InstanceMetadata TestInstanceMetadata { get; set; }
+
+        public static ComputeEnvironmentType ComputeEnvironmentType => Current.ComputeEnvironmentType;
+        public static string Region => Current.Region;
+        public static string InstanceID => Current.InstanceID;
+        public static string Environment => Current.Environment;
+        public static string Role => Current.Role;
 
         /// <summary>
         /// Built only on first use, so off-cloud code that never reads instance metadata never
@@ -34,11 +41,11 @@ namespace Talmevel.Cloud.Common
         /// <summary>
         /// Get the instance metadata for the current machine.
         /// </summary>
-        public static InstanceMetadata InstanceMetadata
+        public static Common.InstanceMetadata Current
         {
             get
             {
-                InstanceMetadata ret = null;
+                Common.InstanceMetadata ret = null;
                 // A test override wins over every real environment, including hosted machines.
                 if (TestInstanceMetadata != null)
                 {

@@ -6,7 +6,7 @@ namespace Talmevel.Cloud.Common
     /// Values load from the legacy app config section named here; the defaults below apply when a
     /// setting is absent.
     /// </summary>
-    [LegacyXml.FromAppConfig("Talmevel.Shared.Settings")]
+    [Talmevel.Settings.LegacyXml.FromAppConfig("Talmevel.Shared.Settings")]
     public class Settings : SettingsProvider<Settings>
     {
         public bool IsTalmevelHosted { get; protected internal set; }
@@ -19,5 +19,10 @@ namespace Talmevel.Cloud.Common
         public string FallbackAmazonRegionEndpoint { get; protected internal set; } = "us-east-1";
 
         public string FallbackTalmevelEnvironment { get; protected internal set; } = "deployed";
+
+        /// <summary>
+        /// Where the instance metadata service answers: the link-local address on an EC2 instance.
+        /// </summary>
+        public string InstanceMetadataEndpoint { get; protected internal set; } = "http://169.254.169.254";
     }
 }

@@ -6,6 +6,7 @@ using System.Net;
 using Amazon.Runtime;
 
 using Talmevel.Common;
+using Talmevel.Aws;
 using Talmevel.Log.Application;
 
 namespace Talmevel.Cloud.Common.Aws
@@ -13,10 +14,10 @@ namespace Talmevel.Cloud.Common.Aws
     public class AwsComputeEnvironment : IComputeEnvironment
     {
         /// <summary>
-        /// Link-local address of the instance metadata service, reachable only from inside an
+        /// The instance metadata service (Settings.InstanceMetadataEndpoint), reachable only from inside an
         /// instance.
         /// </summary>
-        const string InstanceMetadataRequestBaseUrl = "http://169.254.169.254/latest/meta-data";
+        static string InstanceMetadataRequestBaseUrl => Settings.Default.InstanceMetadataEndpoint + "/latest/meta-data";
 
         private InstanceMetadata instanceMetadata;
 

@@ -4,6 +4,7 @@ using Amazon;
 using Amazon.DynamoDBv2;
 using Amazon.Runtime;
 
+using Talmevel.Aws;
 using Talmevel.Log.Application;
 
 

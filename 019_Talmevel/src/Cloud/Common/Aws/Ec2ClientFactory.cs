@@ -2,6 +2,7 @@ using Amazon;
 using Amazon.EC2;
 using Amazon.Runtime;
 using Talmevel.Common;
+using Talmevel.Aws;
 using Talmevel.Log.Application;
 using System;
 
@@ -26,7 +27,7 @@ namespace Talmevel.Cloud.Common.Aws
             }
             catch(Exception ex)
             {
-                ApplicationLogger.LogSafe(EventDefinition.EcsClientFactory_Create_Failed, credentials?.ToString(), ex);
+                ApplicationLogger.LogSafe(EventDefinition.Ec2ClientFactory_Create_Failed, credentials?.ToString(), ex);
                 throw;
             }
         }

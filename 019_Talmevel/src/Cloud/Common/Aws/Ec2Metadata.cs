@@ -9,7 +9,7 @@ namespace Talmevel.Cloud.Common.Aws
         /// <summary>
         /// Uses a fixed older metadata API path, unlike the compute environment.
         /// </summary>
-        public const string MetadataFormatUrl = "http://169.254.169.254/2008-09-01/meta-data/{0}";
+        public static string MetadataFormatUrl => Settings.Default.InstanceMetadataEndpoint + "/2008-09-01/meta-data/{0}";
         public const string DnsNameKey = "public-hostname";
 
         private static object regionEndpointLock = new object();

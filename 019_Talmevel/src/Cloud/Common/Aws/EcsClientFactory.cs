@@ -5,6 +5,7 @@ using Amazon.ECS;
 using Amazon.Runtime;
 
 using Talmevel.Common;
+using Talmevel.Aws;
 using Talmevel.Log.Application;
 
 namespace Talmevel.Cloud.Common.Aws
