@@ -140,7 +140,7 @@ namespace Talmevel.Aws
             AWSCredentials credentials;
             // Hosted machines use the instance profile role. Other machines use a locally stored
             // credentials profile.
-            if( Settings.SettingsProvider<Cloud.Common.Settings>.Default.IsTalmevelHosted )
+            if( Talmevel.Settings.SettingsProvider<Cloud.Common.Settings>.Default.IsTalmevelHosted )
             {
                 credentials = new InstanceProfileAWSCredentials();
             }
