@@ -12,9 +12,9 @@ namespace Talmevel.Log.Operation
     public static class OperationLogBuilderExtensions
     {
         [SuppressMessage("Microsoft.Naming", "CA1720:IdentifiersShouldNotContainTypeNames", MessageId = "long", Justification = "It's not actually a long")]
-        public static OperationLogBuilder BeginOperation(this IOperationLogClient client, OperationType operation, Guid? streamPublicId, double? targetDuration, int? targetBitrate)
+        public static OperationLogBuilder BeginOperation(this IOperationLogClient client, OperationType operation, Guid? publicId, double? expectedDurationSeconds, int? targetBitrate = null)
         {
-            return OperationLogBuilder.BeginOperation(client, operation, streamPublicId, targetDuration, targetBitrate);
+            return OperationLogBuilder.BeginOperation(client, operation, publicId, expectedDurationSeconds, targetBitrate);
         }
 
         public static OperationLogBuilder BeginOperation(this IOperationLogClient client, OperationType operation, string objectKey, long? sizeInBytes, PreferredContentStoreType contentStoreType)

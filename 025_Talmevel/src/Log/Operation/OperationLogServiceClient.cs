@@ -94,7 +94,7 @@ namespace Talmevel.Log.Operation
             {
                 ApplicationLogger.LogSafe(EventDefinition.OperationLogServiceClient_SendFailed,
                     operationRecord.OperationType, (int)response.StatusCode, response.ErrorMessage,
-                    exception: null);
+                    ex: null);
             }
         }
     }
