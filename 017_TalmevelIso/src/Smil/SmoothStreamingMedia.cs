@@ -75,7 +75,7 @@ namespace Talmevel.Iso.Smil
 
         public static SmoothStreamingMedia LoadFromFile(string localPath)
         {
-            using (FileStream fileStream = Talmevel.Shared.Win32.FileOpen(localPath, FileMode.Open, FileAccess.Read, FileShare.Read, Talmevel.Shared.Win32.API.EFileAttributes.Archive))
+            using (FileStream fileStream = Talmevel.Common.Win32.FileOpen(localPath, FileMode.Open, FileAccess.Read, FileShare.Read, Talmevel.Common.Win32.API.EFileAttributes.Archive))
             {
                 return LoadFromStream(fileStream);
             }
@@ -88,7 +88,7 @@ namespace Talmevel.Iso.Smil
 
         public void SaveToFile(string localPath)
         {
-            using (FileStream fileStream = Talmevel.Shared.Win32.FileOpen(localPath, FileMode.Create, FileAccess.Write, FileShare.None, Talmevel.Shared.Win32.API.EFileAttributes.Archive))
+            using (FileStream fileStream = Talmevel.Common.Win32.FileOpen(localPath, FileMode.Create, FileAccess.Write, FileShare.None, Talmevel.Common.Win32.API.EFileAttributes.Archive))
             {
                 SaveToStream(fileStream);
             }
