@@ -7,7 +7,7 @@ using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using Talmevel.Cloud.Common;
 using Talmevel.Common;
-using Talmevel.Log.Application;
+using Talmevel.Shared.Logging;
 using Talmevel.Shared;
 using SharedLoggingProviders;
 
@@ -654,6 +654,14 @@ namespace Talmevel.LoggerLib
         }
 
         /// <summary>
+        /// Logs warning.
+        /// </summary>
+        public static void Warning(string message, params object[] formatArgs)
+        {
+            Logger.Log(null, null, string.Format(message, formatArgs), Severity.Warning);
+        }
+
+        /// <summary>
         /// Logs an error message along with passed in Exception.
         /// </summary>
         public static void Error(Exception exception, string message, params object[] formatArgs)
@@ -677,6 +685,7 @@ namespace Talmevel.LoggerLib
                     return TraceEventType.Error;
                 // Notset is mapped to Verbose. NativeLogger.Verbose relies on this mapping.
                 case Severity.Notset:
+                case Severity.Verbose:
                     return TraceEventType.Verbose;
                 default:
                     throw new ArgumentException();
@@ -684,7 +693,8 @@ namespace Talmevel.LoggerLib
         }
 
         /// <summary>
-        /// Only Metric and Talmevel are mapped. Any other category throws and the entry is dropped.
+        /// Metric keeps its own category; Default (what definitions get when they name none) and Talmevel are
+        /// written as Talmevel.
         /// </summary>
         private static string ConvertCategory(Category category)
         {
@@ -692,6 +702,7 @@ namespace Talmevel.LoggerLib
             {
                 case Category.Metric:
                     return "Metric";
+                case Category.Default:
                 case Category.Talmevel:
                     return "Talmevel";
                 default:

@@ -5,6 +5,8 @@ using Talmevel.Shared;
 
 namespace Talmevel.LoggerLib
 {
+    using Settings = Talmevel.Shared.Settings;
+
     /// <summary>
     /// Wrapper for Talmevel Log Application Logger for our (Recorder) own logging needs.
     /// Turn of and on in config file

@@ -5,6 +5,8 @@ using Talmevel.Shared;
 
 namespace Talmevel.LoggerLib
 {
+    using Settings = Talmevel.Shared.Settings;
+
     /// <summary>
     /// Use for recording performance metrics
     /// Resulting entries can be seen in Performance Monitor under our custom "Talmevel Counters" category (if the user has admin rights and has been running for a while after UsePerformanceCounters was set to true)

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Talmevel.Storage.ContentStore.Common;
 
 namespace Talmevel.Shared
 {

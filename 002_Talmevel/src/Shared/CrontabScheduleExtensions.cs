@@ -20,25 +20,25 @@ namespace Talmevel.Shared
         {
             switch (period)
             { 
-                case Period.Quarterly:
+                case Period.Quarter:
                     return CrontabSchedule.Parse(GetQuarterly(start));
-                case Period.Weekly:
+                case Period.Week:
                     return CrontabSchedule.Parse(GetWeekly(start));
-                case Period.Biweekly:
+                case Period.Bimonthly:
                     return CrontabSchedule.Parse(GetBiWeekly(start));
-                case Period.Daily:
+                case Period.Day:
                     return CrontabSchedule.Parse(GetDaily(start));
-                case Period.Monthly:
+                case Period.Month:
                     return CrontabSchedule.Parse(GetMonthly(start));
-                case Period.Semiannually:
+                case Period.Year:
                     return CrontabSchedule.Parse(GetSemiAnnually(start));
-                case Period.Seconds:
+                case Period.Second:
                     // Six-field expression, so seconds parsing must be switched on; all other
                     // periods use the five-field form.
                     return CrontabSchedule.Parse("* * * * * *", new CrontabSchedule.ParseOptions { IncludingSeconds = true });
-                case Period.Minutes:
+                case Period.Minute:
                     return CrontabSchedule.Parse("* * * * *");
-                case Period.Hours:
+                case Period.Hour:
                     return CrontabSchedule.Parse("0 * * * *");
                 default:
                     throw new ArgumentOutOfRangeException("period", period, "Must be an actual enum value.");
@@ -57,48 +57,48 @@ namespace Talmevel.Shared
 
             if (schedule.GetNextOccurrences(reference, reference.AddSeconds(60)).Count() >= 59)
             {
-                return Period.Seconds;
+                return Period.Second;
             }
 
             if (schedule.GetNextOccurrences(reference, reference.AddMinutes(60)).Count() >= 59)
             {
-                return Period.Minutes;
+                return Period.Minute;
             }
 
             if (schedule.GetNextOccurrences(reference, reference.AddHours(24)).Count() >= 23)
             {
-                return Period.Hours;
+                return Period.Hour;
             }
 
             if (schedule.GetNextOccurrences(reference, reference.AddDays(30)).Count() >= 29)
             {
-                return Period.Daily;
+                return Period.Day;
             }
 
-            // The same one-year window is reused for the rest: 51 hits means weekly, 23 biweekly,
-            // 11 monthly, 3 quarterly, anything fewer semiannual.
+            // The same one-year window is reused for the rest: 51 hits means weekly, 23 twice a
+            // month (Bimonthly), 11 monthly, 3 quarterly, anything fewer yearly.
             if (schedule.GetNextOccurrences(reference, reference.AddDays(366)).Count() >= 51)
             {
-                return Period.Weekly;
+                return Period.Week;
             }
 
 
             if (schedule.GetNextOccurrences(reference, reference.AddDays(366)).Count() >= 23)
             {
-                return Period.Biweekly;
+                return Period.Bimonthly;
             }
 
             if (schedule.GetNextOccurrences(reference, reference.AddDays(366)).Count() >= 11)
             {
-                return Period.Monthly;
+                return Period.Month;
             }
 
             if (schedule.GetNextOccurrences(reference, reference.AddDays(366)).Count() >= 3)
             {
-                return Period.Quarterly;
+                return Period.Quarter;
             }
 
-            return Period.Semiannually;
+            return Period.Year;
         }
 
         private static string GetNextMonth(int month, int offset)

@@ -16,7 +16,7 @@ namespace Talmevel.Shared
 
     public static class MachineTranscriptionLanguageExtension
     {
-        public static string ToCode(this MachineTranscriptionLangauge value)
+        public static string ToCode(this MachineTranscriptionLanguage value)
         {
             // Reads the attribute from the enum member's field by name; a value with no named
             // member (e.g. a cast integer) yields no field, so the lookup fails.

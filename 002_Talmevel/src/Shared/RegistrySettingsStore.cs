@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using Talmevel.Core.Configuration;
 using System;
 using System.Collections.Specialized;
 using System.Configuration;
@@ -79,7 +78,7 @@ namespace Talmevel.Shared
         private object GetSetting(SettingsProperty setting)
         {
             // First try the default hive, which for x64 is the 64 bit one.
-            var value = RegistryHelper.GetSetting<object>(Registry.LocalMachine, ApplicationName, setting.Name);
+            var value = RegistryHelper.GetSetting<object>(Microsoft.Win32.Registry.LocalMachine, ApplicationName, setting.Name);
 
             // If we have a duplicate view though, look in the 32 bit hive too.
             if (value == null && View == RegistrySettingsView.Duplicate)

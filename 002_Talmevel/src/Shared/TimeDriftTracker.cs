@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using Talmevel.Common.SafeTimer;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Log.Application;
 
 namespace Talmevel.Shared

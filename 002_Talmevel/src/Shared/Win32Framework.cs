@@ -7,6 +7,7 @@ using System.Diagnostics;
 using Talmevel.Common;
 using System.Linq;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Log.Application;
 
 namespace Talmevel.Shared

@@ -4,6 +4,7 @@
 global using AsyncHelper = Talmevel.Shared.AsyncHelper;
 global using ChkArg = Talmevel.Common.ChkArg;
 global using ChkExpect = Talmevel.Common.ChkExpect;
+global using LanguageHelpers = Talmevel.Common.Helpers.LanguageHelpers;
 global using SafeDisposable = Talmevel.Common.SafeDisposable;
 global using SafeTimer = Talmevel.Common.SafeTimer.SafeTimer;
 global using ScratchSpace = Talmevel.Storage.Scratch.ScratchSpace;

@@ -2,11 +2,13 @@ using System;
 using System.Diagnostics;
 using System.Text;
 using Talmevel.Common.Helpers;
-using Win32Framework;
+using static Talmevel.Shared.Win32Framework;
+using ComputeEnvironment = Talmevel.Cloud.Common.ComputeEnvironment;
 using System.Threading;
 using Talmevel.Log.Application;
 using System.Collections.Generic;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Shared.AWS
 {

@@ -137,7 +137,7 @@ namespace Talmevel.Shared.AWS
                     {
                         if (inferred == null)
                         {
-                            inferred = InferredInstanceMetadataFactory.InferFromAWSEndpoint(Shared.AWS.Settings.Default.IsTalmevelHosted);
+                            inferred = InferredInstanceMetadataFactory.InferFromAWSEndpoint(Shared.Settings.Default.IsTalmevelHosted);
                         }
                     }
                 }

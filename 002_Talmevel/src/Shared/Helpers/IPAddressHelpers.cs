@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Web;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Shared.Helpers
 {

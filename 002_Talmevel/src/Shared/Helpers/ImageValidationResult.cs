@@ -1,6 +1,3 @@
-using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Microsoft.Practices.EnterpriseLibrary.Logging.Formatters;
-using Talmevel.Log.Application.Applications.Web;
 using System.Security.Cryptography;
 
 namespace Talmevel.Shared.Helpers

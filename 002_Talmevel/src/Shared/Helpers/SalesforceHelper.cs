@@ -1,5 +1,6 @@
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using System;
 using System.Reflection;
 using System.Threading;

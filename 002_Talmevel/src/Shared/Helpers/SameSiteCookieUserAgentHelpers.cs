@@ -22,7 +22,7 @@ namespace Talmevel.Shared.Helpers
         /// </summary>
         /// <param name="userAgentString">The User-Agent header string.</param>
         /// <returns>True if the user agent is known to not be compatible with the new SameSite cookie syntax.</returns>
-        public static bool DisallowsSameSiteNone(string userAgentString)
+        public static bool DisallowsSameSiteNone(this string userAgentString)
         {
             bool disallowsSameSiteNone = false;
 

@@ -174,7 +174,7 @@ namespace Talmevel.Shared.Helpers
             var firstDotPosition = rawVersion.IndexOf('.');
             var helpVersion = rawVersion.Substring(0, firstDotPosition);
 
-            if (majorArea == MajorSupportArea.unknown)
+            if (majorArea == MajorSupportArea.None)
             {
                 return string.Format(
                     "{0}/{1}",
@@ -182,7 +182,7 @@ namespace Talmevel.Shared.Helpers
                     helpVersion
                     );
             }
-            else if (minorArea == MinorSupportArea.unknown)
+            else if (minorArea == MinorSupportArea.None)
             {
                 return string.Format(
                     "{0}/{1}/{2}",
@@ -974,7 +974,7 @@ namespace Talmevel.Shared.Helpers
             }
             else
             {
-                cookie.SameSite = SameSiteMode.Unspecified;
+                cookie.SameSite = (SameSiteMode)(-1); // Unspecified: the attribute is left out
             }
             return cookie;
         }

@@ -516,4 +516,24 @@ namespace Talmevel.Shared.Logging
       return string.Format(this.Message, item1, item2, item3, item4, item5, item6, item7, item8, item9, item10);
     }
   }
+  /// <summary>
+  /// Defines a logging event with eleven items, the largest form Logger.LogSafe takes.
+  /// </summary>
+  public class EventDefinition<TItem1, TItem2, TItem3, TItem4, TItem5, TItem6, TItem7, TItem8, TItem9, TItem10, TItem11>
+      : Talmevel.LoggerLib.EventDefinition
+  {
+    internal EventDefinition(int id, string message, Talmevel.LoggerLib.Severity sev)
+        : base(id, message, sev, Talmevel.LoggerLib.Category.Default)
+    {
+    }
+    internal EventDefinition(int id, string message, Talmevel.LoggerLib.Severity sev, Talmevel.LoggerLib.Category category)
+        : base(id, message, sev, category)
+    {
+    }
+
+    public string GetFormattedMessage(TItem1 item1, TItem2 item2, TItem3 item3, TItem4 item4, TItem5 item5, TItem6 item6, TItem7 item7, TItem8 item8, TItem9 item9, TItem10 item10, TItem11 item11)
+    {
+      return string.Format(this.Message, item1, item2, item3, item4, item5, item6, item7, item8, item9, item10, item11);
+    }
+  }
 }

@@ -2,6 +2,7 @@ using System.Net;
 
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Shared.Security
 {

@@ -1,7 +1,6 @@
 namespace Talmevel.Shared.Utilities
 {
     using Talmevel.LoggerLib;
-    using Talmevel.Shared.Configuration;
     using Talmevel.Shared.Logging;
     using System;
 

@@ -47,6 +47,27 @@ namespace Talmevel.Common.Helpers
         }
 
         /// <summary>
+        /// Releases the Marshaled COM Object with correct exception handling
+        /// </summary>
+        public static void SafeReleaseComObject<T>(T o) where T : class
+        {
+            if (o != null)
+            {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(o);
+                GC.SuppressFinalize(o);
+            }
+        }
+
+        /// <summary>
+        /// Releases the Marshaled COM Object with correct exception handling
+        /// </summary>
+        public static void SafeReleaseComObject<T>(ref T o) where T : class
+        {
+            SafeReleaseComObject(o);
+            o = null;
+        }
+
+        /// <summary>
         /// Wraps a single object in an IEnumerable context.
         /// </summary>
         /// <typeparam name="T"></typeparam>

@@ -1,5 +1,3 @@
-using Talmevel.Shared.ObjectModel.V1.Installations;
-using Talmevel.Shared.ObjectModel.V1.Security;
 using Talmevel.Shared.ObjectModel.V1.Sessions;
 using Talmevel.Shared.ObjectModel.V1.Validation;
 using Talmevel.Shared.ObjectModel.V1.Volatile;

@@ -37,8 +37,19 @@ namespace Talmevel.Shared.ObjectModel.V1
         /// </summary>
         static TalmevelObjects()
         {
+            // Under Mono the types that derive from WPF's cannot be loaded (WPF is absent there); the rest still are.
+            Type[] assemblyTypes;
+            try
+            {
+                assemblyTypes = Assembly.GetExecutingAssembly().GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                assemblyTypes = e.Types.Where(type => type != null).ToArray();
+            }
+
             // Collection of Talmevel object parameters.
-            var talmevelObjects = (from a in (from type in Assembly.GetExecutingAssembly().GetTypes()
+            var talmevelObjects = (from a in (from type in assemblyTypes
                                              select new { type, talmevelObjectAttribute = type.GetCustomAttributes(typeof(TalmevelObjectAttribute), true).Cast<TalmevelObjectAttribute>().FirstOrDefault() })
                                   where a.talmevelObjectAttribute != null
                                   select new

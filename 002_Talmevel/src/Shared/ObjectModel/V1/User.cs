@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Talmevel.Shared.ObjectModel.V1.Serialization;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Events;
 using Talmevel.Shared.ObjectModel.V1.Validation;
 using Talmevel.Shared.ObjectModel.V1.Volatile;

@@ -175,6 +175,12 @@ namespace Talmevel.Shared.ObjectModel.V1
         Transcript,
 
         /// <summary>
+        /// A thumbnail event of a media stream. 26 is the value left free between Transcript and Url.
+        /// </summary>
+        [EnumMember]
+        Thumbnail = 26,
+
+        /// <summary>
         /// An object that represents the Talmevel Object Urlatory
         /// </summary>
         [EnumMember]

@@ -1,7 +1,5 @@
 using Talmevel.Shared.ObjectModel.V1;
 using Talmevel.Shared.ObjectModel.V1.Projects;
-using Talmevel.Shared.ObjectModel.V1.Installations.Sites;
-using Talmevel.Shared.ObjectModel.V1.Security;
 using Talmevel.Shared.ObjectModel.V1.Sessions;
 using Talmevel.Shared.ObjectModel.V1.Validation;
 using Talmevel.Shared.ObjectModel.V1.Volatile;
@@ -86,7 +84,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Folders
         /// <summary>
         /// The site where sessions in this folder are hosted.
         /// </summary>
-        [Volatile(PropertyNames.Site, RelatedPropertyName = Installations.Sites.Site.PropertyNames.Folders)]
+        [Volatile(PropertyNames.Site, RelatedPropertyName = Site.PropertyNames.Folders)]
         public Site Site
         {
             get { return Get<Site>(PropertyNames.Site); }

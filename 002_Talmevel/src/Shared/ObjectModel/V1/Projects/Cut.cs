@@ -1,4 +1,3 @@
-using Talmevel.Shared.Extensions;
 using Talmevel.Shared.ObjectModel.V1.TimedObjects;
 using Talmevel.Shared.ObjectModel.V1.Validation;
 using Talmevel.Shared.ObjectModel.V1.Volatile;
@@ -17,8 +16,19 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects
     {
         public static class PropertyNames
         {
+            public const string CreatorInformation = "Cut_CreatorInformation";
             public const string Project = "Cut_Project";
             public const string Target = "Cut_Target";
+        }
+
+        /// <summary>
+        /// Who made the cut and when; a cut taken from a session pause carries the pause's.
+        /// </summary>
+        [Volatile(PropertyNames.CreatorInformation)]
+        public CreatorInformation CreatorInformation
+        {
+            get { return Get<CreatorInformation>(PropertyNames.CreatorInformation); }
+            set { Set(PropertyNames.CreatorInformation, value); }
         }
 
         /// <summary>

@@ -24,6 +24,16 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions
         }
 
         /// <summary>
+        /// Who paused the recording and when.
+        /// </summary>
+        [Volatile(PropertyNames.CreatorInformation)]
+        public CreatorInformation CreatorInformation
+        {
+            get { return Get<CreatorInformation>(PropertyNames.CreatorInformation); }
+            set { Set(PropertyNames.CreatorInformation, value); }
+        }
+
+        /// <summary>
         /// Validates the pause.
         /// </summary>
         /// <param name="validationHelper">The validation helper for the given validate action</param>
@@ -46,6 +56,11 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions
             /// A const to access the 'Session' property.
             /// </summary>
             public const string Session = "Pause_Session";
+
+            /// <summary>
+            /// A const to access the 'CreatorInformation' property.
+            /// </summary>
+            public const string CreatorInformation = "Pause_CreatorInformation";
         }
     }
 }

@@ -3,9 +3,12 @@ namespace Talmevel.Shared.ObjectModel.V1.TimedObjects
     using System;
     using System.Runtime.Serialization;
 
+    using Talmevel.Shared.ObjectModel.V1.Volatile;
+
     /// <summary>
     /// Base class for objects that have a relative time as the reference time.
     /// </summary>
+    [Serializable]
     [DataContract(IsReference = true)]
     public abstract class RelativelyTimedObject : TimedObject
     {
@@ -25,7 +28,20 @@ namespace Talmevel.Shared.ObjectModel.V1.TimedObjects
         /// <summary>
         /// Gets or sets the relative start time for this object.
         /// </summary>
-        [DataMember]
-        public TimeSpan RelativeStart { get; set; }
+        [Volatile(PropertyNames.RelativeStart)]
+        public TimeSpan RelativeStart
+        {
+            get { return Get<TimeSpan>(PropertyNames.RelativeStart); }
+            set { Set(PropertyNames.RelativeStart, value); }
+        }
+
+        /// <summary>
+        /// Constants that represent property names that are used to access individual properties of the
+        /// underlying property collection
+        /// </summary>
+        public new static class PropertyNames
+        {
+            public const string RelativeStart = "RelativelyTimedObject_RelativeStart";
+        }
     }
 }

@@ -118,7 +118,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Validation
         /// <param name="min"/>
         /// <param name="max"/>
         /// <param name="required"/>
-        public void Number<T>(string propertyName, T? min, T? max, bool required)
+        public void Number<T>(string propertyName, T? min, T? max = null, bool required = false)
             where T : struct, IComparable<T>
         {
             T value;

@@ -1,5 +1,4 @@
 using System;
-using Talmevel.Shared.ObjectModel.V1.Serialization;
 
 namespace Talmevel.Shared.ObjectModel.V1.Volatile
 {

@@ -10,6 +10,7 @@ using System.Runtime.Serialization;
 
 namespace Talmevel.Shared.ObjectModel.V1.Volatile
 {
+    [Serializable]
     [DataContract]
     public class VolatileCollection<T> : IVolatileCollection<T> where T : TalmevelObject
     {

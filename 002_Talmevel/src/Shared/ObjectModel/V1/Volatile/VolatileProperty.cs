@@ -16,6 +16,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Volatile
     ///     A wrapper for scalar properties with lazy getters and pre and post change events.
     /// </summary>
     /// <typeparam name="T"> Anything! </typeparam>
+    [Serializable]
     [DataContract]
     public class VolatileProperty<T> : IVolatileProperty<T>
     {

@@ -214,7 +214,9 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
                                 streamEvent.RelativeStart,
                                 streamEvent.RelativeStart + streamEvent.Duration,
                                 streamReference.Offset,
-                                streamReference.Offset + timelineElement.Length))
+                                streamReference.Offset + timelineElement.Length,
+                                true,
+                                false))
                             .Select(streamEvent => new
                             {
                                 streamEvent,

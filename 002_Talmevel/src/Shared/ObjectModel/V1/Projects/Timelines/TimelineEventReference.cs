@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Events;
-using Talmevel.Shared.Extensions;
 
 namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
 {

@@ -36,7 +36,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Events
         /// <summary>
         /// The transcript to which this caption belongs
         /// </summary>
-        [Volatile(PropertyNames.Transcript, RelatedPropertyName=Presentation.Transcript.PropertyNames.Captions)]
+        [Volatile(PropertyNames.Transcript, RelatedPropertyName=Transcript.PropertyNames.Captions)]
         public Transcript Transcript
         {
             get { return this.Get<Transcript>(PropertyNames.Transcript); }

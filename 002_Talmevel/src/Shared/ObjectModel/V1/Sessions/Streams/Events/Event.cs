@@ -90,7 +90,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Events
                     // rather than events.
                     if (this is Caption)
                     {
-                        eventCollection = ((Caption)this).Transcript.Captions;
+                        eventCollection = (IList)((Caption)this).Transcript.Captions;
                     }
                     else
                     {

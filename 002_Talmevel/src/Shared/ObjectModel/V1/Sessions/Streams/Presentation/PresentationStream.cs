@@ -1,5 +1,4 @@
 using Talmevel.Shared.ObjectModel.V1;
-using Talmevel.Shared.ObjectModel.V1.Installations.Sites;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Events;
 using Talmevel.Shared.ObjectModel.V1.Validation;

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Talmevel.Common.Media.ObjectModel;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams;
+using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Events;
+using Talmevel.Shared.ObjectModel.V1.Volatile;
 
 namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
 {
@@ -13,6 +15,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
     /// </summary>
     [Serializable]
     [DataContract(IsReference = true)]
+    [TalmevelObject(TalmevelObjectType.MediaStream)]
     public class MediaStream : Stream
     {
         /// <summary>
@@ -68,6 +71,25 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
         /// </summary>
         [DataMember]
         public bool LowerBitratePurged { get; set; }
+
+        /// <summary>
+        /// The thumbnails taken from this stream.
+        /// </summary>
+        [Volatile(PropertyNames.Thumbnails, RelatedPropertyName = Event.PropertyNames.Stream)]
+        public IList<Thumbnail> Thumbnails
+        {
+            get { return Get<IList<Thumbnail>>(PropertyNames.Thumbnails); }
+            set { Set(PropertyNames.Thumbnails, value); }
+        }
+
+        /// <summary>
+        /// Constants that represent property names that are used to access individual properties of the
+        /// underlying property collection
+        /// </summary>
+        public new static class PropertyNames
+        {
+            public const string Thumbnails = "MediaStream_Thumbnails";
+        }
 
         /// <summary>
         /// This overrides the duration value in the media stream if the end value is less than the start value

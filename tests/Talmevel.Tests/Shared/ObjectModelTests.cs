@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Talmevel.Shared;
+using Talmevel.Shared.ObjectModel.V1;
+using Talmevel.Shared.ObjectModel.V1.Folders;
+using Talmevel.Shared.ObjectModel.V1.Projects;
+using Talmevel.Shared.ObjectModel.V1.Sessions;
+using Talmevel.Shared.ObjectModel.V1.Sessions.Streams;
+using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
+using Talmevel.Shared.ObjectModel.V1.Validation;
+using Talmevel.Shared.ObjectModel.V1.Volatile;
+using Xunit;
+
+namespace Talmevel.Tests.Shared
+{
+    public class ObjectModelTests
+    {
+        private static readonly DateTime Start = new DateTime(2020, 1, 6, 10, 0, 0, DateTimeKind.Utc);
+
+        private static MediaStream AddStream(Session session, StreamType type, int startSeconds, int seconds)
+        {
+            var stream = new MediaStream
+            {
+                StreamType = type,
+                AbsoluteStart = Start.AddSeconds(startSeconds),
+                Duration = TimeSpan.FromSeconds(seconds),
+                Session = session,
+                MediaFiles = new List<MediaFile> { new MediaFile { Location = Guid.NewGuid() + ".mp4" } },
+            };
+            session.MediaStreams.Add(stream);
+            return stream;
+        }
+
+        [Fact]
+        public void Session_TracksChanges_Validates_AndRoundTripsWithKnownTypes()
+        {
+            var session = new Session { Name = "Week 1", Folder = new Folder { Name = "Lectures" } };
+            AddStream(session, StreamType.Primary, 0, 1800);
+            AddStream(session, StreamType.Secondary, 300, 2400);
+
+            Assert.Equal(Start, session.AbsoluteStart);
+            Assert.Equal(TimeSpan.FromMinutes(45), session.Duration);
+
+            var changed = new List<string>();
+            session.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            session.Name = "Week 2";
+            var name = (IVolatileProperty)session.Properties[Session.PropertyNames.Name];
+            Assert.True(session.Changed);
+            Assert.Equal("Week 1", name.OriginalValue);
+            Assert.Equal(new[] { Session.PropertyNames.Name }, changed);
+
+            Assert.Empty(session.Validate());
+            session.Name = " ";
+            var error = Assert.Single(session.Validate());
+            Assert.Equal(Session.PropertyNames.Name, error.PropertyName);
+            Assert.Equal(ValidationErrorType.NotSet, error.ErrorType);
+            session.Name = "Week 2";
+
+            var knownTypes = TalmevelObjects.GetKnownTypes(null).ToArray();
+            var copy = TalmevelSerializer.Deserialize<Session>(TalmevelSerializer.XSerialize(session, knownTypes), knownTypes);
+            Assert.Equal(session.Id, copy.Id);
+            Assert.Equal("Week 2", copy.Name);
+            Assert.Equal("Lectures", copy.Folder.Name);
+            Assert.Equal(2, copy.MediaStreams.Count);
+            Assert.Same(copy, copy.MediaStreams[1].Session);
+            Assert.Equal(session.MediaStreams[0].MediaFiles[0].Location, copy.MediaStreams[0].MediaFiles[0].Location);
+            Assert.Equal(TimeSpan.FromMinutes(45), copy.Duration);
+            Assert.Empty(copy.Validate());
+        }
+
+        [Fact]
+        public void ProjectTimeline_AppliesCutsAndSplicedReferences()
+        {
+            var folder = new Folder { Name = "Lectures" };
+            var session = new Session { Name = "Main", Folder = folder };
+            var main = AddStream(session, StreamType.Primary, 0, 60);
+            var insertSession = new Session { Name = "Intro", Folder = folder };
+            var insert = AddStream(insertSession, StreamType.Primary, 0, 20);
+
+            var project = new Project { Name = "Edit", Folder = folder, Session = session };
+            project.Cuts.Add(new Cut { Project = project, Target = main, RelativeStart = TimeSpan.FromSeconds(10), Duration = TimeSpan.FromSeconds(5) });
+            project.ProjectReferences.Add(new ProjectReference
+            {
+                Project = project,
+                Reference = new Project { Name = "Intro", Folder = folder, Session = insertSession },
+                ReferenceType = ProjectReferenceType.Splice,
+                RelativeStart = TimeSpan.FromSeconds(30),
+            });
+
+            var segments = project.GetTimeline().TimelineElements
+                .Select(element => Tuple.Create(element.Streams.Single().Stream, element.Streams.Single().Offset.TotalSeconds, element.Length.TotalSeconds))
+                .ToArray();
+
+            Assert.Equal(new[]
+            {
+                Tuple.Create((Stream)main, 0.0, 10.0),
+                Tuple.Create((Stream)main, 15.0, 15.0),
+                Tuple.Create((Stream)insert, 0.0, 20.0),
+                Tuple.Create((Stream)main, 30.0, 30.0),
+            }, segments);
+            Assert.Equal(TimeSpan.FromSeconds(75), project.Duration);
+        }
+    }
+}
