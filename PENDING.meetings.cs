@@ -1,30 +1,5 @@
-// PENDING (branch meetings): placeholders until s3 (002 types) and data (022)
-// land; the lead removes this file then. Only the members 030 calls.
-namespace Talmevel.Shared.Helpers
-{
-    using System;
-    using System.Linq;
-    using System.Web;
-
-    public static class WebHelpers
-    {
-        public static string AddOrReplaceQueryParameterValue(string url, string paramName, string newParamValue)
-        {
-            if (string.IsNullOrEmpty(url)) return url;
-            var builder = new UriBuilder(new Uri(url));
-            var query = HttpUtility.ParseQueryString(builder.Query);
-            query[paramName] = newParamValue;
-            builder.Query = string.Join("&", query.AllKeys.Select(k => k + "=" + Uri.EscapeDataString(query[k])));
-            return builder.Uri.ToString();
-        }
-    }
-}
-
-namespace Talmevel.Server.Services
-{
-    public enum ZoomImportStreamExperienceLevel { Basic, Standard, Premium }
-}
-
+// PENDING (branch meetings): placeholders until data (022) lands
+// the lead removes this file then. Only the members 030 calls.
 namespace Talmevel.Data.Public.Models.ZoomApi
 {
     using System;
