@@ -45,15 +45,14 @@ namespace Talmevel.LoggerLib
 
                     counterDataCollection.Add(new CounterCreationData(counterAvgName, counterAvgName, PerformanceCounterType.AverageTimer32));
                     counterDataCollection.Add(new CounterCreationData(counterBaseName, counterBaseName, PerformanceCounterType.AverageBase));
-                    // The help text reuses the Average name, so the Num Calls counters show the
-                    // help text of the time counters.
-                    counterDataCollection.Add(new CounterCreationData(counterCallsAvgName, counterAvgName, PerformanceCounterType.AverageTimer32));
-                    counterDataCollection.Add(new CounterCreationData(counterCallsBaseName, counterBaseName, PerformanceCounterType.AverageBase));
+                    // The Num Calls counters average plain counts, not times.
+                    counterDataCollection.Add(new CounterCreationData(counterCallsAvgName, counterCallsAvgName, PerformanceCounterType.AverageCount64));
+                    counterDataCollection.Add(new CounterCreationData(counterCallsBaseName, counterCallsBaseName, PerformanceCounterType.AverageBase));
                     counterDataCollection.Add(new CounterCreationData(counterRateName, counterRateName, PerformanceCounterType.NumberOfItems64));
                 }
 
                 // In each group of five, every AverageBase counter directly follows its
-                // AverageTimer32 counter. Windows pairs a base counter with the counter created
+                // average counter. Windows pairs a base counter with the counter created
                 // just before it, so this order must be kept.
                 PerformanceCounterCategory.Create(CategoryName, CategoryHelp, PerformanceCounterCategoryType.SingleInstance, counterDataCollection);
             }
