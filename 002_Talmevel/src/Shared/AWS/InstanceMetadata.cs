@@ -15,7 +15,7 @@ namespace Talmevel.Shared.AWS
         private string region;
 
         private static InstanceMetadata inferred;
-        private static readonly string instanceMetadataHttpRoot = "http://169.254.169.254/latest/meta-data";
+        private static string instanceMetadataHttpRoot => Cloud.Common.Settings.Default.InstanceMetadataEndpoint + "/latest/meta-data";
         private static readonly object inferredLock = new Object();
 
         /// <summary>
