@@ -108,6 +108,16 @@ namespace Talmevel.WebRtc.Janus.Api
         /// it times out or receives a cancel signal.  Intended to be used asynchronously.</summary>
         public IRestResponse<List<IJanusMessage>> GetManyEvents(
             ulong sessionId, TimeSpan? timeLimit, int maxEvents, CancellationToken cancellationToken)
+            => this.GetEvents<List<IJanusMessage>>(sessionId, timeLimit, maxEvents, cancellationToken);
+
+        /// <summary>Long-poll for one server-side event for the given session (Janus answers maxev=1
+        /// with a single message rather than a list).</summary>
+        public IRestResponse<IJanusMessage> GetOneEvent(
+            ulong sessionId, TimeSpan? timeLimit, CancellationToken cancellationToken)
+            => this.GetEvents<IJanusMessage>(sessionId, timeLimit, 1, cancellationToken);
+
+        private IRestResponse<T> GetEvents<T>(
+            ulong sessionId, TimeSpan? timeLimit, int maxEvents, CancellationToken cancellationToken)
         {
             // maxEvents must be at least 1; zero or a negative value throws before any request is
             // sent.
@@ -131,7 +141,7 @@ namespace Talmevel.WebRtc.Janus.Api
 
             // The asynchronous poll is run synchronously with the same cancellation token, so this
             // method blocks until events arrive, the timeout expires or it is cancelled.
-            return AsyncHelper.RunSync(() => client.ExecuteAsync<List<IJanusMessage>>(request, cancellationToken),
+            return AsyncHelper.RunSync(() => client.ExecuteAsync<T>(request, cancellationToken),
                 cancellationToken);
         }
 
@@ -235,7 +245,7 @@ namespace Talmevel.WebRtc.Janus.Api
         {
             // Only the upper bound is checked here; unlike CreateRoom, a room number of zero
             // passes this check.
-            ChkArg.IsLessThanOrEqualTo(roomNumber, JanusConstants.MaxRoomNumber, "The room ID exceeded maximum value.");
+            ChkArg.IsLessThanOrEqualTo(roomNumber, (ulong)JanusConstants.MaxRoomNumber, "The room ID exceeded maximum value.");
             // A publisher ID can be any number, so we don't test its implicit range.  (UInt32)
 
             CustomMessage msgReq = new CustomMessage(RandomUtil.Base36(10), Token, sessionId, pluginHandle,

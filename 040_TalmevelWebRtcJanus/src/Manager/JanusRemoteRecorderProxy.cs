@@ -3,11 +3,12 @@ using Talmevel.Common;
 using Talmevel.Log.Application;
 using Talmevel.WebRtc.Janus.Api;
 using Talmevel.WebRtc.Janus.Api.Messages;
-using Talmevel.WebRtc.Janus.Api.Messages.TrickleMessage;
+using static Talmevel.WebRtc.Janus.Api.Messages.TrickleMessage;
 using RestSharp;
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Threading;
 
 namespace Talmevel.WebRtc.Janus.Manager
 {
@@ -354,7 +355,7 @@ namespace Talmevel.WebRtc.Janus.Manager
 
                 // long polling with Echotest plugin manually destroyed in the meantime at another timing
                 IRestResponse<List<IJanusMessage>> eventsResponse = apiClient.GetManyEvents(
-                    sh, timeout: GetEventsTimeout, maxEvents: GetEventsMaxEntries);
+                    sh, timeLimit: GetEventsTimeout, maxEvents: GetEventsMaxEntries, cancellationToken: CancellationToken.None);
 
                 if (eventsResponse.StatusCode != HttpStatusCode.OK)
                 {
@@ -429,7 +430,7 @@ namespace Talmevel.WebRtc.Janus.Manager
             {
                 // A null candidates sequence makes the list constructor throw inside the try
                 // block, which is reported as a failed result.
-                IRestResponse<IJanusMessage> restResponse = apiClient.SendIceCandidatesToRoom(sh, ph, new List<IceCandidate>(candidates));
+                IRestResponse<IJanusMessage> restResponse = apiClient.SendIceCandidatesToRoom(sh, ph, new List<IceCandidate>(candidates), CancellationToken.None);
 
                 if (restResponse.StatusCode != HttpStatusCode.OK)
                 {
@@ -494,8 +495,8 @@ namespace Talmevel.WebRtc.Janus.Manager
             {
                 IRestResponse<IJanusMessage> restResponse = apiClient.SendSdpOfferToRoom(
                     sh, ph,
-                    receiveAudio: true, receiveVideo: false, // as JR, we record audio only.
-                    sdp: offer);
+                    publishAudio: true, publishVideo: false, // as JR, we record audio only.
+                    sessionDescription: offer, cancellationToken: CancellationToken.None);
 
                 if (restResponse.StatusCode != HttpStatusCode.OK)
                 {

@@ -6,18 +6,12 @@ namespace Talmevel.WebRtc.Janus.Api.Messages
     /// <summary>
     /// Admin request that registers a token, limited to the listed plugins.
     /// </summary>
-    public class AddTokenMessage : AdminMessageBase
+    public partial class AddTokenMessage
     {
-        public override MessageType Janus { get; } = MessageType.add_token;
-
         /// <summary>
         /// The plugins the new token is allowed to use.
         /// </summary>
         public List<string> Plugins;
-
-        public AddTokenMessage()
-        {
-        }
 
         public AddTokenMessage(string transaction, string adminSecret, List<string> plugins)
         {

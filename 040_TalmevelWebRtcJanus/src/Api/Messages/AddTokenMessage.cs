@@ -24,7 +24,7 @@ namespace Talmevel.WebRtc.Janus.Api.Messages
     /// </remarks>
     /// <seealso cref="https://janus.conf.meetecho.com/docs/admin#tokens" />
     /// <seealso cref="https://janus.conf.meetecho.com/docs/auth.html"/>
-    public class AddTokenMessage : AdminMessageBase
+    public partial class AddTokenMessage : AdminMessageBase
     {
         /// <summary>Type of the API call. Set to a value from
         /// <see cref="MessageType"/>.</summary>
