@@ -1,8 +1,8 @@
 using System;
 using System.Threading;
-using Talmevel.LoggerLib;
+using Talmevel.Log.Application;
 
-namespace Talmevel.Shared
+namespace Talmevel.Common.SafeTimer
 {
     /// <summary>
     /// A thread-pool timer whose callbacks never overlap and never let an exception escape to the
@@ -44,7 +44,7 @@ namespace Talmevel.Shared
         /// Waits up to timeoutSecs for a running callback to finish. Zero or a negative value
         /// disposes the timer without waiting.
         /// </summary>
-        public void Shutdown(int timeoutSecs)
+        public void Shutdown(int timeoutSecs = 0)
         {
             DisposeTimer(timeoutSecs);
         }
@@ -75,7 +75,7 @@ namespace Talmevel.Shared
                 // decides whether they are logged.
                 if (this.LogExceptions)
                 {
-                    Logger.LogSafe(EventDefinition.SafeTimer_InvokeCallback_Exception, exception, null);
+                    ApplicationLogger.LogSafe(EventDefinition.SafeTimer_InvokeCallback_Exception, exception);
                 }
             }
             finally

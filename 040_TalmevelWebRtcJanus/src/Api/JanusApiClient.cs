@@ -139,10 +139,9 @@ namespace Talmevel.WebRtc.Janus.Api
             }
             IRestRequest request = new RestRequest(string.Format("/{0}", sessionId), Method.GET, DataFormat.Json);
 
-            // The asynchronous poll is run synchronously with the same cancellation token, so this
-            // method blocks until events arrive, the timeout expires or it is cancelled.
-            return AsyncHelper.RunSync(() => client.ExecuteAsync<T>(request, cancellationToken),
-                cancellationToken);
+            // The asynchronous poll is run synchronously with the cancellation token passed to the
+            // request, so this method blocks until events arrive, the timeout expires or it is cancelled.
+            return AsyncHelper.RunSync(() => client.ExecuteAsync<T>(request, cancellationToken));
         }
 
         /// <summary>Create a new Janus VideoRoom.</summary>
