@@ -10,6 +10,8 @@ namespace Talmevel.Data.Core
     public class LightScope<TType> : SafeDisposable, IScope<TType> where TType : class
     {
         private Scope scope;
+
+        private IScopeManager scopeManager;
         
         private TType value;
 
@@ -28,6 +30,7 @@ namespace Talmevel.Data.Core
             // The bridge lookup must use this new scope so that bridges declared in its parent
             // scopes are visible through the inherited scope chain.
             scope = serviceContainer.BeginScope();
+            scopeManager = serviceContainer.ScopeManagerProvider.GetScopeManager(serviceContainer);
 
             TType scopedInstance = LightContainerBridge.GetInstanceFromBridges<TType>(serviceContainer, scope);
             if (scopedInstance == null)
@@ -45,9 +48,17 @@ namespace Talmevel.Data.Core
         protected override void CleanupDisposableObjects()
         {
             // A child scope still open would otherwise be left undisposed when this scope ends.
-            if (scope.ChildScope != null && !scope.ChildScope.IsDisposed)
+            // LightInject 6 keeps no link from a scope to its child: the open child is the current
+            // scope or one of its parents, the one whose parent is this scope.
+            Scope childScope = scopeManager.CurrentScope;
+            while (childScope != null && childScope.ParentScope != scope)
             {
-                scope.ChildScope.Dispose();
+                childScope = childScope.ParentScope;
+            }
+
+            if (childScope != null && !childScope.IsDisposed)
+            {
+                childScope.Dispose();
             }
 
             scope.Dispose();

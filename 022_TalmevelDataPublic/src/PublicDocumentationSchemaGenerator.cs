@@ -5,7 +5,7 @@ using Talmevel.Data.Public.Attributes;
 using System.Collections.Generic;
 using NJsonSchema;
 using NJsonSchema.Generation;
-using NJsonSchema.Infrastructure;
+using Namotion.Reflection;
 
 namespace Talmevel.Data.Public
 {
@@ -30,12 +30,11 @@ namespace Talmevel.Data.Public
         /// attribute excludes them from documentation.
         /// </summary>
         /// <param name="context">NJsonSchema schema generator context.</param>
-        /// <returns>Task to indicate completion</returns>
-        public Task ProcessAsync(SchemaProcessorContext context)
+        public void Process(SchemaProcessorContext context)
         {
             // Removals are collected and applied after the scan, so the property dictionary is not
             // changed while attributes are still being matched against it.
-            var removeProperties = new List<JsonProperty>();
+            var removeProperties = new List<JsonSchemaProperty>();
             // Only properties declared on this exact type are read. Attributes on inherited
             // properties are not applied in this pass.
             foreach (var item in context.Type.GetTypeInfo().DeclaredProperties)
@@ -44,7 +43,7 @@ namespace Talmevel.Data.Public
                 // The cast assumes that any match really is this
                 // PublicModelDocumentationAttribute.
                 var descriptionSettings = item.GetCustomAttributes()
-                    .Where(a => a.GetType().IsAssignableTo(nameof(PublicModelDocumentationAttribute), TypeNameStyle.Name))
+                    .Where(a => a.GetType().IsAssignableToTypeName(nameof(PublicModelDocumentationAttribute), TypeNameStyle.Name))
                     .Select(a => (PublicModelDocumentationAttribute)a)
                     .ToList();
 
@@ -54,7 +53,7 @@ namespace Talmevel.Data.Public
                     // that matches no schema property is skipped without error.
                     if (context.Schema.ActualProperties.ContainsKey(setting.Name))
                     {
-                        JsonProperty field = context.Schema.ActualProperties[setting.Name];
+                        JsonSchemaProperty field = context.Schema.ActualProperties[setting.Name];
 
                         if (setting.ExcludeFromDocumentation)
                         {
@@ -76,10 +75,6 @@ namespace Talmevel.Data.Public
                 // second removal does nothing.
                 context.Schema.Properties.Remove(p.Name);
             }
-
-            // All the work above is synchronous, so an already completed task satisfies the async
-            // interface.
-            return Task.FromResult(0);
         }
     }
 }

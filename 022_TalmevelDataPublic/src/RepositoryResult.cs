@@ -120,6 +120,8 @@ namespace Talmevel.Data.Public
 
                  // Indicates a server-side event blocked the API call.
                 case ResultCode.ServerBusy:
+                // A deadlock is transient too, so the caller may retry.
+                case ResultCode.Deadlock:
                     return HttpStatusCode.ServiceUnavailable;
 
                 default:

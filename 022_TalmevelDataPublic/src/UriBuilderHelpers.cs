@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.Reflection;
 using System.Text;
 using Microsoft.Security.Application;
+using Encoder = Microsoft.Security.Application.Encoder;
 
 namespace Talmevel.Data.Public
 {
@@ -18,7 +19,7 @@ namespace Talmevel.Data.Public
         /// </summary>
         /// <param name="obj">The object we wish to convert to a NameValueCollection</param>
         /// <returns>A NameValueCollection with the object's properties and non-default prooperty values</returns>
-        public static NameValueCollection ToNameValueCollection(object obj)
+        public static NameValueCollection ToNameValueCollection(this object obj)
         {
             NameValueCollection result = new NameValueCollection();
 

@@ -13,6 +13,11 @@ namespace Talmevel.Data
         Publisher       = 6,
         DirectViewerOnly= 7,
         DepartmentAdmin = 8,
-        Custom          = 9
+        Custom          = 9,
+        None            = 0,
+        Administrator   = Admin,
+        UploadService   = Service,
+        ViewerWithLink  = 10,
+        DepartmentAdministrator = DepartmentAdmin,
 	}
 }

@@ -16,5 +16,9 @@ namespace Talmevel.Data
         PublicGroup                 = 6,
         IdProviderUsers             = 7,
         UnifiedIdProviderUsers      = 8,
+        AllUsers                    = AllUsersGroup,
+        Public                      = PublicGroup,
+        MembershipEveryone          = 9,
+        UserPresentByIdentifier     = 10,
     }
 }

@@ -29,6 +29,7 @@ namespace Talmevel.Data
         /// <summary>
         /// Default rule group, which archives on last viewed
         /// </summary>
-        DefaultArchiveOnLastViewed = 4
+        DefaultArchiveOnLastViewed = 4,
+        NonAdminCreated = 5
     }
 }

@@ -9,6 +9,8 @@ namespace Talmevel.Data
         Archival        = 1,
         Streaming       = 2,
         Virtual         = 3,
-        Image           = 4
+        Image           = 4,
+        Primary         = 5,
+        Video           = 6
     }
 }

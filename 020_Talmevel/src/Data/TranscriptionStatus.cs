@@ -18,5 +18,7 @@ namespace Talmevel.Data
         SessionHasNoAudio     = 6, // We checked for audio in the session's speech factory log and didn't find any.
         GeneratingMediaFiles  = 7, // Initial download of media, Speech Factory output generation
         MediaFilesReady       = 8, // Upload of media files to a provider, getting a link from providers, etc
+        Completed             = 9,
+        Cancelled             = 10,
     }
 }

@@ -1,5 +1,6 @@
 using Talmevel.Data.Core.Models;
 using Talmevel.Data.Public.Models;
+using Caption = Talmevel.Data.Core.Models.Caption;
 using System.Collections.Generic;
 
 namespace Talmevel.Data.Core.Helpers

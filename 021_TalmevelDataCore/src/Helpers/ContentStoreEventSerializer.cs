@@ -31,8 +31,8 @@ namespace Talmevel.Data.Core.Helpers
             // Also serialize the header's own properties
             ContractResolver.AddProps(typeof(Header), HEADER_FIELDS);
 
-            // The header records only the field list of the last entry enumerated above, since the
-            // deconstructed fields variable is never reassigned by the loop.
+            // The header records the field list of the first entry, the serialized type itself; the
+            // loop above uses its own variables and leaves fields as it was.
             SerializationHeader = new Header()
             {
                 Version = VERSION,

@@ -16,6 +16,7 @@ namespace Talmevel.Data.Core.Models
         EditAccessEntries = 6,
         ViewSchedule = 7,
         ViewScheduleDetails = 8,
-        EditSchedule = 9
+        EditSchedule = 9,
+        ReceiveRemoteRecorderNotifications = 10
     }
 }

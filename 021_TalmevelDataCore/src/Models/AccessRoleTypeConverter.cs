@@ -23,36 +23,36 @@ namespace Talmevel.Data.Core.Models
             switch (permission)
             {
                 case Permission.RemoteRecorderEditAccessEntries:
-                    return AccessRoleType.RemoteRecorderAdministator;
+                    return AccessRoleType.EditAccessEntries;
 
                 case Permission.RemoteRecorderEditConfiguration:
-                    return AccessRoleType.RemoteRecorderCreator;
+                    return AccessRoleType.EditConfiguration;
 
                 case Permission.RemoteRecorderEditSchedule:
-                    return AccessRoleType.RemoteRecorderScheduleEditor;
+                    return AccessRoleType.EditSchedule;
 
-                // Note the enumerate permission maps to the viewer role, not the information
+                // Note the enumerate permission maps to the enumerate role, not the information
                 // viewer role.
                 case Permission.RemoteRecorderCreatorEnumerate:
-                    return AccessRoleType.RemoteRecorderViewer;
+                    return AccessRoleType.Enumerate;
 
                 case Permission.RemoteRecorderPreview:
-                    return AccessRoleType.RemoteRecorderPreview;
+                    return AccessRoleType.Preview;
 
                 case Permission.RemoteRecorderReceiveNotifications:
-                    return AccessRoleType.RemoteRecorderNotificationReceiver;
+                    return AccessRoleType.ReceiveRemoteRecorderNotifications;
 
                 case Permission.RemoteRecorderRecord:
-                    return AccessRoleType.RemoteRecorderRecorder;
+                    return AccessRoleType.Record;
 
                 case Permission.RemoteRecorderViewInfo:
-                    return AccessRoleType.RemoteRecorderInformationViewer;
+                    return AccessRoleType.ViewInfo;
 
                 case Permission.RemoteRecorderViewSchedule:
-                    return AccessRoleType.RemoteRecorderScheduleViewer;
+                    return AccessRoleType.ViewSchedule;
 
                 case Permission.RemoteRecorderViewScheduleDetails:
-                    return AccessRoleType.RemoteRecorderScheduleGroupViewer;
+                    return AccessRoleType.ViewScheduleDetails;
 
                 default:
                     return null;

@@ -135,7 +135,7 @@ namespace Talmevel.Data.Core.Models
                 caption.UserId = null;
                 caption.CreationTime = null;
                 caption.ExtendedProperties.EventTargetId = null;
-                caption.ExtendedProperties.EventTargetType = EventTargetType.MachineCaptionVtt;
+                caption.ExtendedProperties.EventTargetType = Talmevel.Data.EventTargetType.MachineCaptionVtt;
                 caption.ExtendedProperties.EventTargetInternalId = 0;
                 caption.ExtendedProperties.FileId = null;
                 caption.ExtendedProperties.TranscriptFilename = null;
@@ -306,7 +306,7 @@ namespace Talmevel.Data.Core.Models
             /// The event target type
             /// </summary>
             [DataMember]
-            public EventTargetType EventTargetType { get; set; }
+            public Talmevel.Data.EventTargetType EventTargetType { get; set; }
 
             /// <summary>
             /// The file name of the file containing the transcript data in the hosted content store

@@ -174,7 +174,7 @@ namespace Talmevel.Data.Core.Models
         }
 
         /// <summary>
-        /// Setting a value marks the session NotHydrated and stamps the change time in UTC; setting
+        /// Setting a value marks the session Hydrated (the initial status of new files) and stamps the change time in UTC; setting
         /// null stores null and leaves the session's status and date as they were.
         /// </summary>
         public void SetVideoStreamingPodcastMediaFileType(ref Session session, MediaFileType? videoStreamingPodcastMediaFileType)
@@ -185,7 +185,7 @@ namespace Talmevel.Data.Core.Models
 
             if (videoStreamingPodcastMediaFileType.HasValue)
             {
-                session.HlsPodcastDehydrationStatus = HydrationStatus.NotHydrated;
+                session.HlsPodcastDehydrationStatus = HydrationStatus.Hydrated;
                 session.HlsPodcastDehydrationStatusChangeDate = DateTime.UtcNow;
             }
         }

@@ -44,7 +44,7 @@ namespace Talmevel.Data.Core.Models
                 HiddenFromViewer = true,
                 ExtendedProperties = new Event.EventExtendedProperties
                 {
-                    EventTargetType = EventTargetType.Thumbnail,
+                    EventTargetType = Talmevel.Data.EventTargetType.Thumbnail,
                     StreamId = ExtendedProperties.StreamPublicId,
                     InternalId = ExtendedProperties.InternalId,
                     EventTargetId = ExtendedProperties.EventTargetPublicId,

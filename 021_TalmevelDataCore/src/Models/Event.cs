@@ -22,8 +22,8 @@ namespace Talmevel.Data.Core.Models
         /// Types stored in the event table. The read set also includes Annotation, so annotations
         /// are read but FilterToEventTableTypes excludes them.
         /// </summary>
-        public static readonly EventTargetType[] EventRepositoryTypes = { EventTargetType.Chat, EventTargetType.Comment, EventTargetType.SlideImage, EventTargetType.TeletypeText };
-        public static readonly EventTargetType[] EventRepositoryReadTypes = { EventTargetType.Chat, EventTargetType.Comment, EventTargetType.SlideImage, EventTargetType.TeletypeText, EventTargetType.Annotation };
+        public static readonly Talmevel.Data.EventTargetType[] EventRepositoryTypes = { Talmevel.Data.EventTargetType.Chat, Talmevel.Data.EventTargetType.Comment, Talmevel.Data.EventTargetType.SlideImage, Talmevel.Data.EventTargetType.TeletypeText };
+        public static readonly Talmevel.Data.EventTargetType[] EventRepositoryReadTypes = { Talmevel.Data.EventTargetType.Chat, Talmevel.Data.EventTargetType.Comment, Talmevel.Data.EventTargetType.SlideImage, Talmevel.Data.EventTargetType.TeletypeText, Talmevel.Data.EventTargetType.Annotation };
 
         #region IDataEvent
 
@@ -82,7 +82,7 @@ namespace Talmevel.Data.Core.Models
                 this.ExtendedProperties.EventFileId = eventTarget.FileId;
             }
             
-            if (this.ExtendedProperties.EventTargetType == EventTargetType.Thumbnail)
+            if (this.ExtendedProperties.EventTargetType == Talmevel.Data.EventTargetType.Thumbnail)
             {
                 this.ExtendedProperties.IsDefaultThumbnail = true;
             }
@@ -124,7 +124,7 @@ namespace Talmevel.Data.Core.Models
         {
             get
             {
-                return this.ExtendedProperties.EventTargetType == EventTargetType.Asr || this.ExtendedProperties.EventTargetType == EventTargetType.ClosedCaption;
+                return this.ExtendedProperties.EventTargetType == Talmevel.Data.EventTargetType.Asr || this.ExtendedProperties.EventTargetType == Talmevel.Data.EventTargetType.ClosedCaption;
             }
         }
         #endregion
@@ -314,7 +314,7 @@ namespace Talmevel.Data.Core.Models
         /// <summary>
         /// Gets events of a certain EventTargetType
         /// </summary>
-        public static IEnumerable<Event> FilterByType(IEnumerable<Event> events, EventTargetType type)
+        public static IEnumerable<Event> FilterByType(IEnumerable<Event> events, Talmevel.Data.EventTargetType type)
         {
             // Lazy; the result is evaluated again on each enumeration.
             return events.Where(e => e.ExtendedProperties.EventTargetType == type);
@@ -323,7 +323,7 @@ namespace Talmevel.Data.Core.Models
         /// <summary>
         /// Gets events of a set of EventTargetTypes
         /// </summary>
-        public static IEnumerable<Event> FilterByTypes(IEnumerable<Event> events, IEnumerable<EventTargetType> types)
+        public static IEnumerable<Event> FilterByTypes(IEnumerable<Event> events, IEnumerable<Talmevel.Data.EventTargetType> types)
         {
             return events.Where(e => types.Contains(e.ExtendedProperties.EventTargetType));
         }
@@ -361,7 +361,7 @@ namespace Talmevel.Data.Core.Models
         public class EventExtendedProperties
         {
             [DataMember]
-            public EventTargetType EventTargetType { get; set; }
+            public Talmevel.Data.EventTargetType EventTargetType { get; set; }
             [DataMember]
             public string EventTargetTypeShortName { get; set; }
             [DataMember]

@@ -180,7 +180,7 @@ namespace Talmevel.Data.Core.Models
             [DataMember]
             public int InternalId { get; set; }
             [DataMember]
-            public EventTargetType EventTargetType { get; set; }
+            public Talmevel.Data.EventTargetType EventTargetType { get; set; }
             [DataMember]
             public string EventTargetTypeName { get; set; }
             [DataMember]

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Talmevel.Common.Validation;
 
 namespace Talmevel.Data.Core.Models
 {

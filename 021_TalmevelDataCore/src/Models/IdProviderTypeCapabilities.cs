@@ -87,7 +87,6 @@ namespace Talmevel.Data.Core.Models
             // Unknown is included so that an unset or unrecognised type can never be created as a
             // provider.
             return (idProviderType == IdProviderType.Salesforce 
-                || idProviderType == IdProviderType.BlackboardCollaborate
                 || idProviderType == IdProviderType.Internal
                 || idProviderType == IdProviderType.ActiveDirectory
                 || idProviderType == IdProviderType.Unified

@@ -89,7 +89,7 @@ namespace Talmevel.Data.Core.Models
                 ExtendedProperties =
                 {
                     EventTargetId = eventTarget.PublicID,
-                    EventTargetType = EventTargetType.Session, //ocr events use the session type because we still want to corrolate on session id so it counts the same as other events
+                    EventTargetType = Talmevel.Data.EventTargetType.Session, //ocr events use the session type because we still want to corrolate on session id so it counts the same as other events
                     IsContextReady = this.IsContextReady,
                     Language = eventTarget.Language2,
                 },

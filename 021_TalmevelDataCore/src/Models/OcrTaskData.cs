@@ -1,4 +1,3 @@
-using Talmevel.Common.Models;
 using System;
 using System.Runtime.Serialization;
 

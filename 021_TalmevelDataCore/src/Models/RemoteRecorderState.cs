@@ -51,5 +51,23 @@ namespace Talmevel.Data.Core.Models
         [EnumMember]
         [EnumDescription(Description = "Talmevel Recorder Application is running, preventing remote control.")]
         RecorderRunning,
+
+        /// <summary>
+        /// Waiting for a scheduled recording to start
+        /// </summary>
+        [EnumMember]
+        WaitingToRecord,
+
+        /// <summary>
+        /// Upgrading the recorder software
+        /// </summary>
+        [EnumMember]
+        ManagementUpgrade,
+
+        /// <summary>
+        /// Processing a recording
+        /// </summary>
+        [EnumMember]
+        Processing,
     }
 }

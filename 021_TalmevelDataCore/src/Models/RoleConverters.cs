@@ -2,6 +2,7 @@ using System;
 using Talmevel.Data;
 using Talmevel.Data.Public.Models;
 using PublicSecurableType = Talmevel.Data.Public.Models.SecurableType;
+using PublicSystemDefaultRole = Talmevel.Data.Public.Models.SystemDefaultRole;
 
 namespace Talmevel.Data.Core.Models
 {
@@ -15,36 +16,36 @@ namespace Talmevel.Data.Core.Models
         /// </summary>
         /// <param name="systemDefaultRole">Public model for a Role</param>
         /// <returns>Converted AclRole</returns>
-        public static AclRoleType ConvertToAclRoleType(this SystemDefaultRole? systemDefaultRole)
+        public static AclRoleType ConvertToAclRoleType(this PublicSystemDefaultRole? systemDefaultRole)
         {
             // A null role maps to None, the same result as an unrecognised value.
             if (systemDefaultRole != null)
             {
                 switch (systemDefaultRole.Value)
                 {
-                    case SystemDefaultRole.Administrator:
+                    case PublicSystemDefaultRole.Administrator:
                     // Remote recorder roles collapse into the general roles, so converting back
                     // needs the securable type to recover them.
-                    case SystemDefaultRole.RemoteRecorderAdministator:
+                    case PublicSystemDefaultRole.RemoteRecorderAdministrator:
                         return AclRoleType.Administrator;
-                    case SystemDefaultRole.Creator:
-                    case SystemDefaultRole.DropboxCreator:
-                    case SystemDefaultRole.RemoteRecorderCreator:
+                    case PublicSystemDefaultRole.Creator:
+                    case PublicSystemDefaultRole.SessionCreatorViaDropbox:
+                    case PublicSystemDefaultRole.RemoteRecorderCreator:
                         return AclRoleType.Creator;
-                    case SystemDefaultRole.Publisher:
+                    case PublicSystemDefaultRole.Publisher:
                         return AclRoleType.Publisher;
-                    case SystemDefaultRole.UploadService:
+                    case PublicSystemDefaultRole.UploadService:
                         return AclRoleType.UploadService;
-                    case SystemDefaultRole.Viewer:
-                    case SystemDefaultRole.DropboxViewer:
+                    case PublicSystemDefaultRole.Viewer:
+                    case PublicSystemDefaultRole.DropboxViewer:
                         return AclRoleType.Viewer;
-                    case SystemDefaultRole.FolderViewerWithLinkView:
+                    case PublicSystemDefaultRole.FolderViewerWithLink:
                         return AclRoleType.ViewerWithLink;
-                    case SystemDefaultRole.SessionViewerWithLinkView:
+                    case PublicSystemDefaultRole.SessionViewerWithLink:
                         return AclRoleType.ViewerWithLink;
-                    case SystemDefaultRole.Videographer:
+                    case PublicSystemDefaultRole.Videographer:
                         return AclRoleType.Videographer;
-                    case SystemDefaultRole.DepartmentAdministrator:
+                    case PublicSystemDefaultRole.DepartmentAdministrator:
                         return AclRoleType.DepartmentAdministrator;
                     default:
                         return AclRoleType.None;
@@ -99,7 +100,7 @@ namespace Talmevel.Data.Core.Models
         /// <param name="aclRoleType">Role Type to be converted</param>
         /// <param name="securableType">The Securable type of the ACL entry</param>
         /// <returns>The corresponding SystemDefaultRole</returns>
-        public static SystemDefaultRole? ConvertToSystemDefault(this AclRoleType aclRoleType, PublicSecurableType? securableType)
+        public static PublicSystemDefaultRole? ConvertToSystemDefault(this AclRoleType aclRoleType, PublicSecurableType? securableType)
         {
             switch (aclRoleType)
             {
@@ -107,35 +108,35 @@ namespace Talmevel.Data.Core.Models
                     // A null securable type compares unequal here, so it yields the general
                     // Administrator role.
                     return securableType == PublicSecurableType.RemoteRecorder
-                        ? SystemDefaultRole.RemoteRecorderAdministator
-                        : SystemDefaultRole.Administrator;
+                        ? PublicSystemDefaultRole.RemoteRecorderAdministrator
+                        : PublicSystemDefaultRole.Administrator;
                 case AclRoleType.Creator:
                     return securableType == PublicSecurableType.RemoteRecorder
-                        ? SystemDefaultRole.RemoteRecorderCreator
-                        : SystemDefaultRole.Creator;
+                        ? PublicSystemDefaultRole.RemoteRecorderCreator
+                        : PublicSystemDefaultRole.Creator;
                 case AclRoleType.Viewer:
-                    return SystemDefaultRole.Viewer;
+                    return PublicSystemDefaultRole.Viewer;
                 case AclRoleType.Videographer:
-                    return SystemDefaultRole.Videographer;
+                    return PublicSystemDefaultRole.Videographer;
                 case AclRoleType.ViewerWithLink:
                     // Link viewing only has a role for deliveries and folders; any other or null
                     // securable type gives null.
                     switch (securableType)
                     {
-                        case PublicSecurableType.Delivery:
-                        case PublicSecurableType.PlaylistDelivery:
-                            return SystemDefaultRole.SessionViewerWithLinkView;
+                        case PublicSecurableType.Session:
+                        case PublicSecurableType.Playlist:
+                            return PublicSystemDefaultRole.SessionViewerWithLink;
                         case PublicSecurableType.Folder:
-                            return SystemDefaultRole.FolderViewerWithLinkView;
+                            return PublicSystemDefaultRole.FolderViewerWithLink;
                         default:
                             return null;
                     }
                 case AclRoleType.Publisher:
-                    return SystemDefaultRole.Publisher;
+                    return PublicSystemDefaultRole.Publisher;
                 case AclRoleType.UploadService:
-                    return SystemDefaultRole.UploadService;
+                    return PublicSystemDefaultRole.UploadService;
                 case AclRoleType.DepartmentAdministrator:
-                    return SystemDefaultRole.DepartmentAdministrator;
+                    return PublicSystemDefaultRole.DepartmentAdministrator;
                 default:
                     return null;
             }

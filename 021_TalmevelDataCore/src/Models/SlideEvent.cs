@@ -251,7 +251,7 @@ namespace Talmevel.Data.Core.Models
         /// </summary>
         /// <param name="evnt"> The event to convert</param>
         /// <returns> The converted SlideEvent instance</returns>
-        public static SlideEvent EventToSlideEvent(Data.Event evnt)
+        public static SlideEvent EventToSlideEvent(Event evnt)
         { 
             // SlideNumber falls back to -1 when the event has no sequence number. ToEvent writes
             // that -1 back as a real sequence number rather than null, so a round trip turns a
@@ -285,7 +285,7 @@ namespace Talmevel.Data.Core.Models
         /// </summary>
         /// <param name="events">The IEnumerable of Events</param>
         /// <returns>The IEnumerable of SlideEvents</returns>
-        public static IEnumerable<SlideEvent> EventsToSlideEvents(IEnumerable<Data.Event> events)
+        public static IEnumerable<SlideEvent> EventsToSlideEvents(IEnumerable<Event> events)
         {
             // The conversion is deferred: each enumeration of the result converts again and yields
             // new SlideEvent instances. A null event in the sequence throws only when that item is
@@ -303,15 +303,15 @@ namespace Talmevel.Data.Core.Models
             // Event-level UserInformation maps to slide UserInformation, and SessionInformation
             // maps to SessionStartTime. The combined case is checked first because the
             // single-option branches below would otherwise catch it and drop the other flag.
-            if (includes.SpecifiesOption(Data.Event.IncludeOptions.UserInformation) && includes.SpecifiesOption(Data.Event.IncludeOptions.SessionInformation))
+            if (includes.SpecifiesOption(Event.IncludeOptions.UserInformation) && includes.SpecifiesOption(Event.IncludeOptions.SessionInformation))
             {
                 return Talmevel.Data.Public.IncludeOptions.Create(SlideEvent.IncludeOptions.UserInformation, SlideEvent.IncludeOptions.SessionStartTime);
             }
-            else if (includes.SpecifiesOption(Data.Event.IncludeOptions.UserInformation))
+            else if (includes.SpecifiesOption(Event.IncludeOptions.UserInformation))
             {
                 return Talmevel.Data.Public.IncludeOptions.Create(SlideEvent.IncludeOptions.UserInformation);
             }
-            else if (includes.SpecifiesOption(Data.Event.IncludeOptions.SessionInformation))
+            else if (includes.SpecifiesOption(Event.IncludeOptions.SessionInformation))
             {
                 return Talmevel.Data.Public.IncludeOptions.Create(SlideEvent.IncludeOptions.SessionStartTime);
             }
@@ -321,14 +321,14 @@ namespace Talmevel.Data.Core.Models
         }
 
         /// <summary>
-        /// Converts a slide event to Data.Event
+        /// Converts a slide event to Event
         /// </summary>
-        /// <returns>Data.Event</returns>
-        public Data.Event ToEvent()
+        /// <returns>Event</returns>
+        public Event ToEvent()
         {
             // The target type is always fixed to PowerPoint here, whatever event this slide event
             // came from.
-            Data.Event evnt = new Data.Event()
+            Event evnt = new Event()
                 {
                     Time = this.AbsoluteSeconds,
                     Caption = this.Title,
@@ -337,10 +337,10 @@ namespace Talmevel.Data.Core.Models
                     Url = this.Url,
                     PublicID = this.PublicId,
                     CreationTime = this.CreationTime.ToSeconds(),
-                    ExtendedProperties = new Data.Event.EventExtendedProperties()
+                    ExtendedProperties = new Event.EventExtendedProperties()
                     {
                         EventTargetId = this.ExtendedProperties.EventTargetId,
-                        EventTargetType = EventTargetType.PowerPoint,
+                        EventTargetType = Talmevel.Data.EventTargetType.PowerPoint,
                         EventTargetTypeShortName = "PowerPoint",
                         SlideId = this.ExtendedProperties.SlideId,
                         SlideDeckId = this.ExtendedProperties.SlideDeckId,

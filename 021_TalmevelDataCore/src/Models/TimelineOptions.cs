@@ -17,12 +17,12 @@ namespace Talmevel.Data.Core.Models
         /// <summary>
         /// Timeline option to limit the event types that will be in the result.
         /// </summary>
-        public EventTargetType[] EventTypes { get; set; }
+        public Talmevel.Data.EventTargetType[] EventTypes { get; set; }
 
         /// <summary>
         /// Only send these event types, but send all of them related to each session
         /// </summary>
-        public EventTargetType[] LeadingEvents { get; set; }
+        public Talmevel.Data.EventTargetType[] LeadingEvents { get; set; }
 
         /// <summary>
         /// Off by default.

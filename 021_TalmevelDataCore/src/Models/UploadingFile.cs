@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Talmevel.Common.Validation;
 
 namespace Talmevel.Data.Core.Models
 {

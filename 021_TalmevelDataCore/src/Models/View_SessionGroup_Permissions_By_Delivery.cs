@@ -1,4 +1,3 @@
-using Talmevel.Data.Public.Enums;
 using System;
 using System.Runtime.Serialization;
 

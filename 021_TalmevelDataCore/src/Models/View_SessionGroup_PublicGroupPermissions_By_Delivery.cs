@@ -1,4 +1,3 @@
-using Talmevel.Data.Public.Enums;
 using System.Runtime.Serialization;
 
 namespace Talmevel.Data.Core.Models

@@ -3,7 +3,6 @@ using Talmevel.Data.Public;
 using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using Talmevel.ActivityLog.Common;
 
 namespace Talmevel.Data.Core.Models
 {

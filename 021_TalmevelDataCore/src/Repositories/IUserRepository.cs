@@ -5,6 +5,8 @@ using Talmevel.Data.Core.Models;
 using Talmevel.Data.Public;
 using Talmevel.Data.Public.Filters;
 using Talmevel.Data.Public.Models;
+using ProSalesforceContact = Talmevel.Data.Core.Models.ProSalesforceContact;
+using QuotaDetail = Talmevel.Data.Core.Models.QuotaDetail;
 
 namespace Talmevel.Data.Core.Repositories
 {

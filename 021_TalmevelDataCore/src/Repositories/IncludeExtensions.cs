@@ -84,7 +84,7 @@ namespace Talmevel.Data.Core.Repositories
             {
                 if (include.MaxCount.Value > pagingSettings.MaxPageSize)
                 {
-                    error = new Public.RepositoryResult(Public.ResultCode.BadRequestIncorrectData, "Include collection size exceeds maximum");
+                    error = new Public.RepositoryResult(Public.ResultCode.InvalidIncludeOptions, "Include collection size exceeds maximum");
                     return false;
                 }
             }

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using NJsonSchema.Annotations;
 using Talmevel.Data.Public.Attributes;
-using Talmevel.Data.Public.Filtering;
 
 namespace Talmevel.Data.Public.Models
 {

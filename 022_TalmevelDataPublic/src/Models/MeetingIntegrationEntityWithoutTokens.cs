@@ -1,6 +1,5 @@
 using System;
 using Talmevel.Data.Public.Attributes;
-using Talmevel.Data.Public.Filtering;
 using NJsonSchema.Annotations;
 using Newtonsoft.Json;
 using Talmevel.Data.Public.Models.MeetingIntegration;

@@ -12,9 +12,8 @@ namespace Talmevel.Data.Public.Models
         /// <returns><b>true</b> if read like operation, otherwise <b>false</b></returns>
         public static bool IsReadOperation(this ModelAction action)
         {
-            // Default counts as a read, so an action left unset is treated as read-like rather
-            // than as a write.
-            return action == ModelAction.Default || action == ModelAction.Read;
+            // Reading one item by its identifier and reading a group of items are both reads.
+            return action == ModelAction.ReadByIdentifier || action == ModelAction.Read;
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 
 using Talmevel.Data.Public.Attributes;
-using Talmevel.Data.Public.Models.Sort.SortFields;
+using static Talmevel.Data.Public.Models.Sort.SortFields;
 
 namespace Talmevel.Data.Public.Models
 {

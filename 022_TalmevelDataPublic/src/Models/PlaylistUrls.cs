@@ -2,7 +2,6 @@ namespace Talmevel.Data.Public.Models
 {
     using Talmevel.Data.Public.Attributes;
 
-    using PropertyVisibility = Talmevel.Data.Public.Attributes.PropertyVisibility;
 
     /// <summary>
     /// Represents model holding several Playlist URLs available via Public API.  

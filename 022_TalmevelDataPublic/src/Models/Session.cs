@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using NJsonSchema.Annotations;
 using Talmevel.Data.Public.Attributes;
 using Talmevel.Data.Public.Models.Changes;
-using Talmevel.Data.Public.Models.Sort.SortFields;
+using static Talmevel.Data.Public.Models.Sort.SortFields;
 using System;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,4 +1,4 @@
-using Talmevel.Data.Public.Models.Sort.SortFields;
+using static Talmevel.Data.Public.Models.Sort.SortFields;
 using System;
 using System.ComponentModel.DataAnnotations;
 

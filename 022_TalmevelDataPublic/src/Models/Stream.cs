@@ -1,5 +1,5 @@
 using Talmevel.Data.Public.Attributes;
-using Talmevel.Data.Public.Models.Sort.SortFields;
+using static Talmevel.Data.Public.Models.Sort.SortFields;
 using System;
 
 namespace Talmevel.Data.Public.Models

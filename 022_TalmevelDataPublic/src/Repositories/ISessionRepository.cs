@@ -3,7 +3,7 @@ namespace Talmevel.Data.Public.Repositories
     using Filters;
     using Models;
     using Models.Sort;
-    using Models.Sort.SortFields;
+    using static Models.Sort.SortFields;
     using Talmevel.Shared;
     using System;
     using System.Collections.Generic;

@@ -2,7 +2,7 @@ namespace  Talmevel.Data.Public.Repositories
 {
     using Talmevel.Data.Public.Filters;
     using Talmevel.Data.Public.Models;
-    using Talmevel.Data.Public.Models.Sort.SortFields;
+    using static Talmevel.Data.Public.Models.Sort.SortFields;
     using System;
 
     /// <summary>

@@ -1,7 +1,7 @@
 namespace Talmevel.Data.Public.Repositories
 {
     using Talmevel.Data.Public.Models;
-    using Talmevel.Data.Public.Models.Sort.SortFields;
+    using static Talmevel.Data.Public.Models.Sort.SortFields;
 
     /// <summary>
     /// Tags, with plain, search-item and public variants of the read and update calls.

@@ -191,5 +191,6 @@ namespace Talmevel.Shared.ObjectModel.V1
         /// </summary>
         [EnumMember]
         VideoFileContent,
+        CustomId = 32,
     }
 }

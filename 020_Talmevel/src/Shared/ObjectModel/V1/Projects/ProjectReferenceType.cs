@@ -21,6 +21,9 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects
         /// A new reference kind takes 3.
         /// </summary>
         [EnumMember]
-        SpliceByReference = 2
+        SpliceByReference = 2,
+        Session = 3,
+        Delivery = 4,
+        DeliveryNoSessionContent = 5
     }
 }

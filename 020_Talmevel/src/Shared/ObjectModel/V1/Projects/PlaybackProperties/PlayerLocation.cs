@@ -15,6 +15,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.PlaybackProperties
         Left,
 
         [EnumMember]
-        Right
+        Right,
+        Primary
     }
 }

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using Talmevel.Common.Helpers;
 using Talmevel.Data;
 using Talmevel.Data.Core.Models;
+using EventTargetType = Talmevel.Data.EventTargetType;
 using Talmevel.Shared;
 using Talmevel.Shared.Helpers;
 
@@ -607,7 +608,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
             var childSessionCuts = new Dictionary<Timeline, List<TimelineCut>>();
             foreach (TimelineCut cut in this.TimelineSession.Cuts.OrderBy(cut => cut.Start))
             {
-                if (cut.TimelineCutType == TimelineCutType.Delivery)
+                if (cut.TimelineCutType == TimelineCutType.Reference)
                 {
                     TimelineReference reference = this.TimelineSession.References.FirstOrDefault(r => r.PublicId == cut.DeliveryReferenceId);
 

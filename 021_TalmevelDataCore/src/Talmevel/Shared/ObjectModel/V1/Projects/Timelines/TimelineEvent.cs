@@ -1,5 +1,6 @@
 using Talmevel.Data;
 using Talmevel.Data.Core.Models;
+using EventTargetType = Talmevel.Data.EventTargetType;
 using Talmevel.Shared;
 using System;
 using System.Runtime.Serialization;
