@@ -1,0 +1,37 @@
+// PENDING: placeholders until s2/s3 land (only the members the data parts call). The lead removes them.
+// 003's ActivityAction / LoggableObjectType (S3): only used as field types by 021's ActivityLog.
+namespace Talmevel.Data.Core.Models
+{
+    public enum ActivityAction { }
+    public enum LoggableObjectType { }
+}
+
+// 033's storage contracts (S5, issue 6): only the members 021 calls.
+namespace Talmevel.Storage
+{
+    public interface IContentStoreFactory
+    {
+        Talmevel.Storage.ContentStore.Common.IContentStore GetDataContentStore(Talmevel.Storage.ContentStore.Common.ContentStoreArguments contentStoreArguments);
+    }
+}
+
+namespace Talmevel.Storage.ContentStore.Common
+{
+    public interface IContentStore : System.IDisposable
+    {
+        System.IO.Stream GetObject(string objectKey);
+        void PutObject(string objectKey, System.IO.Stream data);
+        bool FileExists(string fileKey);
+        bool DeleteObject(string objectKey);
+        long DeleteFolder(string folderKey);
+    }
+
+    public class ContentStoreArguments { }
+    public enum StorageClass { }
+    public enum PreferredContentStoreType { }
+}
+
+namespace Talmevel.Storage.ContentStore.Common.ColdStorage
+{
+    public enum ColdStorageRetrievalTier { }
+}
