@@ -28,7 +28,6 @@ namespace Talmevel.Storage.ContentStore.Common
 
     public class ContentStoreArguments { }
     public enum StorageClass { }
-    public enum PreferredContentStoreType { }
 }
 
 namespace Talmevel.Storage.ContentStore.Common.ColdStorage
