@@ -1,11 +1,4 @@
-// PENDING: placeholders until s2/s3 land (only the members the data parts call). The lead removes them.
-// 003's ActivityAction / LoggableObjectType (S3): only used as field types by 021's ActivityLog.
-namespace Talmevel.Data.Core.Models
-{
-    public enum ActivityAction { }
-    public enum LoggableObjectType { }
-}
-
+// PENDING: placeholders until 033 (S5) lands (only the members the data parts call). The lead removes them.
 // 033's storage contracts (S5, issue 6): only the members 021 calls.
 namespace Talmevel.Storage
 {

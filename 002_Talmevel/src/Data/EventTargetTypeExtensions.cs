@@ -54,5 +54,23 @@ namespace Talmevel.Data
                 default: return false;
             }
         }
+
+        /// <summary>
+        /// Returns true for the target kinds whose events carry a picture of the content (slides and thumbnails).
+        /// </summary>
+        public static bool ProvidesThumbnails(this EventTargetType targetType)
+        {
+            switch (targetType)
+            {
+                case EventTargetType.PowerPoint:
+                case EventTargetType.Slide:
+                case EventTargetType.SlideImage:
+                case EventTargetType.VideoThumbnail:
+                case EventTargetType.DeliveryThumbnail:
+                case EventTargetType.Thumbnail:
+                    return true;
+                default: return false;
+            }
+        }
     }
 }

@@ -15,7 +15,6 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.PlaybackProperties
         Left,
 
         [EnumMember]
-        Right,
-        Primary
+        Right
     }
 }

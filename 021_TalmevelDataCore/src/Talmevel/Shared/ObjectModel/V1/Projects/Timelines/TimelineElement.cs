@@ -170,7 +170,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
                 // The primary stream is preferred; otherwise the first stream in list order is
                 // used.
                 TimelineStreamReference preferredStream =
-                    Streams.FirstOrDefault(stream => stream.PlaybackProperty != null && stream.PlaybackProperty.PlayerLocation == Projects.PlaybackProperties.PlayerLocation.Primary)
+                    Streams.FirstOrDefault(stream => stream.PlaybackProperty != null && stream.PlaybackProperty.PlayerLocation == Projects.PlaybackProperties.PlayerLocation.MainPlayer)
                     ?? Streams.First();
 
                 // Reads AbsoluteStart, which expects the stream's StartTime to be set.
