@@ -89,15 +89,15 @@ namespace Talmevel.Tests.Shared
             });
 
             var segments = project.GetTimeline().TimelineElements
-                .Select(element => Tuple.Create(element.Streams.Single().Stream, element.Streams.Single().Offset.TotalSeconds, element.Length.TotalSeconds))
+                .Select(element => Tuple.Create(element.Streams.Single().Stream.PublicID, element.Streams.Single().Offset.TotalSeconds, element.Length.TotalSeconds))
                 .ToArray();
 
             Assert.Equal(new[]
             {
-                Tuple.Create((Stream)main, 0.0, 10.0),
-                Tuple.Create((Stream)main, 15.0, 15.0),
-                Tuple.Create((Stream)insert, 0.0, 20.0),
-                Tuple.Create((Stream)main, 30.0, 30.0),
+                Tuple.Create(main.Id, 0.0, 10.0),
+                Tuple.Create(main.Id, 15.0, 15.0),
+                Tuple.Create(insert.Id, 0.0, 20.0),
+                Tuple.Create(main.Id, 30.0, 30.0),
             }, segments);
             Assert.Equal(TimeSpan.FromSeconds(75), project.Duration);
         }
