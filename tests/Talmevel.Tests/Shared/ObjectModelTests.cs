@@ -101,5 +101,23 @@ namespace Talmevel.Tests.Shared
             }, segments);
             Assert.Equal(TimeSpan.FromSeconds(75), project.Duration);
         }
+
+        [Fact]
+        public void MediaFile_MakeRemote_ClonesTheTrackedValues_ThroughTheBinaryFormatter()
+        {
+            var file = new MediaFile(Guid.NewGuid() + ".mp4");
+            var stream = new MediaStream { AbsoluteStart = Start, Duration = TimeSpan.FromSeconds(60), MediaFiles = new List<MediaFile> { file } };
+            file.MediaStream = stream;
+            file.VideoContents = new List<VideoFileContent> { new VideoFileContent { MediaFile = file, Duration = TimeSpan.FromSeconds(59) } };
+
+            MediaFile remote = file.MakeRemote("bucket/" + file.Location);
+
+            Assert.Equal(file.Id, remote.Id);
+            Assert.Null(remote.MediaStream);
+            Assert.Equal(TimeSpan.FromSeconds(59), remote.VideoContents[0].Duration);
+            remote.VideoContents[0].Duration = TimeSpan.FromSeconds(1);
+            Assert.True(remote.VideoContents[0].Changed);
+            Assert.Equal(TimeSpan.FromSeconds(59), file.VideoContents[0].Duration);
+        }
     }
 }

@@ -14,6 +14,7 @@ namespace Talmevel.Shared.ObjectModel.V1.LazyLoaded
     /// Lazy loaded collection of Talmevel Objects.
     /// </summary>
     /// <typeparam name="T"> Type contained in the collection. </typeparam>
+    [Serializable]
     [DataContract]
     public class LazyLoadedCollection<T> : LazyLoadedObject<IEnumerable<T>>, IEnumerable<T> where T : TalmevelObject
     {

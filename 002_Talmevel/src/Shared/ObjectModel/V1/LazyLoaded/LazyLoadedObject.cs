@@ -10,6 +10,7 @@ namespace Talmevel.Shared.ObjectModel.V1.LazyLoaded
     /// This contract is for an object whose creationg is very expensive or is otherwise going to be accessed very infrequently.
     /// </summary>
     /// <typeparam name="T">Type of the lazy loaded object</typeparam>
+    [Serializable]
     [DataContract]
     public abstract class LazyLoadedObject<T> : ILazyLoaded
     {
@@ -22,6 +23,7 @@ namespace Talmevel.Shared.ObjectModel.V1.LazyLoaded
         /// <summary>
         /// OnLoad event to be fired when object is loaded.
         /// </summary>
+        [NonSerialized]
         private Action<object> loadCallback;
 
         /// <summary>
@@ -136,6 +138,7 @@ namespace Talmevel.Shared.ObjectModel.V1.LazyLoaded
     /// Version of the LazyLoaded object for values which don't have any meaningful default value and can't be loaded, but instead must be computed.
     /// </summary>
     /// <typeparam name="T">Type of the computed property</typeparam>
+    [Serializable]
     [DataContract]
     public class ComputedProperty<T> : LazyLoadedObject<T>
     {
@@ -147,11 +150,13 @@ namespace Talmevel.Shared.ObjectModel.V1.LazyLoaded
         /// <summary>
         /// Delegate to be called when we need a value.
         /// </summary>
+        [NonSerialized]
         private Func<T> loadValueDelegate;
 
         /// <summary>
         /// Backing storage for <see cref="DependencyChanged"/> event.
         /// </summary>
+        [NonSerialized]
         private Action dependencyChangedCallback;
 
         /// <summary>

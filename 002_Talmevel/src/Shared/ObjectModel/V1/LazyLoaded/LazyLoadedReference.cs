@@ -8,6 +8,7 @@ namespace Talmevel.Shared.ObjectModel.V1.LazyLoaded
     /// <summary>
     /// LazyLoaded object with an optional loader.
     /// </summary>
+    [Serializable]
     [DataContract]
     public class LazyLoadedReference<T> : LazyLoadedObject<T> where T : TalmevelObject
     {

@@ -24,6 +24,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Volatile
 
         private ComputedProperty<IEnumerable<T>> computedCollection;
         private LazyLoadedCollection<T> lazyLoadedCollection;
+        [NonSerialized]
         private bool collectionChangedHandlerIsSet;
 
         public event NotifyCollectionChangedEventHandler CollectionChanged;
