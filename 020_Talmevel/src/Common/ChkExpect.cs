@@ -57,9 +57,9 @@ namespace Talmevel.Common
             Check(!condition, message, args, "Expectation failed.");
         }
 
-        public static void AreEqual<T>(T expected, T actual, string message = null, params object[] args)
+        public static void AreEqual<T>(T expected, T received, string messageFormat = null, params object[] args)
         {
-            Check(EqualityComparer<T>.Default.Equals(expected, actual), message, args, $"Expected {expected}, found {actual}.");
+            Check(EqualityComparer<T>.Default.Equals(expected, received), messageFormat, args, $"Expected {expected}, found {received}.");
         }
 
         public static void AreNotEqual<T>(T actual, T notExpected, string message = null, params object[] args)
