@@ -1,7 +1,5 @@
 using System;
 using System.Drawing.Imaging;
-using Talmevel.Shared.Encoding;
-using Talmevel.Shared.Logging;
 using Talmevel.Shared.Media;
 
 namespace Talmevel.Media

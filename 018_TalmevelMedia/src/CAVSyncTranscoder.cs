@@ -1,5 +1,3 @@
-using Talmevel.Media.Common.Encoding;
-using Talmevel.Media.UploadMP4;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,4 @@
 using System.Runtime.ExceptionServices;
-using Talmevel.Media.Common.Encoding;
-using Talmevel.Shared.Encoding;
-using Talmevel.Shared.Logging;
-using Talmevel.Shared.UserCommunication;
 
 namespace Talmevel.Media
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Talmevel.Media
 {
-    public class CMP3Renderer : CRenderer
+    public partial class CMP3Renderer : CRenderer
     {
       private void Initialize()
       {

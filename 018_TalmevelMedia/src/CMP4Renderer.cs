@@ -1,13 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
-using Talmevel.Media.Common.Encoding;
-using Talmevel.Shared.Logging;
-using Talmevel.Media.UploadMP4;
-using Talmevel.Shared.Encoding;
-using Talmevel.Shared.CPPCLI.Util;
-using Talmevel.Shared.Config;
-using Talmevel.Media.AdaptiveMediaStreaming;
 
 namespace Talmevel.Media
 {

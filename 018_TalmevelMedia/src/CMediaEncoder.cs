@@ -1,9 +1,6 @@
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using Talmevel.Media.Common.Encoding;
-using Talmevel.Media.UploadMP4;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
-using Talmevel.Shared.Upgrade;
 
 namespace Talmevel.Media
 {

@@ -5,7 +5,7 @@ namespace Talmevel.Media
     /// <summary>
     /// Class for WAV rendering
     /// </summary>
-    public class CWAVRenderer : CRenderer
+    public partial class CWAVRenderer : CRenderer
     {
         private void ReleaseResources()
         {

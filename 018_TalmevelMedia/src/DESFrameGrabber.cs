@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Drawing;
-using Talmevel.Shared.Util;
-using Talmevel.Shared.Logging;
 
 namespace Talmevel.Media
 {

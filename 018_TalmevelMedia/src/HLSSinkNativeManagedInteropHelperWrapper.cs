@@ -1,4 +1,3 @@
-using Talmevel.Shared.UserCommunication;
 using System;
 
 namespace Talmevel.Media

@@ -17,7 +17,22 @@ namespace Talmevel.Media
         VideoFileOutput,
         AudioBroadcast,
         VideoBroadcast,
-        MaxValue
+        MaxValue,
+
+        // The names the recorder (041's Recordable, 008's CurrentRecording) gives the same seven trackers
+        PrimaryAudio = AudioSource,
+        Audio = AudioSource,
+        SecondaryAudio = SystemAudioSource,
+        PrimaryVideo = VideoSource,
+        Video = VideoSource,
+        PrimaryAudioRecord = AudioFileOutput,
+        RecordingWriteAudio = AudioFileOutput,
+        SecondaryVideoRecord = VideoFileOutput,
+        RecordingWriteVideo = VideoFileOutput,
+        PrimaryAudioBroadcast = AudioBroadcast,
+        BroadcastAudio = AudioBroadcast,
+        SecondaryVideoBroadcast = VideoBroadcast,
+        BroadcastVideo = VideoBroadcast
     }    
 
     /// <summary>
@@ -62,6 +77,10 @@ namespace Talmevel.Media
         /// </summary>
         MultipleRawSamplesWithLocalviewMP4,
         Null,
+        // The sink kinds 041's Recordable chooses from its settings
+        Standard,
+        Debugging,
+        Experimental,
     };
 
     /// <summary>
@@ -84,7 +103,11 @@ namespace Talmevel.Media
         /// <summary>
         /// Indicates we used Elecard to encode the video \w VBR
         /// </summary>
-        H264ElecardVBR
+        H264ElecardVBR,
+        /// <summary>
+        /// Encode for quality (the mode 041's Recordable asks for)
+        /// </summary>
+        Quality
     };
 
     /// <summary>
