@@ -117,7 +117,7 @@ namespace Talmevel.Media
                 // video track that has a rotation matrix, report 0.
                 savedRotation = 0;
                 // currently .mov is the only MKV that we've seen rotated.
-                if (Win32.GetFileExtension(m_pMediaDet.Filename).ToLowerInvariant().Equals("mov"))
+                if (Win32.GetFileExtension(m_pMediaDet.Filename).ToLowerInvariant().Equals(".mov"))
                 {
                     if (hiddenForm == null)
                     {
