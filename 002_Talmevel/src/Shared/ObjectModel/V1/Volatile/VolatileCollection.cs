@@ -10,6 +10,7 @@ using System.Runtime.Serialization;
 
 namespace Talmevel.Shared.ObjectModel.V1.Volatile
 {
+    [Serializable]
     [DataContract]
     public class VolatileCollection<T> : IVolatileCollection<T> where T : TalmevelObject
     {
@@ -23,6 +24,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Volatile
 
         private ComputedProperty<IEnumerable<T>> computedCollection;
         private LazyLoadedCollection<T> lazyLoadedCollection;
+        [NonSerialized]
         private bool collectionChangedHandlerIsSet;
 
         public event NotifyCollectionChangedEventHandler CollectionChanged;

@@ -15,7 +15,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
     /// The timeline of a session
     /// </summary>
     [DataContract(IsReference = true)]
-    public class Timeline
+    public partial class Timeline
     {
         /// <summary>
         /// Default event types for leading events
