@@ -6,6 +6,7 @@ using Talmevel.Common;
 using Talmevel.Common.Media.ObjectModel;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Media;
 using Talmevel.Shared;
 using Talmevel.Shared.Media;
@@ -79,7 +80,7 @@ namespace Talmevel.EncoderPackagerShared
                 MediaStream = null,
                 Location = filename
             };
-            // A null detector is rejected inside FillMediaFile. DetectionResult becomes Success
+            // A null detector is rejected inside FillMediaFile. DetectionResult becomes Valid
             // only when FillMediaFile finds usable tracks and a positive duration.
             FillMediaFile(mediaDetector, filename, mediaFile);
             return mediaFile;
@@ -144,13 +145,13 @@ namespace Talmevel.EncoderPackagerShared
         private static MediaFile DetectInternal(string localPath, string contentStoreObjectKey, MediaStream stream = null)
         {
             ChkArg.IsNotNullOrEmpty(localPath, "localPath");
-            // The record starts as Failed, so every early exit below (constructor exception, no
-            // tracks, no duration) returns a Failed record without any extra code.
+            // The record starts as Invalid, so every early exit below (constructor exception, no
+            // tracks, no duration) returns an Invalid record without any extra code.
             MediaFile mediaFile = new MediaFile
             {
                 Id = TalmevelGuid.NewGuid(),
                 MediaStream = stream,
-                DetectionResult = DetectionResult.Failed, // assume failed
+                DetectionResult = DetectionResult.Invalid, // assume failed
                 Location = contentStoreObjectKey
             };
             // The file is attached to the stream before detection, so failed detections still
@@ -237,7 +238,7 @@ namespace Talmevel.EncoderPackagerShared
             else
             {
                 Logger.Log(EventDefinition.EncoderPackagerShared_MediaFile_EndDetection, path);
-                mediaFile.DetectionResult = DetectionResult.Success;
+                mediaFile.DetectionResult = DetectionResult.Valid;
                 // The content lists are replaced, not appended, so filling the same record twice
                 // does not duplicate tracks.
                 mediaFile.AudioContents = new List<AudioFileContent>();

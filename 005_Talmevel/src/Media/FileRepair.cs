@@ -2,13 +2,11 @@ using System;
 using System.Threading;
 
 using Talmevel.Shared;
-using Talmevel.Shared.Win32;
-using Talmevel.Shared.Win32.API;
+using HResult = Talmevel.Common.Win32.API.HResult;
 using Talmevel.Shared.Helpers;
 using Talmevel.LoggerLib;
 using Talmevel.Media.Types;
 using ASFCHOPLib;
-using Talmevel.Shared.Video;
 
 namespace Talmevel.Media
 {

@@ -4,11 +4,8 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 using Talmevel.Shared;
-using Talmevel.Shared.Win32.API;
-using Talmevel.Shared.Win32;
 using Talmevel.LoggerLib;
 using Talmevel.Media.Types;
-using Talmevel.Shared.Video;
 using Talmevel.Shared.Helpers;
 
 namespace Talmevel.Media
@@ -315,7 +312,7 @@ namespace Talmevel.Media
             catch ( Exception ex )
             {
                 // Log, release and re-throw.
-                Logger.Log(ex, typeof(MediaDetector), String.Format( "Unable to set filename on MediaDetector for file {0}.", mediaFilename ), Severity.Message );
+                Logger.Log(ex, typeof(MediaDetector), String.Format( "Unable to set filename on MediaDetector for file {0}.", mediaFilename ), Severity.Info );
                 // After a failure the fields keep the reset values, and the MediaDet is released
                 // before the exception propagates.
                 ReleaseMediaDet();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Talmevel.Common;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Media.Types;
 using Talmevel.Shared;
 using Talmevel.Shared.Media;

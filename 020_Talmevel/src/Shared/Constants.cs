@@ -108,6 +108,13 @@ namespace Talmevel.Shared
 
         public static readonly Guid MEDIATYPE_VIDEO = new Guid("73646976-0000-0010-8000-00aa00389b71"); // FOURCC 'vids'
         public static readonly Guid MEDIATYPE_AUDIO = new Guid("73647561-0000-0010-8000-00aa00389b71"); // FOURCC 'auds'
+        // DirectShow format and subtype GUIDs that 005's media detector compares stream types with
+        public static readonly Guid FORMAT_VideoInfo = new Guid("05589f80-c356-11ce-bf01-00aa0055595a");
+        public static readonly Guid FORMAT_VideoInfo2 = new Guid("f72a76a0-eb0a-11d0-ace4-0000c0cc16ba");
+        public static readonly Guid MEDIASUBTYPE_MPEG1Audio = new Guid("00000050-0000-0010-8000-00aa00389b71");
+        public static readonly Guid MEDIASUBTYPE_WMVA = new Guid("41564d57-0000-0010-8000-00aa00389b71"); // FOURCC 'WMVA'
+        public static readonly Guid MEDIASUBTYPE_WVC1 = new Guid("31435657-0000-0010-8000-00aa00389b71"); // FOURCC 'WVC1'
+        public static readonly Guid MEDIASUBTYPE_WMA9 = new Guid("00000161-0000-0010-8000-00aa00389b71"); // WAVE_FORMAT_WMAUDIO2 (WMA 7/8/9)
 
         public const string MP4BoxExecutable = "MP4Box.exe";
         public const string MP4BoxLinuxExecutable = "/usr/bin/MP4Box";

@@ -35,5 +35,26 @@ namespace Talmevel.Shared.Helpers
             // Compares in double seconds, so sub-tick differences can be lost.
             return RangesOverlap(range1Start.TotalSeconds, range1End.TotalSeconds, range2Start.TotalSeconds, range2End.TotalSeconds, range1StartInclusive, range1EndInclusive);
         }
+
+        /// <summary>
+        /// True when the linear part of the transform is a pure rotation: orthonormal, without scaling, shearing or
+        /// mirroring (the translation is not considered).
+        /// </summary>
+        public static bool IsRotationMatrix(System.Drawing.Drawing2D.Matrix matrix)
+        {
+            float[] m = matrix.Elements;
+            const double tolerance = 1E-3;
+            return Math.Abs(m[0] - m[3]) < tolerance && Math.Abs(m[1] + m[2]) < tolerance
+                && Math.Abs(m[0] * m[0] + m[1] * m[1] - 1) < tolerance;
+        }
+
+        /// <summary>
+        /// The angle of a rotation matrix in radians, in (-π, π]: 90° clockwise on screen (M11 = 0, M12 = 1) gives π/2.
+        /// </summary>
+        public static double GetRotationMatrixAngle(System.Drawing.Drawing2D.Matrix matrix)
+        {
+            float[] m = matrix.Elements;
+            return Math.Atan2(m[1], m[0]);
+        }
     }
 }

@@ -1,0 +1,62 @@
+// Stand-in for the DexterLib COM interop (DirectShow Editing Services' media detector, qedit.dll's MediaDet), with the
+// members 005's DexterlibMediaDetector calls. DirectShow is a Windows component that is not rebuilt here: creating a
+// MediaDetClass fails as it does where the COM class is not registered (REGDB_E_CLASSNOTREG).
+using System;
+using System.Runtime.InteropServices;
+
+namespace DexterLib
+{
+    public interface MediaDet
+    {
+        string Filename { get; set; }
+
+        double StreamLength { get; }
+
+        int OutputStreams { get; }
+
+        int CurrentStream { get; set; }
+
+        Guid StreamType { get; }
+
+        _AMMediaType StreamMediaType { get; }
+    }
+
+    public class MediaDetClass : MediaDet
+    {
+        private const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
+
+        public MediaDetClass()
+        {
+            throw new COMException("The DirectShow media detector (qedit.dll MediaDet) is not available here.", REGDB_E_CLASSNOTREG);
+        }
+
+        public string Filename { get; set; }
+
+        public double StreamLength { get; }
+
+        public int OutputStreams { get; }
+
+        public int CurrentStream { get; set; }
+
+        public Guid StreamType { get; }
+
+        public _AMMediaType StreamMediaType { get; }
+    }
+
+    /// <summary>
+    /// DirectShow's AM_MEDIA_TYPE.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct _AMMediaType
+    {
+        public Guid majortype;
+        public Guid subtype;
+        public int bFixedSizeSamples;
+        public int bTemporalCompression;
+        public uint lSampleSize;
+        public Guid formattype;
+        public IntPtr pUnk;
+        public uint cbFormat;
+        public IntPtr pbFormat;
+    }
+}
