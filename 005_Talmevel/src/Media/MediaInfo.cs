@@ -16,7 +16,7 @@ namespace Talmevel.Shared.Media
         /// <summary>
         /// Tracks that are neither audio nor video (e.g. script or data streams).
         /// </summary>
-        public List<TrackInfo> NonAVTrackInfoList { get; } = new List<TrackInfo>();
+        public List<MediaTrackInfo> NonAVTrackInfoList { get; } = new List<MediaTrackInfo>();
 
         public bool HasAudio()
         {
@@ -41,9 +41,14 @@ namespace Talmevel.Shared.Media
     /// <summary>
     /// What a detector reports of any track: timing, sample counts and the irregularities it met.
     /// </summary>
-    public class TrackInfo
+    public class MediaTrackInfo
     {
         public Guid MediaSubtype { get; set; }
+
+        /// <summary>
+        /// The codec's FOURCC (BITMAPINFOHEADER.biCompression for video).
+        /// </summary>
+        public uint FourCC { get; set; }
 
         public double Bitrate { get; set; }
 
@@ -62,7 +67,7 @@ namespace Talmevel.Shared.Media
         public long OverlappingFrameCount { get; set; }
     }
 
-    public class AudioTrackInfo : TrackInfo
+    public class AudioTrackInfo : MediaTrackInfo
     {
         public uint Channels { get; set; }
 
@@ -72,7 +77,7 @@ namespace Talmevel.Shared.Media
         public uint Frequency { get; set; }
     }
 
-    public class VideoTrackInfo : TrackInfo
+    public class VideoTrackInfo : MediaTrackInfo
     {
         public uint FrameWidth { get; set; }
 
@@ -81,7 +86,5 @@ namespace Talmevel.Shared.Media
         public uint PixelAspectRatioX { get; set; }
 
         public uint PixelAspectRatioY { get; set; }
-
-        public uint FourCC { get; set; }
     }
 }
