@@ -166,7 +166,7 @@ namespace Talmevel.Media.Ffmpeg
         /// The Action<string> that gets passed each stderr data receipt queued by ffprobe.
         /// Used to log and process any error output ffprobe might give.
         /// </param>
-        public virtual void ExecuteShowPackets(string inputFilePath, Action<string> stdoutHandler, Action<string> stderrHandler)
+        public virtual void ExecuteShowPackets(string inputFilePath, Action<string> stdoutHandler, Action<string> stderrHandler = null)
         {
             // Backslashes become forward slashes before quoting, so the same path string works on
             // every platform.
@@ -199,7 +199,7 @@ namespace Talmevel.Media.Ffmpeg
         /// The Action<string> that gets passed each stderr data receipt queued by ffprobe.
         /// Used to log and process any error output ffprobe might give.
         /// </param>       
-        public void ExecuteShowFirstFrame(string filename, string streamSelect, Action<string> stdoutHandler, Action<string> stderrHandler)
+        public void ExecuteShowFirstFrame(string filename, string streamSelect, Action<string> stdoutHandler, Action<string> stderrHandler = null)
         {
             ChkArg.IsNotNull(filename, nameof(filename));
             ChkArg.FileExists(filename);
@@ -222,7 +222,7 @@ namespace Talmevel.Media.Ffmpeg
                 stderrHandler);
         }
 
-        public virtual void ExecuteShowFrames(string inputFilePath, Action<string> stdoutHandler, Action<string> stderrHandler)
+        public virtual void ExecuteShowFrames(string inputFilePath, Action<string> stdoutHandler, Action<string> stderrHandler = null)
         {
             string quotedInputFilePath = TerminalUtil.UnlexArg(inputFilePath.Replace('\\', '/'));
 

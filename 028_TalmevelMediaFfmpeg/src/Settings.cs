@@ -65,7 +65,7 @@ namespace Talmevel.Media.Ffmpeg
         /// 
         /// We cannot base all future analysis on this as we will still want to be able to determine the maximum rate.
         /// </summary>
-        public double EstimationQuantileForIntendedFramerate = 0.04; // 4% removes a margin of smaller values to handle statics / low framerate files.
+        public double EstimationQuantileForIntendedFramerate { get; set; } = 0.04; // 4% removes a margin of smaller values to handle statics / low framerate files.
 
         /// <summary>
         /// This is passed to the media meta data which otherwise does not decide this.

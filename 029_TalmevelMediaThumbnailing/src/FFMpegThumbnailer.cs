@@ -10,11 +10,10 @@ namespace Talmevel.Media.Thumbnailing
     using Talmevel.Common;
     using Talmevel.Common.Helpers;
     using Talmevel.Common.Media;
-    using Talmevel.Defaults;
     using Talmevel.Media.Common;
     using Talmevel.Media.Common.Encoding;
     using Talmevel.Media.Ffmpeg;
-    using Talmevel.Numerics;
+    using Int2 = Talmevel.Numerics.Int2;
     using Talmevel.Platform;
 
     /// <summary>

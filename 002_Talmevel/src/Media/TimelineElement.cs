@@ -14,10 +14,19 @@ namespace Talmevel.Media
     public class TimelineElement
     {
         /// <summary>
-        /// The primary stream.
+        /// The primary stream, and the session it belongs to.
         /// </summary>
         [DataMember]
         public Guid StreamPublicID;
+
+        [DataMember]
+        public Guid SessionPublicID;
+
+        /// <summary>
+        /// The primary audio's volume is normalized (from its audio histogram) in the encode.
+        /// </summary>
+        [DataMember]
+        public bool NormalizeVolume;
 
         /// <summary>
         /// Audio and video file names as the task names them; MakeLocal rewrites them to local paths.

@@ -138,5 +138,37 @@ namespace Talmevel.Shared
         [EnumMember]
         [EnumDescription(Description = ".unspecified,application/octet-stream")]
         unspecified,
+
+        /// <summary>
+        /// Windows Media Audio (the media layer's sanitized audio-only files).
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".wma,audio/x-ms-wma")]
+        wma,
+
+        /// <summary>
+        /// Flash video (the media layer's sanitized video-only files).
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".flv,video/x-flv")]
+        flv,
+
+        /// <summary>
+        /// Ogg media.
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".ogg,video/ogg")]
+        ogg,
+
+        /// <summary>
+        /// Smooth Streaming audio and video track files.
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".isma,audio/mp4")]
+        isma,
+
+        [EnumMember]
+        [EnumDescription(Description = ".ismv,video/mp4")]
+        ismv,
     }
 }

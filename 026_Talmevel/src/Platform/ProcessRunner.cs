@@ -47,6 +47,24 @@ namespace Talmevel.Platform
     }
 
     /// <summary>
+    /// The short form the ffmpeg callers use: a time limit with no grace period (none: no limit), a token that kills the
+    /// process, and optional handlers that take the output instead of capturing it.
+    /// </summary>
+    public ProcessRunner(TimeSpan? timeout = null, CancellationToken cancellationToken = default,
+      System.Diagnostics.DataReceivedEventHandler stdoutHandler = null, System.Diagnostics.DataReceivedEventHandler stderrHandler = null)
+      : this(timeout, null, CancellationToken.None, cancellationToken, interceptorStdout: stdoutHandler, interceptorStderr: stderrHandler)
+    {
+    }
+
+    /// <summary>
+    /// The short form with the stderr handler named processDataStdErr.
+    /// </summary>
+    public ProcessRunner(TimeSpan? timeout, CancellationToken cancellationToken, System.Diagnostics.DataReceivedEventHandler processDataStdErr)
+      : this(timeout, cancellationToken, stderrHandler: processDataStdErr)
+    {
+    }
+
+    /// <summary>
     /// Run a new process.
     /// </summary>
     /// <param name="executableFile">

@@ -4,7 +4,7 @@ using System.Text;
 
 namespace Talmevel.Platform
 {
-  public class TerminalUtil
+  public static class TerminalUtil
   {
     /// <summary>
     /// Escape a string for passing as a command line argument. This transformation uses .NET automatic
@@ -98,7 +98,7 @@ namespace Talmevel.Platform
     /// </summary>
     /// <param name="lexedArg">An argument that may contain &quot; or spaces.</param>
     /// <returns>Escaped &quot; ready to passed as an argument to Process.Start().</returns>
-    public static string UnlexArg(string lexedArg)
+    public static string UnlexArg(this string lexedArg)
     {
       if (lexedArg == null)
         return null;

@@ -1,4 +1,4 @@
-using Talmevel.Common.Numerics.Ulong1;
+using Talmevel.Numerics.Long1;
 using Talmevel.Media.Ffmpeg.Compact;
 using Talmevel.Log.Application;
 using System;

@@ -299,7 +299,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     OverlappingFrameCount = null,
                     RelativeStart = TimeSpan.FromSeconds(firstPacket?.PacketPtsSeconds ?? 0),
                     TotalFrames = packets?.Count ?? 0,
-                    Type = MediaType.audio,
+                    Type = MediaType.Audio,
                     LargestFrameGap = packets.GetLargestPacketGap(false)
                 };
                 mediaFile.AudioContents.Add(audioFileContent);
@@ -365,7 +365,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     PixelAspectRatioY = (int?)videoStreamDescriptor.SampleAspectRatio?.Denominator,
                     RelativeStart = TimeSpan.FromSeconds(firstPacket?.PacketPtsSeconds ?? 0),
                     TotalFrames = packets?.Count ?? 0,
-                    Type = MediaType.video,
+                    Type = MediaType.Video,
                     VideoCodecFourCC = videoStreamDescriptor.CodecFourCC,
                     Width = videoStreamDescriptor.Width,
                     RotationDegree = videoStreamDescriptor.Tags?.RotationDegree,

@@ -399,7 +399,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     IReadOnlyList<float> framerate = this.observedPts;
 
                     //Grab the quantile from the settings to use for Cumulative calculation
-                    float q = SettingsProvider<Settings>.Default.EstimationQuantileForIntendedFramerate;
+                    float q = (float)SettingsProvider<Talmevel.Media.Ffmpeg.Settings>.Default.EstimationQuantileForIntendedFramerate;
 
                     // The intended framerate is the reciprocal of the q-quantile frame gap. It
                     // ignores rare long gaps, unlike TotalFrames / Duration. For example, a gap of

@@ -9,7 +9,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
     using Newtonsoft.Json;
 
     using Talmevel.Common;
-    using Talmevel.Common.Numerics.Ulong1;
+    using Talmevel.Numerics.Long1;
     using Talmevel.Media.Ffmpeg.Compact;
     using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 

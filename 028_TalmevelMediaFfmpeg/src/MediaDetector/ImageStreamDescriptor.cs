@@ -7,7 +7,6 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
 
     using Talmevel.Common;
     using Talmevel.Numerics.Int2;
-    using Talmevel.Shared.Json;
     using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 
     /// <summary>

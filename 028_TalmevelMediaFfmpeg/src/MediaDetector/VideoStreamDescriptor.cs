@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Talmevel.Common;
 using Talmevel.Common.Media;
-using Talmevel.Common.Numerics.Ulong1;
+using Talmevel.Numerics.Long1;
 using Talmevel.Media.Ffmpeg.Compact;
 using Talmevel.Numerics.Int2;
 

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Talmevel.Common;
+using Talmevel.Common.Media;
 using Talmevel.Common.Tasks;
 using Talmevel.Media.Common.Encoding;
 using Talmevel.Media.Common.Thumbnailing;

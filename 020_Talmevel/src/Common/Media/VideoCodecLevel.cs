@@ -4,6 +4,10 @@ namespace Talmevel.Common.Media
     {
         Uninitialized = -1,
         /// <summary>
+        /// A level that could not be read (ffprobe descriptors).
+        /// </summary>
+        Unknown = Uninitialized,
+        /// <summary>
         /// Uninitialized is -1 and Auto is 0, so neither can be confused with a real level.
         /// </summary>
         Auto = 0,

@@ -7,6 +7,10 @@ namespace Talmevel.Common.Media
     public enum VideoCodecProfile
     {
         Uninitialized = -1,
+        /// <summary>
+        /// A profile that could not be read (ffprobe descriptors).
+        /// </summary>
+        Unknown = Uninitialized,
         Baseline = 66,
         Main = 77,
         Extended = 88,

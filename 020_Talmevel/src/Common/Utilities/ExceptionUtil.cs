@@ -6,7 +6,7 @@ namespace Talmevel.Common.Utilities
 {
     public static class ExceptionUtil
     {
-        public static bool IsOperationCanceled(Exception ex)
+        public static bool IsOperationCanceled(this Exception ex)
         {
             bool isCanceled = false;
 

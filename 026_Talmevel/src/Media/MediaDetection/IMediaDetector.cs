@@ -1,6 +1,5 @@
 using System.Threading;
 using Talmevel.Common;
-using Talmevel.Common.Logging;
 using Talmevel.Media.Common.Data.Composition.V1;
 using Talmevel.Numerics.Int2;
 using Talmevel.Settings;
@@ -29,5 +28,14 @@ namespace Talmevel.Media.MediaDetection
         HeaderOnly,
         Standard,
         FrameInspection,
+        /// <summary>
+        /// ffprobe's stream list and first frames, with the packets digested as they are read (FfprobeMediaDetector).
+        /// </summary>
+        FastShowStreamsAndFrames,
+
+        // The names the ffmpeg media detector uses: the stream headers only, the packets, or every frame.
+        Init = HeaderOnly,
+        Packet = Standard,
+        Frame = FrameInspection,
     }
 }

@@ -46,19 +46,19 @@ namespace Talmevel.Media.Sanitization
 
             // Add a custom suffix to the media file to indicate that it has been sanitized
 
-            MediaFileType outputMediaFileType = MediaFileType.Undefined;
+            MediaFileType outputMediaFileType = MediaFileType.unknown;
             // The output type depends only on which streams exist, not on the input container.
             if (originalFile.HasAudio && originalFile.HasVideo)
             {
-                outputMediaFileType = MediaFileType.Mp4;
+                outputMediaFileType = MediaFileType.mp4;
             }
             else if (originalFile.HasAudio)
             {
-                outputMediaFileType = MediaFileType.Wma;
+                outputMediaFileType = MediaFileType.wma;
             }
             else if (originalFile.HasVideo)
             {
-                outputMediaFileType = MediaFileType.Wmv;
+                outputMediaFileType = MediaFileType.wmv;
             }
             else
             {

@@ -53,18 +53,18 @@ namespace Talmevel.Media.Sanitization
 
             // Audio and video become MPEG_4, audio only becomes MP3, and video only becomes FLV. A
             // file with neither throws.
-            MediaFileType fileType = MediaFileType.Undefined;
+            MediaFileType fileType = MediaFileType.unknown;
             if (originalFile.HasAudio && originalFile.HasVideo)
             {
-                fileType = MediaFileType.MPEG_4;
+                fileType = MediaFileType.mp4;
             }
             else if (originalFile.HasAudio)
             {
-                fileType = MediaFileType.MP3;
+                fileType = MediaFileType.mp3;
             }
             else if (originalFile.HasVideo)
             {
-                fileType = MediaFileType.FLV;
+                fileType = MediaFileType.flv;
             }
             else
             {

@@ -94,15 +94,15 @@ namespace Talmevel.Media.Sanitization
         {
             // Null, empty and whitespace-only names are rejected before the extension check.
             ChkArg.IsNotNullOrWhiteSpace(originalFile, nameof(originalFile));
-            MediaFileType mediaFileType = MediaFileType.Unknown;
+            MediaFileType mediaFileType = MediaFileType.unknown;
             // The audio extension is checked first; the match ignores case.
             if (IsIsmAudio(originalFile))
             {
-                mediaFileType = MediaFileType.IsmAudio;
+                mediaFileType = MediaFileType.isma;
             }
             else if (IsIsmVideo(originalFile))
             {
-                mediaFileType = MediaFileType.IsmVideo;
+                mediaFileType = MediaFileType.ismv;
             }
             else
             {
@@ -122,12 +122,11 @@ namespace Talmevel.Media.Sanitization
         /// </remarks>
         public static MediaFile CreateMediaFileShell(string mediaFileLocation)
         {
-            // The container type is chosen from the filename: only an audio type gives IsmAudio;
-            // every other type, including unknown, gives IsmVideo.
-            MediaFileType mediaType = MediaTypesHelper.MediaFileTypeFromFilename(mediaFileLocation);
+            // The container type is chosen from the filename: only an .isma name gives IsmAudio;
+            // every other name gives IsmVideo.
             MediaFile mediaFile = new MediaFile()
             {
-                ContainerType = mediaType == MediaFileType.Audio ? ContainerType.IsmAudio : ContainerType.IsmVideo,
+                ContainerType = IsIsmAudio(mediaFileLocation) ? ContainerType.IsmAudio : ContainerType.IsmVideo,
                 Location = mediaFileLocation,
                 DetectionResult = DetectionResult.Successful
             };

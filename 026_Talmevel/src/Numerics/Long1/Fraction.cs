@@ -145,12 +145,20 @@ namespace Talmevel.Numerics.Long1
     ///
     public static Fraction FromString(String str)
     {
+      return Parse(str);
+    }
+
+    ///
+    /// \brief Converts a string to a fraction whose parts stand either side of the separator (ffprobe writes "16:9").
+    ///
+    public static Fraction Parse(String str, char separator = '/')
+    {
       Fraction result = null;
       if (str != null)
       {
         // Only the "n/d" form is accepted; Int64.Parse throws on other numbers, and a zero
         // denominator is not rejected.
-        String[] fraction = str.Split('/');
+        String[] fraction = str.Split(separator);
         if (fraction.Length != 2)
         {
           throw new ArithmeticException(String.Format("Could not parse fraction from string \"{0}\".", str));

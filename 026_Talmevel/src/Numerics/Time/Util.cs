@@ -20,7 +20,7 @@ namespace Talmevel.Numerics.Time
       return TimeSpan.FromTicks((long) (0.5 + seconds * 10000000));
     }
 
-    public static long TimeSpanToNanos(TimeSpan timeSpan)
+    public static long TimeSpanToNanos(this TimeSpan timeSpan)
     {
       // Overflows without a check for spans larger than about 29,000 years.
       return timeSpan.Ticks * 100; // 1 tick ==~ 100 ns.

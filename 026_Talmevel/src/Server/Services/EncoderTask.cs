@@ -636,7 +636,7 @@ namespace Talmevel.Server.Services
             {
                 if (!string.IsNullOrEmpty(te.FilenameVideo))
                 {
-                    if (MediaFileType.Ogg == MediaTypesHelper.MediaFileTypeFromFilename(te.FilenameVideo))
+                    if (MediaFileType.ogg == MediaTypesHelper.MediaFileTypeFromFilename(te.FilenameVideo))
                     {
                         // Only Ogg video names are checked; the name is cleared only when the
                         // stream has valid files and none of them has video.
@@ -661,7 +661,7 @@ namespace Talmevel.Server.Services
                 var des = false;
                 // Only a single-stream AVC high-quality podcast with exactly one element and no
                 // segments avoids DES; every other case needs it.
-                if (VideoPodcastSettings.type == VideoPodcastType.AvcHighQualitySingleStream &&
+                if (VideoPodcastSettings.type == VideoPodcastType.PrimaryEncoding &&
                     TimelineElements.Count() == 1)
                 {
                     if (TimelineElements[0].Segments == null || TimelineElements[0].Segments.Length < 1)
@@ -839,7 +839,7 @@ namespace Talmevel.Server.Services
                 // Any failed check inside the try throws, which clears the result, so such a task
                 // gets no fast path at all.
                 ChkExpect.IsTrue(OutputTypes.Count == 1, "Viewer encode supports only one output type per job.");
-                ChkExpect.IsTrue(OutputTypes.FirstOrDefault() == MediaFileType.Hls && UseGstreamerForHls, "This logic supports only HLS output request on Granite or later.");
+                ChkExpect.IsTrue(OutputTypes.FirstOrDefault() == MediaFileType.hls && UseGstreamerForHls, "This logic supports only HLS output request on Granite or later.");
                 // Not sure if we need to check the rest for a complete answer, but we still need to do the rest for now, as this special codepath calls it.
                 if (TimelineElements.Count() == 1 && MediaFiles.Count() > 0)
                 {
@@ -892,7 +892,7 @@ namespace Talmevel.Server.Services
                         {
                             Guid secondaryStreamId = MediaFile.GetStreamIdFromFilename(secondary.Filename);
                             var mediaFiles = GetOrderedVideoMediaFiles(secondaryStreamId).ToList();
-                            if (mediaFiles.Any() && FastPathHelper.CanBeFastPathed(mediaFiles, MediaQualityLevels, ignoreMinLevelCheck: false))
+                            if (mediaFiles.Any() && FastPathHelper.CanBeFastPathed(mediaFiles, MediaQualityLevels, arePrimaries: false))
                             {
                                 // The primary entry added above is never overwritten by a
                                 // secondary that has the same stream id.

@@ -1,6 +1,7 @@
 using Talmevel.Common;
 using Talmevel.Log.Application;
 using Talmevel.Media.Common;
+using Constants = Talmevel.Media.Common.Constants;
 using Talmevel.Shared;
 using Talmevel.Shared.Media;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
@@ -39,7 +40,7 @@ namespace Talmevel.Server.Services
             VideoCodecTypes.avc1,
             VideoCodecTypes.h264,
             VideoCodecTypes.H264
-        }, outputType: MediaFileType.H264Mp4HLSVideo, extraRequirements: delegate (MediaFile m)
+        }, outputType: MediaFileType.hls, extraRequirements: delegate (MediaFile m)
         {
             // Lower-cased so that an upper-case extension such as ".M4V" still matches; the
             // extension comes from Location, not from the detected container.
@@ -73,9 +74,9 @@ namespace Talmevel.Server.Services
             MediaFileType outputType = fastPathRequirements[mediaFile.ContainerType].outputType;
             // An HLS output is downgraded to plain MP4 when the file is flagged HLS-incompatible,
             // so the fast path still applies but without HLS packaging.
-            if (outputType == MediaFileType.H264Mp4HLSVideo && mediaFile.HLSIncompatible)
+            if (outputType == MediaFileType.hls && mediaFile.HLSIncompatible)
             {
-                outputType = MediaFileType.H264Mp4Video;
+                outputType = MediaFileType.mp4;
             }
             return outputType;
         }

@@ -544,7 +544,7 @@ namespace Talmevel.Shared.HLS
 					using (var writer = new StreamWriter(fs))
 					{
 						// write out all the captions as we received them.
-						CaptionVTTHelpers.WriteToWriter(captionsWithinSegment.ToList(), endTime, outputString => writer.Write(outputString));
+						CaptionVTTHelpers.WriteToWriter(captionsWithinSegment.ToList(), endTime, outputString => writer.Write(outputString), false);
 					}
 				}
 

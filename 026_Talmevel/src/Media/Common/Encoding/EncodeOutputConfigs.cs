@@ -1,5 +1,5 @@
 using System;
-using MediaConsts = Talmevel.Media.Common.Consts;
+using MediaConsts = Talmevel.Media.Common.Constants;
 using System.Drawing;
 using Talmevel.Common;
 

@@ -1,5 +1,4 @@
 using Talmevel.Media.Common.Data.Composition.V1;
-using Talmevel.Media.Common.Streaming.V1;
 using Talmevel.Numerics.Int2;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 
@@ -25,6 +24,15 @@ namespace Talmevel.Media.Common.Encoding
         PreserveAspectRatioNoLetterbox,
         PreserveAspectRatioFixedHeight,
         PreserveAspectRatioFixedWidth,
+        /// Scale down (never up) to fit inside the final dimensions, keeping the aspect ratio, and pad to them.
+        DownScaleWithPadding,
+
+        // The names of the ffmpeg resize clause (FfmpegUtil.ResizeClause) for the modes above.
+        Distort = Stretch,
+        Letterbox = PreserveAspectRatio,
+        ZoomCrop = PreserveAspectRatioNoLetterbox,
+        ScaleUniformToWidth = PreserveAspectRatioFixedWidth,
+        ScaleUniformToHeight = PreserveAspectRatioFixedHeight,
     }
 
     /// <summary>

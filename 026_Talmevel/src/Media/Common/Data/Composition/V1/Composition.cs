@@ -57,7 +57,8 @@ namespace Talmevel.Media.Common.Data.Composition.V1
     {
         None  = 0,
         AACLC = 1,
-        Opus  = 2
+        Opus  = 2,
+        PCM   = 3
     }
 
     public enum VideoEntropyMode
@@ -222,12 +223,9 @@ namespace Talmevel.Media.Common.Data.Composition.V1
             Width = width;
         }
 
-        /// <summary>
-        /// Width and Height are cast to ulong, so they should not be negative here.
-        /// </summary>
-        public Talmevel.Common.Numerics.Ulong1.Fraction AspectRatio
+        public Talmevel.Numerics.Long1.Fraction AspectRatio
         {
-            get { return new Talmevel.Common.Numerics.Ulong1.Fraction((ulong)Width, (ulong)Height); }
+            get { return new Talmevel.Numerics.Long1.Fraction(Width, Height); }
         }
 
         /// <summary>

@@ -75,7 +75,25 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
         /// MKV container
         /// </summary>
         [EnumMember]
-        MKV          = 10
+        MKV          = 10,
+
+        /// <summary>
+        /// The audio and video track files of Smooth Streaming (.isma, .ismv).
+        /// </summary>
+        [EnumMember]
+        IsmAudio     = 11,
+
+        [EnumMember]
+        IsmVideo     = 12,
+
+        /// <summary>
+        /// HLS made by the product itself.
+        /// </summary>
+        [EnumMember]
+        HLSInternal  = 13,
+
+        [EnumMember]
+        gif          = 14
     }
 
     [DataContract]
@@ -93,6 +111,14 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
 
         [EnumMember]
         Invalid = 2,
+
+        // The names the media layer uses for the same results.
+        None = Unknown,
+        Success = Valid,
+        Successful = Valid,
+        Completed = Valid,
+        Failure = Invalid,
+        Damaged = Invalid,
     }
 
     [DataContract]
