@@ -1,5 +1,5 @@
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.MeetingImport.Lib.Models;
 using Talmevel.Shared.Locations;
 using Talmevel.Storage.Clients;
@@ -76,7 +76,7 @@ namespace Talmevel.MeetingImport.Lib.Clients.Zoom
             List<ZoomRecordingIdentifier> recordings = new List<ZoomRecordingIdentifier>();
 
             string meetingFolderPath = FileLocations.GetZoomDiagnosticLogMeetingFolderPath(affiliationPublicId, zoomAccountId, meetingId);
-            string[] recordingFolders = MeetingIntegrationLogClient.GetFoldersInDirectory(meetingFolderPath, contentStoreArguments);
+            List<string> recordingFolders = MeetingIntegrationLogClient.GetFoldersInDirectory(meetingFolderPath, contentStoreArguments);
 
             foreach (var recordingFolder in recordingFolders)
             {
