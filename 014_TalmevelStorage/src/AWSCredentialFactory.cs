@@ -49,7 +49,7 @@ namespace Talmevel.Storage
             // unchanged to the caller.
             if (string.IsNullOrEmpty(contentStoreArguments.Username))
             {
-                Talmevel.LoggerLib.Logger.Log(Log.Application.EventDefinition.Amazon_S3_EmptyContentStoreUsername, Array.Empty<object>());
+                Log.Application.ApplicationLogger.Log(Log.Application.EventDefinition.Amazon_S3_EmptyContentStoreUsername, Array.Empty<object>());
             }
             return contentStoreArguments.Username;
         }
@@ -71,7 +71,7 @@ namespace Talmevel.Storage
             // it as is.
             if (string.IsNullOrEmpty(contentStoreArguments.Password))
             {
-                Talmevel.LoggerLib.Logger.Log(Log.Application.EventDefinition.Amazon_S3_EmptyContentStorePassword, Array.Empty<object>());
+                Log.Application.ApplicationLogger.Log(Log.Application.EventDefinition.Amazon_S3_EmptyContentStorePassword, Array.Empty<object>());
             }
             return contentStoreArguments.Password;
         }

@@ -1,7 +1,9 @@
 using System;
+using System.Runtime.InteropServices;
 using Talmevel.Common;
+using Talmevel.Storage.ContentStore.Async;
 using Talmevel.Storage.ContentStore.Common;
-using Talmevel.Storage.ContentStore.S3;
+using Talmevel.Storage.S3;
 
 namespace Talmevel.Storage
 {
@@ -142,10 +144,21 @@ namespace Talmevel.Storage
                 case PreferredContentStoreType.UNC:
                 {
                     // The UNC store is wrapped here so its callers go through
-                    // ContentStoreValidator, like the S3 path.
-                    contentStore = new ContentStoreValidator<UNCContentStore>(new UNCContentStore(contentStoreArguments));
+                    // ContentStoreValidator, like the S3 path. Off Windows the file-system store takes its place, with
+                    // its roots rewritten as the async factory does.
+                    if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+                    {
+                        contentStore = new ContentStoreValidator<UNCContentStore>(new UNCContentStore(contentStoreArguments));
+                    }
+                    else
+                    {
+                        contentStore = new ContentStoreValidator<FileSystemContentStore>(new FileSystemContentStore(AsyncContentStoreFactory.SanitizeRootPaths(contentStoreArguments)));
+                    }
                 }
                 break;
+                case PreferredContentStoreType.Path:
+                    contentStore = new ContentStoreValidator<FileSystemContentStore>(new FileSystemContentStore(contentStoreArguments));
+                    break;
                 case PreferredContentStoreType.S3:
                 {
                     // S3 construction is handed to the injected factory, so tests or other hosts

@@ -5,6 +5,7 @@ using Talmevel.Shared.Locations;
 using System;
 using System.Collections.Generic;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using System.IO;
 using System.Linq;
 

@@ -5,6 +5,7 @@ using Talmevel.Storage.S3;
 using Talmevel.Storage.Scratch;
 using Talmevel.Shared.AWS;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Log.Application;
 using System.Security.Cryptography;
 using System.Diagnostics.CodeAnalysis;
@@ -34,7 +35,7 @@ namespace Talmevel.Storage
         {
             try
             {
-                string decoded = DetermineS3Path(objectKey, PreserveCase);
+                string decoded = DetermineS3FilePath(objectKey, PreserveCase);
 
                 // Each interpolated part is escaped separately because each sits inside a
                 // double-quoted argument; without it a quote or trailing backslash in a key or

@@ -16,6 +16,7 @@ namespace Talmevel.Storage
     using Talmevel.Common;
     using Talmevel.Common.Helpers;
     using Talmevel.LoggerLib;
+    using EventDefinition = Talmevel.LoggerLib.EventDefinition;
     using Talmevel.Log.Application;
     using Talmevel.Settings;
     using Talmevel.Shared.Locations;
@@ -279,7 +280,7 @@ namespace Talmevel.Storage
                 false,
                 S3ContentStore.AttemptCount,
                 S3ContentStore.RetrySleepInterval,
-                Settings.Default.S3ClientTimeout);
+                S3.Settings.Default.S3ClientTimeout);
         }
 
         public void PutObject(string objectKey, Stream data)
@@ -380,7 +381,7 @@ namespace Talmevel.Storage
             // error.
             if (response.HttpStatusCode == HttpStatusCode.OK)
             {
-                b = (response.S3Objects.Any() || response.CommonPrefixes.Any());
+                b = ((response.S3Objects?.Any() ?? false) || (response.CommonPrefixes?.Any() ?? false));
             }
             else
             {
@@ -428,7 +429,7 @@ namespace Talmevel.Storage
                     {
                         var response = this.s3Client.GetObjectMetadata(request);
 
-                        objectInfo = new ObjectInfo(objectKey, false, response.ContentLength, response.LastModified.ToUniversalTime());
+                        objectInfo = new ObjectInfo(objectKey, false, response.ContentLength, response.LastModified?.ToUniversalTime());
                     }
                     catch (AmazonS3Exception e)
                     {
@@ -524,7 +525,7 @@ namespace Talmevel.Storage
 
                     var response = this.s3Client.ListObjectsV2(request);
 
-                    foreach (var result in response.S3Objects)
+                    foreach (var result in response.S3Objects ?? new List<S3Object>())
                     {
                         // Every listed key should start with the requested prefix. A key that does
                         // not ends this page's loop rather than being skipped.
@@ -542,7 +543,7 @@ namespace Talmevel.Storage
                             // treated as files.
                             if (!result.Key.EndsWith("/"))
                             {
-                                objectInfo.Add(new ObjectInfo(this.DetermineFileKeyPath(result.Key, this.PreserveCase), false, result.Size, result.LastModified.ToUniversalTime()));
+                                objectInfo.Add(new ObjectInfo(this.DetermineFileKeyPath(result.Key, this.PreserveCase), false, result.Size ?? 0, result.LastModified?.ToUniversalTime()));
 
                                 // Folders that have no marker object of their own only show up
                                 // inside file keys. Each file's parent chain is therefore added
@@ -571,7 +572,7 @@ namespace Talmevel.Storage
                     // Common prefixes come back only when a delimiter is set, which means a
                     // non-recursive listing. They are the immediate subfolders and matter only
                     // when folder entries are wanted.
-                    IEnumerable<string> commonPrefixes = (!includeFolderObjects) ? Enumerable.Empty<string>() : response.CommonPrefixes;
+                    IEnumerable<string> commonPrefixes = (!includeFolderObjects) ? Enumerable.Empty<string>() : response.CommonPrefixes ?? new List<string>();
 
                     foreach (var commonPrefix in commonPrefixes)
                     {
@@ -593,7 +594,7 @@ namespace Talmevel.Storage
 
                     // Listing is paged. The continuation token is carried into the next request
                     // until the response says it is no longer truncated.
-                    moreResults = response.IsTruncated;
+                    moreResults = response.IsTruncated == true;
                     request.ContinuationToken = response.NextContinuationToken;
                 }
             },
@@ -601,7 +602,7 @@ namespace Talmevel.Storage
             this.S3ContentStoreRetrySleepInterval,
             out lastException))
             {
-                ApplicationLogger.Log(EventDefinition.Amazon_S3_EnumerateSubFolder_Exception, subFolderKey, recursive);
+                Logger.Log(EventDefinition.Amazon_S3_EnumerateSubFolder_Exception, subFolderKey, recursive);
                 throw new ApplicationException(String.Format(EventDefinition.Amazon_S3_EnumerateSubFolder_Exception.Message, subFolderKey, recursive));
             }
 
@@ -957,7 +958,7 @@ namespace Talmevel.Storage
                     BucketName = this.BucketName,
                     Key = targetPath,
                     UploadId = initResponse.UploadId,
-                    PartETags = new List<PartETag>(copyResponses.Select(r => new PartETag(r.PartNumber, r.ETag)))
+                    PartETags = new List<PartETag>(copyResponses.Select(r => new PartETag(r.PartNumber.Value, r.ETag)))
                 };
                 this.s3Client.CompleteMultipartUpload(completeRequest);
             }
@@ -1188,7 +1189,7 @@ namespace Talmevel.Storage
                     ServerSideEncryptionMethod = ServerSideEncryptionMethod.AES256
                 };
 
-                var peformanceTrackerOne = new PerformanceTracker(TrackerId.S3_InitiateMultipartUpload);
+                var peformanceTrackerOne = new PerformanceTracker(TrackerId.S3ContentStoreCombinePartsStartUpload);
                 InitiateMultipartUploadResponse totalFileInformation = this.s3Client.InitiateMultipartUpload(initiateRequest);
                 peformanceTrackerOne.Stop();
 
@@ -1227,7 +1228,7 @@ namespace Talmevel.Storage
                         new ParallelOptions() { MaxDegreeOfParallelism = Properties.Settings.Default.LargeFileParallelism },
                         (copyPartRequest, parallelLoopState) =>
                         {
-                            var peformanceTracker = new PerformanceTracker(TrackerId.S3_CombineObjectsCopyPartRequest);
+                            var peformanceTracker = new PerformanceTracker(TrackerId.S3ContentStoreCombinePartsCopyPart);
                             try
                             {
                                 CopyPartResponse copyPartResponse = this.s3Client.CopyPart(copyPartRequest);
@@ -1264,10 +1265,10 @@ namespace Talmevel.Storage
                     BucketName = this.BucketName,
                     Key = targetKey,
                     UploadId = totalFileInformation.UploadId,
-                    PartETags = new List<PartETag>(copyPartResponses.Select(r => new PartETag(r.PartNumber, r.ETag)))
+                    PartETags = new List<PartETag>(copyPartResponses.Select(r => new PartETag(r.PartNumber.Value, r.ETag)))
                 };
 
-                var peformanceTrackerTwo = new PerformanceTracker(TrackerId.S3_CompleteMultipartUpload);
+                var peformanceTrackerTwo = new PerformanceTracker(TrackerId.S3ContentStoreCombinePartsCompleteUpload);
                 CompleteMultipartUploadResponse completeResponse = this.s3Client.CompleteMultipartUpload(completeRequest);
                 peformanceTrackerTwo.Stop();
 

@@ -6,6 +6,7 @@ using Talmevel.Common;
 using Talmevel.Common.Helpers;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Storage.ContentStore.Common;
 using Talmevel.Storage.S3;
 using Talmevel.Shared.Utilities;
@@ -481,7 +482,7 @@ namespace Talmevel.Storage
         }
 
         // Push back info for new paging mechanism
-            shouldContinue = listVersionsResponse.IsTruncated;
+            shouldContinue = listVersionsResponse.IsTruncated == true;
             // These are the markers the request was sent with, kept only when the page is not
             // truncated or is empty.
             nextKeyMarker = listVersionsResponse.KeyMarker;
@@ -489,13 +490,13 @@ namespace Talmevel.Storage
 
             // On a truncated page the next page starts after the last version returned, so no
             // version is listed twice.
-            if (shouldContinue && listVersionsResponse.Versions.Count > 0)
+            if (shouldContinue && listVersionsResponse.Versions?.Count > 0)
             {
                 nextVersionMarker = listVersionsResponse.Versions[listVersionsResponse.Versions.Count - 1].VersionId;
                 nextKeyMarker = listVersionsResponse.Versions[listVersionsResponse.Versions.Count - 1].Key;
             }
 
-        objectVersions.AddRange(listVersionsResponse.Versions); // The Version property is a collection of S3ObjectVersion objects.
+        objectVersions.AddRange(listVersionsResponse.Versions ?? new List<S3ObjectVersion>()); // The Version property is a collection of S3ObjectVersion objects.
 
       return objectVersions;
     }
@@ -555,12 +556,12 @@ namespace Talmevel.Storage
       }
 
       // Push back info for new paging mechanism
-      shouldContinue = listObjectsResponse.IsTruncated;
+      shouldContinue = listObjectsResponse.IsTruncated == true;
       // S3 fills in NextMarker only when a delimiter is set, so with this request it can be null
       // even while the listing is truncated.
       nextMarker = listObjectsResponse.NextMarker;
 
-      s3Objects.AddRange(listObjectsResponse.S3Objects);
+      s3Objects.AddRange(listObjectsResponse.S3Objects ?? new List<S3Object>());
 
       return s3Objects;
     }

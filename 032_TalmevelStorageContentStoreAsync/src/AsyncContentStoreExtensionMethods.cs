@@ -50,12 +50,12 @@ namespace Talmevel.Storage.ContentStore.Async
          return (ignorableExtensions ?? new string[0]).Concat(DefaultIgnorableExtensions).Any(ext => objectKey.EndsWith(ext, StringComparison.InvariantCultureIgnoreCase));
       }
 
-      public static bool IsIgnorableObject(ObjectInfo objectInfo)
+      public static bool IsIgnorableObject(this ObjectInfo objectInfo)
       {
          return AsyncContentStoreExtensionMethods.IsIgnorableObject(objectInfo.ObjectKey, null);
       }
 
-      public static bool IsIgnorableObject(ObjectInfo objectInfo, IEnumerable<string> ignorableExtensions)
+      public static bool IsIgnorableObject(this ObjectInfo objectInfo, IEnumerable<string> ignorableExtensions)
       {
          return AsyncContentStoreExtensionMethods.IsIgnorableObject(objectInfo.ObjectKey, ignorableExtensions);
       }
@@ -257,7 +257,7 @@ namespace Talmevel.Storage.ContentStore.Async
          }
 
         // Enumerate all the objects in the source folder
-        var objectsInfo = await sourceStore.EnumerateSubFolderAsync(sourceFolderKey, recursive: true, relativePaths: false, cancellationToken: cancellationToken).ConfigureAwait(false);
+        var objectsInfo = await sourceStore.EnumerateSubFolderAsync(sourceFolderKey, recursive: true, includeFolderObjects: false, cancellationToken: cancellationToken).ConfigureAwait(false);
 
          // Create counters to track the number and size of files copied
          long copiedObjectCount = 0;

@@ -152,7 +152,7 @@ namespace Talmevel.Storage.ContentStore.Async
             return PathHelpers.SanitizePath(Path.Combine(devBoxLinuxRoot, path.Substring(devBoxWindowsRoot.Length)));
         }
 
-        private ContentStoreArguments SanitizeRootPaths(ContentStoreArguments csa)
+        internal static ContentStoreArguments SanitizeRootPaths(ContentStoreArguments csa)
         {
             // The arguments are copied with every root rewritten. The identity, credentials,
             // profile and region are passed through unchanged.

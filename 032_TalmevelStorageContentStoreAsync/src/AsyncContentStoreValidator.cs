@@ -169,7 +169,7 @@ namespace Talmevel.Storage.ContentStore.Async
 		protected override async Task<IEnumerable<ObjectInfo>> EnumerateSubFolderAsync(string subfolderKey, bool recursive, CancellationToken cancellationToken)
 		{
 			// If ObjectInfoLoadsMetadata is false, the file length won't have been loaded. Try with isObjectInfoMetadataLoaded true.
-			return await this.baseStore.EnumerateSubFolderAsync(subfolderKey, recursive, isObjectInfoMetadataLoaded: true, cancellationToken: cancellationToken).ConfigureAwait(false);
+			return await this.baseStore.EnumerateSubFolderAsync(subfolderKey, recursive, includeFolderObjects: true, cancellationToken: cancellationToken).ConfigureAwait(false);
 		}
 
 		/// <summary>
@@ -179,7 +179,7 @@ namespace Talmevel.Storage.ContentStore.Async
 		protected override async Task<IEnumerable<ObjectInfo>> EnumerateSubFolderAsync(string subfolderKey, bool recursive, IEnumerable<string> ignorableFolderObjectKeys, CancellationToken cancellationToken)
 		{
 			// If ObjectInfoLoadsMetadata is false, the file length won't have been loaded. Try with isObjectInfoMetadataLoaded true.
-			return await this.baseStore.EnumerateSubFolderAsync(subfolderKey, recursive, isObjectInfoMetadataLoaded: true, ignorableFolderObjectKeys: ignorableFolderObjectKeys, cancellationToken: cancellationToken).ConfigureAwait(false);
+			return await this.baseStore.EnumerateSubFolderAsync(subfolderKey, recursive, includeFolderObjects: true, ignorableFolderObjectKeys: ignorableFolderObjectKeys, cancellationToken: cancellationToken).ConfigureAwait(false);
 
 		}
 
@@ -344,15 +344,15 @@ namespace Talmevel.Storage.ContentStore.Async
 				EventDefinition.AsyncContentStoreValidator_PutObject).ConfigureAwait(false);
 		}
 
-		public override async Task<(bool result, IEnumerable<string> failed_objects)> DeleteObjectsAsync(IEnumerable<string> objectKeys, CancellationToken cancellationToken)
+		public override async Task<(bool success, IEnumerable<string> failedKeys)> DeleteObjectsAsync(IEnumerable<string> objectKeys, CancellationToken cancellationToken)
 		{
 			var result = await this.baseStore.DeleteObjectsAsync(objectKeys, cancellationToken).ConfigureAwait(false);
 
-			if (!result.result)
+			if (!result.success)
 			{
 				// objectKeys is enumerated again here, after the base store has already used it. A
 				// lazy sequence is therefore evaluated twice.
-				ApplicationLogger.LogSafe(EventDefinition.AsyncContentStoreValidator_DeleteObjects_Partial, this.ContentStoreType.ToString(), string.Join(",", objectKeys), string.Join(",", result.failed_objects), null);
+				ApplicationLogger.LogSafe(EventDefinition.AsyncContentStoreValidator_DeleteObjects_Partial, this.ContentStoreType.ToString(), string.Join(",", objectKeys), string.Join(",", result.failedKeys), null);
 			}
 			else
 			{

@@ -457,7 +457,7 @@ namespace Talmevel.Storage.ContentStore.Async
 			{
 				// An object or a common prefix under the path both count. With no delimiter set,
 				// nested content shows up as S3Objects.
-				result = listResponse.S3Objects.Any() || listResponse.CommonPrefixes.Any();
+				result = (listResponse.S3Objects?.Any() ?? false) || (listResponse.CommonPrefixes?.Any() ?? false);
 			}
 			else
 			{
@@ -518,7 +518,7 @@ namespace Talmevel.Storage.ContentStore.Async
 				else
 				{
 					// LastModified is converted to UTC so callers compare times in a single zone.
-					result = new ObjectInfo(objectKey, false, metadataResponse.ContentLength, metadataResponse.LastModified.ToUniversalTime());
+					result = new ObjectInfo(objectKey, false, metadataResponse.ContentLength, metadataResponse.LastModified?.ToUniversalTime());
 				}
 			}
 			return result;
@@ -614,7 +614,7 @@ namespace Talmevel.Storage.ContentStore.Async
 
 							ListObjectsV2Response listResponse = await this.s3Client.ListObjectsV2Async(request, cancellationToken).ConfigureAwait(false);
 
-							foreach (S3Object s3Object in listResponse.S3Objects)
+							foreach (S3Object s3Object in listResponse.S3Objects ?? new List<S3Object>())
 							{
 								//Sometimes S3 likes to return keys that do not start with the prefix? 
 								//I know... its weird. Just go with it.
@@ -636,8 +636,8 @@ namespace Talmevel.Storage.ContentStore.Async
 										result.Add(new ObjectInfo(
 											DetermineFileKeyPath(s3Object.Key, PreserveCase),
 											false,
-											s3Object.Size,
-											s3Object.LastModified.ToUniversalTime()));
+											s3Object.Size ?? 0,
+											s3Object.LastModified?.ToUniversalTime()));
 
 										//add any folders that are represented due to file prefixing.
 										result.AddRange(CreateEntitiesForObjectKeyPrefixes(s3Object.Key, s3FolderPath, objectKeysEncountered));
@@ -660,7 +660,7 @@ namespace Talmevel.Storage.ContentStore.Async
 
 							//process CommonPrefixes for leaf nodes that have no files.
 							//eg.  Given a hierarchy: a/b/c/d/f.txt, a(folder) will only show up in common prefixes
-							foreach (string commonPrefix in listResponse.CommonPrefixes)
+							foreach (string commonPrefix in listResponse.CommonPrefixes ?? new List<string>())
 							{
 								if (!commonPrefix.IsInFolders(ignorableFolderObjectKeys))
 								{
@@ -680,14 +680,14 @@ namespace Talmevel.Storage.ContentStore.Async
 							}
 
 							// check to see if all keys have been returned (will happen for large directories containing more than MaxEnumerationResults keys)
-							if (listResponse.IsTruncated)
+							if (listResponse.IsTruncated == true)
 							{
 								// The continuation token is carried on the reused request, so the
 								// next loop pass fetches the following page.
 								request.ContinuationToken = listResponse.NextContinuationToken;
 							}
 
-							isTruncated = listResponse.IsTruncated;
+							isTruncated = listResponse.IsTruncated == true;
 
 						}
 					},
@@ -1059,7 +1059,7 @@ namespace Talmevel.Storage.ContentStore.Async
 					BucketName = targetBucket,
 					Key = targetPath,
 					UploadId = initResponse.UploadId,
-					PartETags = new List<PartETag>(copyResponses.Select(r => new PartETag(r.PartNumber, r.ETag))),
+					PartETags = new List<PartETag>(copyResponses.Select(r => new PartETag(r.PartNumber.Value, r.ETag))),
 				};
 				await s3Client.CompleteMultipartUploadAsync(completeRequest, cancellationToken).ConfigureAwait(false);
 			}
@@ -1347,7 +1347,7 @@ namespace Talmevel.Storage.ContentStore.Async
 					BucketName = BucketName,
 					Key = targetKey,
 					UploadId = initResponse.UploadId,
-					PartETags = new List<PartETag>(copyResponses.Select(r => new PartETag(r.PartNumber, r.ETag)))
+					PartETags = new List<PartETag>(copyResponses.Select(r => new PartETag(r.PartNumber.Value, r.ETag)))
 				};
 				// The combined object's ETag is returned as its tag.
 				return (await s3Client.CompleteMultipartUploadAsync(completeRequest, cancellationToken).ConfigureAwait(false)).ETag;
@@ -1612,7 +1612,7 @@ namespace Talmevel.Storage.ContentStore.Async
 		/// Delete a batch of objects.
 		/// Returns a tuple containing whether all deletions succeeded and the keys that failed to delete.
 		/// </summary>
-		public override async Task<(bool success, IEnumerable<string> failedSubKeys)> DeleteObjectsAsync(IEnumerable<string> objectKeys, CancellationToken cancellationToken)
+		public override async Task<(bool success, IEnumerable<string> failedKeys)> DeleteObjectsAsync(IEnumerable<string> objectKeys, CancellationToken cancellationToken)
 		{
 			if (objectKeys != null)
 			{
@@ -1807,8 +1807,8 @@ namespace Talmevel.Storage.ContentStore.Async
 
 			return new ObjectColdStorageRestorationStatus()
 			{
-				ObjectInfo = new ObjectInfo(objectKey, false, metadataResponse.ContentLength, metadataResponse.LastModified.ToUniversalTime()),
-				IsRestoring = metadataResponse.RestoreInProgress,
+				ObjectInfo = new ObjectInfo(objectKey, false, metadataResponse.ContentLength, metadataResponse.LastModified?.ToUniversalTime()),
+				IsRestoring = metadataResponse.RestoreInProgress == true,
 				StorageClass = storageClass,
 				RestorationExpiration = metadataResponse.RestoreExpiration
 			};

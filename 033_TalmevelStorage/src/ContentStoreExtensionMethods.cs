@@ -102,7 +102,7 @@ namespace Talmevel.Storage
         /// Returns true if objectKey is in one of the ObjectKeys contained in folders.  objectKey must start with one of the
         /// values in folders in order to return true.
         /// </summary>
-        public static bool IsInFolders(string objectKey, IEnumerable<string> folders)
+        public static bool IsInFolders(this string objectKey, IEnumerable<string> folders)
         {
             // The prefix match is case-sensitive and does not check a path separator, so folder
             // "a/b" also matches the key "a/bc/file".
@@ -114,12 +114,20 @@ namespace Talmevel.Storage
         /// with one of the values in standardizedFolderObjectKeys in order to return true. This version also standardizes the object key (which
         /// standardizes the path).
         /// </summary>
-        public static bool IsInFoldersIgnoreCase(string objectKey, IEnumerable<string> standardizedFolderObjectKeys)
+        public static bool IsInFoldersIgnoreCase(this string objectKey, IEnumerable<string> standardizedFolderObjectKeys)
         {
             // Only the object key is standardized here; the folder keys must already be
             // standardized by the caller or prefixes may fail to match.
             string standardizedObjectKey = PathHelpers.StandardizePath(objectKey);
             return standardizedFolderObjectKeys != null && standardizedFolderObjectKeys.Any(fold => standardizedObjectKey.StartsWith(fold, StringComparison.InvariantCultureIgnoreCase));
+        }
+
+        /// <summary>
+        /// Lists the files directly in a folder (not its subfolders, nor folder objects).
+        /// </summary>
+        public static IEnumerable<ObjectInfo> EnumerateSubFolder(this IContentStore contentStore, string subFolderKey)
+        {
+            return contentStore.EnumerateSubFolder(subFolderKey, false, false);
         }
 
         /// <summary>

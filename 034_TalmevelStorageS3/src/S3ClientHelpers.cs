@@ -176,7 +176,7 @@ namespace Talmevel.Storage.S3
         /// </summary>
         private AmazonS3Client CreateMachineCredsClient(ContentStoreArguments contentStoreArgs)
         {
-            return new AmazonS3Client(clientConfig: new AmazonS3Config
+            return new AmazonS3Client(config: new AmazonS3Config
             {
                 RegionEndpoint = this.GetRegion(contentStoreArgs),
                 Timeout = SettingsProvider<Settings>.Default.S3ClientTimeout,

@@ -31,7 +31,7 @@ namespace Talmevel.Storage.S3
                 }
                 else
                 {
-                    throw new ArgumentOutOfRangeException($"Unknown retrieval tier for StorageClass: ${s3StorageClass} and RetrievalTier: {retrievalTier}");
+                    throw new ArgumentOutOfRangeException($"Unknown retrieval tier for StorageClass: {s3StorageClass} and RetrievalTier: {retrievalTier}");
                 }
             }
             else if (s3StorageClass == S3StorageClass.DeepArchive)
@@ -48,7 +48,7 @@ namespace Talmevel.Storage.S3
                 }
                 else
                 {
-                    throw new ArgumentOutOfRangeException($"Unknown retrieval tier for StorageClass: ${s3StorageClass} and RetrievalTier: {retrievalTier}");
+                    throw new ArgumentOutOfRangeException($"Unknown retrieval tier for StorageClass: {s3StorageClass} and RetrievalTier: {retrievalTier}");
                 }
             }
 

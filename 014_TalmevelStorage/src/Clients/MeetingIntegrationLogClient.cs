@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Storage.ContentStore.Common;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,8 @@
 global using AsyncHelper = Talmevel.Shared.AsyncHelper;
 global using ChkArg = Talmevel.Common.ChkArg;
 global using ChkExpect = Talmevel.Common.ChkExpect;
+global using ContentStoreArguments = Talmevel.Storage.ContentStore.Common.ContentStoreArguments;
+global using ContentStoreArgumentsWithoutPassword = Talmevel.Storage.ContentStore.Common.ContentStoreArgumentsWithoutPassword;
 global using LanguageHelpers = Talmevel.Common.Helpers.LanguageHelpers;
 global using SafeDisposable = Talmevel.Common.SafeDisposable;
 global using SafeTimer = Talmevel.Common.SafeTimer.SafeTimer;

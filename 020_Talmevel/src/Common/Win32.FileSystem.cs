@@ -85,7 +85,8 @@ namespace Talmevel.Common
 
         /// <summary>
         /// The option bits of the attributes (write-through, random access, sequential scan, delete on close,
-        /// overlapped) are applied; the plain attribute bits are what a new file gets anyway.
+        /// overlapped) are applied; the plain attribute bits are what a new file gets anyway. A mode that may create the
+        /// file creates its folder too (the content stores rely on a put making the nested folders).
         /// </summary>
         public static FileStream FileOpen(string path, FileMode mode, FileAccess access, FileShare share, API.EFileAttributes attributes)
         {
@@ -95,6 +96,7 @@ namespace Talmevel.Common
             if (attributes.HasFlag(API.EFileAttributes.SequentialScan)) options |= FileOptions.SequentialScan;
             if (attributes.HasFlag(API.EFileAttributes.DeleteOnClose)) options |= FileOptions.DeleteOnClose;
             if (attributes.HasFlag(API.EFileAttributes.Overlapped)) options |= FileOptions.Asynchronous;
+            if (mode != FileMode.Open && mode != FileMode.Truncate) CreateParent(PathHelpers.SanitizePath(path));
             return new FileStream(PathHelpers.SanitizePath(path), mode, access, share, 4096, options);
         }
 

@@ -403,6 +403,11 @@ namespace Talmevel.Shared
             return isBinary ? PlaintextDeserialize<T>(value) : (T)Deserialize(value, typeof(T));
         }
 
+        public static T Deserialize<T>(string value)
+        {
+            return Deserialize<T>(value, false);
+        }
+
         public static object Deserialize(string value, Type type)
         {
             var serializer = new DataContractSerializer(type);

@@ -114,6 +114,13 @@ namespace Talmevel.Storage
 			// The store uses Win32 file APIs, so construction fails on any other platform.
 			ChkExpect.IsTrue(RuntimeInformation.IsOSPlatform(OSPlatform.Windows), "UNC content stores only work on Windows");
 		}
+
+		/// <summary>
+		/// For the file-system store, which keeps this store's behaviour on a local or mounted folder of any platform.
+		/// </summary>
+		protected UNCContentStore(ContentStoreArguments contentStoreArguments, bool anyPlatform) : base(contentStoreArguments)
+		{
+		}
  
 		/// <summary>
 		/// Get an object from the content store and return as a Stream
@@ -253,7 +260,7 @@ namespace Talmevel.Storage
 				using FileStream fileStream = Win32.FileOpen(uncPath, FileMode.Create, FileAccess.Write, FileShare.None, EFileAttributes.Archive);
 				// Copying starts at the current position of data, not its beginning. The buffer is
 				// 64 KiB.
-				data.CopyStreamToStream(fileStream, 65536);
+				FileHelpers.CopyStreamToStream(data, fileStream, 65536);
 				if (flush) 
 				{
 					fileStream.Flush();
@@ -410,7 +417,7 @@ namespace Talmevel.Storage
 				FileAttributes.ReadOnly | // Files disallowed in modification.
 				FileAttributes.Temporary, // Temporary file; file system avoids writing to the data storage if it can.	
 				/*************************** Exclude Attributes ***************************/
-				FileAttributes.None // Included for completeness
+				default(FileAttributes) // None; included for completeness
 				).ToList();
  
 			// This Select is lazy, so each key is standardised again every time the filter tests
@@ -923,7 +930,7 @@ namespace Talmevel.Storage
 						using (Stream inFileStream = GetObject(sourceKey))
 						using (Stream cryptoStream = new CryptoStream(inFileStream, md5, CryptoStreamMode.Read))
 						{
-							cryptoStream.CopyStreamToStream(outFileStream, bufferSize: 65536);
+							FileHelpers.CopyStreamToStream(cryptoStream, outFileStream, 65536);
 						}
 
 						// The hash is read only after the using block has closed the crypto
@@ -957,7 +964,7 @@ namespace Talmevel.Storage
 		}
  
 		/// <inheritdoc />
-		public override async Task<(bool success, IEnumerable<string> errors)> DeleteObjectsAsync(IEnumerable<string> objectKeys, CancellationToken cancellationToken)
+		public override async Task<(bool success, IEnumerable<string> failedKeys)> DeleteObjectsAsync(IEnumerable<string> objectKeys, CancellationToken cancellationToken)
 		{
 			// All deletes start at once. Any exception, including cancellation, marks only that
 			// key as failed, and the other deletes carry on.
@@ -1014,7 +1021,7 @@ namespace Talmevel.Storage
 		}
 
 		/// <inheritdoc />
-		public override Task TagObjectAsync(string objectKey, IEnumerable<(string tagKey, string tagValue)> tags, CancellationToken cancellationToken)
+		public override Task TagObjectAsync(string objectKey, IEnumerable<(string Key, string Value)> tags, CancellationToken cancellationToken)
 		{
 			throw new NotImplementedException();
 		}

@@ -66,6 +66,16 @@ namespace Talmevel.Storage.ContentStore.Common
             this.LastModified = lastModified;
             this.IsFolder = isFolder;
         }
+
+        /// <summary>
+        /// Initializes a new instance of the ObjectInfo class with no time, as stores build it for folders.
+        /// </summary>
+        /// <param name="objectKey">the key of this object</param>
+        /// <param name="isFolder">if this is a folder.</param>
+        /// <param name="length">the length of this object</param>
+        public ObjectInfo(string objectKey, bool isFolder, long length = 0) : this(objectKey, isFolder, length, null)
+        {
+        }
     }
 
     /// <summary>

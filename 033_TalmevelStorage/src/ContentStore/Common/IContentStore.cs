@@ -45,7 +45,14 @@ namespace Talmevel.Storage.ContentStore.Common
         /// Encrypted archive file share
         /// </summary>
         [EnumMember]
-        Archive = 16
+        Archive = 16,
+
+        /// <summary>
+        /// The names the S3 and factory code use for the same stores (not part of the data contract).
+        /// </summary>
+        FileServerMedia = Web,
+        Log = Logs,
+        Download = Downloads
     }
 
     /// <summary>

@@ -10,6 +10,14 @@ namespace Talmevel.Storage.ContentStore.Common
         /// </summary>
         [System.Obsolete("Use S3ContentStore instead", true)]
         S3AwsExeContentStore,
-        FileSystemContentStore
+        FileSystemContentStore,
+
+        /// <summary>
+        /// The names the content store factories and the task client use for the same stores.
+        /// </summary>
+        UNC = UncContentStore,
+        S3 = S3ContentStore,
+        Path = FileSystemContentStore,
+        LocalFileSystem = FileSystemContentStore
     }
 }

@@ -18,6 +18,17 @@ namespace Talmevel.Storage.ContentStore.Common
         /// <summary>
         /// Corresponds to Glacier Deep Storage
         /// </summary>
-        DeepArchive
+        DeepArchive,
+
+        /// <summary>
+        /// Corresponds to Standard-Infrequent Access
+        /// </summary>
+        RarelyAccessed,
+
+        /// <summary>
+        /// The names the async store and the restoration status use for Standard and Cold.
+        /// </summary>
+        Instant = Standard,
+        Archive = Cold
     }
 }

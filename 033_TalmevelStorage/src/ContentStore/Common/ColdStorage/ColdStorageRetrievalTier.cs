@@ -11,5 +11,10 @@ namespace Talmevel.Storage.ContentStore.Common.ColdStorage
 		Expedited,
 		Standard,
 		Bulk,
+
+		/// <summary>
+		/// No tier asked for: the store picks the fastest one the object's storage class allows.
+		/// </summary>
+		Unknown,
 	}
 }
