@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Talmevel.Cloud.Common;
+using ComputeEnvironment = Talmevel.Cloud.Common.ComputeEnvironment;
 using Talmevel.Common;
 using Talmevel.Serialization;
 using Talmevel.Tasks.Common;

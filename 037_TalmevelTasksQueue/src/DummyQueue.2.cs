@@ -93,7 +93,11 @@ namespace Talmevel.Tasks.Queue
                                         // Blocks until the reader has taken all bytes, so the
                                         // disconnect on the next pass does not cut the message
                                         // short.
-                                        namedPipeServer.WaitForPipeDrain();
+                                        // Off Windows the pipe is a socket, which delivers what was written before the disconnect; it has no drain to wait for.
+                                        if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
+                                        {
+                                            namedPipeServer.WaitForPipeDrain();
+                                        }
                                     }
                                 }
                             }

@@ -158,7 +158,11 @@ namespace Talmevel.Tasks.Queue
                                 // The call waits until the client has read the bytes before
                                 // disconnecting, so the message is not lost when the next
                                 // iteration calls Disconnect.
-                                namedPipeServer.WaitForPipeDrain();
+                                // Off Windows the pipe is a socket, which delivers what was written before the disconnect; it has no drain to wait for.
+                                if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
+                                {
+                                    namedPipeServer.WaitForPipeDrain();
+                                }
                             }
                         }
                     }

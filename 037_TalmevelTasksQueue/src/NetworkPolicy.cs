@@ -40,7 +40,7 @@ namespace Talmevel.Tasks.Queue
         {
             // The bulkhead has an effectively unbounded queue, so callers over the parallel limit
             // wait instead of being rejected.
-            AsyncBulkheadPolicy<bool> sendSemaphore = Policy.BulkheadAsync<bool>(maxParallelCalls, queueLimit: int.MaxValue);
+            AsyncBulkheadPolicy<bool> sendSemaphore = Policy.BulkheadAsync<bool>(maxParallelCalls, maxQueuingActions: int.MaxValue);
 
             // A false result or any exception triggers a retry. The delays come from decorrelated
             // jitter based on initialRetryWaitTime, for maxRetryCount retries.
@@ -59,7 +59,7 @@ namespace Talmevel.Tasks.Queue
 
             // This is a separate bulkhead, so the sync and async paths each allow
             // maxParallelCalls, not a shared total.
-            BulkheadPolicy<bool> syncWrappedSendSemaphore = Policy.Bulkhead<bool>(maxParallelCalls, queueLimit: int.MaxValue);
+            BulkheadPolicy<bool> syncWrappedSendSemaphore = Policy.Bulkhead<bool>(maxParallelCalls, maxQueuingActions: int.MaxValue);
             RetryPolicy<bool> syncWrappedSendRetryPolicy = Policy
                     .HandleResult<bool>(result => result == false)
                     .Or<Exception>()

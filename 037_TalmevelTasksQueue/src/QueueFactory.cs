@@ -48,17 +48,18 @@ namespace Talmevel.Tasks.Queue
                 // The async create is blocked on synchronously, so its exceptions surface here
                 // directly.
                 queue = SqsQueue.CreateOrOpenQueue(
-                    queueNamespace: queueNamespace,
+                    awsAccountId: queueNamespace,
                     queueFqdn: queueFqdn,
                     queueId: queueId,
-                    account: username,
-                    password: password,
+                    accessKey: username,
+                    secretKey: password,
                     timeout: timeout,
-                    useSingleQueue: provider == QueueProvider.SqsSingle,
+                    singlePriority: provider == QueueProvider.SqsSingle,
                     networkPolicy: networkPolicy,
                     maxSendCount: maxSendCount.Value,
                     roleTag: roleTag,
-                    environmentTag: environmentTag)
+                    environmentTag: environmentTag,
+                    token: System.Threading.CancellationToken.None)
                     .GetAwaiter()
                     .GetResult();
             }
@@ -115,26 +116,26 @@ namespace Talmevel.Tasks.Queue
                 maxSendCount = maxSendCount ?? QueueSettings.MaxSendCount;
                 // The SQS open path resolves maxSendCount but does not pass it to the constructor.
                 queue = new SqsQueue(
-                    queueNamespace: queueNamespace,
+                    awsAccountId: queueNamespace,
                     queueFqdn: queueFqdn,
                     queueId: queueId,
-                    account: username,
-                    password: password,
+                    accessKey: username,
+                    secretKey: password,
                     timeout: timeout,
-                    useSingleQueue: false,
+                    singlePriority: false,
                     networkPolicy: networkPolicy);
             }
             else if (provider == QueueProvider.SqsSingle)
             {
                 maxSendCount = maxSendCount ?? QueueSettings.MaxSendCount;
                 queue = new SqsQueue(
-                    queueNamespace: queueNamespace,
+                    awsAccountId: queueNamespace,
                     queueFqdn: queueFqdn,
                     queueId: queueId,
-                    account: username,
-                    password: password,
+                    accessKey: username,
+                    secretKey: password,
                     timeout: timeout,
-                    useSingleQueue: true,
+                    singlePriority: true,
                     networkPolicy: networkPolicy);
             }
             else if (provider == QueueProvider.RabbitMQ)

@@ -53,8 +53,8 @@ namespace Talmevel.Tasks.Queue
                 Port = Port,
                 UserName = userName,
                 Password = password,
-                SocketReadTimeout = (int)timeout.TotalMilliseconds,
-                SocketWriteTimeout = (int)timeout.TotalMilliseconds,
+                SocketReadTimeout = timeout,
+                SocketWriteTimeout = timeout,
                 AutomaticRecoveryEnabled = true,
                 TopologyRecoveryEnabled = true,
                 UseBackgroundThreadsForIO = true,
@@ -92,7 +92,7 @@ namespace Talmevel.Tasks.Queue
             if (result != null)
             {
                 // Wraps the delivery tag and body into a transportable form
-                return new RabbitQueueMessage(source: this, deliveryTag: result.DeliveryTag, body: result.Body);
+                return new RabbitQueueMessage(source: this, deliveryTag: result.DeliveryTag, body: result.Body.ToArray());
             }
 
             // Use a fetch subscription if there are no messages left
@@ -109,7 +109,7 @@ namespace Talmevel.Tasks.Queue
             if (eventArgs != null)
             {
                 // Wraps the delivery tag and body into a transportable form
-                return new RabbitQueueMessage(source: this, deliveryTag: eventArgs.DeliveryTag, body: eventArgs.Body);
+                return new RabbitQueueMessage(source: this, deliveryTag: eventArgs.DeliveryTag, body: eventArgs.Body.ToArray());
             }
 
             return null;
@@ -141,7 +141,7 @@ namespace Talmevel.Tasks.Queue
             }
             catch (Exception e)
             {
-                ApplicationLogger.Log(EventDefinition.RabbitMQ_SendFailure, e);
+                ApplicationLogger.LogSafe(EventDefinition.RabbitMQ_SendFailure, this.ToString(), e);
                 result = false;
             }
 

@@ -34,11 +34,11 @@ namespace Talmevel.Tasks.Queue
 		private string QueueName = string.Empty;
 		private string DlqQueueName = string.Empty;
 
-		public RabbitQueue(string queueFdqn, string queueId, string userName, string password, TimeSpan timeout, NetworkPolicy networkPolicy, int maxSendCount)
+		public RabbitQueue(string queueFqdn, string queueId, string username, string password, TimeSpan timeout, NetworkPolicy networkPolicy, int maxSendCount)
 		{
 			// The address must be "host:port" with a numeric port, for example "localhost:5672";
 			// anything else fails construction here.
-			ChkExpect.IsTrue(TryParseFqdn(queueFdqn, out Fqdn, out Port), $"Error parsing queue fdqn ({queueFdqn})");
+			ChkExpect.IsTrue(TryParseFqdn(queueFqdn, out Fqdn, out Port), $"Error parsing queue fdqn ({queueFqdn})");
 			ChkArg.IsNotNull(networkPolicy, nameof(networkPolicy));
 			this.NetworkPolicy = networkPolicy;
 			this.MaxSendCount = maxSendCount;
@@ -48,10 +48,10 @@ namespace Talmevel.Tasks.Queue
 			{
 				HostName = Fqdn,
 				Port = Port,
-				UserName = userName,
+				UserName = username,
 				Password = password,
-				SocketReadTimeout = (int)timeout.TotalMilliseconds,
-				SocketWriteTimeout = (int)timeout.TotalMilliseconds,
+				SocketReadTimeout = timeout,
+				SocketWriteTimeout = timeout,
 				AutomaticRecoveryEnabled = true,
 				TopologyRecoveryEnabled = true,
 				// Run heartbeats on a background thread and service network communication on a specific number of background threads
@@ -92,7 +92,7 @@ namespace Talmevel.Tasks.Queue
 			{
 				// Not auto-acknowledged, so the returned message stays unacked until it is
 				// acknowledged or rejected through the message object.
-				return RabbitQueueMessage.CreateFromReceived(this, rawMessage.DeliveryTag, rawMessage.Body);
+				return RabbitQueueMessage.CreateFromReceived(this, rawMessage.DeliveryTag, rawMessage.Body.ToArray());
 			}
 			else
 			{
@@ -103,7 +103,7 @@ namespace Talmevel.Tasks.Queue
 				}
 				if (result != null)
 				{
-					return RabbitQueueMessage.CreateFromReceived(this, result.DeliveryTag, result.Body);
+					return RabbitQueueMessage.CreateFromReceived(this, result.DeliveryTag, result.Body.ToArray());
 				}
 			}
 			return null;
@@ -168,7 +168,7 @@ namespace Talmevel.Tasks.Queue
 		/// Never throws past argument checks and cancellation; failures are reported in the result,
 		/// listed per sub-batch together with the exceptions.
 		/// </summary>
-		public Task<SendBatchResult<T>> SendBatchAsync<T>(IDictionary<Priority, IList<(int taskId, T contents)>> messagesByPriority, CancellationToken cancellationToken)
+		public Task<SendBatchResult<T>> SendBatchAsync<T>(IDictionary<Priority, IList<(int index, T message)>> messagesByPriority, CancellationToken cancellationToken)
 		{
 			SendBatchResult<T> result;
 			var failedAttempts = new List<(int taskId, T contents)>();
@@ -288,7 +288,7 @@ namespace Talmevel.Tasks.Queue
 			var rawMessage = channel.BasicGet(DlqQueueName, autoAck: false);
 			if (rawMessage != null)
 			{
-				return RabbitQueueMessage.CreateFromReceived(this, rawMessage.DeliveryTag, rawMessage.Body);
+				return RabbitQueueMessage.CreateFromReceived(this, rawMessage.DeliveryTag, rawMessage.Body.ToArray());
 			}
 			else
 			{
@@ -299,7 +299,7 @@ namespace Talmevel.Tasks.Queue
 				}
 				if (result != null)
 				{
-					return RabbitQueueMessage.CreateFromReceived(this, result.DeliveryTag, result.Body);
+					return RabbitQueueMessage.CreateFromReceived(this, result.DeliveryTag, result.Body.ToArray());
 				}
 			}
 			return null;

@@ -53,10 +53,10 @@ namespace Talmevel.Tasks.Queue
 			DeliveryCount = deliveryCount;
 		}
 
-		public static RetryingMessageBody Create(int deliveryCount, Priority priority, string body)
+		public static RetryingMessageBody Create(int deliveryCount, Priority priority, string messageBody)
 		{
 			// convert the message body to base64 to preserve it's JSON markup upon after serialization
-			var utf8Body = Convert.ToBase64String(Encoding.UTF8.GetBytes(body));
+			var utf8Body = Convert.ToBase64String(Encoding.UTF8.GetBytes(messageBody));
 			return new RetryingMessageBody(deliveryCount, priority, utf8Body);
 		}
 

@@ -70,5 +70,10 @@ namespace Talmevel.Tasks.Queue
 		public int RequestRetryCount { get; set; } = 3;
 		public TimeSpan RequestRetryInitialWait { get; set; } = TimeSpan.FromSeconds(1.0);
 		public int MaxRejectCountForNonSQS { get; set; } = 3;
+
+		/// <summary>
+		/// The SQS service address the queue URLs are built on ({0}: the region's system name).
+		/// </summary>
+		public string SqsServiceUrl { get; set; } = "https://sqs.{0}.amazonaws.com";
 	}
 }

@@ -164,7 +164,7 @@ namespace Talmevel.Tasks.Queue
                 Log.Application.ApplicationLogger.LogSafe(EventDefinition.SQS_ListQueueFailure, listQueueResponse.HttpStatusCode);
             }
 
-            if (listQueueResponse.QueueUrls.Count == 0)
+            if ((listQueueResponse.QueueUrls?.Count ?? 0) == 0)
             {
                 listQueueResponse = this.ExpensiveRunSynchronously<ListQueuesResponse>(() => sqs.ListQueuesAsync(prefixWithPriority));
                 if (!this.IsSuccessStatusCode(listQueueResponse.HttpStatusCode))
@@ -179,7 +179,7 @@ namespace Talmevel.Tasks.Queue
                 prefixWithPriority = prefixWithPriorityLegacy;
             }
 
-            if (listQueueResponse.QueueUrls.Count == 0)
+            if ((listQueueResponse.QueueUrls?.Count ?? 0) == 0)
             {
                 Log.Application.ApplicationLogger.LogSafe(EventDefinition.SQS_NotFound, prefixWithPriorityLegacy);
                 Log.Application.ApplicationLogger.LogSafe(EventDefinition.SQS_NotFound, prefixWithPriority);
@@ -209,7 +209,7 @@ namespace Talmevel.Tasks.Queue
             }
 
             var queueUrls = listQueueResponse.QueueUrls;
-            if (queueUrls.Count == 0)
+            if ((queueUrls?.Count ?? 0) == 0)
             {
                 ApplicationLogger.LogSafe(EventDefinition.SQS_NotFound, prefixFull);
                 // Unlike GetQueueUrl, a missing or ambiguous dead-letter queue returns null
@@ -252,7 +252,7 @@ namespace Talmevel.Tasks.Queue
             {
                 // Any other failure is logged and also reported as null, so callers cannot tell a
                 // service error from an empty queue.
-                Log.Application.ApplicationLogger.LogSafe(EventDefinition.SQS_ReceivePeekFailure, e);
+                Log.Application.ApplicationLogger.LogSafe(EventDefinition.SQS_ReceivePeekFailure, this.ToString(), e);
                 return null;
             }
         }
@@ -330,7 +330,7 @@ namespace Talmevel.Tasks.Queue
         {
             if (!this.IsSuccessStatusCode(response.HttpStatusCode))
             {
-                ApplicationLogger.LogSafe(EventDefinition.SQS_ReceiveMessageFailure, response.HttpStatusCode);
+                ApplicationLogger.LogSafe(EventDefinition.SQS_ReceiveMessageFailure, response.HttpStatusCode, queueUrl);
                 return null;
             }
 
@@ -377,7 +377,7 @@ namespace Talmevel.Tasks.Queue
 
             if (!this.IsSuccessStatusCode(response.HttpStatusCode))
             {
-                Log.Application.ApplicationLogger.LogSafe(EventDefinition.SQS_ChangeMessageVisibilityFailure, response.HttpStatusCode);
+                Log.Application.ApplicationLogger.LogSafe(EventDefinition.SQS_ChangeMessageVisibilityFailure, response.HttpStatusCode, queueUrl);
             }
         }
 
@@ -390,7 +390,7 @@ namespace Talmevel.Tasks.Queue
 
             if (!this.IsSuccessStatusCode(response.HttpStatusCode))
             {
-                Log.Application.ApplicationLogger.LogSafe(EventDefinition.SQS_DeleteFailure, response.HttpStatusCode);
+                Log.Application.ApplicationLogger.LogSafe(EventDefinition.SQS_DeleteFailure, response.HttpStatusCode, queueUrl);
             }
         }
 
@@ -430,13 +430,13 @@ namespace Talmevel.Tasks.Queue
                 }
                 else
                 {
-                    ApplicationLogger.LogSafe(EventDefinition.SQS_SendFailure, response.HttpStatusCode);
+                    ApplicationLogger.LogSafe(EventDefinition.SQS_SendFailure, response.HttpStatusCode, queueUrls[queueIndex]);
                     return false;
                 }
             }
             catch (Exception e)
             {
-                ApplicationLogger.LogSafe(EventDefinition.SQS_SendClientFailure, e);
+                ApplicationLogger.LogSafe(EventDefinition.SQS_SendClientFailure, this.ToString(), e);
                 return false;
             }
         }
@@ -497,7 +497,7 @@ namespace Talmevel.Tasks.Queue
             }
             catch (Exception e)
             {
-                ApplicationLogger.LogSafe(EventDefinition.SQS_PurgeClientFailure, e);
+                ApplicationLogger.LogSafe(EventDefinition.SQS_PurgeClientFailure, this.ToString(), e);
 
                 return false;
             }
@@ -555,13 +555,13 @@ namespace Talmevel.Tasks.Queue
                 }
                 else
                 {
-                    ApplicationLogger.LogSafe(EventDefinition.SQS_SendFailure, response.HttpStatusCode);
+                    ApplicationLogger.LogSafe(EventDefinition.SQS_SendFailure, response.HttpStatusCode, this.deadLetterQueueUrl);
                     return false;
                 }
             }
             catch (Exception e)
             {
-                ApplicationLogger.LogSafe(EventDefinition.SQS_SendClientFailure, e);
+                ApplicationLogger.LogSafe(EventDefinition.SQS_SendClientFailure, this.ToString(), e);
                 return false;
             }
         }

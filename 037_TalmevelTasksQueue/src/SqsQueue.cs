@@ -672,7 +672,7 @@ namespace Talmevel.Tasks.Queue
         /// <param name="cancellationToken">Cancellation token with which to abort batch sending.</param>
         /// <returns>Batch result of which provides a IList%lt;T&gt; failedMessages which can be retried.</returns>
         public async Task<SendBatchResult<T>> SendBatchAsync<T>(
-            IDictionary<Priority, IList<(int Id, T Message)>> messagesByPriority, 
+            IDictionary<Priority, IList<(int index, T message)>> messagesByPriority, 
             CancellationToken cancellationToken)
         {
             object messageResultLock = new object();
@@ -741,7 +741,7 @@ namespace Talmevel.Tasks.Queue
                                 // removed successes from state
                                 lock (messageResultLock)
                                 {
-                                    foreach (SendMessageBatchResultEntry entry in batchResult.Successful)
+                                    foreach (SendMessageBatchResultEntry entry in batchResult.Successful ?? new List<SendMessageBatchResultEntry>())
                                     {
                                         if (unsentMessageIds.Contains(entry.Id))
                                         {
@@ -750,7 +750,8 @@ namespace Talmevel.Tasks.Queue
                                     }
                                 }
 
-                                return batchResult.Failed.Any();
+                                // False (some entries failed) makes the policy retry those entries.
+                                return !(batchResult.Failed?.Any() ?? false);
                             }
 
                             return true;

@@ -49,7 +49,7 @@ namespace Talmevel.Tasks.Queue
         private string GetQueueUrl(RegionEndpoint region, string accountId, string queueId)
         {
             // API Reference: http://docs.aws.amazon.com/AWSSimpleQueueService/latest/SQSDeveloperGuide/sqs-api.html
-            return "https://sqs." + region.SystemName + ".amazonaws.com/" + accountId + "/" + queueId;
+            return string.Format(Talmevel.Settings.SettingsProvider<Settings>.Default.SqsServiceUrl, region.SystemName) + "/" + accountId + "/" + queueId;
         }
     }
 }

@@ -38,5 +38,11 @@ namespace Talmevel.Media
         /// </summary>
         [EnumDescription("Deep verification w/ no decode, fallback to mp4")]
         DeepVerificationNoDecodeMP4Fallback = 5,
+
+        /// <summary>
+        /// The name the media import task metadata gives the active mode (fast-path Mp4 and Hls outputs).
+        /// </summary>
+        [EnumDescription("Deep verification w/ no decode, fallback to mp4")]
+        Enabled = DeepVerificationNoDecodeMP4Fallback,
     }
 }

@@ -7,6 +7,10 @@ namespace Talmevel.Common.Media
     public enum VideoCodecProfile
     {
         Uninitialized = -1,
+        /// <summary>
+        /// The name the profile readers (036, 028) give a tag that does not parse (CodecTypeParser gives Uninitialized).
+        /// </summary>
+        Unknown = Uninitialized,
         Baseline = 66,
         Main = 77,
         Extended = 88,

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 
 using Talmevel.Common;
-using Talmevel.Common.ExtensionMethods;
 
 namespace Talmevel.Tasks.Common
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using Talmevel.Common;
-using Talmevel.Common.Configuration;
 using Talmevel.Common.Helpers;
 using Talmevel.Log.Application;
 using Talmevel.Storage.ContentStore.Async;

@@ -4,7 +4,7 @@ namespace Talmevel.Tasks.Common
     using System.Collections.Generic;
     using System.Linq;
     using System.Reflection;
-    using TypeIds = Talmevel.Media.Base.TaskTypeIds;
+    using TypeIds = Talmevel.Tasks.Common.TaskTypeIds;
 
     /// <summary>
     /// Groups related task type Guids under one named kind so callers can request a whole family by

@@ -54,7 +54,7 @@ namespace Talmevel.Tasks.Common
         /// Translates http status code (e.g. 200) into
         /// TaskServiceResult.
         /// </summary>
-        public static TaskServiceResult ToTaskServiceResult(HttpStatusCode statusCode)
+        public static TaskServiceResult ToTaskServiceResult(this HttpStatusCode statusCode)
         {
             // The initial value is never returned; any status code without an entry throws
             // instead.
