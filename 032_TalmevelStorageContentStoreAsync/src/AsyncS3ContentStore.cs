@@ -1746,6 +1746,7 @@ namespace Talmevel.Storage.ContentStore.Async
 					{
 						Common.ColdStorage.ColdStorageRetrievalTier.Unknown when (storageClass != S3StorageClass.DeepArchive) => GlacierJobTier.Expedited, // If an unknown is requested and the file does not belong to the Deep Archive storage class, initiate Expedited request
 						Common.ColdStorage.ColdStorageRetrievalTier.Unknown when (storageClass == S3StorageClass.DeepArchive) => GlacierJobTier.Standard, // If an unknown is requested and the file is Deep Archive, initiate Standard request as Expedited requests are not supported
+						Common.ColdStorage.ColdStorageRetrievalTier.Expedited => GlacierJobTier.Expedited,
 						Common.ColdStorage.ColdStorageRetrievalTier.Standard => GlacierJobTier.Standard,
 						Common.ColdStorage.ColdStorageRetrievalTier.Bulk => GlacierJobTier.Bulk,
 						_ => throw new ArgumentOutOfRangeException($"Unknown value supplied for {nameof(coldStorageRetrievalTier)}: {coldStorageRetrievalTier}"),
@@ -1795,10 +1796,13 @@ namespace Talmevel.Storage.ContentStore.Async
 			{
 				storageClass = Common.StorageClass.Archive;
 			}
-			else if (metadataResponse.StorageClass == S3StorageClass.Standard
-				|| metadataResponse.StorageClass == S3StorageClass.StandardInfrequentAccess)
+			else if (metadataResponse.StorageClass == S3StorageClass.StandardInfrequentAccess)
 			{
 				storageClass = Common.StorageClass.RarelyAccessed;
+			}
+			else if (metadataResponse.StorageClass == S3StorageClass.Standard || metadataResponse.StorageClass == null)
+			{
+				storageClass = Common.StorageClass.Instant;
 			}
 			else
 			{

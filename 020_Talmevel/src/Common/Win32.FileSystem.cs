@@ -101,14 +101,15 @@ namespace Talmevel.Common
         }
 
         /// <summary>
-        /// Moves a file or folder. With overwrite an existing target is deleted first; without it an existing target
-        /// makes the move throw.
+        /// Moves a file or folder, making the target's folder. With overwrite an existing target is deleted first;
+        /// without it an existing target makes the move throw.
         /// </summary>
         public static void MovePath(string source, string target, bool overwrite)
         {
             source = PathHelpers.SanitizePath(source);
             target = PathHelpers.SanitizePath(target);
             PrepareTarget(target, overwrite);
+            CreateParent(target);
             if (Directory.Exists(source))
             {
                 Directory.Move(source, target);
@@ -179,11 +180,11 @@ namespace Talmevel.Common
 
         /// <summary>
         /// For a file, the file itself; for a folder, the entries under it whose names match the pattern ('*' and '?',
-        /// compared as comparison says). A file is listed when it has one of fileAttributes, a folder when it has one of
-        /// directoryAttributes (a plain file counts as Normal).
+        /// compared as comparison says). An entry is listed when it has one of includeAttributes and none of
+        /// excludeAttributes (a plain file counts as Normal, a folder has Directory).
         /// </summary>
         public static IEnumerable<NativeFileSystemInfo> GetFileSystemEntries(string path, string searchPattern, SearchOption searchOption,
-            StringComparison comparison, FileAttributes fileAttributes, FileAttributes directoryAttributes)
+            StringComparison comparison, FileAttributes includeAttributes, FileAttributes excludeAttributes)
         {
             path = PathHelpers.SanitizePath(path);
             IEnumerable<FileSystemInfo> entries;
@@ -210,7 +211,7 @@ namespace Talmevel.Common
                     attributes = FileAttributes.Normal;
                 }
 
-                if ((attributes & (isFolder ? directoryAttributes : fileAttributes)) != 0)
+                if ((attributes & includeAttributes) != 0 && (attributes & excludeAttributes) == 0)
                 {
                     yield return new NativeFileSystemInfo(entry.FullName, API.WIN32_FIND_DATA.From(entry, attributes));
                 }
