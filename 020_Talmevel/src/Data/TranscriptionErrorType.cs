@@ -57,5 +57,18 @@ namespace Talmevel.Data
         WavelError_JobFailed = 44,
         AutomaticSync_ErrorReturned = 45,
         JobCreationError_RequestFailed = 46,
+        // The kinds the transcription provider clients (038) report
+        DeletedByProvider = ProviderJobDeleted_RequestSent,
+        NoAudioOrVideo = 47,
+        CredentialsError = 48,
+        UserError = 49,
+        ProviderParameterInvalid = 50,
+        ProviderMediaError = 51,
+        ProviderProcessingFailure = 52,
+        ProviderNoLongerSupportsVersion = 53,
+        ProviderError = 54,
+        SubmissionRejected = 55,
+        TranscriptRejected = 56,
+        VerbitApiKeyMissing = 57,
     }
 }

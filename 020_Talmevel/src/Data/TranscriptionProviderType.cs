@@ -96,7 +96,49 @@ namespace Talmevel.Data
         /// <summary>
         /// The next new provider should take 45.
         /// </summary>
-        AutomaticSyncTest_UserAccount = 44
+        AutomaticSyncTest_UserAccount = 44,
+        #endregion
+
+        #region The names the transcription provider clients (038) use; the same providers keep their numbers
+        Dummy = DummyProvider,
+        FileImport = Import,
+        ThreePlayMedia2HourProd = ThreePlayMedia_SameDay,
+        ThreePlayMedia4HourProd = ThreePlayMedia_Rush,
+        ThreePlayMedia8HourProd = ThreePlayMedia_Expedited,
+        ThreePlayMedia1DayProd = ThreePlayMedia_Standard,
+        ThreePlayMedia5DayProd = ThreePlayMedia_Extended,
+        ThreePlayMedia1DayTest = ThreePlayMedia_Test,
+        RevBasicProd = Rev_Reg_UserAccount,
+        RevBasicTest = RevTest_UserAccount,
+        VerbitStandardProd = VerbitAi_Reg_UserAccount,
+        VerbitStandardTest = VerbitAiTest_Reg_UserAccount,
+        VerbitUrgentProd = VerbitAi_Urgent_UserAccount,
+        VerbitRelaxedProd = VerbitAi_Relaxed_UserAccount,
+        Verbit_CanWaitPriorityProd = VerbitAi_CanWait_UserAccount,
+        AiMediaProd = AIMedia_Reg_UserAccount,
+        AiMediaTest = AIMedia_Test_UserAccount,
+        AutomaticSyncTest_2_0 = AutomaticSyncTest_UserAccount,
+        AutomaticSync = 45,
+        AutomaticSync_2_0 = 46,
+        Cielo24MachineProd = 47,
+        Cielo24FidelityMachineProd = 48,
+        Cielo24FidelityMachineTest = 49,
+        Cielo24ProfessionalStandardProd1 = 50,
+        Cielo24ProfessionalStandardProd3 = 51,
+        Cielo24ProfessionalStandardTest = 52,
+        Cielo24ProfessionalPriorityTest = 53,
+        Cielo24Professional24HourProd = 54,
+        Cielo24Professional24HourTest = 55,
+        Cielo24ProfessionalCriticalProd3 = 56,
+        Cielo24Professional2DayProd3 = 57,
+        Cielo24Premium8HourProd3 = 58,
+        Cielo24Premium8HourTest = 59,
+        Verbit24HoursProd = 60,
+        Verbit48HoursProd_1 = 61,
+        Verbit96HoursProd = 62,
+        VerbitASRTest = 63,
+        Box = 64,
+        BoxFree = 65,
         #endregion
     }
 }

@@ -20,5 +20,13 @@ namespace Talmevel.Data
         MediaFilesReady       = 8, // Upload of media files to a provider, getting a link from providers, etc
         Completed             = 9,
         Cancelled             = 10,
+        // The names the transcription provider clients (038) use
+        Requested             = TranscriptRequested,
+        Ready                 = TranscriptReady,
+        Received              = TranscriptReceived,
+        Failed                = Error,
+        NoAudio               = SessionHasNoAudio,
+        AwaitingProvider      = 11, // The provider holds the job and has not started on it
+        AbortRequested        = 12, // Cancelling the job at the provider was asked for
     }
 }

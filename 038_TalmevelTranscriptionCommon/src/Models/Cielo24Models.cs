@@ -8,7 +8,8 @@ namespace Talmevel.Transcription.Common.Models
         COMPLETE = 1,
         INPROGRESS = 2,
         ABORTED = 3,
-        FAILED = 4
+        FAILED = 4,
+        Queued = 5, // Cielo24TaskInfo.Status reads an unknown task status as this one
     }
 
     public enum Cielo24TaskType
@@ -25,7 +26,8 @@ namespace Talmevel.Transcription.Common.Models
         JOB_PERFORM_PREMIUM_SYNC = 7,
         JOB_GET_TRANSCRIPT = 8,
         JOB_GET_CAPTION = 9,
-        JOB_GET_ELEMENTLIST = 10
+        JOB_GET_ELEMENTLIST = 10,
+        Transcription = 11, // Cielo24TaskInfo.Type reads an unknown task type as this one
     }
 
     public enum Cielo24Priority

@@ -3,6 +3,9 @@ using Talmevel.Log.Application;
 
 namespace Talmevel.Transcription.Common.Models
 {
+    // A second copy of the two enums of Cielo24Models.cs (other members); the build takes those, with the members
+    // used from here added. This copy stays out of the build.
+#if CIELO24_TASK_ENUMS_COPY
     public enum Cielo24TaskStatus
     {
         /// <summary>
@@ -22,6 +25,7 @@ namespace Talmevel.Transcription.Common.Models
         Transcoding,
         Copy
     };
+#endif
 
     public class Cielo24TaskInfo
     {

@@ -1,5 +1,8 @@
 namespace Talmevel.Transcription.Common.Models
 {
+    // A shorter copy of the ThreePlayMediaJobState of ThreePlayMediaInfo.cs, which the build takes (it has every state
+    // used). This copy stays out of the build.
+#if THREEPLAYMEDIA_JOB_STATE_COPY
     public enum ThreePlayMediaJobState {
         /// <summary>
         /// No explicit values, so reordering members changes the underlying numbers.
@@ -12,6 +15,7 @@ namespace Talmevel.Transcription.Common.Models
         rejected,
         under_investigation
     }
+#endif
 
     public enum ThreePlayMediaTurnaroundTime {
         /// <summary>

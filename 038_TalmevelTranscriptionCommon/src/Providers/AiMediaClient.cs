@@ -2,6 +2,7 @@ using Talmevel.Common;
 using Talmevel.Data;
 using Talmevel.Log.Application;
 using Talmevel.Server.Services;
+using Talmevel.Settings;
 using Talmevel.Shared.Locations;
 using Talmevel.Storage.ContentStore.Async;
 using Talmevel.Storage.ContentStore.Common;
@@ -25,12 +26,12 @@ namespace Talmevel.Transcription.Common.Providers
 
         internal static readonly string ProdClientKey = "<prod-client-key>";
         internal static readonly string ProdClientSecret = "<prod-client-secret>";
-        internal static readonly string ProdBaseUrl = "https://aic-api.ai-media.tv";
+        internal static readonly string ProdBaseUrl = SettingsProvider<Settings>.Default.AiMediaProdBaseUrl;
         internal static readonly TimeSpan ProdPollingInterval = TimeSpan.FromMinutes(10);
 
         internal static readonly string TestClientKey = "<test-client-key>";
         internal static readonly string TestClientSecret = "<test-client-secret>";
-        internal static readonly string TestBaseUrl = "http://sandbox-api-aic.ai-live.com";
+        internal static readonly string TestBaseUrl = SettingsProvider<Settings>.Default.AiMediaTestBaseUrl;
         internal static readonly TimeSpan TestPollingInterval = TimeSpan.FromSeconds(30);
 
         internal static readonly string TokenEndpoint = "oauth2/token";

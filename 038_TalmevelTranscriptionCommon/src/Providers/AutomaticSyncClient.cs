@@ -26,11 +26,11 @@ namespace Talmevel.Transcription.Common.Providers
     {
         #region Instance Members
 
-        internal static readonly string ProdBaseUrl = "https://api.automaticsync.com/";
+        internal static readonly string ProdBaseUrl = SettingsProvider<Settings>.Default.AutomaticSyncProdBaseUrl;
         internal static readonly TimeSpan ProdPollingInterval = TimeSpan.FromMinutes(10);
         internal static readonly string ProdPartnerType = "<prod-partner-type>";
 
-        internal static readonly string TestBaseUrl = "https://sandboxapi.automaticsync.com/";
+        internal static readonly string TestBaseUrl = SettingsProvider<Settings>.Default.AutomaticSyncTestBaseUrl;
         internal static readonly TimeSpan TestPollingInterval = TimeSpan.FromSeconds(30);
         internal static readonly string TestPartnerType = "<test-partner-type>";
 

@@ -37,9 +37,9 @@ namespace Talmevel.Transcription.Common.Providers
         internal const string JobMediaFailure                   = "Media Failure"          ;
         internal const string JobReviewing                      = "Reviewing"              ;
 
-        internal static readonly string ProdBaseUrl                                        = "https://api.cielo24.com/";
+        internal static readonly string ProdBaseUrl                                        = SettingsProvider<Settings>.Default.Cielo24ProdBaseUrl;
         internal static readonly TimeSpan ProdPollingInterval                              = TimeSpan.FromMinutes(10);
-        internal static readonly string TestBaseUrl                                        = "https://sandbox.cielo24.com/";
+        internal static readonly string TestBaseUrl                                        = SettingsProvider<Settings>.Default.Cielo24TestBaseUrl;
         internal static readonly TimeSpan TestPollingInterval                              = TimeSpan.FromSeconds(1);
 
         internal static readonly string VersionKey                                         = "v";
@@ -105,7 +105,7 @@ namespace Talmevel.Transcription.Common.Providers
             int? turnaroundHours,
             Cielo24Priority priority,
             Cielo24FidelityLevel fidelity) :
-            base(outputContentStoreFactory, inputContentStoreFactory, transcriptionClient, inputScratch, outputScratch, httpClient, sleepIntervals, pollingInterval)
+            base(inputContentStoreFactory, outputContentStoreFactory, transcriptionClient, inputScratch, outputScratch, httpClient, sleepIntervals, pollingInterval)
         {
             this.BaseUrl = baseUrl;
             this.TurnaroundHours = turnaroundHours;

@@ -9,11 +9,11 @@ using Talmevel.Common;
 using Talmevel.Data;
 using Talmevel.Log.Application;
 using Talmevel.Server.Services;
+using Talmevel.Settings;
 using Talmevel.Shared;
 using Talmevel.Storage.ContentStore.Common;
 using Talmevel.Storage.ContentStore.Async;
 using Talmevel.Storage.Scratch;
-using Talmevel.Storage.ContentStore.Common.Diagnostics;
 using Talmevel.Transcription.Common.Models;
 
 namespace Talmevel.Transcription.Common.Providers
@@ -25,10 +25,10 @@ namespace Talmevel.Transcription.Common.Providers
     /// </summary>
     internal class VerbitClient : HttpProviderClientBase<VerbitJobInfo>
     {
-        internal static readonly string ProdBaseUrl = @"https://api.verbit.co/";
+        internal static readonly string ProdBaseUrl = SettingsProvider<Settings>.Default.VerbitProdBaseUrl;
         internal static readonly TimeSpan ProdPollingInterval = TimeSpan.FromMinutes(10);
 
-        internal static readonly string TestBaseUrl = @"https://sandbox-api.verbit.co/";
+        internal static readonly string TestBaseUrl = SettingsProvider<Settings>.Default.VerbitTestBaseUrl;
         internal static readonly string TestUserKey = @"<verbit-sandbox-api-key>";
         internal static readonly TimeSpan TestPollingInterval = TimeSpan.FromSeconds(15);
         /// <summary>
