@@ -1,5 +1,5 @@
 using Talmevel.Common.Helpers;
-using Talmevel.LoggerLib;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 using Talmevel.Log.Application;
 using System;
 using System.Net;

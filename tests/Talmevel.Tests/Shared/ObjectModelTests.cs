@@ -89,17 +89,35 @@ namespace Talmevel.Tests.Shared
             });
 
             var segments = project.GetTimeline().TimelineElements
-                .Select(element => Tuple.Create(element.Streams.Single().Stream, element.Streams.Single().Offset.TotalSeconds, element.Length.TotalSeconds))
+                .Select(element => Tuple.Create(element.Streams.Single().Stream.PublicID, element.Streams.Single().Offset.TotalSeconds, element.Length.TotalSeconds))
                 .ToArray();
 
             Assert.Equal(new[]
             {
-                Tuple.Create((Stream)main, 0.0, 10.0),
-                Tuple.Create((Stream)main, 15.0, 15.0),
-                Tuple.Create((Stream)insert, 0.0, 20.0),
-                Tuple.Create((Stream)main, 30.0, 30.0),
+                Tuple.Create(main.Id, 0.0, 10.0),
+                Tuple.Create(main.Id, 15.0, 15.0),
+                Tuple.Create(insert.Id, 0.0, 20.0),
+                Tuple.Create(main.Id, 30.0, 30.0),
             }, segments);
             Assert.Equal(TimeSpan.FromSeconds(75), project.Duration);
+        }
+
+        [Fact]
+        public void MediaFile_MakeRemote_ClonesTheTrackedValues_ThroughTheBinaryFormatter()
+        {
+            var file = new MediaFile(Guid.NewGuid() + ".mp4");
+            var stream = new MediaStream { AbsoluteStart = Start, Duration = TimeSpan.FromSeconds(60), MediaFiles = new List<MediaFile> { file } };
+            file.MediaStream = stream;
+            file.VideoContents = new List<VideoFileContent> { new VideoFileContent { MediaFile = file, Duration = TimeSpan.FromSeconds(59) } };
+
+            MediaFile remote = file.MakeRemote("bucket/" + file.Location);
+
+            Assert.Equal(file.Id, remote.Id);
+            Assert.Null(remote.MediaStream);
+            Assert.Equal(TimeSpan.FromSeconds(59), remote.VideoContents[0].Duration);
+            remote.VideoContents[0].Duration = TimeSpan.FromSeconds(1);
+            Assert.True(remote.VideoContents[0].Changed);
+            Assert.Equal(TimeSpan.FromSeconds(59), file.VideoContents[0].Duration);
         }
     }
 }
