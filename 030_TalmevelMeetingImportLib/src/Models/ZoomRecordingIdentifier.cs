@@ -1,6 +1,6 @@
 using System;
 using Talmevel.Log.Application;
-using Talmevel.LoggerLib;
+using Logger = Talmevel.Log.Application.ApplicationLogger;
 
 namespace Talmevel.MeetingImport.Lib.Models
 {
