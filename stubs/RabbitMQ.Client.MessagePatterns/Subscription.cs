@@ -13,15 +13,31 @@ namespace RabbitMQ.Client.MessagePatterns
         private readonly bool autoAck;
         private readonly BlockingCollection<BasicDeliverEventArgs> deliveries = new BlockingCollection<BasicDeliverEventArgs>();
         private readonly string consumerTag;
+        private bool closed;
 
         public Subscription(IModel model, string queueName, bool autoAck)
         {
             this.model = model;
             this.autoAck = autoAck;
             var consumer = new EventingBasicConsumer(model);
-            // 6.x lends the body only for the length of the handler, so each delivery keeps its own copy.
-            consumer.Received += (sender, e) => deliveries.Add(new BasicDeliverEventArgs(
-                e.ConsumerTag, e.DeliveryTag, e.Redelivered, e.Exchange, e.RoutingKey, e.BasicProperties, e.Body.ToArray()));
+            consumer.Received += (sender, e) =>
+            {
+                lock (deliveries)
+                {
+                    if (!closed)
+                    {
+                        // 6.x lends the body only for the length of the handler, so each delivery keeps its own copy.
+                        deliveries.Add(new BasicDeliverEventArgs(
+                            e.ConsumerTag, e.DeliveryTag, e.Redelivered, e.Exchange, e.RoutingKey, e.BasicProperties, e.Body.ToArray()));
+                        return;
+                    }
+                }
+                // A delivery that comes after Dispose goes back to the queue.
+                if (!autoAck)
+                {
+                    model.BasicNack(e.DeliveryTag, multiple: false, requeue: true);
+                }
+            };
             this.consumerTag = model.BasicConsume(queueName, autoAck, consumer);
         }
 
@@ -35,6 +51,10 @@ namespace RabbitMQ.Client.MessagePatterns
 
         public void Dispose()
         {
+            lock (deliveries)
+            {
+                closed = true;
+            }
             if (model.IsOpen)
             {
                 model.BasicCancel(consumerTag);
@@ -43,8 +63,6 @@ namespace RabbitMQ.Client.MessagePatterns
                     model.BasicNack(untaken.DeliveryTag, multiple: false, requeue: true);
                 }
             }
-
-            deliveries.Dispose();
         }
     }
 }
