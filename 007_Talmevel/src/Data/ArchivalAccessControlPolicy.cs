@@ -1,6 +1,8 @@
 using System;
 using Talmevel.Data.Public.Models;
 using Talmevel.Data.Core.Models;
+using PrincipalType = Talmevel.Data.Core.Models.PrincipalType;
+using SecurableType = Talmevel.Data.Core.Models.SecurableType;
 using System.Runtime.Serialization;
 
 namespace Talmevel.Data

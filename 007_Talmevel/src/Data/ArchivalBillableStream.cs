@@ -8,7 +8,6 @@ namespace Talmevel.Data
     using Talmevel.Data.Core.Models;
     using Talmevel.Shared;
 
-    using IE = Talmevel.Data.IndividualOperationsXml;
 
     /// <summary>
     /// A class that represents an archive entry for a stream on a session.

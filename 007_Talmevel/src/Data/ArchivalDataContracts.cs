@@ -1,5 +1,6 @@
 using Talmevel.Data.Core.Models;
 using Talmevel.Data.Public.Models;
+using QuestionType = Talmevel.Data.Core.Models.QuestionType;
 using Talmevel.Server.Services;
 using Talmevel.Shared.Types;
 using System;

@@ -5,7 +5,6 @@ namespace Talmevel.Data
     using System;
     using System.ServiceModel;
     using System.Runtime.Serialization;
-    using IE = Talmevel.Data.IndividualOperationsXml;
 
     /// <summary>
     /// A class that represents an archive entry for a Delivery List Item.

@@ -6,7 +6,6 @@ namespace Talmevel.Data
     using System.ServiceModel;
     using System.Runtime.Serialization;
 
-    using IE = Talmevel.Data.IndividualOperationsXml;
 
     /// <summary>
     /// A class that represents an archive entry for a DeliveryRating.

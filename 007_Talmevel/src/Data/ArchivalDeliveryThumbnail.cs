@@ -8,7 +8,6 @@ namespace Talmevel.Data
     using Talmevel.Data;
     using Talmevel.Data.Core.Models;
     using Talmevel.Shared;
-    using IE = Talmevel.Data.IndividualOperationsXml;
     using Talmevel.Shared.Helpers;
 
     /// <summary>

@@ -7,7 +7,6 @@ namespace Talmevel.Data
     using System.Runtime.Serialization;
     using Talmevel.Shared.Helpers;
     using Talmevel.Shared.ObjectModel.V1;
-    using IE = Talmevel.Data.IndividualOperationsXml;
 
     /// <summary>
     /// A class that represents an archive entry for an event (something that occurs during a recording).

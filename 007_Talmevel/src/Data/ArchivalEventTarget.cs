@@ -11,7 +11,6 @@ namespace Talmevel.Data
     using Talmevel.Data.Core.Models;
     using Talmevel.Shared;
 
-    using IE = Talmevel.Data.IndividualOperationsXml;
 
     /// <summary>
     /// A class that represents an archive entry for an EventTarget.

@@ -7,10 +7,8 @@ namespace Talmevel.Data
     using System.IO;
     using System.ServiceModel;
     using System.Runtime.Serialization;
-    using Talmevel.Shared.Extensions;
     using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 
-    using IE = Talmevel.Data.IndividualOperationsXml;
 
     /// <summary>
     /// A class that represents an archive entry for a MediaFile.

@@ -5,10 +5,8 @@ namespace Talmevel.Data
     using System;
     using System.ServiceModel;
     using System.Runtime.Serialization;
-    using Talmevel.Shared.Extensions;
     using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 
-    using IE = Talmevel.Data.IndividualOperationsXml;
 
     /// <summary>
     /// A class that represents an archive entry for a MediaFileContent.

@@ -5,7 +5,6 @@ namespace Talmevel.Data
     using System.ServiceModel;
     using System.Runtime.Serialization;
 
-    using IE = Talmevel.Data.IndividualOperationsXml;
     using Talmevel.Shared;
 
     /// <summary>

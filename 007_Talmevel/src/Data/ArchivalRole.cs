@@ -1,6 +1,7 @@
 using System;
 using Talmevel.Data.Public.Models;
 using Talmevel.Data.Core.Models;
+using SecurableType = Talmevel.Data.Core.Models.SecurableType;
 using System.Runtime.Serialization;
 
 namespace Talmevel.Data

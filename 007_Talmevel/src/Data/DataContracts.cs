@@ -1,9 +1,7 @@
 using Talmevel.Data.Core.Models;
 using Talmevel.Data.Public.Models;
-using Talmevel.MeetingImport.Lib;
 using Talmevel.Server.Services;
 using Talmevel.Shared.Types;
-using Talmevel.Tasks.Client;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,6 @@
 using Talmevel.Data.Core.Models;
 using Talmevel.Data.Public.Models;
+using RemoteRecorderState = Talmevel.Data.Core.Models.RemoteRecorderState;
 using System;
 using System.Linq;
 using System.Runtime.Serialization;

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 
 using Talmevel.Data.Core.Models;
 using Talmevel.Data.Public.Models;
+using FolderType = Talmevel.Data.Core.Models.FolderType;
 using Data = Talmevel.Data;
 
 namespace Talmevel.Data

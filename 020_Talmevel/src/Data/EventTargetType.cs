@@ -52,5 +52,6 @@ namespace Talmevel.Data
         SpeakerNotesJson      = 37,
         Vtt                   = 38,
         AudioDescriptionSpeechSynthesis = 39,
+        Unknown               = 40,
     }
 }

@@ -11,6 +11,11 @@ namespace Talmevel.Data
         Virtual         = 3,
         Image           = 4,
         Primary         = 5,
-        Video           = 6
+        Video           = 6,
+        Secondary       = 7,
+        Chat            = 8,
+        Attachment      = 9,
+        SlideDeck       = 10,
+        Distribute      = 11
     }
 }

@@ -28,5 +28,13 @@ namespace Talmevel.Data
         [Obsolete("Bug 96107:Remove usage and definition of deprecated TaskState")]
         PullingDataFromServer = 8,
         Cancelled = 9,
+        /// <summary>
+        /// States of the service tasks (ServiceTask): a task not yet ready to run, a processing task being retried or
+        /// resumed, and a task that went past its limits.
+        /// </summary>
+        Draft = 10,
+        RetryProcessing = 11,
+        Resumed = 12,
+        Exceeded = 13,
     }
 }

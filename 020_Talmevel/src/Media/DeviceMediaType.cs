@@ -11,6 +11,12 @@ namespace Talmevel.Media
         Video,
         Audio,
         Screen,
-        File
+        File,
+        /// <summary>
+        /// The remote-recorder API's device kinds (RemoteRecorderHelpers maps them to and from the heartbeat's device
+        /// types): a camera and a slide (screen or presentation) source.
+        /// </summary>
+        Camera,
+        Slide
     }
 }

@@ -138,5 +138,26 @@ namespace Talmevel.Shared
         [EnumMember]
         [EnumDescription(Description = ".unspecified,application/octet-stream")]
         unspecified,
+
+        /// <summary>
+        /// The recording formats a recorder's media settings name (RecordingMediaSettings.MediaFileType): MP4 and its
+        /// H.264 variant, WebM (an archived edit stream's first default), and Other when the recorder's settings name none.
+        /// They come after the file formats, so parsing a file extension still gives the lower-case member.
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".mp4,video/mp4")]
+        MP4,
+
+        [EnumMember]
+        [EnumDescription(Description = ".mp4,video/mp4")]
+        MP4H264,
+
+        [EnumMember]
+        [EnumDescription(Description = ".webm,video/webm")]
+        WebM,
+
+        [EnumMember]
+        [EnumDescription(Description = ".unknown,application/octet-stream")]
+        Other,
     }
 }

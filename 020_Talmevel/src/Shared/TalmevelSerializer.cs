@@ -241,6 +241,11 @@ namespace Talmevel.Shared
             return isBinary ? PlaintextSerialize(value) : StringSerialize(value, typeof(T), indent);
         }
 
+        public static string StringSerialize<T>(T value)
+        {
+            return StringSerialize(value, false);
+        }
+
         public static string StringSerialize(object value, Type type, bool indent = false)
         {
             var serializer = new DataContractSerializer(type);

@@ -18,5 +18,11 @@ namespace Talmevel.Data.Core.Models
 
         [EnumMember]
         RTMP = 2,
+
+        /// <summary>
+        /// No broadcast: the name SimpleStream.IsBroadcast tests against, the value of OfflineRecording (not a member of
+        /// the wire contract, which carries OfflineRecording).
+        /// </summary>
+        None = OfflineRecording,
     }
 }

@@ -9,6 +9,14 @@ namespace Talmevel.Data.Core.Models
         /// NotSupported is first, so it is the default value.
         /// </summary>
         NotSupported,        
-        Supported
+        Supported,
+
+        /// <summary>
+        /// The names the service tasks use (ServiceTask, ServiceTaskTypes): None when a task states nothing (not
+        /// supported, the default), Unsupported and Enabled.
+        /// </summary>
+        None = NotSupported,
+        Unsupported = NotSupported,
+        Enabled = Supported
     }
 }

@@ -10,10 +10,10 @@ namespace Talmevel.Server.Services
     public class BulkCopyFolderToSiteServiceTask : ServiceTask
     {
         /// <summary>
-        /// A nested enum of BulkCopyFolderToSiteTask that chooses how the bulk copy is committed.
+        /// The TransactionMode enum of the Public models BulkCopyFolderToSiteTask namespace; it chooses how the bulk copy is committed.
         /// </summary>
         [DataMember]
-        public BulkCopyFolderToSiteTask.TransactionMode TransactionMode { get; set; }
+        public Talmevel.Data.Public.Models.BulkCopyFolderToSiteTask.TransactionMode TransactionMode { get; set; }
 
         [DataMember]
         public Guid SourceFolderPublicId { get; set; }

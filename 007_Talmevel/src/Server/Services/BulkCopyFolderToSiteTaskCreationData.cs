@@ -33,6 +33,6 @@ namespace Talmevel.Server.Services
         /// Gets or sets the transaction mode.
         /// </summary>
         [DataMember]
-        public BulkCopyFolderToSiteTask.TransactionMode TransactionMode { get; set; }
+        public Talmevel.Data.Public.Models.BulkCopyFolderToSiteTask.TransactionMode TransactionMode { get; set; }
     }
 }

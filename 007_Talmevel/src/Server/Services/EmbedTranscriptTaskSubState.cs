@@ -1,7 +1,4 @@
 using System.ServiceModel;
-using Talmevel.Data.Core.Concrete.TranscriptionProcessing;
-using Talmevel.Data.Public.Concrete;
-using Talmevel.Data.Public.Concrete.TranscriptionProcessing;
 
 namespace Talmevel.Server.Services
 {

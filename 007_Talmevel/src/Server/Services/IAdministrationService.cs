@@ -1,9 +1,5 @@
 using System.ServiceModel;
 
-using Talmevel.Data.Core.Concrete;
-using Talmevel.Data.Core.Concrete.Configuration;
-using Talmevel.Data.Core.Concrete.Upload;
-using Talmevel.Data.Public.Concrete;
 
 namespace Talmevel.Server.Services
 {

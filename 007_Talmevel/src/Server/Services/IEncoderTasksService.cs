@@ -75,6 +75,7 @@ namespace Talmevel.Server.Services
         public PackagerEventTarget PackagerEventTarget { get; set; }
     }
 
+#if OLDER_COPIES // 007's older copies of EncoderTask, PackagerTask, PackagerEventTarget and PackagerEvent: the build takes one copy of each (README, "Files left out of the build")
     /// <summary>
     /// Encoding task
     /// </summary>
@@ -365,6 +366,7 @@ namespace Talmevel.Server.Services
         [DataMember]
         public string Data;
    }
+#endif
 
     #region Service Interface
 

@@ -2,30 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using Talmevel.Data;
-using Talmevel.Data.Core.InteractiveSearch;
-using Talmevel.Data.Core.InteractiveSearch.Exceptions;
 using Talmevel.Data.Core.Models;
-using Talmevel.Data.OrganicContainer.Caching;
 using Talmevel.Data.Public.Models;
 using Talmevel.Data.Public.Models.ZoomApi;
+using Talmevel.Data.Public.Models.MeetingIntegrationDiagnosticLogs;
 using Talmevel.MeetingImport.Lib.Models;
-using Talmevel.Server.BusinessLogic.OrganicContainer.Caching.LoadPathStrategy;
-using Talmevel.Server.BusinessLogic.Sessions.AccessControl;
-using Talmevel.Server.BusinessLogic.Sessions.Editing;
-using Talmevel.Server.Data.Directory;
-using Talmevel.Server.Data.Media;
-using Talmevel.Server.Data.Sessions;
 using Talmevel.Server.Services.UCS;
 using Talmevel.Shared;
-using Talmevel.Shared.DBQueryBuilder;
 using Talmevel.Shared.ObjectModel;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
-using Comment = Talmevel.Data.Comment;
+using MediaFile = Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media.MediaFile;
 using ServerPresetDeviceType = Talmevel.Server.Services.ServerPresetDeviceType;
 using ServiceTaskPriority = Talmevel.Server.Services.ServiceTaskPriority;
 using TaskServiceResult = Talmevel.Tasks.Common.TaskServiceResult;
 using CreateMeetingImportStreamResult = Talmevel.Tasks.Common.CreateMeetingImportStreamResult;
-using CheckPermissionDetails = Talmevel.Server.BusinessLogic.Sessions.AccessControl.CheckPermissionDetails;
 
 namespace Talmevel.Server.Services
 {

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using Talmevel.Shared.DBQueryBuilder;
 using Talmevel.Data;
-using Talmevel.Data.Engine;
-using Talmevel.Server.Services.Sql;
 using Talmevel.Network;
 using Talmevel.Log;
 using Talmevel.Shared;

@@ -1,10 +1,10 @@
 using System;
 using System.Runtime.Serialization;
 using Talmevel.Shared;
-using Talmevel.Shared.Stream;
 
 namespace Talmevel.Server.Services
 {
+#if OLDER_COPIES // an older copy of 037's Talmevel.Tasks.Queue.Queue2ParameterSet (same data contract) (README, "Files left out of the build")
     [DataContract]
     public class Queue2ParameterSet
     {
@@ -21,6 +21,7 @@ namespace Talmevel.Server.Services
         [DataMember(Order = 2)]
         public string Workers;
     }
+#endif
 
     /// <summary>
     /// Provider values accepted in Queue2ParameterSet.Provider; the strings are lowercase.
@@ -32,6 +33,7 @@ namespace Talmevel.Server.Services
         public static readonly string Dummy = "dummy";
     }
 
+#if OLDER_COPIES // a copy of 003's LogEntryParameters (README, "Files left out of the build")
     [DataContract]
     public class LogEntryParameters
     {
@@ -47,4 +49,5 @@ namespace Talmevel.Server.Services
         [DataMember]
         public string UserId;
     }
+#endif
 }

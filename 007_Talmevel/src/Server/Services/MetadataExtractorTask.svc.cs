@@ -13,6 +13,11 @@ namespace Talmevel.Server.Services
     [DataContract(IsReference = true)]
     public class MetadataExtractorTaskCreationData : SessionTaskCreationData
     {
+        public MetadataExtractorTaskCreationData(int sessionId, int affiliationId, bool taskTypeRemappingSupported)
+            : base(sessionId, affiliationId, taskTypeRemappingSupported)
+        {
+        }
+
         /// <summary>
         /// Specifies whether the OCR Module should perform an OCR.
         /// </summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using Talmevel.Data.Logging.WCFLogProviders;
+using static Talmevel.Data.Logging.WCFLogProviders;
 
 using Talmevel.Server.Services;
 using Talmevel.Server.Services.UCS;

@@ -6,10 +6,11 @@ using Talmevel.Common;
 using Talmevel.Common.Helpers;
 using Talmevel.Data;
 using Talmevel.Data.Core.Models;
-using Talmevel.Data.Public.Models.RemoteRecorder;
+using static Talmevel.Data.Public.Models.RemoteRecorder;
 using Talmevel.Data.Public.Models.RemoteRecorderAPI;
 using Talmevel.LoggerLib;
 using Talmevel.Log.Application;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Media;
 using Talmevel.Shared;
 
@@ -99,8 +100,7 @@ namespace Talmevel.Server.Services
         {
 
             // When deliveryPublicId is null, the "srDeliveryId" key is still written, with a null
-            // value. The parser sees the key and calls Guid.Parse on that value, which throws. The
-            // whole parse then returns null rather than a result with Guid.Empty.
+            // value, which the parser reads as Guid.Empty.
             var extendedInfoDictionary = new Dictionary<string, string>
             {
                 { "srPublicId", scheduledRecordingPublicId.ToString("d") },
@@ -141,7 +141,7 @@ namespace Talmevel.Server.Services
                     {
                         MediaSettings = ParseMediaSettings(extendedInfoDictionary),
                         PublicId = Guid.Parse(extendedInfoDictionary["srPublicId"]),
-                        DeliveryId = extendedInfoDictionary.ContainsKey("srDeliveryId") ? Guid.Parse(extendedInfoDictionary["srDeliveryId"]) : Guid.Empty
+                        DeliveryId = extendedInfoDictionary.ContainsKey("srDeliveryId") && extendedInfoDictionary["srDeliveryId"] != null ? Guid.Parse(extendedInfoDictionary["srDeliveryId"]) : Guid.Empty
                     };
                 }
             }

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Talmevel.Common;
 using Talmevel.Data;
-using Talmevel.Data.Logging.WCFLogProviders;
+using static Talmevel.Data.Logging.WCFLogProviders;
 using Talmevel.LoggerLib;
 
 namespace Talmevel.Server.Services

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using Talmevel.Shared;
 using Talmevel.Data;
 using Talmevel.Data.Core.Models;
-using Talmevel.Shared.Enterprise;
 
 namespace Talmevel.Server.Services
 {

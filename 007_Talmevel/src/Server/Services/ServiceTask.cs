@@ -8,11 +8,10 @@ using Talmevel.Data;
 using System.Collections.Generic;
 using System.Reflection;
 using Talmevel.LoggerLib;
-using Talmevel.Data.Logging.WCFLogProviders;
+using static Talmevel.Data.Logging.WCFLogProviders;
 using System.Xml.Linq;
 using Talmevel.Common;
 using Talmevel.Storage.ContentStore.Common;
-using Talmevel.Common.Compression;
 using Talmevel.Tasks.Common;
 using Talmevel.Data.Core.Models;
 
@@ -296,9 +295,9 @@ namespace Talmevel.Server.Services
         /// </summary>
         public static bool IsCompletedOrFailedOrCancelledState(TaskState state)
         {
-            // Exceeded counts as terminal together with Cancelled and Complete, so those tasks are
-            // never ready to be processed.
-            return state == TaskState.Cancelled || state == TaskState.Complete || state == TaskState.Exceeded;
+            // Exceeded and PermanentFailure (the failed states) count as terminal together with
+            // Cancelled and Complete, so those tasks are never ready to be processed.
+            return state == TaskState.Cancelled || state == TaskState.Complete || state == TaskState.Exceeded || state == TaskState.PermanentFailure;
         }
 
         private static IEnumerable<Type> KnownTypes;

@@ -8,15 +8,12 @@ using Talmevel.Data;
 using Talmevel.Data.Core.Models;
 using Talmevel.Media;
 using Talmevel.Shared;
-using Talmevel.SharedLib;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
+using MediaFile = Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media.MediaFile;
 using Talmevel.Storage.ContentStore.Common;
-using Talmevel.Data.Logging.WCFLogProviders;
+using static Talmevel.Data.Logging.WCFLogProviders;
 using Talmevel.Storage.ContentStore.Common.ColdStorage;
 using Talmevel.Tasks.Common;
-using Talmevel.ActivityLog.Common;
-using Talmevel.Transcription.Common;
-using SharedLib.BrowserCapability;
 
 namespace Talmevel.Server.Services
 {
@@ -35,7 +32,7 @@ namespace Talmevel.Server.Services
         /// <summary>
         /// The transcription request id is not taken here and stays 0 until it is assigned.
         /// </summary>
-        public PromoteCaptionsServiceTaskCreationData(int sessionId, int affiliationId) : base(sessionId, affiliationId)
+        public PromoteCaptionsServiceTaskCreationData(int sessionId, int affiliationId) : base(sessionId, affiliationId, false)
         {
         }
     }

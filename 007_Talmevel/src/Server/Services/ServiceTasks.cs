@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 using Talmevel.Server.Services.UCS;
-using Talmevel.Data.Logging.WCFLogProviders;
+using static Talmevel.Data.Logging.WCFLogProviders;
 using Talmevel.LoggerLib;
 using Talmevel.Storage.ContentStore.Common;
 using Talmevel.Storage.ContentStore.Common.ColdStorage;
@@ -20,11 +20,11 @@ namespace Talmevel.Server.Services
     public class DeleteUnisonCacheTaskCreationData : ServiceTaskCreationData
     {
         /// <summary>
-        /// Passes requiredForShutdown false to the base, so this task is flagged as not required
-        /// for shutdown.
+        /// Passes taskTypeRemappingSupported false to the base (the base's only flag), so this task
+        /// is not remapped to another task type.
         /// </summary>
         public DeleteUnisonCacheTaskCreationData(Guid sessionPublicId, Guid streamPublicId, int contentStoreId) : 
-            base(requiredForShutdown: false)
+            base(taskTypeRemappingSupported: false)
         {
             this.SessionPublicId = sessionPublicId;
             this.StreamPublicId = streamPublicId;
@@ -52,7 +52,7 @@ namespace Talmevel.Server.Services
         /// </summary>
         [Obsolete("Do not use, exists for deserialization only", error: true)]
         public ArchiveSessionDataCoreTaskCreationData() 
-            : base(0, 0)
+            : base(0, 0, false)
         {}
         
         public ArchiveSessionDataCoreTaskCreationData(
@@ -60,7 +60,7 @@ namespace Talmevel.Server.Services
                 int affiliationId, 
                 Guid archiveFileId,
                 StorageClass archiveStorageClass)
-            : base(sessionId, affiliationId)
+            : base(sessionId, affiliationId, false)
         {
             this.ArchiveFileId = archiveFileId;
             this.ArchiveStorageClass = archiveStorageClass;
@@ -91,7 +91,7 @@ namespace Talmevel.Server.Services
         /// </summary>
         [Obsolete("Do not use, exists for deserialization only", error: true)]
         public RestoreSessionDataCoreTaskCreationData() 
-            : base(0, 0)
+            : base(0, 0, false)
         {}
         
         /// <summary>
@@ -106,7 +106,7 @@ namespace Talmevel.Server.Services
                 ColdStorageRetrievalTier archiveColdStorageRetrievalTier,
                 DateTime? estimatedRestoreTime,
                 bool coldStorageRetrievalRequired)
-            : base(sessionId, affiliationId)
+            : base(sessionId, affiliationId, false)
         {
             this.ArchiveFileId = archiveFileId;
             this.ArchiveStorageClass = archiveStorageClass;

@@ -2,10 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Talmevel.Shared;
-using Talmevel.Data.Core.InteractiveSearch;
-using DurationTimeThresholdOption = Talmevel.Data.Core.InteractiveSearch.DurationTimeThresholdOption;
-using DateRangeOption = Talmevel.Data.Core.InteractiveSearch.DateRangeOption;
-using QueryParametersObject = Talmevel.Data.Core.InteractiveSearch.QueryParametersObject;
 
 namespace Talmevel.Server.Services
 {

@@ -1,6 +1,5 @@
 using System;
 using Talmevel.Shared;
-using Talmevel.Shared.Stream;
 
 namespace Talmevel.Server.Services
 {
@@ -74,11 +73,13 @@ namespace Talmevel.Server.Services
         DeleteWebContentFolderFailure = 1
     }
 
+#if OLDER_COPIES // a copy of 036's DeleteSessionFilesTaskSubState (README, "Files left out of the build")
     public enum DeleteSessionFilesTaskSubState : int
     {
         DeleteWebContentFailure = 1,
         DeleteDataContentFailure = 2
     }
+#endif
 
     public enum MergeServiceTaskSubState : int
     {

@@ -1,6 +1,5 @@
 using Talmevel.Common;
-using Talmevel.Data.Meetings.Enums;
-using Talmevel.Data.Public.Models.Integration.MeetingProvider;
+using Talmevel.Data.Public.Models.MeetingIntegrationDiagnosticLogs;
 using System;
 using System.Runtime.Serialization;
 

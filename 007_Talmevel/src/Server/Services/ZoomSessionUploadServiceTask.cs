@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Runtime.Serialization;
+using Talmevel.Data.Public.Models.MeetingIntegrationDiagnosticLogs;
 
 namespace Talmevel.Server.Services
 {

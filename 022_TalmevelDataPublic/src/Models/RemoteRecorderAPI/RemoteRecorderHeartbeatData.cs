@@ -57,7 +57,17 @@ namespace Talmevel.Data.Public.Models.RemoteRecorderAPI
                 /// <summary>
                 ///  Capable of capturing audio and video
                 /// </summary>
-                AudioVideo = 3
+                AudioVideo = 3,
+
+                /// <summary>
+                ///  A camera (RemoteRecorderHelpers maps it to DeviceMediaType.Camera)
+                /// </summary>
+                Camera = 4,
+
+                /// <summary>
+                ///  A slide source, the screen or a presentation (DeviceMediaType.Slide)
+                /// </summary>
+                Slide = 5
             }
 
             /// <summary>

@@ -42,6 +42,11 @@ namespace Talmevel.Data.Core.Models
         /// ExternalProvider object
         /// </summary>
         [EnumMember]
-        ExternalProvider = 9
+        ExternalProvider = 9,
+        /// <summary>
+        /// Attachment stream (RemoteActivityLogger logs an attachment stream's actions under it)
+        /// </summary>
+        [EnumMember]
+        Attachment = 10
     }
 }

@@ -1,4 +1,3 @@
-using Talmevel.Data.Core.Concrete.Broadcasting;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
 
