@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Talmevel.Shared;
+using Talmevel.Shared.Stream;
 
 namespace Talmevel.Server.Services
 {

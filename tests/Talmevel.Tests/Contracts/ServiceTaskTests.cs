@@ -1,0 +1,46 @@
+using System;
+using Talmevel.Data;
+using Talmevel.Server.Services;
+using Talmevel.Tasks.Common;
+using Xunit;
+
+namespace Talmevel.Tests.Contracts
+{
+    public class ServiceTaskTests
+    {
+        [Fact]
+        public void ServiceTaskTypes_FindARegisteredTypeByIdOrShortName()
+        {
+            ServiceTaskType merge = ServiceTaskTypes.ServiceTaskTypeFromID(TaskTypeIds.Merge);
+            Assert.Equal("Merge", merge.ShortName);
+            Assert.Equal(merge, ServiceTaskTypes.ParseServiceTaskType(TaskTypeIds.Merge.ToString()));
+
+            ServiceTaskType encode = ServiceTaskTypes.ParseServiceTaskType("unisonencode");
+            Assert.Equal(TaskTypeIds.UnisonEncode, encode.TaskTypeID);
+            Assert.True(encode.RequiresLicensedTaskProcessor);
+            Assert.Contains(encode, ServiceTaskTypes.AllTypesRequiringTaskProcessorLicensing);
+
+            Assert.Equal(Guid.Empty, ServiceTaskTypes.ParseServiceTaskType("NoSuchTask").TaskTypeID);
+            Assert.False(ServiceTaskTypes.TryGetServiceTaskTypeFromID(Guid.NewGuid(), out _));
+            Assert.Throws<Exception>(() => ServiceTaskTypes.ParseServiceTaskType(Guid.NewGuid().ToString()));
+        }
+
+        [Fact]
+        public void ServiceTask_BecomesABackendTask_AndOnlyOpenStatesAreReadyToProcess()
+        {
+            var task = new ServiceTask { AffiliationId = 7, TaskID = 42, ServiceTaskTypeID = TaskTypeIds.CompleteUpload, TrackingGuid = Guid.NewGuid(), State = TaskState.RetryProcessing };
+
+            BackendTask backendTask = task.ToBackendTask();
+            Assert.Equal(7, backendTask.AffiliationId);
+            Assert.Equal(42, backendTask.Id);
+            Assert.Equal(task.TrackingGuid, backendTask.TaskLock);
+            Assert.Equal(TaskTypeIds.CompleteUpload, backendTask.TaskType.TaskTypeId);
+
+            Assert.True(task.IsProcessing);
+            Assert.True(task.IsReadyToBeProcessed);
+            Assert.False(ServiceTask.IsReadyToBeProcessedState(TaskState.Draft));
+            Assert.False(ServiceTask.IsReadyToBeProcessedState(TaskState.PermanentFailure));
+            Assert.False(ServiceTask.IsReadyToBeProcessedState(TaskState.Exceeded));
+        }
+    }
+}
