@@ -3,5 +3,11 @@
 namespace Talmevel.Recorder
 {
     [System.Runtime.Serialization.DataContract]
-    public class BroadcastTunnelParameters { }
+    public class BroadcastTunnelParameters
+    {
+        // The members 041 sets and reads (recorder branch), as 011 has them.
+        public string Server { get; set; }
+        public int Port { get; set; }
+        public System.Guid AccessKey { get; set; }
+    }
 }

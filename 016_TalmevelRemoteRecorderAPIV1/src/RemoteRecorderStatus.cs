@@ -51,5 +51,17 @@ namespace Talmevel.RemoteRecorderAPI.V1
         /// </summary>
         [EnumMember]
         RecorderRunning,
+
+        /// <summary>
+        /// The Windows recorder is up, with no recording in progress
+        /// </summary>
+        [EnumMember]
+        Idle,
+
+        /// <summary>
+        /// The Windows recorder has no current recording state to report
+        /// </summary>
+        [EnumMember]
+        Offline,
     }
 }

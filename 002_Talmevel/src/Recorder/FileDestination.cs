@@ -6,6 +6,7 @@ namespace Talmevel.Recorder
     public enum FileDestination
     {
         WebServer,
-        DataServer
+        DataServer,
+        Video       // a stream's media file
     }
 }

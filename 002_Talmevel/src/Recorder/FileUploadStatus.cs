@@ -12,6 +12,16 @@ namespace Talmevel.Recorder
         Completed,  // This is to support the case in Recorder 5 where all fragments have been
                     // uploaded and poseted, but not all the POSTs have arrived.
 
-        Failed      // When an uploaded was cancelled [No longer used by Recorder 6.0]
+        Failed,     // When an uploaded was cancelled [No longer used by Recorder 6.0]
+
+        Waiting,    // Not uploaded yet (the recorder's upload manager starts it)
+
+        Uploading,  // Being written and uploaded while recording (progressive)
+
+        Ready,      // Written completely, ready to upload
+
+        NeedsBackupConversion, // A raw backup file to convert before upload
+
+        UploadQueued // Queued to upload with the recording (histogram files)
     }
 }

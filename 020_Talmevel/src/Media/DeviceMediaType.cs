@@ -17,6 +17,12 @@ namespace Talmevel.Media
         /// types): a camera and a slide (screen or presentation) source.
         /// </summary>
         Camera,
-        Slide
+        Slide,
+        None,                   // not a usable recording device
+        VirtualScreenCapture,   // a capture filter that records the screen
+        Image,                  // a still-image source (document camera snapshots)
+        Streaming,              // a network stream source
+        PushEncoder,            // an external encoder pushing its own audio and video
+        ScreenCapture           // the recorder's own capture of a monitor
     }
 }

@@ -46,6 +46,19 @@ namespace Talmevel.Media
 
             return audio != null || (video != null && video.ProvidesAudio);
         }
+
+        /// <summary>
+        /// Two descriptions name the same device when both are missing or their DeviceIDs (and names) match.
+        /// </summary>
+        public static bool IsSameDevice(RecordableDeviceDescription device1, RecordableDeviceDescription device2)
+        {
+            if (device1 == null || device2 == null)
+            {
+                return device1 == device2;
+            }
+
+            return device1.DeviceID == device2.DeviceID && device1.Name == device2.Name;
+        }
     }
 
     public static class RecordableDeviceDescriptionExtensions

@@ -191,5 +191,12 @@ namespace Talmevel.Shared
         [EnumMember]
         [EnumDescription(Description = ".unknown,application/octet-stream")]
         Other,
+
+        /// <summary>
+        /// A recorder stream: the MP4 renditions, audio and histogram its multiplexed capture writes.
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".mp4,video/mp4")]
+        MediaMultiplexer,
     }
 }

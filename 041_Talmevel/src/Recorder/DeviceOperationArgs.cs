@@ -1,6 +1,5 @@
 using System;
 using Talmevel.Media;
-using Talmevel.Recorder.Network;
 
 namespace Talmevel.Recorder
 {

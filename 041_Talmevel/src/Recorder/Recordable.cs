@@ -3,6 +3,7 @@ using Talmevel.Data.Public;
 using Talmevel.Data.Public.Models.RemoteRecorderAPI;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Media;
 using Talmevel.Media.Common.Encoding;
 using Talmevel.Network;
@@ -748,7 +749,7 @@ namespace Talmevel.Recorder
                 // A resolution factor at or near zero is not accepted for MBR level calculation.
                 ChkExpect.IsTrue(mbrResolutionFactor > 1E-08);
 
-                BitrateUtil.ComputeMBRLevelsVersion3(maxBitrate, minimumBitrate, maxPixels, minimumPixels, mbrResolutionFactor, dFPS, mbrCount, ref mbrpx, ref mbrbps);
+                BitrateUtil.ComputeMBRLevelsVersion3(maxBitrate, minimumBitrate, maxPixels, minimumPixels, mbrResolutionFactor, dFPS, mbrCount, out mbrpx, out mbrbps);
 
                 // mbrpx and mbrbps are parallel lists, one entry per rendition, filled by
                 // ComputeMBRLevelsVersion3.

@@ -9,6 +9,7 @@ using Talmevel.Media.AudioDevice;
 using Talmevel.Recorder.VolumeTracking;
 using Talmevel.Shared.Locations;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {
@@ -313,8 +314,8 @@ namespace Talmevel.Recorder
                 if (this.processThumbnailCallback)
                 {
                     // callback is enabled, broadcast VU level for all the thumbnail calculation
-                    if (this.AudioHistogramModeType == RemoteRecorderAPI.RemoteRecorderAudioHistogramType.StereoAudioHistogram
-                        || this.AudioHistogramModeType == RemoteRecorderAPI.RemoteRecorderAudioHistogramType.SystemIsStereoAndMicIsMono) // only 2 tracks audio has been recording - system is stereo and mic is mono
+                    if (this.AudioHistogramModeType == Data.Public.Models.RemoteRecorderAPI.RemoteRecorderAudioHistogramType.StereoAudioHistogram
+                        || this.AudioHistogramModeType == Data.Public.Models.RemoteRecorderAPI.RemoteRecorderAudioHistogramType.SystemIsStereoAndMicIsMono) // only 2 tracks audio has been recording - system is stereo and mic is mono
                     {
                         // Stereo thumbnails are used only when the mic actually has more than one
                         // channel; otherwise the histogram falls back to mono even in a two-track
@@ -401,8 +402,8 @@ namespace Talmevel.Recorder
                     if (this.processThumbnailCallback)
                     {
                         // the callback is enabled, we will use the callback to broadcast all the thumbnail information
-                        if (this.AudioHistogramModeType == RemoteRecorderAPI.RemoteRecorderAudioHistogramType.StereoAudioHistogram
-                            || this.AudioHistogramModeType == RemoteRecorderAPI.RemoteRecorderAudioHistogramType.SystemIsStereoAndMicIsMono) // only 2 tracks audio has been recording - system is stereo and mic is mono
+                        if (this.AudioHistogramModeType == Data.Public.Models.RemoteRecorderAPI.RemoteRecorderAudioHistogramType.StereoAudioHistogram
+                            || this.AudioHistogramModeType == Data.Public.Models.RemoteRecorderAPI.RemoteRecorderAudioHistogramType.SystemIsStereoAndMicIsMono) // only 2 tracks audio has been recording - system is stereo and mic is mono
                         {
                             if (channelsCount > 1)
                             {
@@ -450,8 +451,8 @@ namespace Talmevel.Recorder
                         if (this.processThumbnailCallback)
                         {
                             // the callback is enabled, we will use the callback to broadcast all the thumbnail information
-                            if (this.AudioHistogramModeType == RemoteRecorderAPI.RemoteRecorderAudioHistogramType.StereoAudioHistogram
-                                || this.AudioHistogramModeType == RemoteRecorderAPI.RemoteRecorderAudioHistogramType.SystemIsStereoAndMicIsMono) // only 2 tracks audio has been recording - system is stereo and mic is mono
+                            if (this.AudioHistogramModeType == Data.Public.Models.RemoteRecorderAPI.RemoteRecorderAudioHistogramType.StereoAudioHistogram
+                                || this.AudioHistogramModeType == Data.Public.Models.RemoteRecorderAPI.RemoteRecorderAudioHistogramType.SystemIsStereoAndMicIsMono) // only 2 tracks audio has been recording - system is stereo and mic is mono
                             {
                                 this.ProcessThumbnailCallback(combinedSample, true /* recordingSystemAudio */, 1 /* histIndex */);
                                 this.ProcessThumbnailCallback(combinedSample, true /* recordingSystemAudio */, 2 /* histIndex */);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Talmevel.Media;
 using Talmevel.Recorder.RecorderService;
-using Talmevel.Recorder.SessionTitle;
 using Talmevel.Server.Services;
 using Windows = System.Windows.Forms;
 

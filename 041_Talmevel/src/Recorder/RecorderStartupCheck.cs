@@ -3,6 +3,7 @@ using System.Management;
 using System.Text.RegularExpressions;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Recorder.Properties;
 
 namespace Talmevel.Recorder

@@ -11,6 +11,7 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using Talmevel.Common;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Log.Application;
 using Talmevel.Media;
 using Talmevel.Recorder.Properties;
@@ -638,7 +639,7 @@ namespace Talmevel.Recorder
         /// <summary>
         /// Create a stream in this recording.
         /// </summary>
-        public Stream CreateStream(Recordable device, string tag, Data.StreamType type)
+        public Stream CreateStream(Recordable device, string tag, RecorderService.StreamType type)
         {
             System.Diagnostics.Debug.Assert(device != null, "device != null");
 
@@ -749,7 +750,7 @@ namespace Talmevel.Recorder
 
             // Next loop through each of the streams to identify the input devices, skip video here
             // (assume video is already handled)
-            string videoLabel = DeviceMediaTypeToString(DeviceMediaType.DeviceMediaVideo);
+            string videoLabel = DeviceMediaTypeToString(DeviceMediaType.Video);
             foreach (Stream stream in Streams)
             {
                 // Build the label for this preset. Special case in-room audio, since it's a pseudo-
@@ -774,7 +775,7 @@ namespace Talmevel.Recorder
                 }
 
                 // Determine if this should be the primary device
-                if (stream.Type == Data.StreamType.Primary)
+                if (stream.Type == RecorderService.StreamType.Primary)
                 {
                     result.PrimaryDevice = stream.Device;
                 }
@@ -980,8 +981,8 @@ namespace Talmevel.Recorder
                                     .Concat(Win32.GetFiles(Win32.PathCombine(recordingDirectoryPath, publicId, "thumbs"), "*", SearchOption.TopDirectoryOnly, StringComparison.InvariantCultureIgnoreCase))
                                     .Select(fp => new XElement("FileInfo", new XElement("FilePath", fp)));
 
-                            eventTargetElement.SetElementValue("Files", "");
-                            eventTargetElement.Element("Files").ReplaceNodes(fileInfoElement.ToArray());
+                            eventTargetElement.SetElementValue("EventFiles", "");
+                            eventTargetElement.Element("EventFiles").ReplaceNodes(fileInfoElement.ToArray());
                         }
 
                         // A rebuilt recording that was stuck in FaultedFinalizing is reset to

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Recorder.Properties;
 using Talmevel.Shared;
 using Talmevel.Shared.Locations;
@@ -32,7 +33,7 @@ namespace Talmevel.Recorder
         private CancellationToken CancellationToken { get; }
         private Action<RecordingInfoExt> OnRepairSuccessFunc { get; }
 
-        public RecordingRepairer(UploadManager uploadManager, IFileManager fileManager, Action<RecordingInfoExt> onRepairSuccessFunc)
+        public RecordingRepairer(UploadManager uploadManager, IFileManager fileManager, Action<RecordingInfoExt> onRepairSuccessFunc = null)
         {
             this.UploadManager = uploadManager;
             this.FileManager = fileManager;

@@ -1,4 +1,6 @@
 using System.Linq;
+using Talmevel.Data;
+using Talmevel.Shared;
 using Talmevel.Media.Common.Encoding;
 using Talmevel.Recorder.Properties;
 using Talmevel.Server.Services;

@@ -98,7 +98,7 @@ namespace Talmevel.Recorder
         /// <param name="item1">the loggable item</param>
         /// <param name="e">exception object if any</param>
         /// <param name="properties">custom properties in loggable</param>
-        public void LogSafe<TItem1>(EventDefinition<TItem1> eventDef, TItem1 item1, Exception e = null, IDictionary<string, object> properties = null)
+        public void LogSafe<TItem1>(Talmevel.Shared.Logging.EventDefinition<TItem1> eventDef, TItem1 item1, Exception e = null, IDictionary<string, object> properties = null)
         {
             // Only item1 forms the key, so the exception and the custom properties do not count
             // toward telling events apart.

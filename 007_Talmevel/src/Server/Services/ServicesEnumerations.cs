@@ -66,5 +66,15 @@ namespace Talmevel.Server.Services
 
         [EnumMember]
         None,
+
+        /// <summary>
+        /// The primary stream records a capture device (camera or capture card), falling back to a screen capture
+        /// filter; ScreenOnly records the screen.
+        /// </summary>
+        [EnumMember]
+        CaptureDeviceOnly,
+
+        [EnumMember]
+        ScreenOnly,
     }
 }

@@ -40,7 +40,26 @@ namespace Talmevel.Data.Public.Models.RemoteRecorderAPI
         /// Always draws mono histograms.
         /// </summary>
         [EnumDescription("Always mono histograms")]
-        AlwaysMonoHistograms = 2
+        AlwaysMonoHistograms = 2,
+
+        /// <summary>
+        /// The recorder's histogram modes: the audio channels a device's histogram carries (one; two; one, unless
+        /// the second channel turns out to differ from the first) and the two-track recording layouts.
+        /// </summary>
+        [EnumDescription("Mono")]
+        Mono = 3,
+
+        [EnumDescription("Stereo")]
+        Stereo = 4,
+
+        [EnumDescription("Duplicate mono")]
+        DuplicateMono = 5,
+
+        [EnumDescription("Stereo audio histogram")]
+        StereoAudioHistogram = 6,
+
+        [EnumDescription("System stereo, microphone mono")]
+        SystemIsStereoAndMicIsMono = 7
     };
 
     /// <summary>

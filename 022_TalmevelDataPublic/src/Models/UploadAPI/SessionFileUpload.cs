@@ -109,5 +109,15 @@ namespace Talmevel.Data.Public.Models.UploadAPI
         /// Unexpected error occurred on server.
         /// </summary>
         UnexpectedServerError = 6,
+
+        /// <summary>
+        /// The frontend in front of the API answered with an HTTP error (the message names the status).
+        /// </summary>
+        FrontendHttpError = 7,
+
+        /// <summary>
+        /// The frontend refused the request for now (too many requests).
+        /// </summary>
+        FrontendThrottleError = 8,
     }
 }

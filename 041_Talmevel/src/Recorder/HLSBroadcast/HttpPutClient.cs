@@ -171,7 +171,7 @@ namespace Talmevel.Recorder.HLSBroadcast
             {
                 // Runs on a thread-pool thread; every outcome must reach the Set below or
                 // UploadData waits out its timeout.
-                using (Stream requestStream = request.EndGetRequestStream(asyncResult))
+                using (System.IO.Stream requestStream = request.EndGetRequestStream(asyncResult))
                 {
                     long remainingToWrite = request.ContentLength;
                     while (remainingToWrite > 0)

@@ -18,7 +18,7 @@ using NLog;
 
 namespace Talmevel.Recorder.Upload
 {
-    public class TalmevelUploadApiClient : UploadApiClient
+    public class TalmevelUploadApiClient : Talmevel.UploadApiClient.UploadApiClient
     {
         private const string ContextLoggerKey = "logger";
         private const string ContextRequestNameKey = "requestName";

@@ -3,9 +3,9 @@ using Talmevel.Recorder.Properties;
 using Talmevel.Common.SafeTimer;
 using Talmevel.RecorderShared.Notifications;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using System;
 using System.Diagnostics;
-using Common = Talmevel.Common.SafeDisposable;
 
 namespace Talmevel.RecorderShared.MachinePerformanceTracking
 {
@@ -74,7 +74,7 @@ namespace Talmevel.RecorderShared.MachinePerformanceTracking
                 lock (Instance)
                 {
                     timer?.Shutdown();
-                    Common.Dispose(timer);
+                    SafeDisposable.Dispose(timer);
                     timer = null;
                     cpuCounter = null;
                     averageCpuTracker = null;
@@ -132,7 +132,7 @@ namespace Talmevel.RecorderShared.MachinePerformanceTracking
         ~MachinePerformanceTracker()
         {
             timer?.Shutdown();
-            Common.Dispose(timer);
+            SafeDisposable.Dispose(timer);
             timer = null;
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Log.Application;
 
 namespace Talmevel.RecorderShared.Notifications

@@ -1,4 +1,5 @@
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using ToastNotifications.Core;
 using ToastNotifications.Lifetime;
 using ToastNotifications.Position;
