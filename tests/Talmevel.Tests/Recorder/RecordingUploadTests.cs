@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Amazon.S3;
+using StandInServers;
+using Talmevel.Media;
+using Talmevel.Recorder;
+using Talmevel.Recorder.Properties;
+using Talmevel.Recorder.RecorderService;
+using Talmevel.Recorder.Upload;
+using Talmevel.Shared;
+using Talmevel.Tests.Cloud;
+using Xunit;
+using RecorderClient = Talmevel.Recorder.RecorderService.Recorder;
+using RecorderCommon = Talmevel.Recorder.Common;
+using Stream = Talmevel.Recorder.Stream;
+
+namespace Talmevel.Tests.Recorder
+{
+    [Collection("moto")]
+    public class RecordingUploadTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "recordings-" + Guid.NewGuid().ToString("N"));
+
+        public RecordingUploadTests()
+        {
+            Directory.CreateDirectory(folder);
+            SystemSettings.Default.RecordingFolder = folder;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void UploadManager_UploadsARecordingThroughTheUploadApi_IntoTheContentStore_AndSetsItsStatus()
+        {
+            var bucket = "b" + Guid.NewGuid().ToString("N");
+            using (var s3 = new AmazonS3Client(new AmazonS3Config { ForcePathStyle = true }))
+            using (var server = new ProductServer().Start<ProductServer>())
+            {
+                s3.PutBucketAsync(bucket).Wait();
+                server.ContentStoreUrl = Environment.GetEnvironmentVariable("AWS_ENDPOINT_URL");
+                server.ContentStoreBucket = bucket;
+                server.RecorderUsers["uploader"] = "secret";
+                Talmevel.Recorder.Properties.Common.Default["UploadServiceLogin"] = "uploader";
+                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = "secret";
+                LoginResult login = RecorderCommon.LoginAsUploadService(server.BaseUrl, out RecorderClient recorder);
+
+                // A recording with a small file (put whole) and one over the part size (put in two parts).
+                var recording = new RecordingInfoExt { SessionID = Guid.NewGuid(), StartTime = DateTime.Now.AddMinutes(-5), EndTime = DateTime.Now };
+                Directory.CreateDirectory(recording.RecordingDir);
+                var stream = new Stream { Device = new RecordableDeviceDescription { DeviceID = "camera" }, RecordingDir = recording.RecordingDir, StartTime = recording.StartTime, EndTime = recording.EndTime };
+                byte[] small = Enumerable.Range(0, 1000).Select(i => (byte)i).ToArray();
+                byte[] large = Enumerable.Range(0, 6 * 1024 * 1024 + 7).Select(i => (byte)(i % 251)).ToArray();
+                File.WriteAllBytes(stream.Path + ".hist", small);
+                File.WriteAllBytes(stream.Path + ".primary.mp4", large);
+                stream.Files.Add(new Talmevel.Recorder.FileInfo { FilePath = stream.Path + ".hist" });
+                stream.Files.Add(new Talmevel.Recorder.FileInfo { FilePath = stream.Path + ".primary.mp4" });
+                recording.Streams.Add(stream);
+                recording.Save();
+
+                var fileManager = new FileManager();
+                using (var uploadManager = new UploadManager(null, () => true, fileManager, true))
+                {
+                    uploadManager.UpdateRecordingSets(folder);
+                    uploadManager.InitializeFileUploader(
+                        new TalmevelFileUploaderFactory(
+                            new TalmevelUploadApiClient(login.RuntimeConfig.UploadApiEndpoint, _ => RecorderCommon.GetLoginCookie(recorder), fileManager,
+                                UploadHelpers.GetUploadPolicyConfigurations(null, null, null, null)),
+                            new TalmevelFileUploaderOptions()),
+                        UploadHelpers.GetSetUploadStatusApiClient(login.RuntimeConfig.UploadApiEndpoint, _ => RecorderCommon.GetLoginCookie(recorder), TimeSpan.Zero),
+                        TimeSpan.FromDays(1),
+                        login.UploadApiWindowsRecorderMinVersion,
+                        server.BaseUrl,
+                        manifest => recorder.FinalizeRecording(manifest));
+                    uploadManager.StartUploading();
+
+                    RecordingInfoExt uploading = uploadManager.GetRecording(recording.PublicID);
+                    for (int i = 0; i < 600 && uploading.UploadStatus != RecordingUploadStatus.Offline; i++)
+                    {
+                        Thread.Sleep(100);
+                    }
+
+                    Assert.Equal(RecordingUploadStatus.Offline, uploading.UploadStatus);
+                }
+
+                Assert.Equal(small, Read(s3, bucket, recording.SessionID + "/" + Path.GetFileName(stream.Path + ".hist")));
+                Assert.Equal(large, Read(s3, bucket, recording.SessionID + "/" + Path.GetFileName(stream.Path + ".primary.mp4")));
+                Assert.True(server.UploadFiles.Values.Single(f => f.FilePath.EndsWith(".mp4")).Multipart);
+                Assert.True(server.UploadFiles.Values.All(f => f.IsComplete));
+                Assert.True(server.UploadStatuses[recording.SessionID]);
+                Assert.Equal(RecordingUploadStatus.Offline, RecordingInfoExt.Open(recording.ManifestPath).UploadStatus);
+            }
+        }
+
+        private static byte[] Read(AmazonS3Client s3, string bucket, string key)
+        {
+            using (var response = s3.GetObjectAsync(bucket, key).Result)
+            using (var memory = new MemoryStream())
+            {
+                response.ResponseStream.CopyTo(memory);
+                return memory.ToArray();
+            }
+        }
+    }
+}
