@@ -107,7 +107,12 @@ namespace Talmevel.Media.Ffmpeg
 
             var installationPath = GetFfmpegRelativePath(ffmpegVersion);
             string foundPath;
-            if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+            if (!string.IsNullOrEmpty(Settings.Default.FfmpegInstallFolder))
+            {
+                // One build serves every version.
+                foundPath = Settings.Default.FfmpegInstallFolder;
+            }
+            else if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
             {
                 // In a source tree, binaries come from the vendored libraries folder. Otherwise
                 // they sit next to the entry assembly.
@@ -853,6 +858,12 @@ namespace Talmevel.Media.Ffmpeg
                     string cropString = $@"crop=min({clonedSize.Width}\,iw):min({clonedSize.Height}\,ih)";
                     // FFmpeg uses ',' char as a special character, so we need to escape it.
                     return $@"{zoomString},{cropString}";
+                case ResizeMode.DownScaleWithPadding:
+                    // This scales down only (a smaller input keeps its size) to fit inside the target, keeping the
+                    // aspect ratio, then pads the rest of the target, centred.
+                    string downScaleString = $@"scale=w=min({clonedSize.Width}\,iw):h=min({clonedSize.Height}\,ih):force_original_aspect_ratio=decrease";
+                    string downPadString = $"pad={clonedSize.Width}:{clonedSize.Height}:(ow-iw)/2:(oh-ih)/2";
+                    return $"{downScaleString},{downPadString}";
                 default:
                     throw new NotImplementedException($"{nameof(ResizeMode)}.{resizeMode}");
             }

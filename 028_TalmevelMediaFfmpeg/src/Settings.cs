@@ -14,6 +14,12 @@ namespace Talmevel.Media.Ffmpeg
         public TimeSpan ProgressUpdateInterval { get; set; } = TimeSpan.FromSeconds(5);
 
         /// <summary>
+        /// The folder that holds ffmpeg and ffprobe for every version, where the machine has one build of them (as a Linux
+        /// distribution installs them, in /usr/bin). Empty: each version's own folder (FfmpegUtil.GetFfmpegInstallFolder).
+        /// </summary>
+        public string FfmpegInstallFolder { get; set; } = "";
+
+        /// <summary>
         /// The longer the video to analyze, the longer the histogram generating test takes.
         /// Since the histogram utility needs time to "warm up", we are unable to utilize normal progress updates.
         /// Thus we expect a duration for which we may not report progress.

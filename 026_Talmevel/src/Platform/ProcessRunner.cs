@@ -178,7 +178,7 @@ namespace Talmevel.Platform
         var stderrTimeLimit = disposalStack.Add(new CancellationTokenSource());
 
         var process = disposalStack.Add(new System.Diagnostics.Process());
-        process.StartInfo.Arguments = arguments;
+        process.StartInfo.Arguments = PlatformArguments(arguments);
         process.StartInfo.CreateNoWindow = true;
         process.StartInfo.FileName = executableFile;
         process.StartInfo.RedirectStandardError = true;
@@ -386,6 +386,60 @@ namespace Talmevel.Platform
       }
 
       return result;
+    }
+
+    /// <summary>
+    /// The callers quote and escape arguments the way Windows programs split them (ffmpeg's filters keep their "\,"
+    /// escapes outside quotes, single quotes are plain characters). Mono on Linux and macOS splits the arguments string
+    /// the way a POSIX shell does instead, so there it is split by the Windows rules and each argument handed on
+    /// single-quoted: the program gets the same arguments as on Windows.
+    /// </summary>
+    private static string PlatformArguments(string arguments)
+    {
+      if (arguments == null || Type.GetType("Mono.Runtime") == null
+        || System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
+      {
+        return arguments;
+      }
+
+      var split = new System.Collections.Generic.List<string>();
+      var current = new System.Text.StringBuilder();
+      bool inQuotes = false, inArgument = false;
+      for (int i = 0; i < arguments.Length; i++)
+      {
+        char c = arguments[i];
+        if (c == '\\')
+        {
+          // Backslashes are literal unless a quote follows: then each pair gives one, and an odd one escapes the quote.
+          int count = 0;
+          for (; i < arguments.Length && arguments[i] == '\\'; i++) count++;
+          bool quoteFollows = i < arguments.Length && arguments[i] == '"';
+          current.Append('\\', quoteFollows ? count / 2 : count);
+          if (quoteFollows && count % 2 == 1) current.Append('"');
+          else if (quoteFollows) inQuotes = !inQuotes;
+          else i--;
+          inArgument = true;
+        }
+        else if (c == '"')
+        {
+          inQuotes = !inQuotes;
+          inArgument = true;
+        }
+        else if (!inQuotes && char.IsWhiteSpace(c))
+        {
+          if (inArgument) split.Add(current.ToString());
+          current.Clear();
+          inArgument = false;
+        }
+        else
+        {
+          current.Append(c);
+          inArgument = true;
+        }
+      }
+      if (inArgument) split.Add(current.ToString());
+
+      return string.Join(" ", split.ConvertAll(argument => "'" + argument.Replace("'", "'\\''") + "'"));
     }
   }
 }

@@ -11,11 +11,15 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
         public static (string prefix, Dictionary<string, string> properties) ParseCompactLine(string line)
         {
             // Splits only at the first '|', so parts[0] is the prefix and everything after it
-            // stays intact; a line with no '|' has no parts[1] and throws.
+            // stays intact; a line with no '|' has no parts[1] and throws. Nested sections (a
+            // frame's "side_data") appear as a bare name without '=', and may repeat keys: the
+            // bare names are skipped and the first value of a key is kept.
             var parts = line.Split(new[] { '|' }, 2);
             var properties = parts[1].Split('|')
                 .Select(property => property.Split(new[] { '=' }, 2))
-                .ToDictionary(s => s[0], s => s[1]);
+                .Where(s => s.Length == 2)
+                .GroupBy(s => s[0])
+                .ToDictionary(g => g.Key, g => g.First()[1]);
             return (parts[0], properties);
         }
 

@@ -272,11 +272,11 @@ namespace Talmevel.Shared.HLS
         public static void GenerateSegmentFromRawSamples(Stream input, Stream output, int sequence)
 		{
 			ReadOnlyMemory<byte> block;
-			// GetBuffer returns the whole backing array, which can be longer than the data.
-			// Parsing therefore starts at offset 0 and stops at input.Length, not at the end of
-			// the array.
+			// GetBuffer returns the whole backing array, which can be longer than the data, so
+			// the block is cut at input.Length: a sample cut short there is not read on into
+			// the unused rest of the array.
 			if (input is MemoryStream)
-				block = new ReadOnlyMemory<byte>((input as MemoryStream).GetBuffer());
+				block = new ReadOnlyMemory<byte>((input as MemoryStream).GetBuffer(), 0, (int)input.Length);
 			else
 			{
 				var buffer = new byte[input.Length];

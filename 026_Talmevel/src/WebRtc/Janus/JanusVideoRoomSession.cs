@@ -44,7 +44,7 @@ namespace Talmevel.WebRtc.Janus
         /// </summary>
         DestroyRoomOnDisposal = 0x0000000000000008,
     }
-    public class JanusVideoRoomSession : SafeDisposable
+    public class JanusVideoRoomSession : SafeDisposable, ISignalingService
     {
         private readonly CancellationTokenSource cancellationSourceDispose;
         internal readonly JanusLongPoller longPoller;
