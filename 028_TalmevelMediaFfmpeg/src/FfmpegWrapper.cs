@@ -226,7 +226,7 @@ namespace Talmevel.Media.Ffmpeg
                 }
 
                 // ffprobe to check for audio and video
-                var mediaDescriptor = new MediaDetector.ShowStreams(FfmpegConfig).Execute(inputMediaPath, CancellationToken.None);
+                var mediaDescriptor = new MediaDetector.ShowStreams(FfmpegConfig).Execute(inputMediaPath);
                 bool hasAudio = mediaDescriptor.HasAudio;
                 bool hasVideo = mediaDescriptor.HasVideo;
 
