@@ -12,12 +12,16 @@ namespace Talmevel.Tests.Media
     {
         private static readonly Lazy<string> folder = new Lazy<string>(() =>
         {
-            // One folder, emptied at the start of each run.
-            var path = Path.Combine(Path.GetTempPath(), "talmevel-media-tests");
-            if (Directory.Exists(path))
+            // A folder of this run's own (other runs may be at work beside it); earlier runs' folders go after a day.
+            foreach (var stale in Directory.GetDirectories(Path.GetTempPath(), "talmevel-media-*"))
             {
-                Directory.Delete(path, true);
+                try
+                {
+                    if (Directory.GetCreationTimeUtc(stale) < DateTime.UtcNow.AddDays(-1)) Directory.Delete(stale, true);
+                }
+                catch (IOException) { }
             }
+            var path = Path.Combine(Path.GetTempPath(), "talmevel-media-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(path);
             Ffmpeg(path, "-f lavfi -i testsrc=size=160x120:rate=15 -f lavfi -i sine=frequency=1000:sample_rate=22050 -t 2 "
                 + "-c:v libx264 -preset ultrafast -g 15 -pix_fmt yuv420p -c:a aac -b:a 32k -shortest av.mp4");
