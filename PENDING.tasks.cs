@@ -1,4 +1,4 @@
-// PENDING: placeholders until 026 (media, issue 12) lands (only the members the task parts call). The lead removes them.
+// PENDING: placeholders (only the members the task parts call). The lead removes them.
 // 026's CodecParser (media, issue 12): only the members 036's MediaImportFastpathConfiguration calls.
 namespace Talmevel.Common.Media
 {
