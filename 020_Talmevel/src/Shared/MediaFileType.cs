@@ -140,6 +140,38 @@ namespace Talmevel.Shared
         unspecified,
 
         /// <summary>
+        /// Windows Media Audio (the media layer's sanitized audio-only files).
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".wma,audio/x-ms-wma")]
+        wma,
+
+        /// <summary>
+        /// Flash video (the media layer's sanitized video-only files).
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".flv,video/x-flv")]
+        flv,
+
+        /// <summary>
+        /// Ogg media.
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".ogg,video/ogg")]
+        ogg,
+
+        /// <summary>
+        /// Smooth Streaming audio and video track files.
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".isma,audio/mp4")]
+        isma,
+
+        [EnumMember]
+        [EnumDescription(Description = ".ismv,video/mp4")]
+        ismv,
+
+        /// <summary>
         /// The recording formats a recorder's media settings name (RecordingMediaSettings.MediaFileType): MP4 and its
         /// H.264 variant, WebM (an archived edit stream's first default), and Other when the recorder's settings name none.
         /// They come after the file formats, so parsing a file extension still gives the lower-case member.
