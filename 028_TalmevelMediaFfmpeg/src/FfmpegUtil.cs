@@ -321,10 +321,7 @@ namespace Talmevel.Media.Ffmpeg
         /// <param name="preserveTimestamps">
         ///     Whether to pass the -copyts flag (prefer sending false to the remuxer unless you are trying to achieve synchronization).
         /// </param>
-        /// <param name="overwrite">
-        ///     Whether an existing destFile is replaced; without it, an existing destFile is an error.
-        /// </param>
-        public void Remux(string[] sourceFiles, string destFile, bool omitAudio, bool omitVideo, bool preserveTimestamps = false, bool overwrite = true)
+        public void Remux(string[] sourceFiles, string destFile, bool omitAudio, bool omitVideo, bool preserveTimestamps)
         {
             ChkArg.IsNotNull(sourceFiles, nameof(sourceFiles));
             ChkArg.IsNotNullOrWhiteSpace(destFile, nameof(destFile));
@@ -370,7 +367,7 @@ namespace Talmevel.Media.Ffmpeg
                 copyTimestampFlag = "-copyts";
             }
 
-            var result = pr.Run(FfmpegTalmevelPath, $@"{(overwrite ? "-y" : "-n")} -hide_banner {flags} {aFlag} {vFlag} {copyTimestampFlag} {TerminalUtil.UnlexArg(destFile)}");
+            var result = pr.Run(FfmpegTalmevelPath, $@"-y -hide_banner {flags} {aFlag} {vFlag} {copyTimestampFlag} {TerminalUtil.UnlexArg(destFile)}");
 
             if (result.ExitCode != 0)
             {

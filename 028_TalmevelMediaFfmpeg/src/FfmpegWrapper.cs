@@ -226,7 +226,7 @@ namespace Talmevel.Media.Ffmpeg
                 }
 
                 // ffprobe to check for audio and video
-                var mediaDescriptor = new MediaDetector.ShowStreams(FfmpegConfig).Execute(inputMediaPath);
+                var mediaDescriptor = new MediaDetector.ShowStreams(FfmpegConfig).Execute(inputMediaPath, CancellationToken.None);
                 bool hasAudio = mediaDescriptor.HasAudio;
                 bool hasVideo = mediaDescriptor.HasVideo;
 

@@ -13,11 +13,6 @@ namespace Talmevel.Media.Thumbnailing
         /// <summary>
         /// Extract frames at the original resolution.
         /// </summary>
-        Lossless = 1,
-
-        /// <summary>
-        /// The name the media packager uses for the default (lossy) accuracy.
-        /// </summary>
-        LOW = Default
+        Lossless = 1
     }
 }

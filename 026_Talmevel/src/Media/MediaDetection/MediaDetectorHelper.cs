@@ -11,16 +11,6 @@ namespace Talmevel.Media.MediaDetection
     public static class MediaDetectorHelper
     {
         /// <summary>
-        /// The short form callers use: no progress, the standard options unless given, and no cancellation.
-        /// </summary>
-        public static MediaFile DetectMediaFile(this IMediaDetector mediaDetector, string mediaFilePath,
-                                                ProgressTracker progressTracker = null, MediaDetectionOptions options = null)
-        {
-            ChkArg.IsNotNull(mediaDetector, nameof(mediaDetector));
-            return mediaDetector.DetectMediaFile(mediaFilePath, progressTracker, options ?? MediaDetectionOptions.Standard, CancellationToken.None);
-        }
-
-        /// <summary>
         /// Blocks until every detection finishes; a detection that fails surfaces as an
         /// AggregateException from WaitAll.
         /// </summary>

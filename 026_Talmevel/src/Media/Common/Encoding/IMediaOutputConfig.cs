@@ -27,16 +27,12 @@ namespace Talmevel.Media.Common.Encoding
         /// Scale down (never up) to fit inside the final dimensions, keeping the aspect ratio, and pad to them.
         DownScaleWithPadding,
 
-        // The names of the ffmpeg resize clause (FfmpegUtil.ResizeClause) and of the media engine for the modes above.
+        // The names of the ffmpeg resize clause (FfmpegUtil.ResizeClause) for the modes above.
         Distort = Stretch,
         Letterbox = PreserveAspectRatio,
-        AddLetterboxes = PreserveAspectRatio,
-        Matte = PreserveAspectRatio,
-        Fit = PreserveAspectRatio,
         ZoomCrop = PreserveAspectRatioNoLetterbox,
         ScaleUniformToWidth = PreserveAspectRatioFixedWidth,
         ScaleUniformToHeight = PreserveAspectRatioFixedHeight,
-        ShrinkToFit = DownScaleWithPadding,
     }
 
     /// <summary>
