@@ -8,7 +8,7 @@ namespace Talmevel.Common.Media
     {
         Uninitialized = -1,
         /// <summary>
-        /// The name the profile readers (036, 028) give a tag that does not parse (CodecTypeParser gives Uninitialized).
+        /// A profile that could not be read (ffprobe descriptors).
         /// </summary>
         Unknown = Uninitialized,
         Baseline = 66,
