@@ -1,8 +1,8 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Media;
-using System.Windows.Media.Imaging;
 using Microsoft.Office.Interop.PowerPoint;
 using Talmevel.LoggerLib;
 using Talmevel.Media;
@@ -46,16 +46,26 @@ namespace Talmevel.Recorder
         }
 
         /// <summary>
-        /// Raised when the slide picture shown as the preview changes.
+        /// Raised with the picture of each slide shown (the preview's image comes from it).
         /// </summary>
-        public event EventHandler SlidePreviewChanged;
+        public event ContentEventHandler<Bitmap> SlidePreviewChanged;
 
         public PowerPointState State { get; private set; }
 
+        private ImageSource imageSource;
+
         /// <summary>
-        /// The picture of the slide last shown.
+        /// The preview's picture of the slide last shown.
         /// </summary>
-        public ImageSource ImageSource { get; private set; }
+        public ImageSource ImageSource
+        {
+            get { return imageSource; }
+            set
+            {
+                imageSource = value;
+                FirePropertyChanged("ImageSource");
+            }
+        }
 
         public override bool RecordsEvents
         {
@@ -175,6 +185,7 @@ namespace Talmevel.Recorder
         private void OnSlideShowNextSlide(SlideShowWindow window)
         {
             DeviceEventReceivedDelegate notify;
+            string slideImage = null;
             lock (sync)
             {
                 if (currentTarget == null)
@@ -198,13 +209,18 @@ namespace Talmevel.Recorder
                         currentTarget.EventFiles.Add(image);
                     }
 
-                    ImageSource = new BitmapImage(new Uri(imagePath));
+                    slideImage = imagePath;
                 }
 
                 notify = onEvent;
             }
 
-            SlidePreviewChanged?.Invoke(this, EventArgs.Empty);
+            if (slideImage != null && SlidePreviewChanged != null)
+            {
+                // The handler may read the picture later on its own thread, so it is not disposed here.
+                SlidePreviewChanged(this, new ContentEventArgs<Bitmap>(new Bitmap(slideImage)));
+            }
+
             notify?.Invoke(this);
         }
 

@@ -397,9 +397,10 @@ namespace Talmevel.Recorder.RecorderService
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/DeleteSession", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public void DeleteSession(SimpleSession session)
+        public bool DeleteSession(SimpleSession session)
         {
-            this.Invoke("DeleteSession", new object[] { session });
+            object[] results = this.Invoke("DeleteSession", new object[] { session });
+            return ((bool)(results[0]));
         }
 
         public event DeleteSessionCompletedEventHandler DeleteSessionCompleted;
@@ -423,7 +424,7 @@ namespace Talmevel.Recorder.RecorderService
             if ((this.DeleteSessionCompleted != null))
             {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.DeleteSessionCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.DeleteSessionCompleted(this, new DeleteSessionCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
 
@@ -616,7 +617,7 @@ namespace Talmevel.Recorder.RecorderService
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/GetBroadcastData", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle = System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public RecorderBroadcastData GetBroadcastData(System.Guid sessionID, double lastQuestionTime)
+        public RecorderBroadcastData GetBroadcastData(System.Guid sessionID, System.DateTime lastQuestionTime)
         {
             object[] results = this.Invoke("GetBroadcastData", new object[] { sessionID, lastQuestionTime });
             return ((RecorderBroadcastData)(results[0]));
@@ -849,7 +850,26 @@ namespace Talmevel.Recorder.RecorderService
         }
     }
 
-    public delegate void DeleteSessionCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
+    public delegate void DeleteSessionCompletedEventHandler(object sender, DeleteSessionCompletedEventArgs e);
+
+    public partial class DeleteSessionCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
+    {
+        private object[] results;
+
+        internal DeleteSessionCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
+
+        public bool Result
+        {
+            get
+            {
+                this.RaiseExceptionIfNecessary();
+                return ((bool)(this.results[0]));
+            }
+        }
+    }
 
     public delegate void DeleteSessionIfEmptyCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
