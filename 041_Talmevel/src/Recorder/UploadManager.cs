@@ -254,6 +254,15 @@ namespace Talmevel.Recorder
             lock (recording)
             {
                 bool recordingEnded = recording.IsEndTimeValid();
+                if (recordingEnded)
+                {
+                    // Files uploaded while they were recorded have their final length now.
+                    foreach (IFileUpload progressive in recording.GetAllUploads().Where(upload => !upload.Finalized))
+                    {
+                        progressive.FinalizeLength();
+                    }
+                }
+
                 foreach (var file in GetUploadFiles(recording))
                 {
                     if (file.Item2.FileUploadStatus == FileUploadStatus.Completed || recording.FileUploadExists(file.Item2)
