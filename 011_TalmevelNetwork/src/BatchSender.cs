@@ -8,7 +8,6 @@ using System.Linq;
 
 using Talmevel.Network.WcfLib;
 using Talmevel.Shared;
-using Talmevel.Shared.Win32.API;
 using Talmevel.LoggerLib;
 
 namespace Talmevel.Network {
@@ -48,22 +47,22 @@ namespace Talmevel.Network {
 
                 // The local path goes through SecurePathCombine, but the stream ID below is built
                 // with a plain Path.Combine on the receiver root.
-                string sLocalFilePath = Shared.Win32.SecurePathCombine(localRoot, sResult);
+                string sLocalFilePath = Win32.SecurePathCombine(localRoot, sResult);
                 string sStreamID = Path.Combine(receiverRoot, sResult);
 
                 // Each file gets its own helper, and its AcquireChunk delegate target is disposed
                 // in CleanupDisposableObjects.
-                TransferHelper tHelper = new TransferHelper( Path.GetDirectoryName( sLocalFilePath ), "" );
+                TransferHelper tHelper = new TransferHelper( Path.GetDirectoryName( sLocalFilePath ), FileAccess.Read );
 
                 Logger.Log( EventDefinition.Sender_BatchSender_SendingSourceFile, sLocalFilePath, sStreamID );
 
                 // The file is opened only to read its length for the descriptor. Chunks are read
                 // later through the helper, after this stream is closed.
-                using (FileStream pFile = Talmevel.Shared.Win32.FileOpen(sLocalFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                using (FileStream pFile = Win32.FileOpen(sLocalFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     // Single() throws unless exactly one non-directory entry matches the file
                     // path, so a vanished or ambiguous file aborts the whole constructor.
-                    var root = Talmevel.Shared.Win32.GetFileSystemEntries(sLocalFilePath, "*", SearchOption.TopDirectoryOnly, StringComparison.InvariantCultureIgnoreCase, FileAttributes.Archive | FileAttributes.Normal, FileAttributes.Directory).Single();
+                    var root = Win32.GetFileSystemEntries(sLocalFilePath, "*", SearchOption.TopDirectoryOnly, StringComparison.InvariantCultureIgnoreCase, FileAttributes.Archive | FileAttributes.Normal, FileAttributes.Directory).Single();
 
                     StreamDescriptor pStreamDescriptor = new StreamDescriptor
                     {
@@ -95,7 +94,7 @@ namespace Talmevel.Network {
             // Sending starts only after every descriptor and handle is registered. A sender that
             // finished early would otherwise signal a handle that does not exist yet.
             foreach( CDataSender pSender in m_pSenders ) {
-                pSender.StartSending();
+                pSender.StartSending(0, 0);
             }
 		}
 
@@ -129,9 +128,9 @@ namespace Talmevel.Network {
 		
         public static void SendAllFiles(ContentStoreArguments contentStoreArguments, string receiverLocation, IEnumerable<string> arrResultFiles, string localRoot, string receiverRoot, bool shouldUseSSLForReceiver) {
             // Check Preconditions
-            Talmevel.Shared.ChkArg.IsNotNull(contentStoreArguments);
-            Talmevel.Shared.ChkArg.IsNotNullOrEmpty(contentStoreArguments.DataContentStoreRoot);
-            Talmevel.Shared.ChkArg.IsNotNullOrEmpty(contentStoreArguments.WebContentStoreRoot);
+            ChkArg.IsNotNull(contentStoreArguments);
+            ChkArg.IsNotNullOrEmpty(contentStoreArguments.DataContentStoreRoot);
+            ChkArg.IsNotNullOrEmpty(contentStoreArguments.WebContentStoreRoot);
 
             // Case-insensitive de-duplication keeps the same file from being registered twice,
             // which would make the dictionary Add throw.

@@ -104,7 +104,7 @@ namespace Talmevel.Network
     /// <summary>
     /// the EventArgs associated with the DataSenderEventHandler.
     /// </summary>
-    public class DataSenderEventArgs : System.EventArgs
+    public partial class DataSenderEventArgs : System.EventArgs
     {
         /// <summary>
         /// the reason why the current sync operation ended (or DataSenderEventCondition.Success whenever a partial chunk was successfully sent).
@@ -129,7 +129,7 @@ namespace Talmevel.Network
     /// <summary>
     /// the EventArgs associated with the ResponseTypeChangedEventHandler.
     /// </summary>
-    public class ResponseTypeChangedEventArgs : System.EventArgs
+    public partial class ResponseTypeChangedEventArgs : System.EventArgs
     {
         /// <summary>
         /// the new ResponseType of the CDataSender.

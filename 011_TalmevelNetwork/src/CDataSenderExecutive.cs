@@ -3,10 +3,10 @@ using System;
 namespace Talmevel.Network
 {
     /// <summary> Failure condition of a DataSender. </summary>
-    public class DataSenderEventArgs : EventArgs
+    public partial class DataSenderEventArgs : EventArgs
     {
-        /// <summary> Current status of the Data Sender. </summary>
-        public DataSenderEventCondition EventCondition;
+        /// <summary> The sender sets EventCondition (Current status of the Data Sender, declared in CDataSender.2.cs). </summary>
+        internal DataSenderEventArgs() { }
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ using Talmevel.LoggerLib;
 namespace Talmevel.Network
 {
 	/// <summary> This event handler is signaled when the state of the response type returned changes. </summary> 
-	public class ResponseTypeChangedEventArgs : EventArgs
+	public partial class ResponseTypeChangedEventArgs : EventArgs
 	{
 		/// <summary> Response type posted by the receiver for this upload. </summary>
 		public StreamPostResponseType OldResponseType;

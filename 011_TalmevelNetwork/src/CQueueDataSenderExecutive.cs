@@ -210,7 +210,7 @@ namespace Talmevel.Network
                                     // We have sent as much as we can already...
                                     lSleep = true;
                                 }
-                                pCurrentWorkItem.StreamDescriptor.ChunkCount = attemptedCurrentChunkCount;
+                                pCurrentWorkItem.StreamDescriptor.Length = pCurrentWorkItem.StreamDescriptor.ChunkIndexToOffset(attemptedCurrentChunkCount);
                             }
 
 							// Network calls use this copy outside the lock. The live descriptor's

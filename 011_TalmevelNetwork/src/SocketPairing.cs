@@ -1,6 +1,5 @@
 using Talmevel.Common;
 using Talmevel.LoggerLib;
-using Talmevel.Log.Application;
 using System;
 using System.Diagnostics;
 using System.Net;

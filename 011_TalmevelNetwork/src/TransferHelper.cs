@@ -7,7 +7,7 @@ namespace Talmevel.Network
     using System.Linq;
     using System.Security.Cryptography;
     using System.Threading;
-    using LogEvents = Talmevel.Log.Application.EventDefinition;
+    using LogEvents = Talmevel.LoggerLib.EventDefinition;
 
     /// <summary>
     /// Reads, writes and hashes chunks of files under m_fileBasePath through one shared FileStream,
@@ -422,6 +422,22 @@ namespace Talmevel.Network
             }
 
             return retVal;
+        }
+
+        /// <summary>
+        /// A sender's AcquireChunkDelegate: the chunk of the file under the base path that the stream's ID ends in.
+        /// </summary>
+        public StreamChunk AcquireChunk(StreamDescriptor streamDescriptor, StreamChunkDescriptor chunkDescriptor)
+        {
+            return GetStreamChunk(streamDescriptor, chunkDescriptor, Path.GetFileName(streamDescriptor.ID));
+        }
+
+        /// <summary>
+        /// A sender's GetCurrentStreamLengthDelegate, for the same file as AcquireChunk.
+        /// </summary>
+        public ulong DefaultStreamLengthDelegate(StreamDescriptor streamDescriptor)
+        {
+            return GetStreamLength(streamDescriptor, Path.GetFileName(streamDescriptor.ID));
         }
 
         /// <summary> Called only in the event that Dispose has been explicitly called </summary>

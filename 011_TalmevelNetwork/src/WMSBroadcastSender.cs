@@ -8,6 +8,8 @@ using Talmevel.Recorder;
 
 namespace Talmevel.Network
 {
+    using Settings = Talmevel.Network.Properties.Settings;
+
     public class WMSBroadcastSender : SafeDisposable, IBroadcastSender
     {
         public int RelayPort { get; private set; }

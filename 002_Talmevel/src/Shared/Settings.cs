@@ -64,5 +64,10 @@ namespace Talmevel.Shared
         /// PerformanceTracker logs each tracked call's elapsed time.
         /// </summary>
         public bool LogPerformanceMetrics { get; private set; }
+
+        /// <summary>
+        /// How long an idle named-pipe WCF connection stays open (Uri.GetWCFBinding for net.pipe addresses).
+        /// </summary>
+        public TimeSpan NamedPipeIdleTimeout { get; private set; } = TimeSpan.FromMinutes(10);
     }
 }

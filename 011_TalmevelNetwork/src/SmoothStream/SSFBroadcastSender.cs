@@ -292,7 +292,7 @@ namespace Talmevel.Network.SmoothStream
                 }
                 catch(Exception e)
                 {
-                    Logger.Verbose("Failure during BroadcastSender main loop: {0}", e.ToString());
+                    NativeLogger.Verbose("Failure during BroadcastSender main loop: {0}", e.ToString());
                     // Pauses after a failure so a failing server is not hit in a tight loop.
                     Thread.Sleep(Talmevel.Network.Properties.Settings.Default.WorkerThreadMinimumSleep);
                 }
@@ -409,12 +409,12 @@ namespace Talmevel.Network.SmoothStream
 
             using (var ingestProxy = SSFMediaServer.GetIngestService(ServerName))
             {
-                Logger.Verbose("BroadcastSender: SendFragment {0}/{1}:{2}, ft{3}, fd{4}, b{5}", BroadcastId, fragmentToSend.StreamType, bitrateToSend, fragmentToSend.StartTime, fragmentToSend.Duration, fragmentToSend.Size);
+                NativeLogger.Verbose("BroadcastSender: SendFragment {0}/{1}:{2}, ft{3}, fd{4}, b{5}", BroadcastId, fragmentToSend.StreamType, bitrateToSend, fragmentToSend.StartTime, fragmentToSend.Duration, fragmentToSend.Size);
 
                 ingestProxy.Channel.SendFragment(BroadcastId.ToString(), bitrateToSend, fragmentToSend.StreamType.ToString(), lastStartTime, fragmentToSend.StartTime, fragmentToSend[bitrateToSend].Write());
 
                 transmission.SendDuration = DateTime.UtcNow - transmission.SendStart;
-                Logger.Verbose("BroadcastSender: SendFragment {0}/{1}:{2}, took {3}", BroadcastId, fragmentToSend.StreamType, bitrateToSend, transmission.SendDuration);
+                NativeLogger.Verbose("BroadcastSender: SendFragment {0}/{1}:{2}, took {3}", BroadcastId, fragmentToSend.StreamType, bitrateToSend, transmission.SendDuration);
             }
             return transmission;
         }

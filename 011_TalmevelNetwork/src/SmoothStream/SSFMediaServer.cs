@@ -5,6 +5,7 @@ using Talmevel.Network.Properties;
 using Talmevel.Shared;
 using Talmevel.Shared.Locations;
 using Talmevel.Storage;
+using Talmevel.Storage.ContentStore.Common;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,12 +18,24 @@ using System.ServiceModel.Web;
 
 namespace Talmevel.Network.SmoothStream
 {
+    using Settings = Talmevel.Network.Properties.Settings;
+
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
     public class SSFMediaServer : IBroadcastIngest, ISSFMediaServer
     {
+        /// <summary>
+        /// The server's web content store, which keeps the broadcasts; the program hosting the service sets it.
+        /// </summary>
+        public static ContentStoreArguments WebContentStoreArguments { get; set; }
+
+        private static IContentStore GetWebContentStore()
+        {
+            return ContentStoreFactory.Instance.GetWebContentStore(WebContentStoreArguments);
+        }
+
         public void DescribeBroadcast(string broadcastId, SmoothStreamingMedia manifest)
         {
-            using (IContentStore cs = ContentStoreFactory.GetWebContentStore())
+            using (IContentStore cs = GetWebContentStore())
             {
                 using (MemoryStream stream = new MemoryStream())
                 {
@@ -40,7 +53,7 @@ namespace Talmevel.Network.SmoothStream
 
         public void SendFragment(string broadcastId, long bitrate, string streamType, long previousStartTime, long startTime, byte[] chunk)
         {
-            using (IContentStore cs = ContentStoreFactory.GetWebContentStore())
+            using (IContentStore cs = GetWebContentStore())
             {
                 using (MemoryStream stream = new MemoryStream(chunk))
                 {
@@ -99,7 +112,7 @@ namespace Talmevel.Network.SmoothStream
             {
                 string broadcastFolder = FileLocations.ConditionUrlStem(Win32.PathCombine("_broadcast", broadcastId));
 
-                using (IContentStore cs = ContentStoreFactory.GetWebContentStore())
+                using (IContentStore cs = GetWebContentStore())
                 {
                     using (Stream str = cs.GetObject(GetBroadcastManifestKey(broadcastId)))
                     {
@@ -121,7 +134,7 @@ namespace Talmevel.Network.SmoothStream
 
                                 // this section of code looks odd because we need to listen for Microsoft SmoothStream’s very odd way of honoring bitrates in a live setting.  
                                 var segments =
-                                    cs.EnumerateSubFolder(minBitrateFolder, false)
+                                    cs.EnumerateSubFolder(minBitrateFolder, false, false)
                                     .Select(fragment => new { fragment, mockUrl = new Uri(string.Format("http://localhost/{0}/{1}", minBitrateFolder, Win32.GetFileName(fragment.ObjectKey))) })
                                     .Select(f => new { f.fragment, fileMatch = uriTemplate.Match(baseUri, f.mockUrl) })
                                     .Where(t => t.fileMatch != null && !t.fileMatch.BoundVariables["start time"].EndsWith("n"))
@@ -155,7 +168,7 @@ namespace Talmevel.Network.SmoothStream
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, message: "failure duing GetManifest", severity: Severity.Error);
+                Logger.Log(ex, GetType(), message: "failure duing GetManifest", severity: Severity.Error);
                 WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.InternalServerError;
                 WebOperationContext.Current.OutgoingResponse.Headers[HttpResponseHeader.CacheControl] =
                     GetCacheHeaderFromSeconds((long)Settings.Default.SmoothStreamErrorCachePeriod.TotalSeconds);
@@ -175,7 +188,7 @@ namespace Talmevel.Network.SmoothStream
             // need to construct the stream outside of try block so that the "using{}" finishes responding
             try
             {
-                using (IContentStore cs = ContentStoreFactory.GetWebContentStore())
+                using (IContentStore cs = GetWebContentStore())
                 {
                     string fragmentKey = GetBroadcastFragmentKey(broadcastId, bitrate, streamType, startTime);
 
@@ -187,7 +200,7 @@ namespace Talmevel.Network.SmoothStream
             }
             catch (Exception e)
             {
-                Logger.Log(e, message: "failure duing GetFragment.  returning 404.", severity: Severity.Warning);
+                Logger.Log(e, GetType(), message: "failure duing GetFragment.  returning 404.", severity: Severity.Warning);
                 WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.NotFound;
                 WebOperationContext.Current.OutgoingResponse.Headers[HttpResponseHeader.CacheControl] =
                     GetCacheHeaderFromSeconds((long)Settings.Default.SmoothStreamErrorCachePeriod.TotalSeconds);

@@ -660,6 +660,7 @@ namespace Talmevel.Shared
 
         // Threshold for uploader stream throttles
         public static readonly TimeSpan FileUploaderThrottle = TimeSpan.FromSeconds(1);
+        public static readonly TimeSpan SenderThrottle = TimeSpan.FromSeconds(1);
 
         // Conversion Status Ping Rate
         public static readonly TimeSpan ImportPingRate = TimeSpan.FromMilliseconds(500);
