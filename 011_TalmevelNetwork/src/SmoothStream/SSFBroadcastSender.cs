@@ -11,6 +11,7 @@ using System.ServiceModel.Web;
 using Talmevel.Iso.Smil;
 using Talmevel.Iso.IsoFile;
 using Talmevel.Recorder;
+using Stream = System.IO.Stream;
 using Talmevel.Shared;
 using Talmevel.Shared.Helpers;
 using Talmevel.LoggerLib;
@@ -292,7 +293,7 @@ namespace Talmevel.Network.SmoothStream
                 }
                 catch(Exception e)
                 {
-                    Logger.Verbose("Failure during BroadcastSender main loop: {0}", e.ToString());
+                    NativeLogger.Verbose("Failure during BroadcastSender main loop: {0}", e.ToString());
                     // Pauses after a failure so a failing server is not hit in a tight loop.
                     Thread.Sleep(Talmevel.Network.Properties.Settings.Default.WorkerThreadMinimumSleep);
                 }
@@ -409,12 +410,12 @@ namespace Talmevel.Network.SmoothStream
 
             using (var ingestProxy = SSFMediaServer.GetIngestService(ServerName))
             {
-                Logger.Verbose("BroadcastSender: SendFragment {0}/{1}:{2}, ft{3}, fd{4}, b{5}", BroadcastId, fragmentToSend.StreamType, bitrateToSend, fragmentToSend.StartTime, fragmentToSend.Duration, fragmentToSend.Size);
+                NativeLogger.Verbose("BroadcastSender: SendFragment {0}/{1}:{2}, ft{3}, fd{4}, b{5}", BroadcastId, fragmentToSend.StreamType, bitrateToSend, fragmentToSend.StartTime, fragmentToSend.Duration, fragmentToSend.Size);
 
                 ingestProxy.Channel.SendFragment(BroadcastId.ToString(), bitrateToSend, fragmentToSend.StreamType.ToString(), lastStartTime, fragmentToSend.StartTime, fragmentToSend[bitrateToSend].Write());
 
                 transmission.SendDuration = DateTime.UtcNow - transmission.SendStart;
-                Logger.Verbose("BroadcastSender: SendFragment {0}/{1}:{2}, took {3}", BroadcastId, fragmentToSend.StreamType, bitrateToSend, transmission.SendDuration);
+                NativeLogger.Verbose("BroadcastSender: SendFragment {0}/{1}:{2}, took {3}", BroadcastId, fragmentToSend.StreamType, bitrateToSend, transmission.SendDuration);
             }
             return transmission;
         }

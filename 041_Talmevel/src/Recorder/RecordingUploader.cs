@@ -157,7 +157,7 @@ namespace Talmevel.Recorder
                 // same lock, so they wait until this method returns.
                 foreach (var sender in m_senders)
                 {
-                    sender.StartSending();
+                    sender.StartSending(0, 0);
                 }
             }
         }
@@ -184,7 +184,7 @@ namespace Talmevel.Recorder
                                 var serverPath = m_recording.SessionID.ToString();
                                 var sender = CreateOneTimeSender(stream.PublicID, createSender, file, serverPath, true);
                                 m_senders.Add(sender);
-                                sender.StartSending();
+                                sender.StartSending(0, 0);
                             }
                         }
                     }
@@ -381,8 +381,7 @@ namespace Talmevel.Recorder
             CDataSender sender = createSender(descriptor, file.Destination);
 
             // Replace the helper with one that doesn't remove the file after transfer is complete
-            descriptor.Helper = new TransferHelper(Path.GetDirectoryName(file.FilePath), "");
-            descriptor.Helper.FileAccess = System.IO.FileAccess.Read;
+            descriptor.Helper = new TransferHelper(Path.GetDirectoryName(file.FilePath), System.IO.FileAccess.Read);
 
             // Chunks are read from the local file through the helper, which is opened read-only.
             sender.AcquireChunk = descriptor.Helper.AcquireChunk;

@@ -18,6 +18,15 @@ namespace Talmevel.Recorder.Properties
             get { return (TimeSpan)this["ManifestSaveTooSlowTime"]; }
         }
 
+        /// <summary>
+        /// A chunked upload that has made no progress for this long is reported as stuck.
+        /// </summary>
+        [ApplicationScopedSetting, DefaultSettingValue("00:05:00")]
+        public TimeSpan StuckUploadDuration
+        {
+            get { return (TimeSpan)this["StuckUploadDuration"]; }
+        }
+
         [ApplicationScopedSetting, DefaultSettingValue("00:01:00")]
         public TimeSpan SetUploadStatusRequestTimeout
         {

@@ -118,7 +118,7 @@ namespace Talmevel.Recorder.Upload
                 return changed;
             }
 
-            var helper = new TransferHelper(System.IO.Path.GetDirectoryName(FileInfo.FilePath), "");
+            var helper = new TransferHelper(System.IO.Path.GetDirectoryName(FileInfo.FilePath), System.IO.FileAccess.Read);
             foreach (StreamChunkDescriptor committed in receiverStatus.CommitedChunks.Values)
             {
                 if (!helper.ValidateChunk(StreamDescriptor, committed, FileInfo.FilePath))
