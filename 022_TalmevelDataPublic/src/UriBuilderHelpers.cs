@@ -79,7 +79,7 @@ namespace Talmevel.Data.Public
 
                 // Both name and value are encoded. A key holding several values yields them
                 // comma-joined as one encoded value.
-                queryStringBuilder.AppendFormat(QueryStringParameterFormat, Encoder.UrlEncode(prop), Encoder.UrlEncode(queryParameters[prop]));
+                queryStringBuilder.AppendFormat(QueryStringParameterFormat, Microsoft.Security.Application.Encoder.UrlEncode(prop), Microsoft.Security.Application.Encoder.UrlEncode(queryParameters[prop]));
             }
 
             // This replaces any existing query. An empty collection leaves an empty query.

@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using Talmevel.Common;
-using Talmevel.Media.Base;
 using Talmevel.Media.Common.Data.Composition.V1;
 using Talmevel.Media.Composition.Data.V1;
 using Talmevel.Media.Composition.Misc;
@@ -79,11 +78,11 @@ namespace Talmevel.Media.Composition
             // Any file type without a case here throws, so a new output format needs its own case.
             switch (mediaFileType)
             {
-                case MediaFileType.Mp4:
+                case MediaFileType.mp4:
                     containerType = MediaContainerType.Mp4;
                     break;
 
-                case MediaFileType.Mkv:
+                case MediaFileType.mkv:
                     containerType = MediaContainerType.Matroska;
                     break;
 
@@ -95,7 +94,7 @@ namespace Talmevel.Media.Composition
                     containerType = MediaContainerType.BluRay;
                     break;
 
-                case MediaFileType.Flv:
+                case MediaFileType.flv:
                     containerType = MediaContainerType.Flv;
                     break;
 
@@ -252,7 +251,7 @@ namespace Talmevel.Media.Composition
                 var encoder = ImageCodecInfo.GetImageEncoders().First(x => x.FormatID == ImageFormat.Png.Guid);
                 var encoderParameters = new EncoderParameters(1);
                 // Quality is requested at its maximum of 100.
-                encoderParameters.Param[0] = new EncoderParameter(Encoder.Quality, 100L);
+                encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 100L);
 
                 image.Save(outputFile, encoder, encoderParameters);
             }

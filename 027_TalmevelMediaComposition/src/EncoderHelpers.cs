@@ -5,7 +5,6 @@ namespace Talmevel.Media.Composition
     using Talmevel.Common.Helpers;
     using Talmevel.Common.Media;
     using Talmevel.Log.Application;
-    using Talmevel.Log.Application.Misc;
     using Talmevel.Log.Common;
     using Talmevel.Log.Operation;
     using Talmevel.Media.Composition.Data.V1;
@@ -15,8 +14,8 @@ namespace Talmevel.Media.Composition
     using Talmevel.Media.ContentRetrieval;
     using Talmevel.Media.Ffmpeg;
     using Talmevel.Media.Logging;
+    using LogLevel = Talmevel.Media.Logging.LogLevel;
     using Talmevel.Media.MediaDetection;
-    using Talmevel.Media.MediaDetection.Exceptions;
     using Talmevel.Media.Sanitization;
     using Talmevel.Numerics.Time;
     using Talmevel.Platform;
@@ -28,10 +27,8 @@ namespace Talmevel.Media.Composition
     using Talmevel.Shared.Media;
     using Talmevel.Shared.Media.ProgressTracking;
     using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
-    using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Recordings;
     using Talmevel.Storage.ContentStore.Async;
     using Talmevel.Storage.ContentStore.Common;
-    using Talmevel.Storage.ContentStore.Local;
     using Talmevel.Storage.Scratch;
     using Talmevel.Tasks.Common;
     using Talmevel.WCFLib;
@@ -107,7 +104,7 @@ namespace Talmevel.Media.Composition
                     {
                         // A lookup failure is logged and left as null here; the element only fails
                         // below when both audio and video are missing.
-                        el.FilenameVideo = await contentStore.FindVideoFileAsync(el.FilePrefix, SettingsProvider<Settings>.Default.MediaPackagerMinFileSizeBytes, cancellationToken).ConfigureAwait(false);
+                        el.FilenameVideo = await contentStore.FindVideoFileAsync(el.FilePrefix, SettingsProvider<Properties.Settings>.Default.MediaPackagerMinFileSizeBytes, cancellationToken).ConfigureAwait(false);
                     }
                     catch (Exception e)
                     {
@@ -116,7 +113,7 @@ namespace Talmevel.Media.Composition
 
                     try
                     {
-                        el.FilenameAudio = await contentStore.FindAudioFileAsync(el.FilePrefix, SettingsProvider<Settings>.Default.MediaPackagerMinFileSizeBytes, cancellationToken).ConfigureAwait(false);
+                        el.FilenameAudio = await contentStore.FindAudioFileAsync(el.FilePrefix, SettingsProvider<Properties.Settings>.Default.MediaPackagerMinFileSizeBytes, cancellationToken).ConfigureAwait(false);
                     }
                     catch (Exception e)
                     {
@@ -170,7 +167,7 @@ namespace Talmevel.Media.Composition
                             try
                             {
                                 // for secondary video file names (slide.avi) update them with a reliable full path info (downloaded from CS instead of directly read from deliveryjob XML
-                                secondaryVideo.Filename = await contentStore.FindVideoFileAsync(secondaryFileQualifiedPath, SettingsProvider<Settings>.Default.MediaPackagerMinFileSizeBytes, cancellationToken).ConfigureAwait(false);
+                                secondaryVideo.Filename = await contentStore.FindVideoFileAsync(secondaryFileQualifiedPath, SettingsProvider<Properties.Settings>.Default.MediaPackagerMinFileSizeBytes, cancellationToken).ConfigureAwait(false);
                             }
                             catch (Exception e)
                             {
@@ -305,9 +302,9 @@ namespace Talmevel.Media.Composition
 
                     var objectList = await contentStore.EnumerateSubFolderAsync(
                         sessionId.ToString(),
-                        isRecursive: true,
-                        includeFiles: false,
-                        excludeFolders: excludedDirectories,
+                        recursive: true,
+                        includeFolderObjects: false,
+                        ignorableFolderObjectKeys: excludedDirectories,
                         cancellationToken: cancellationToken).ConfigureAwait(false);
 
                     long numBytesCopied = 0;
@@ -368,8 +365,8 @@ namespace Talmevel.Media.Composition
 
                         var objectList = await contentStore.EnumerateSubFolderAsync(
                             dirRelativePath,
-                            isRecursive: true,
-                            includeFiles: false, cancellationToken: cancellationToken).ConfigureAwait(false);
+                            recursive: true,
+                            includeFolderObjects: false, cancellationToken: cancellationToken).ConfigureAwait(false);
 
                         long numBytesCopied = 0;
 
@@ -399,7 +396,7 @@ namespace Talmevel.Media.Composition
             IEnumerable<ObjectInfo> objInfos =
                 allObjects.Where(objectInfo => !objectInfo.IsIgnorableObject(ignorableExtensions)
                     && objectInfo.IsFile // LAME HACK: download process may be faster on folders
-                    && !objectInfo.IsTinyPanrFile(SettingsProvider<Settings>.Default.MediaPackagerMinFileSizeBytes)  // LAME HACK: Filter out disconnect panrs
+                    && !objectInfo.IsTinyPanrFile(SettingsProvider<Properties.Settings>.Default.MediaPackagerMinFileSizeBytes)  // LAME HACK: Filter out disconnect panrs
                     && (ignorableFilenames?.Contains(Path.GetFileName(objectInfo.ObjectKey)) != true));
 
             try
@@ -770,7 +767,7 @@ namespace Talmevel.Media.Composition
 
                             // The remuxed output is MPEG-4, so the container type is updated to
                             // keep detection and composition consistent with the new location.
-                            mediaFile.ContainerType = Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media.ContainerType.MPEG4;
+                            mediaFile.ContainerType = Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media.ContainerType.MP4;
 
                             foreach (var matchingTimelineElement in matchingTimelineElements)
                             {
@@ -806,8 +803,8 @@ namespace Talmevel.Media.Composition
         {
             ChkExpect.IsNotNull(mediaDetector, nameof(mediaDetector));
             ChkExpect.IsNotNull(compositionJob, nameof(compositionJob));
-            ChkExpect.IsNotNull(compositionJob, "{0}.{1}", nameof(compositionJob), nameof(compositionJob.Timeline));
-            ChkExpect.IsNotNull(compositionJob, "{0}.{1}.{2}", nameof(compositionJob), nameof(compositionJob.Timeline), nameof(compositionJob.Timeline.Sources));
+            ChkExpect.IsNotNull(compositionJob.Timeline, "{0}.{1}", nameof(compositionJob), nameof(compositionJob.Timeline));
+            ChkExpect.IsNotNull(compositionJob.Timeline.Sources, "{0}.{1}.{2}", nameof(compositionJob), nameof(compositionJob.Timeline), nameof(compositionJob.Timeline.Sources));
 
             // The fallback is armed only for jobs with wma or wmv sources; any other failure
             // propagates unchanged through the exception filter.

@@ -11,7 +11,6 @@ using Talmevel.Common.Media;
 using Talmevel.Common.Media.ObjectModel;
 using Talmevel.Common.Utilities;
 using Talmevel.Log.Common;
-using Talmevel.Media.Base.Utilities;
 using Talmevel.Media.Common.AudioSignals;
 using Talmevel.Media.Common.Data.Composition.V1;
 using Talmevel.Media.Common.Encoding;
@@ -20,7 +19,7 @@ using Talmevel.Media.Common.Thumbnailing;
 using Talmevel.Media.Composition.AudioSignals;
 using Talmevel.Media.Composition.Analysis;
 using Talmevel.Media.Composition.Data.V1;
-using Talmevel.Media.Composition.Misc.EncodeSink;
+using Talmevel.Media.Composition.Misc;
 using Talmevel.Media.Composition.Hls;
 using Talmevel.Media.Composition.Sanitization;
 using Talmevel.Media.Ffmpeg;
@@ -57,7 +56,7 @@ namespace Talmevel.Media.Composition
     public class MediaEngine : IMediaEngine
     {
         public IEncoder Encoder { get; protected internal set; }
-        public TimeSpan ProgressUpdateInterval { get; set; } = SettingsProvider<Settings>.Default.DefaultProgressUpdateInterval;
+        public TimeSpan ProgressUpdateInterval { get; set; } = SettingsProvider<Properties.Settings>.Default.DefaultProgressUpdateInterval;
         public FfmpegConfig FfmpegConfig { get; }
         private FfmpegUtil FfmpegUtil { get;  }
         public IVolumeNormalizerFactory VolumeNormalizerFactory { get; internal set; } = new VolumeNormalizerFactory();
@@ -127,10 +126,10 @@ namespace Talmevel.Media.Composition
                         , bitrateMode: VideoBitrateMode.ConstantBitrate
                         , codec: VideoCodec.H264
                         , entropyMode: VideoEntropyMode.Cavlc
-                        , frameRate: 2f
-                        , gopMilliseconds: (int)(.5 + SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264GopDuration.TotalMilliseconds)
+                        , framerate: 2f
+                        , gopDuration: (int)(.5 + SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264GopDuration.TotalMilliseconds)
                         , level: EncodeSink.Defaults.H264Level
-                        , maxbitrate: 409600
+                        , maxBitrate: 409600
                         , profile: EncodeSink.Defaults.H264Profile
                         , quality: EncodingQuality.VeryLow
                         , size: VideoSize.From(size)
@@ -178,9 +177,9 @@ namespace Talmevel.Media.Composition
             {
                 progressTracker = progressTracker ?? new ProgressTracker();
 
-                ChkArg.IsTrue(targetType == MediaFileType.M4V || targetType == MediaFileType.Hls, $"Only MP4 and HLS output are currrently supported, request for {targetType} was received");
-                // The extension comes from the enum name. For M4V the path ends in ".M4V", and for
-                // HLS it is a folder path ending in ".Hls".
+                ChkArg.IsTrue(targetType == MediaFileType.mp4 || targetType == MediaFileType.hls, $"Only MP4 and HLS output are currrently supported, request for {targetType} was received");
+                // The extension comes from the enum name. For MP4 the path ends in ".mp4", and for
+                // HLS it is a folder path ending in ".hls".
                 string destinationFile = $"{outputFilePrefix}.{targetType}";
 
                 // Preconditions
@@ -227,7 +226,7 @@ namespace Talmevel.Media.Composition
                     Type = MediaTypesHelper.Convert(containerType),
                     Segments = new[]
                     {
-                        new Types.DeprecatedSegment
+                        new Talmevel.Shared.Types.DeprecatedSegment
                         {
                             // The single segment runs from zero to the shortest track's length, so
                             // no track is asked for time it does not have.
@@ -254,7 +253,7 @@ namespace Talmevel.Media.Composition
                     GenerateStreamingVersionsForPodcastAndTablet = false,
                     MediaFiles = sourceFiles.ToArray(),
                     MediaQualityLevels = mediaQualityLevels,
-                    OutputTypes = new List<MediaFileType>() { MediaFileType.M4V },
+                    OutputTypes = new List<MediaFileType>() { MediaFileType.mp4 },
                     ParentSessionPublicID = Guid.Empty,
                     SecondaryEditHLSStreamExists = false,
                     TaskType = TaskTypeIds.ViewerEncode,
@@ -266,8 +265,8 @@ namespace Talmevel.Media.Composition
                 };
                 // Intermediate outputs are allocated only for the media kinds present, so the
                 // composition job writes only those streams.
-                string audioFilePath = audioFile != null ? scratch.UniqueFilePath(MediaFileType.M4A.ToString()) : null;
-                string videoFilePath = videoFile != null ? scratch.UniqueFilePath(MediaFileType.M4V.ToString()) : null;
+                string audioFilePath = audioFile != null ? scratch.UniqueFilePath(MediaFileType.m4a.ToString()) : null;
+                string videoFilePath = videoFile != null ? scratch.UniqueFilePath(MediaFileType.mp4.ToString()) : null;
                 CompositionJob job = Talmevel.Media.Composition.Analysis.CompositionEncoderTask.FromEncoderTask(scratch.Path, null, task, this, new Thumbnailer(FfmpegConfig), new AudioGainCache(this.VolumeNormalizerFactory)).CompositionJob(audioFilePath, videoFilePath);
 
                 // Overwrite bframes and cabac settings that were set with QUALITY_FACTOR_Video_Mobile
@@ -311,11 +310,11 @@ namespace Talmevel.Media.Composition
                     mediaFiles.Add(this.MediaDetector.DetectMediaFile(videoFilePath, null, MediaDetectionOptions.Standard, default));
                 }
 
-                if (targetType == MediaFileType.M4V)
+                if (targetType == MediaFileType.mp4)
                 {
                     RemuxFiles(null, mediaFiles, destinationFile, omitAudio: false, omitVideo: false, token: default);
                 }
-                else if (targetType == MediaFileType.Hls)
+                else if (targetType == MediaFileType.hls)
                 {
                     RemuxFilesToHls(null, mediaFiles, destinationFile, omitAudio: false, token: default, useFfmpeg: useFfmpegForHlsRemux, loggingContext: new LoggingContext(), fragmented: useFragmentedHls);
                 }
@@ -360,15 +359,15 @@ namespace Talmevel.Media.Composition
                 ChkArg.IsNotNull(videoPodcastFilePrefix, nameof(videoPodcastFilePrefix));
 
                 var filesCreated = new List<string>();
-                videoDownloadPodcastType = MediaFileType.None;
+                videoDownloadPodcastType = MediaFileType.unknown;
                 videoStreamingPodcastType = null;
                 audioPodcastType = null;
                 podcastDetails = PodcastDetails.None;
 
                 // This code is highly dependent on the type and only supports this type at the moment.
-                ChkExpect.AreEqual(EncodeTargetTypes.VideoStreamingPodcastFileType, MediaFileType.Hls, "Only HLS streaming files are supported");
+                ChkExpect.AreEqual(EncodeTargetTypes.VideoStreamingPodcastFileType, MediaFileType.hls, "Only HLS streaming files are supported");
                 // This code is highly dependent on the type and only supports this type at the moment.
-                ChkExpect.AreEqual(EncodeTargetTypes.VideoDownloadPodcastFileType, MediaFileType.M4V, "Only MP4 downloadable output files are supported");
+                ChkExpect.AreEqual(EncodeTargetTypes.VideoDownloadPodcastFileType, MediaFileType.mp4, "Only MP4 downloadable output files are supported");
 
                 if (task.TimelineElements.Length == 0 || (!task.HasAudioTracks && !task.HasVideoTracks))
                 {
@@ -397,9 +396,9 @@ namespace Talmevel.Media.Composition
                 // muxed into the downloads and is not added to the list of created files.
                 if (compositionTask.ContainsAudio && !String.IsNullOrEmpty(audioPodcastFilePrefix))
                 {
-                    ChkExpect.AreEqual(EncodeTargetTypes.AudioPodcastFileType, MediaFileType.M4V, nameof(EncodeTargetTypes.AudioPodcastFileType));
+                    ChkExpect.AreEqual(EncodeTargetTypes.AudioPodcastFileType, MediaFileType.mp4, nameof(EncodeTargetTypes.AudioPodcastFileType));
                     audioPodcastType = EncodeTargetTypes.AudioPodcastFileType;   // valid extensions are m4v or m4a
-                    audioDestinationFile = $"{audioPodcastFilePrefix}.{MediaFileType.M4V}";
+                    audioDestinationFile = $"{audioPodcastFilePrefix}.{MediaFileType.mp4}";
                     filesCreated.Add(audioDestinationFile);
                 }
 
@@ -475,7 +474,7 @@ namespace Talmevel.Media.Composition
                 // 2.0 bug 19429: always generate SD downloads (and 1.8 backwards compatibility)
                 if (task.GenerateDownloadVersionsForPodcast ?? true)
                 {
-                    string mp4Path = $"{videoPodcastFilePrefix}.{MediaFileType.M4V}";
+                    string mp4Path = $"{videoPodcastFilePrefix}.{MediaFileType.mp4}";
                     RemuxFiles(null, mediaFiles, mp4Path, omitAudio: false, omitVideo: false, token: default);
                     // Only from video downloads (m4v)
                     videoDownloadPodcastType = EncodeTargetTypes.VideoDownloadPodcastFileType;
@@ -547,12 +546,12 @@ namespace Talmevel.Media.Composition
             ChkArg.IsGreaterThan(audioFileCount + videoFileCount, 0, $"Remux sources must have at least one audio or video file, found {audioFileCount + videoFileCount}");
             sources.ForEach(file => ChkArg.IsNotNull(file.Location, "Could not find filefile.Location"));
             ChkArg.IsNotNullOrWhiteSpace(destFile, nameof(destFile));
-            // The destination must not already exist, even though the remux below passes
-            // overwrite: true. A leftover file from an earlier run is therefore rejected instead
+            // The destination must not already exist, even though the remux below overwrites it
+            // (ffmpeg -y). A leftover file from an earlier run is therefore rejected instead
             // of being silently replaced.
             ChkArg.IsFalse(File.Exists(destFile), "Destination file must not exist: " + destFile);
 
-            this.FfmpegUtil.Remux(sources.Select(mf => mf.Location).ToArray(), destFile, omitAudio: omitAudio, omitVideo: omitVideo, overwrite: true);
+            this.FfmpegUtil.Remux(sources.Select(mf => mf.Location).ToArray(), destFile, omitAudio: omitAudio, omitVideo: omitVideo, preserveTimestamps: false);
             progress?.MarkAsComplete();
 
             MediaFile mediaFile = new MediaFile();
@@ -611,7 +610,7 @@ namespace Talmevel.Media.Composition
                         string mp4File = scratch.GetFullPath($"{filename}{dst_ext}");
                         RemuxFiles(null, new[] { mediaFile }, destFile: mp4File, omitAudio: false, omitVideo: false, token: token);
                         mediaFile.Location = mp4File;
-                        mediaFile.ContainerType = ContainerType.Mp4;
+                        mediaFile.ContainerType = ContainerType.MP4;
                     }
                 }
 
@@ -652,8 +651,8 @@ namespace Talmevel.Media.Composition
             ChkArg.IsNotNull(progressBuilder, nameof(progressBuilder));
 
             // Create sequential progress trackers for our two steps, canonicalization and detection
-            ProgressNode encodeProgress = progressBuilder.CreateNode(SettingsProvider<Settings>.Default.CanonicalizeEncodeStepProgressWeight);
-            ProgressNode detectProgress = progressBuilder.CreateNode(SettingsProvider<Settings>.Default.CanonicalizeDetectionStepProgressWeight);
+            ProgressNode encodeProgress = progressBuilder.CreateNode(SettingsProvider<Properties.Settings>.Default.CanonicalizeEncodeStepProgressWeight);
+            ProgressNode detectProgress = progressBuilder.CreateNode(SettingsProvider<Properties.Settings>.Default.CanonicalizeDetectionStepProgressWeight);
 
             // Histogram tracking
             var histOutputs = new HashSet<string>();
@@ -716,7 +715,7 @@ namespace Talmevel.Media.Composition
                 // invalid paths.
                 ChkArg.IsNotNullOrWhiteSpace(Path.GetDirectoryName(outputFullPathPrefix), "outputFullPathPrefix must have a directory, was: " + outputFullPathPrefix);   // Let the Directory.CreateDirectory() handle the checking of the directory path validity
                 Directory.CreateDirectory(Path.GetDirectoryName(outputFullPathPrefix));   // Ensure the folder exists
-                ChkArg.IsTrue(targetMediaFileType == MediaFileType.M4V, $"targetMediaFileType must be mp4, was {targetMediaFileType}");
+                ChkArg.IsTrue(targetMediaFileType == MediaFileType.mp4, $"targetMediaFileType must be mp4, was {targetMediaFileType}");
 
                 var decodedSources = new Dictionary<string, MediaFile>();
                 foreach (MediaFile sourceFile in encoderTask.MediaFiles ?? new MediaFile[0])

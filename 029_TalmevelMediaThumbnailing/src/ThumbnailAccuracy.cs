@@ -13,6 +13,9 @@ namespace Talmevel.Media.Thumbnailing
         /// <summary>
         /// Extract frames at the original resolution.
         /// </summary>
-        Lossless = 1
+        Lossless = 1,
+
+        // The name the media packager (027) uses.
+        LOW = Default,
     }
 }

@@ -64,7 +64,7 @@ namespace Talmevel.Storage.ContentStore.Async
       /// True only for keys ending in .panra or .panrv whose length is below the minimum. A zero
       /// minimum never flags anything, because Length cannot be below zero.
       /// </summary>
-      public static bool IsTinyPanrFile(ObjectInfo objectInfo, long minPanrFileSize)
+      public static bool IsTinyPanrFile(this ObjectInfo objectInfo, long minPanrFileSize)
       {
          return (objectInfo.Length < minPanrFileSize) && (objectInfo.ObjectKey.EndsWith(".panra", StringComparison.InvariantCultureIgnoreCase) ||
                 objectInfo.ObjectKey.EndsWith(".panrv", StringComparison.InvariantCultureIgnoreCase));

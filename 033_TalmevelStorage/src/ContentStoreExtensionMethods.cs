@@ -93,7 +93,7 @@ namespace Talmevel.Storage
         /// <param name="ignorableExtensions">The list of extensions in addition to the default, like .partial, Thumbs.db</param>
         /// <returns>If this extension is ignorable</returns>
         /// <seealso cref="ContentStoreExtensionMethods.IsIgnorableObject(ObjectInfo, IEnumerable{string})"/>
-        public static bool IsIgnorableObject(ObjectInfo objectInfo, IEnumerable<string> ignorableExtensions)
+        public static bool IsIgnorableObject(this ObjectInfo objectInfo, IEnumerable<string> ignorableExtensions)
         {
             return IsIgnorableObject(objectInfo.ObjectKey, ignorableExtensions);
         }

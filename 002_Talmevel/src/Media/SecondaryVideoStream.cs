@@ -1,5 +1,7 @@
+using System;
 using System.Runtime.Serialization;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
+using Talmevel.Shared.Slides;
 
 namespace Talmevel.Media
 {
@@ -15,6 +17,22 @@ namespace Talmevel.Media
 
         [DataMember]
         public bool ContainsSlides;
+
+        /// <summary>
+        /// The secondary stream (or the slides' event target), where it starts on the element's timeline and how long it
+        /// lasts, in seconds, and the slide changes relative to that start.
+        /// </summary>
+        [DataMember]
+        public Guid PublicID;
+
+        [DataMember]
+        public double RelativeStart;
+
+        [DataMember]
+        public double Duration;
+
+        [DataMember]
+        public SlideEvent[] RelativeSlideEvents;
 
         /// <summary>
         /// The local video file, set by MakeLocal; not sent with the task.

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Talmevel.Shared;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 using Talmevel.Shared.Types;
 
@@ -27,6 +28,15 @@ namespace Talmevel.Media
         /// </summary>
         [DataMember]
         public bool NormalizeVolume;
+
+        /// <summary>
+        /// The type of the element's media files, and whether the primary stream's lower bitrates were purged.
+        /// </summary>
+        [DataMember]
+        public MediaFileType Type;
+
+        [DataMember]
+        public bool PrimaryLowerBitratePurged;
 
         /// <summary>
         /// Audio and video file names as the task names them; MakeLocal rewrites them to local paths.

@@ -52,5 +52,15 @@ namespace Talmevel.Data
         SpeakerNotesJson      = 37,
         Vtt                   = 38,
         AudioDescriptionSpeechSynthesis = 39,
+
+        /// <summary>
+        /// The media packager's thumbnail targets (027): thumbnails of the primary video at a fixed interval, and at the
+        /// events of the primary stream, of a secondary stream, of the secondary timeline and of a secondary playlist.
+        /// </summary>
+        PrimaryVideoFile = 40,
+        PrimaryStreamEvents = 41,
+        SecondaryStreamEvents = 42,
+        SecondaryTimelineEvents = 43,
+        SecondaryPlaylistEvents = 44,
     }
 }

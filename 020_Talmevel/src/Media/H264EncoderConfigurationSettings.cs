@@ -32,6 +32,10 @@ namespace Talmevel.Media
         /// <summary>
         /// Could indicate 1080p or analogous resolutions
         /// </summary>
-        HighestQuality
+        HighestQuality,
+
+        // The names the composition engine (027) uses: the mobile viewer encode and the low-noise edit encode.
+        QUALITY_FACTOR_Video_Mobile = LowestQuality,
+        QUALITY_FACTOR_Video_HQWithLowerNoise = HighestQuality,
     }
 }

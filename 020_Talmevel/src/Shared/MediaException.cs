@@ -21,6 +21,21 @@ namespace Talmevel.Shared
         public uint? HRESULT { get; private set; }
 
         /// <summary>
+        /// Whether a retry must start over with fresh temporary files.
+        /// </summary>
+        public bool NeedsRetryWithFreshTmpFiles { get; private set; }
+
+        /// <summary>
+        /// The form the composition engine (027) uses: whether the job may be retried (one that may not permafails), and
+        /// whether a retry needs fresh temporary files.
+        /// </summary>
+        public MediaException(string message, bool shouldRetry = true, bool needsRetryWithFreshTmpFiles = false)
+            : this(message, !shouldRetry, null, null)
+        {
+            this.NeedsRetryWithFreshTmpFiles = needsRetryWithFreshTmpFiles;
+        }
+
+        /// <summary>
         /// Initializes a new instance of the MediaException class.
         /// </summary>
         /// <param name="message">Message corresponding to the exception.</param>

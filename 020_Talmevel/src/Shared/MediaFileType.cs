@@ -170,5 +170,20 @@ namespace Talmevel.Shared
         [EnumMember]
         [EnumDescription(Description = ".ismv,video/mp4")]
         ismv,
+
+        /// <summary>
+        /// MPEG transport stream, Blu-ray transport stream and AVCHD files (output containers of the composition engine).
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".ts,video/mp2t")]
+        Ts,
+
+        [EnumMember]
+        [EnumDescription(Description = ".m2ts,video/mp2t")]
+        M2ts,
+
+        [EnumMember]
+        [EnumDescription(Description = ".mts,video/mp2t")]
+        Avchd,
     }
 }

@@ -285,5 +285,22 @@ namespace Talmevel.Shared
         /// </summary>
         [EnumMember]
         CompleteUploadCoreTaskWorker_OnPerformProcessing = 118,
+
+        /// <summary>
+        /// The composition engine's operations (027): copying a session to scratch, the media packager's detection and
+        /// thumbnails (and its fallback thumbnailer), and an edit stream's audio histogram read from a file or generated.
+        /// </summary>
+        [EnumMember]
+        CopyToScratch = 119,
+        [EnumMember]
+        PackageDetectMedia = 120,
+        [EnumMember]
+        MediaPackager_Thumbnailer = 121,
+        [EnumMember]
+        MediaPackager_Thumbnailer_Otter = 122,
+        [EnumMember]
+        CompositionLocalAudioHistFromFile = 123,
+        [EnumMember]
+        CompositionLocalAudioHistGenerated = 124,
     }
 }

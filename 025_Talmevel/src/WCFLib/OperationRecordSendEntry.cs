@@ -43,7 +43,7 @@ namespace Talmevel.WCFLib
         /// <summary>
         /// With a null sender no fields are filled and nothing is ever sent.
         /// </summary>
-        public OperationRecordSendEntry(IOperationRecordSender sender, OperationType operation, Guid? streamPublicId, double? targetDuration, int? targetBitrate)
+        public OperationRecordSendEntry(IOperationRecordSender sender, OperationType operation, Guid? streamPublicId, double? targetDuration = null, int? targetBitrate = null)
         {
             this.sender = sender;
             if (this.sender != null)
@@ -57,13 +57,13 @@ namespace Talmevel.WCFLib
             Initialize();
         }
 
-        public OperationRecordSendEntry(IOperationRecordSender sender, OperationType operation, string objectKey, long? sizeInBytes, PreferredContentStoreType contentStoreType)
+        public OperationRecordSendEntry(IOperationRecordSender sender, OperationType operation, string objectKey, long? sizeInBytes = null, PreferredContentStoreType preferredContentStore = default)
         {
             this.sender = sender;
             // only set these values if we have a valid sender
             if (this.sender != null)
             {
-                ContentStoreType = contentStoreType;
+                ContentStoreType = preferredContentStore;
                 Operation = operation;
                 SizeInBytes = sizeInBytes;
                 ObjectKey = objectKey;

@@ -28,7 +28,7 @@ namespace Talmevel.Media
             MediaFile sourceFile,
             string outputHistFile,
             IProgressNodeBuilder progressBuilder,
-            CancellationToken token);
+            CancellationToken token = default);
     }
 }
 

@@ -27,6 +27,11 @@ namespace Talmevel.Media
     {
         Corruption,
         IsmFormat,
+
+        // The names the composition engine (027) uses.
+        CorruptionSanitizer = Corruption,
+        ISMSanitizer = IsmFormat,
+        Ism = IsmFormat,
     }
 
     /// <summary>
@@ -56,7 +61,7 @@ namespace Talmevel.Media
         IThumbnailer Thumbnailer { get; }
 
         [Obsolete("Must only be used in situations that do not place the media file in the DB. See tfs-79344")]
-        MediaFile DetectMediaFile(string localPath, string contentStoreObjectKey, CancellationToken token);
+        MediaFile DetectMediaFile(string localPath, string contentStoreObjectKey, CancellationToken token = default);
 
         void GenerateEmptyVideo(TimeSpan duration, Size size, string mp4File, string hlsFolder, ProgressTracker encodeProgress, IProgressNodeBuilder hlsRemuxProgress, bool useFfmpegForHlsRemux, bool useFragmentedHls);
 
@@ -138,7 +143,7 @@ namespace Talmevel.Media
             IEnumerable<IMediaOutputConfig> mediaOutputConfigs,
             MediaDetectionOptions mediaDetectionOptions,
             IProgressNodeBuilder progressBuilder,
-            CancellationToken token);
+            CancellationToken token = default);
 
         void CreateAudioHistogram(MediaFile sourceFile, string outputHistFile, IProgressNodeBuilder progressBuilder);
     }

@@ -128,7 +128,7 @@ namespace Talmevel.Platform
         }
 
         // Remove the extension from the specified path.
-        public static string RemoveExtension( string path )
+        public static string RemoveExtension( this string path )
         {
             string folder = path;
             if( folder != null )
@@ -148,7 +148,7 @@ namespace Talmevel.Platform
          * Eg. given /home/user/wmv returns wmv
          * Eg. given /home/user/ does not return anything
          */
-        public static string RemoveFolderFromPath( string path )
+        public static string RemoveFolderFromPath( this string path )
         {
             // A null path throws. Without a separator the path comes back whole, and a trailing
             // separator yields "".

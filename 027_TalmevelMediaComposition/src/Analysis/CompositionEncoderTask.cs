@@ -1,5 +1,4 @@
 using Talmevel.Common;
-using Talmevel.Media.Base.Encoding;
 using Talmevel.Media.Common.Data.Composition.V1;
 using Talmevel.Media.Common.Encoding;
 using Talmevel.Media.Common.Hls;
@@ -241,7 +240,7 @@ namespace Talmevel.Media.Composition.Analysis
                                 if (clip.SourceId != audioOnlyImageFileName && clip.RectProjection != null && clip.RectProjection.Source != null)
                                 {
                                     TimeSpan duration = Talmevel.Numerics.Time.Util.TimeSpanFromNanos(clip.TimeProjection.Destination.End - clip.TimeProjection.Destination.Begin);
-                                    VideoSizeAndDuration sizeAndDuration = new VideoSizeAndDuration(size: clip.RectProjection.Source.Size(), duration: duration);
+                                    VideoSizeAndDuration sizeAndDuration = new VideoSizeAndDuration(videoSize: clip.RectProjection.Source.Size(), duration: duration);
                                     sizesAndDurations.Add(sizeAndDuration);
                                 }
                             }
@@ -276,7 +275,7 @@ namespace Talmevel.Media.Composition.Analysis
         /// <param name="mp4AudioVideoOutputFile">The path to an MP4 (AV) file, or null to skip this media file.</param>
         /// <param name="hlsOutputFolder">The path to a folder for HLS output, or null to skip this media folder in the result.</param>
         /// <returns>A structure describing the composition job, using the provided timeline.</returns>
-        public CompositionJob CompositionJob(string m4aAudioOutputFile, string m4vVideoOutputFile, string mp4AudioVideoOutputFile, string hlsOutputFolder)
+        public CompositionJob CompositionJob(string m4aAudioOutputFile, string m4vVideoOutputFile, string mp4AudioVideoOutputFile = null, string hlsOutputFolder = null)
         {
             VideoSize computedCanvasSize = this.ComputeCanvasSize();
             // The canvas is computed once and baked into the timeline. The job reuses the
@@ -424,7 +423,7 @@ namespace Talmevel.Media.Composition.Analysis
 
                 if (hlsOutputFolder != null)
                 {
-                    outputFile = new ContainerTarget(MediaContainerType.HlsMpegTs, directory: hlsOutputFolder, new List<string>(), segmentationDurationSeconds: (int)SettingsProvider<Talmevel.Media.Properties.Settings>.Default.HlsSegmentDuration.TotalSeconds);
+                    outputFile = new ContainerTarget(MediaContainerType.HlsMpegTs, filename: hlsOutputFolder, new List<string>(), hlsSegmentDuration: (int)SettingsProvider<Talmevel.Media.Properties.Settings>.Default.HlsSegmentDuration.TotalSeconds);
                     if (audioEncodingTask?.Audio != null)
                     {
                         if (!addAudioToEncodings)
@@ -558,7 +557,7 @@ namespace Talmevel.Media.Composition.Analysis
                 result.Encodings.Add(audioEncodingTask);
                 // The container's file name includes the bitrate: prefix.96000.m4a. Two renditions
                 // with the same bitrate would get the same file name.
-                ContainerTarget outputFile = new ContainerTarget(MediaContainerType.M4a, directory: string.Format("{0}.{1}.m4a", outputPrefix, audioEncodingTask.Audio.Bitrate), new List<string> { audioEncodingTask.Id }, segmentationDurationSeconds: (int)SettingsProvider<Talmevel.Media.Properties.Settings>.Default.HlsSegmentDuration.TotalSeconds);
+                ContainerTarget outputFile = new ContainerTarget(MediaContainerType.M4a, filename: string.Format("{0}.{1}.m4a", outputPrefix, audioEncodingTask.Audio.Bitrate), new List<string> { audioEncodingTask.Id }, hlsSegmentDuration: (int)SettingsProvider<Talmevel.Media.Properties.Settings>.Default.HlsSegmentDuration.TotalSeconds);
                 result.Containers.Add(outputFile);
             }
 
@@ -639,7 +638,7 @@ namespace Talmevel.Media.Composition.Analysis
                     result.Encodings.Add(encoding);
                     // Each rendition gets its own M4V named by its bitrate, for example
                     // prefix.1500000.m4v.
-                    ContainerTarget outputFile = new ContainerTarget(MediaContainerType.M4v, directory: string.Format("{0}.{1}.m4v", outputPrefix, encoding.Video.Bitrate), new List<string> { encoding.Id }, segmentationDurationSeconds: (int)SettingsProvider<Talmevel.Media.Properties.Settings>.Default.HlsSegmentDuration.TotalSeconds);
+                    ContainerTarget outputFile = new ContainerTarget(MediaContainerType.M4v, filename: string.Format("{0}.{1}.m4v", outputPrefix, encoding.Video.Bitrate), new List<string> { encoding.Id }, hlsSegmentDuration: (int)SettingsProvider<Talmevel.Media.Properties.Settings>.Default.HlsSegmentDuration.TotalSeconds);
                     result.Containers.Add(outputFile);
                 }
             }
@@ -758,7 +757,7 @@ namespace Talmevel.Media.Composition.Analysis
                 // Source ids come from the map's count, so they run s0, s1 and so on in first-seen
                 // order. The audio-only image is already in the map, so real files start at s1,
                 // and a file used again keeps the id it got first.
-                result = new FileSource(id: "s" + mappedSources.Count, fileName: filename);
+                result = new FileSource(id: "s" + mappedSources.Count, filename: filename);
                 mappedSources.Add(filename, result);
             }
             return result;
@@ -783,7 +782,7 @@ namespace Talmevel.Media.Composition.Analysis
             {
                 // Audio only image source.
                 {
-                    FileSource source = new FileSource(id: Constants.AudioOnlySourceId, fileName: CompositionUtil.AudioOnlyImageFile);
+                    FileSource source = new FileSource(id: Constants.AudioOnlySourceId, filename: CompositionUtil.AudioOnlyImageFile);
                     // The audio-only image is registered before any clip is mapped, so it always
                     // keeps Constants.AudioOnlySourceId rather than a generated id.
                     mappedSources.Add(source.FileName, source);
@@ -793,7 +792,7 @@ namespace Talmevel.Media.Composition.Analysis
             {
                 // Audio layer.
                 {
-                    Layer audioLayer = new Layer(z_order: 0, clips: new List<Clip>());
+                    Layer audioLayer = new Layer(zOrder: 0, clips: new List<Clip>());
                     result.Layers.Add(audioLayer);
                     foreach (var element in this.TimelineElements)
                     {
@@ -815,13 +814,13 @@ namespace Talmevel.Media.Composition.Analysis
                     if (this.CompositionLayoutType == CompositionLayoutType.PrimaryPodcast || this.CompositionLayoutType == CompositionLayoutType.SecondaryOnlyPodcast || this.CompositionLayoutType == CompositionLayoutType.PictureInPicturePodcast || this.CompositionLayoutType == CompositionLayoutType.SideBySidePodcast || this.CompositionLayoutType == CompositionLayoutType.PrimaryViewer)
                     {
                         // Major layer.
-                        Layer majorLayer = new Layer(z_order: 1, clips: new List<Clip>());
+                        Layer majorLayer = new Layer(zOrder: 1, clips: new List<Clip>());
                         result.Layers.Add(majorLayer);
                         // Minor layer.
                         Layer minorLayer = null;
                         if (this.CompositionLayoutType == CompositionLayoutType.PictureInPicturePodcast || this.CompositionLayoutType == CompositionLayoutType.SideBySidePodcast)
                         {
-                            minorLayer = new Layer(z_order: 2, clips: new List<Clip>());
+                            minorLayer = new Layer(zOrder: 2, clips: new List<Clip>());
                             result.Layers.Add(minorLayer);
                         }
 
@@ -834,8 +833,8 @@ namespace Talmevel.Media.Composition.Analysis
                             // Side-by-side gives the major area two thirds of the width, rounded,
                             // and the minor area the rest. A 1280x720 canvas becomes major 853x720
                             // at x=0 and minor 427x720 at x=853.
-                            majorViewableLayout = new VideoRect(left: 0, top: 0, width: (int)(0.5 + canvasSize.Width * 2 / 3.0), height: canvasSize.Height);
-                            minorViewableLayout = new VideoRect(left: majorViewableLayout.Width, top: 0, width: canvasSize.Width - majorViewableLayout.Width, height: canvasSize.Height);
+                            majorViewableLayout = new VideoRect(x: 0, y: 0, width: (int)(0.5 + canvasSize.Width * 2 / 3.0), height: canvasSize.Height);
+                            minorViewableLayout = new VideoRect(x: majorViewableLayout.Width, y: 0, width: canvasSize.Width - majorViewableLayout.Width, height: canvasSize.Height);
                             minorViewableAlign = Align.Center();
                         }
                         else if (this.CompositionLayoutType == CompositionLayoutType.PrimaryPodcast || this.CompositionLayoutType == CompositionLayoutType.SecondaryOnlyPodcast || this.CompositionLayoutType == CompositionLayoutType.PictureInPicturePodcast || this.CompositionLayoutType == CompositionLayoutType.PrimaryViewer)
@@ -850,7 +849,7 @@ namespace Talmevel.Media.Composition.Analysis
                                 int wholeHeight = (int)(0.5 + canvasSize.Height / (double)this.EncoderTask.VideoPodcastSettings.pipScaleFactorY);
                                 int wholeWidth = (int)(0.5 + canvasSize.Width / (double)this.EncoderTask.VideoPodcastSettings.pipScaleFactorX);
                                 int pipHeight = wholeHeight, pipWidth = wholeWidth;
-                                minorViewableLayout = new VideoRect(left: canvasSize.Width - wholeWidth, top: canvasSize.Height - wholeHeight, width: pipWidth, height: pipHeight);
+                                minorViewableLayout = new VideoRect(x: canvasSize.Width - wholeWidth, y: canvasSize.Height - wholeHeight, width: pipWidth, height: pipHeight);
                                 minorViewableAlign = new Align(horizontal: Media.Layout.HorizontalAlign.Right, vertical: Media.Layout.VerticalAlign.Bottom);
                             }
                         }
@@ -948,7 +947,7 @@ namespace Talmevel.Media.Composition.Analysis
                     result.AssignZOrderByListOrder();
 
                     // Apply last-minute processing ("first slide hack").
-                    List<ClipWithLayer> allClipsInOrder = ClipWithLayer.GetClipsWithLayers(result.Layers, descending: true, descendingByZOrderAndThenByOrderInList: true);
+                    List<ClipWithLayer> allClipsInOrder = ClipWithLayer.GetClipsWithLayers(result.Layers, omitNonVisualClips: true, sortByTime: true);
 
                     // Find first slide.
                     ClipWithLayer firstSlideClip = allClipsInOrder.FirstOrDefault(x => x.Clip.IsImage);

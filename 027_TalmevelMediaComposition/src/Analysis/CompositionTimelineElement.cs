@@ -15,6 +15,7 @@ using Talmevel.Numerics.Int2;
 using Talmevel.Shared.Locations;
 using Talmevel.Shared.Media.ProgressTracking;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
+using Talmevel.Shared.Slides;
 using Talmevel.Shared.Types;
 using System;
 using System.Collections.Specialized;
@@ -22,6 +23,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MathUtil = Talmevel.Numerics.Time.Util;
+using static Talmevel.Numerics.Time.Util;
 using LongRange = Talmevel.Numerics.Long1.Range;
 
 namespace Talmevel.Media.Composition.Analysis

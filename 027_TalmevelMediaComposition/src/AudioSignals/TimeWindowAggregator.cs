@@ -29,10 +29,9 @@ namespace Talmevel.Media.Composition.AudioSignals
                     {
                         ans = aggValue;
                     }
-                    else if (AggregationFunc == TimeWindowAggregationFunc.Sum)
+                    else if (AggregationFunc == TimeWindowAggregationFunc.ArithmeticMean)
                     {
-                        // Sum aggregation reports the mean, so the stored sum is divided by the
-                        // number of observations.
+                        // The mean: the stored sum divided by the number of observations.
                         ans = aggValue / NumObservations;
                     }
                     else
@@ -65,7 +64,7 @@ namespace Talmevel.Media.Composition.AudioSignals
                     aggValue = value;
                 }
             }
-            else if (AggregationFunc == TimeWindowAggregationFunc.Sum)
+            else if (AggregationFunc == TimeWindowAggregationFunc.ArithmeticMean)
             {
                 aggValue += value;
             }

@@ -65,7 +65,7 @@ namespace Talmevel.Media.Composition.Discovery
         /// </summary>
         public void ThrowIfFailed(string filename, string sentence)
         {
-            if (ResultCode != DiscovererResultCode.OK)
+            if (ResultCode != DiscovererResultCode.Ok)
             {
                 var text = new StringBuilder();
 

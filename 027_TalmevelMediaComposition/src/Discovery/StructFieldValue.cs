@@ -1,5 +1,6 @@
 using Talmevel.Common;
 using Talmevel.Common.Numerics.Ulong1;
+using Fraction = Talmevel.Common.Numerics.Ulong1.Fraction;
 using Talmevel.Common.Utilities;
 using Talmevel.Log.Application;
 using Talmevel.Numerics.Double1;

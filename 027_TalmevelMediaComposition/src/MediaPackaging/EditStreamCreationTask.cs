@@ -22,6 +22,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 	using Talmevel.Shared.Media.ProgressTracking;
 	using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 	using Talmevel.Storage.Scratch;
+	using Constants = Talmevel.Media.Common.Constants;
 
 	/// <summary>
 	/// Encodes a stream's media into Primary or Secondary identity files
@@ -292,7 +293,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 					expectedDurationSeconds: this.mediaStream.Duration.TotalSeconds))
 				{
 					MediaFile srcFile = this.audioSource;
-					if (srcFile.ContainerType == ContainerType.Panr)
+					if (srcFile.ContainerType == ContainerType.RAWSAMPLE)
 					{
 						// Panr sources are first remuxed through the shared registry. Blocking on
 						// Result waits for a remux that another task may already have started.
@@ -343,7 +344,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 			if (this.audioSource != null)
 			{
 				MediaFile audioSource = this.audioSource;
-				if (audioSource.ContainerType == ContainerType.Panr)
+				if (audioSource.ContainerType == ContainerType.RAWSAMPLE)
 				{
 					audioSource = this.panrRemuxTaskRegistry.GetRemuxTask(audioSource).Result;
 				}
@@ -376,7 +377,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 				var encodeOutputs = new TaskFactory(TaskSchedulers.HeavyProcess.ConcurrentScheduler).StartNew(() =>
 				{
 					var (resultArgumentListErrors, audioFiles) = this.mediaEngine.ConvertToCanonical(
-						inputConfig: inputConfig, outputConfigs: new[] { outputConfig },
+						mediaInput: inputConfig, mediaOutputConfigs: new[] { outputConfig },
 						MediaDetectionOptions.Standard, progressEncodeSub?.CreateNode(1));
 					return (resultArgumentListErrors, audioFiles);
 				}).ConfigureAwait(false).GetAwaiter().GetResult().Item2;
@@ -395,7 +396,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 			if (this.videoSource != null)
 			{
 				MediaFile videoSource = this.videoSource;
-				if (videoSource.ContainerType == ContainerType.Panr)
+				if (videoSource.ContainerType == ContainerType.RAWSAMPLE)
 				{
 					videoSource = this.panrRemuxTaskRegistry.GetRemuxTask(videoSource).Result;
 				}
@@ -423,13 +424,13 @@ namespace Talmevel.Media.Composition.MediaPackaging
 
 				var inputConfig = new MediaInputConfig(videoSource, pipeInput: false);
 				var outputConfig = new VideoH264EncodeOutputConfig(
-					destFile: Path.Combine(tempFolder, "primary.m4v"), targetBitrate: this.mediaPackagerTask.EditMediaQualityLevels.PrimaryVideoMaxBPS,
-					targetVideoSize: new System.Drawing.Size(targetVideoSize.Width, targetVideoSize.Height), resizeMode: ResizeMode.AddLetterboxes, gopDuration: SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264GopDuration, framerate: targetFramerate,
+					outputFilePath: Path.Combine(tempFolder, "primary.m4v"), targetBitrate: this.mediaPackagerTask.EditMediaQualityLevels.PrimaryVideoMaxBPS,
+					resolution: new System.Drawing.Size(targetVideoSize.Width, targetVideoSize.Height), resizeMode: ResizeMode.AddLetterboxes, gopDuration: SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264GopDuration, framerate: targetFramerate,
 					encoderSettings: new H264EncoderSettings(true, true, SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264MaxBitrateMultiple));
 				var encodeOutputs = new TaskFactory(TaskSchedulers.HeavyProcess.ExclusiveScheduler).StartNew(() =>
 				{
 					var (resultArgumentListErrors, videoFiles) = this.mediaEngine.ConvertToCanonical(
-						inputConfig: inputConfig, outputConfigs: new[] { outputConfig },
+						mediaInput: inputConfig, mediaOutputConfigs: new[] { outputConfig },
 						MediaDetectionOptions.Standard, progressEncodeSub?.CreateNode(10));
 					return (resultArgumentListErrors, videoFiles);
 				}).ConfigureAwait(false).GetAwaiter().GetResult().Item2;
@@ -467,7 +468,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 			if (this.videoSource != null)
 			{
 				MediaFile videoSource = this.videoSource;
-				if (videoSource.ContainerType == ContainerType.Panr)
+				if (videoSource.ContainerType == ContainerType.RAWSAMPLE)
 				{
 					videoSource = this.panrRemuxTaskRegistry.GetRemuxTask(videoSource).Result;
 				}
@@ -485,7 +486,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 				if (multiBitrate)
 				{
 					BitrateUtil.CalculateVideoMBRSettings(videoContent.Width ?? 0, videoContent.Height ?? 0,
-						minBitratesToReturn: 1, minBitratesToAttempt: 1, initialBitrateToTry: (Int32)(videoContent.Bitrate + 0.5 ?? this.mediaPackagerTask.ViewerMediaQualityLevels.SecondaryVideoMaxBPS),
+						pixelAspectRatioX: 1, pixelAspectRatioY: 1, recommendedBitrate: (Int32)(videoContent.Bitrate + 0.5 ?? this.mediaPackagerTask.ViewerMediaQualityLevels.SecondaryVideoMaxBPS),
 						this.mediaPackagerTask.ViewerMediaQualityLevels, StreamQualityLevelType.AbrMid, targetFramerate, out videoQualityLevels);
 				}
 				else
@@ -496,7 +497,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 					maxPixels = Math.Max(maxPixels, this.mediaPackagerTask.EditMediaQualityLevels.PrimaryVideoMinPixels);
 					maxPixels = Math.Min(maxPixels, this.mediaPackagerTask.EditMediaQualityLevels.PrimaryVideoMaxPixels);
 
-					videoQualityLevels = new List<VideoQualityLevel> { new VideoQualityLevel(bitrate: this.mediaPackagerTask.ViewerMediaQualityLevels.SecondaryVideoMaxBPS, maxPixels: maxPixels) };
+					videoQualityLevels = new List<VideoQualityLevel> { new VideoQualityLevel(this.mediaPackagerTask.ViewerMediaQualityLevels.SecondaryVideoMaxBPS, maxPixels) };
 				}
 
 				var inputConfig = new MediaInputConfig(videoSource, pipeInput: false);
@@ -510,14 +511,14 @@ namespace Talmevel.Media.Composition.MediaPackaging
 						.EnforceMaximumArea((Int64)qualityLevel.PixelCount) // Find max size that fits in pixels
 						.ToMultipleOf(2, 2); // Round to multiple of 2
 					outputConfigs.Add(new VideoH264EncodeOutputConfig(
-						destFile: Path.Combine(tempFolder, $"secondary.{qualityLevel.Bitrate}.m4v"), targetBitrate: qualityLevel.Bitrate,
-						targetVideoSize: new System.Drawing.Size(targetVideoSize.Width, targetVideoSize.Height), resizeMode: ResizeMode.AddLetterboxes, gopDuration: SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264GopDuration, framerate: targetFramerate,
+						outputFilePath: Path.Combine(tempFolder, $"secondary.{qualityLevel.Bitrate}.m4v"), targetBitrate: qualityLevel.Bitrate,
+						resolution: new System.Drawing.Size(targetVideoSize.Width, targetVideoSize.Height), resizeMode: ResizeMode.AddLetterboxes, gopDuration: SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264GopDuration, framerate: targetFramerate,
 						encoderSettings: new H264EncoderSettings(true, true, SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264MaxBitrateMultiple)));
 				}
 				var encodeOutputs = new TaskFactory(TaskSchedulers.HeavyProcess.ExclusiveScheduler).StartNew(() =>
 				{
 					var (resultArgumentListErrors, videoFiles) = this.mediaEngine.ConvertToCanonical(
-						inputConfig: inputConfig, outputConfigs: outputConfigs,
+						mediaInput: inputConfig, mediaOutputConfigs: outputConfigs,
 						MediaDetectionOptions.Standard, progressEncodeSub?.CreateNode(10));
 					return (resultArgumentListErrors, videoFiles);
 				}).ConfigureAwait(false).GetAwaiter().GetResult().Item2.ToList();

@@ -70,7 +70,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 
                 FileInfo fileInfo = new FileInfo(MediaFile.Location);
 
-                if (fileInfo.Length < SettingsProvider<Settings>.Default.MediaPackagerMinFileSizeBytes)
+                if (fileInfo.Length < SettingsProvider<Properties.Settings>.Default.MediaPackagerMinFileSizeBytes)
                 {
                     MediaFile.DetectionResult = DetectionResult.Corrupt;
 
@@ -101,7 +101,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
             // video that has a legacy child will appear to be 0 seconds if their associated video's results are stitched.
             // To resolve this, we can use the durations for a .panr's start and end wall time to set the durations
             // of its child .ply files.
-            if (MediaFile.ContainerType == ContainerType.Panr && MediaFile.DetectionResult == DetectionResult.Ok)
+            if (MediaFile.ContainerType == ContainerType.RAWSAMPLE && MediaFile.DetectionResult == DetectionResult.Ok)
             {
                 // GetShortestTrackDuration is trusted only when it falls within zero to two weeks;
                 // anything outside that range is treated as a corrupted duration.

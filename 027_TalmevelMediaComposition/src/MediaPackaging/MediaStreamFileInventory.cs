@@ -639,7 +639,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
                 foreach (var file in Undetected)
                 {
                     var fileInfo = new FileInfo(file.Location);
-                    if (fileInfo.Length >= Talmevel.Settings.SettingsProvider<Settings>.Default.MediaPackagerMinFileSizeBytes)
+                    if (fileInfo.Length >= Talmevel.Settings.SettingsProvider<Properties.Settings>.Default.MediaPackagerMinFileSizeBytes)
                     {
                         hasVideoStillFiles = true;
                         break;

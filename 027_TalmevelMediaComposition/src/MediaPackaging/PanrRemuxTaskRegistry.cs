@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Talmevel.Common;
 using Talmevel.Common.Helpers;
 using Talmevel.Common.Tasks;
-using Talmevel.Media.Base; // For IMediaEngine
 using Talmevel.Shared.Media.ProgressTracking;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 
@@ -42,7 +41,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
         {
             ChkArg.IsNotNull(originalPanrFile, "originalPanrFile");
             ChkArg.IsNotNullOrWhiteSpace(originalPanrFile.Location, "{0}.{1}", "originalPanrFile", "Location");
-            ChkArg.AreEqual(ContainerType.Panr, originalPanrFile.ContainerType, "The input file must be a valid PANR file.");
+            ChkArg.AreEqual(ContainerType.RAWSAMPLE, originalPanrFile.ContainerType, "The input file must be a valid PANR file.");
 
             // Keys on the standardized path so that different spellings of one location map to one
             // task; TryDeleteAllRemuxSources also deletes by this key.
@@ -87,7 +86,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
             // Kick off remuxing operations.
             foreach (MediaFile mediaFile in mediaFiles)
             {
-                if (mediaFile.ContainerType == ContainerType.Panr)
+                if (mediaFile.ContainerType == ContainerType.RAWSAMPLE)
                 {
                     this.GetRemuxTask(mediaFile);
                 }
@@ -98,7 +97,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
             {
                 MediaFile mediaFile = mediaFiles[i];
 
-                if (mediaFile.ContainerType == ContainerType.Panr)
+                if (mediaFile.ContainerType == ContainerType.RAWSAMPLE)
                 {
                     // Blocks until the remux finishes; a failed or cancelled remux surfaces here
                     // as an AggregateException.

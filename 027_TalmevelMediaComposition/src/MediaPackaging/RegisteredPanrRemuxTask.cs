@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 
 using Talmevel.Common;
 using Talmevel.Common.Helpers;
-using Talmevel.Media.Base; // for IMediaEngine
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 
 namespace Talmevel.Media.Composition.MediaPackaging

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using Talmevel.Common;
-using Talmevel.Common.Contracts.Storage;
 using Talmevel.Common.Helpers;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 

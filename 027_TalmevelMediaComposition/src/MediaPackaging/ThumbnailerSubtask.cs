@@ -4,12 +4,9 @@ using Talmevel.Data;
 using Talmevel.Data.Core.Models;
 using Talmevel.Log.Application;
 using Talmevel.Log.Operation;
-using Talmevel.Log.Operation.Helpers;
 using Talmevel.Media.Common.Encoding;
 using Talmevel.Media.Common.Thumbnailing;
-using Talmevel.Media.CompositionCommon.Encoding;
 using Talmevel.Media.Thumbnailing;
-using Talmevel.Media.Thumbnailing.Thumbnailers;
 using Talmevel.Numerics;
 using Talmevel.Server.Services;
 using Talmevel.Settings;
@@ -25,6 +22,8 @@ using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using EventTargetType = Talmevel.Data.EventTargetType;
+using MediaFile = Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media.MediaFile;
 
 namespace Talmevel.Media.Composition.MediaPackaging
 {
@@ -245,7 +244,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
             }
 
             ChkExpect.IsTrue(Path.IsPathRooted(videoFile.Location), "Path is not rooted: " + videoFile.Location);
-            if (videoFile.ContainerType == ContainerType.TalmevelResource)
+            if (videoFile.ContainerType == ContainerType.RAWSAMPLE)
             {
                 // Resource containers are swapped for their remuxed file before extraction. Result
                 // blocks until the remux task finishes, and a failed remux surfaces here as an
@@ -257,12 +256,12 @@ namespace Talmevel.Media.Composition.MediaPackaging
                 cancellationToken: cancellationToken,
                 thumbnailer: mediaEngine.Thumbnailer,
                 videoFile: videoFile,
-                encoderProperties: new ImageEncoderProperties(ImageType.Jpg, MediaPackagerTask.ThumbnailImageQuality),
-                interval: eventTarget.ThumbnailInterval.Value,
+                imageEncoderProperties: new ImageEncoderProperties(ImageType.Jpg, MediaPackagerTask.ThumbnailImageQuality),
+                ptsInterval: eventTarget.ThumbnailInterval.Value,
                 resizeMode: ResizeMode.ShrinkToFit,
                 progress: progress,
-                outputPrefix: Path.Combine(OutputScratch.GetFullPath(eventTarget.ThumbFolder), FileLocations.ThumbnailFilenamePrefix),
-                outputExtension: '.' + ImageTypeExtensionMethods.FilenameExtension(ImageType.Jpg));
+                filenamePrefix: Path.Combine(OutputScratch.GetFullPath(eventTarget.ThumbFolder), FileLocations.ThumbnailFilenamePrefix),
+                filenameSuffix: '.' + ImageTypeExtensionMethods.FilenameExtension(ImageType.Jpg));
 
         }
 
@@ -315,12 +314,12 @@ namespace Talmevel.Media.Composition.MediaPackaging
                     else if (eventsDictionary.ContainsValue((double)0))
                     {
                         // Ignore thumbnails with negative times, but only if there is another thumbnail at time 0
-                        ActivityLog?.Invoke(ActivityAction.MediaPackager_Warning_ThumbnailIgnored, $"Warning -- Negative event time found, ingoring event. time:{packagerEvent.Time}, sequence number{packagerEvent.SequenceNumber}.");
+                        ActivityLog?.Invoke(ActivityAction.MediaPackaging_NegativeTimeEventIgnored, $"Warning -- Negative event time found, ingoring event. time:{packagerEvent.Time}, sequence number{packagerEvent.SequenceNumber}.");
                     }
                     else
                     {
                         // Map negative times to 0 if there is no thumbnail at time zero
-                        ActivityLog?.Invoke(ActivityAction.MediaPackager_Warning_ThumbnailRemapped, $"Warning -- Negative event time found, remapping to 0, was:{packagerEvent.Time}, sequence number{packagerEvent.SequenceNumber}.");
+                        ActivityLog?.Invoke(ActivityAction.MediaPackaging_NegativeTimeEventFound, $"Warning -- Negative event time found, remapping to 0, was:{packagerEvent.Time}, sequence number{packagerEvent.SequenceNumber}.");
                         // Sequence 3 at -1.5s is stored as 3 -> 0.0 and its image file is still
                         // named after sequence 3.
                         eventsDictionary.Add(packagerEvent.SequenceNumber, (double)0);
@@ -349,7 +348,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
                     {
                         ChkExpect.IsTrue(Path.IsPathRooted(videoFile.Location), "Path is not rooted: {0}", videoFile.Location);
 
-                        if (videoFile.ContainerType == ContainerType.TalmevelResource)
+                        if (videoFile.ContainerType == ContainerType.RAWSAMPLE)
                         {
                             videoFile = panrRemuxTaskRegistry.GetRemuxTask(videoFile).Result;
                         }
@@ -374,11 +373,11 @@ namespace Talmevel.Media.Composition.MediaPackaging
                         mediaEngine.Thumbnailer.CreateThumbnails(
                             cancellationToken: cancellationToken,
                             progress: progress,
-                            videoFile: videoFile.Location,
-                            encoderProperties: new ImageEncoderProperties(ImageType.Jpg, MediaPackagerTask.ThumbnailImageQuality),
-                            maxSize: thresholdedSize,
+                            sourceVideoFile: videoFile.Location,
+                            imageEncoderProperties: new ImageEncoderProperties(ImageType.Jpg, MediaPackagerTask.ThumbnailImageQuality),
+                            imageSize: thresholdedSize,
                             resizeMode: ResizeMode.ShrinkToFit,
-                            requestedThumbnails: thumbnails);
+                            thumbnails: thumbnails);
                     }
                     else
                     {
@@ -393,7 +392,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
                 }
                 else
                 {
-                    ActivityLog?.Invoke(ActivityAction.MediaPackager_Warning_ThumbnailSkipped, $"Warning -- skipping thumbnailing for event target. No thumbnail points found.");
+                    ActivityLog?.Invoke(ActivityAction.MediaPackaging_NoThumbnailPointsFound, $"Warning -- skipping thumbnailing for event target. No thumbnail points found.");
                 }
 
             }
@@ -443,7 +442,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 
                 return extractThumbnails;
             }
-            if (videoFile.ContainerType == ContainerType.TalmevelResource)
+            if (videoFile.ContainerType == ContainerType.RAWSAMPLE)
             {
                 videoFile = panrRemuxTaskRegistry.GetRemuxTask(videoFile).Result;
             }
@@ -502,12 +501,12 @@ namespace Talmevel.Media.Composition.MediaPackaging
                     else if (eventsDictionary.ContainsValue(0.0))
                     {
                         // Ignore thumbnails with negative times, but only if there is another thumbnail at time 0
-                        ActivityLog?.Invoke(ActivityAction.MediaPackager_Warning_ThumbnailIgnored, $"Warning -- Negative event time found, ingoring event. time:{packagerEvent.Time}, sequence number{packagerEvent.SequenceNumber}.");
+                        ActivityLog?.Invoke(ActivityAction.MediaPackaging_NegativeTimeEventIgnored, $"Warning -- Negative event time found, ingoring event. time:{packagerEvent.Time}, sequence number{packagerEvent.SequenceNumber}.");
                     }
                     else
                     {
                         // Map negative times to 0 if there is no thumbnail at time zero
-                        ActivityLog?.Invoke(ActivityAction.MediaPackager_Warning_ThumbnailRemapped, $"Warning -- Negative event time found, remapping to 0, was:{packagerEvent.Time}, sequence number{packagerEvent.SequenceNumber}.");
+                        ActivityLog?.Invoke(ActivityAction.MediaPackaging_NegativeTimeEventFound, $"Warning -- Negative event time found, remapping to 0, was:{packagerEvent.Time}, sequence number{packagerEvent.SequenceNumber}.");
                         eventsDictionary.Add(packagerEvent.SequenceNumber, (double)0);
                     }
                 }
@@ -517,7 +516,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
                     var videoFile = MediaFile.GetHighestBitrateVideoMediaFile(MediaStream.MediaFiles, eventTarget.StreamID);
                     if (videoFile != null)
                     {
-                        if (videoFile.ContainerType == ContainerType.TalmevelResource)
+                        if (videoFile.ContainerType == ContainerType.RAWSAMPLE)
                         {
                             videoFile = panrRemuxTaskRegistry.GetRemuxTask(videoFile).Result;
                         }
@@ -542,7 +541,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
                 }
                 else
                 {
-                    ActivityLog?.Invoke(ActivityAction.MediaPackager_Warning_ThumbnailSkipped, $"Warning -- skipping thumbnailing for event target. No thumbnail points found.");
+                    ActivityLog?.Invoke(ActivityAction.MediaPackaging_NoThumbnailPointsFound, $"Warning -- skipping thumbnailing for event target. No thumbnail points found.");
                 }
 
             }

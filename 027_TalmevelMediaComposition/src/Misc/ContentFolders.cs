@@ -1,4 +1,3 @@
-using Talmevel.Media.Utils.Locations;
 using Talmevel.Shared.Locations;
 using System;
 using System.IO;

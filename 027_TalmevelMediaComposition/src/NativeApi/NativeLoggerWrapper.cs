@@ -45,13 +45,13 @@ namespace Talmevel.Media.Composition.NativeApi
         {
             // An empty or missing setting falls back to the default logger configuration
             // serialized as JSON.
-            if (string.IsNullOrEmpty(SettingsProvider<Settings>.Default.NativeLogConfig))
+            if (string.IsNullOrEmpty(SettingsProvider<Properties.Settings>.Default.NativeLogConfig))
             {
                 return LoggerConfig.Default().ToJson();
             }
             else
             {
-                return SettingsProvider<Settings>.Default.NativeLogConfig;
+                return SettingsProvider<Properties.Settings>.Default.NativeLogConfig;
             }
         }
     }

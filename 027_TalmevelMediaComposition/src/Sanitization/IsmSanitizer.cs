@@ -5,6 +5,7 @@ namespace Talmevel.Media.Composition.Sanitization {
     using Talmevel.Log.Application;
     using Talmevel.Log.Operation;
     using Talmevel.Media.Common.Encoding;
+    using Talmevel.Media.MediaDetection;
     using Talmevel.Media.Common.Sanitization;
     using Talmevel.Media.Properties;
     using Talmevel.Media.Sanitization;
@@ -176,7 +177,7 @@ namespace Talmevel.Media.Composition.Sanitization {
                 using (var sanitizedFileContentStore = AsyncContentStoreFactory.Instance.GetDataContentStore(this.ContentStoreArguments)) {
                     // The upload happens only after a successful encode, so a failed transcode
                     // never leaves a partial object under the cache key.
-                    sanitizedFileContentStore.PutObjectAsync(generatedFileKey, localCacheLocation).Wait();
+                    sanitizedFileContentStore.PutObjectAsync(generatedFileKey, localCacheLocation, default).Wait();
                 }
             } catch (Exception e) {
                 // Every failure is logged and returned as a result, never rethrown; transcodedFile
@@ -225,11 +226,11 @@ namespace Talmevel.Media.Composition.Sanitization {
         private MediaFile PullFromCache(IAsyncContentStore contentStore, string objectKey, string targetFile) {
             // Existence is checked first so that a normal miss avoids a download attempt and the
             // logging that comes with it.
-            bool didExist = contentStore.FileExistsAsync(objectKey).Result;
+            bool didExist = contentStore.FileExistsAsync(objectKey, default).Result;
 
             if (didExist) {
                 try {
-                    contentStore.GetObjectAsync(objectKey, targetFile).Wait();
+                    contentStore.GetObjectAsync(objectKey, targetFile, default).Wait();
                 }
                 catch (Exception e) {
                     ApplicationLogger.LogSafe(EventDefinition.MediaPackager_FailedToGetFromContentStore, objectKey, e);

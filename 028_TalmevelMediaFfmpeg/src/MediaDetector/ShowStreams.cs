@@ -64,7 +64,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
 		/// <exception cref="ChkArgException">Exception is thrown if the @<see cref="filename"/> is null or empty, or the file
 		/// cannot be found.</exception>
 		/// <exception cref="InvalidOperationException">If the FfprobeUtil doesn't have a valid execuatable, this error will be thrown.</exception>
-		public MediaDescriptor Execute(string filename, CancellationToken token)
+		public MediaDescriptor Execute(string filename, CancellationToken token = default)
 		{
 			return Execute(filename, null, token);
 		}

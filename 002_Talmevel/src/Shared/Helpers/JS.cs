@@ -18,7 +18,7 @@ namespace Talmevel.Shared.Helpers
 
         public static string InjectString(string value)
         {
-            return Encoder.JavaScriptEncode(value, true);
+            return Microsoft.Security.Application.Encoder.JavaScriptEncode(value, true);
         }
 
         public static string InjectInt(int value)

@@ -9,7 +9,7 @@ namespace Talmevel.Common.Utilities
     public static class ObjectUtil
     {
         // http://stackoverflow.com/questions/78536/cloning-objects-in-c-sharp
-        public static T DeepClone<T>(T source)
+        public static T DeepClone<T>(this T source)
         {
             // Tested before the null check, so a null source still throws for a non-serializable
             // T. Only T is checked here, and any other reachable type that is not serializable

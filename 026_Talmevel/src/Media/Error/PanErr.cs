@@ -12,5 +12,13 @@ namespace Talmevel.Media.Error
         InvalidHandle = 4,
         NotAvailable = 5,
         InsufficientMemory = 6,
+        /// A job's message queue is empty.
+        NoMoreMessages = 7,
+
+        // The names the composition engine (027) gives the success code.
+        NoError = Ok,
+        Success = Ok,
+        OK = Ok,
+        kNoError = Ok,
     }
 }

@@ -15,5 +15,7 @@ namespace Talmevel.Media.Layout
         Up = 1,
         Center = 2,
         Down = 3,
+        // The name the composition engine (027) uses.
+        Bottom = Down,
     }
 }

@@ -11,6 +11,15 @@ namespace Talmevel.Media.MediaDetection
     public static class MediaDetectorHelper
     {
         /// <summary>
+        /// The shorter forms the composition engine (027) calls: no progress, standard detection and no cancellation unless
+        /// given.
+        /// </summary>
+        public static MediaFile DetectMediaFile(this IMediaDetector mediaDetector, string mediaFilePath, ProgressTracker progressTracker = null, MediaDetectionOptions options = null)
+        {
+            return mediaDetector.DetectMediaFile(mediaFilePath, progressTracker, options ?? MediaDetectionOptions.Standard, CancellationToken.None);
+        }
+
+        /// <summary>
         /// Blocks until every detection finishes; a detection that fails surfaces as an
         /// AggregateException from WaitAll.
         /// </summary>

@@ -51,8 +51,8 @@ namespace Talmevel.Media.Sanitization
             ChkExpect.IsNotNull(originalFile, nameof(originalFile));
             ChkExpect.IsNotNullOrWhiteSpace(originalFile.Location, "{0}.{1}", nameof(originalFile), nameof(originalFile.Location));
 
-            // Audio and video become MPEG_4, audio only becomes MP3, and video only becomes FLV. A
-            // file with neither throws.
+            // Audio and video become MP4, audio only becomes M4A, and video only becomes M4V (the endings
+            // CorruptionSanitizerStorageBehavior maps back to the originals). A file with neither throws.
             MediaFileType fileType = MediaFileType.unknown;
             if (originalFile.HasAudio && originalFile.HasVideo)
             {
@@ -60,11 +60,11 @@ namespace Talmevel.Media.Sanitization
             }
             else if (originalFile.HasAudio)
             {
-                fileType = MediaFileType.mp3;
+                fileType = MediaFileType.m4a;
             }
             else if (originalFile.HasVideo)
             {
-                fileType = MediaFileType.flv;
+                fileType = MediaFileType.m4v;
             }
             else
             {

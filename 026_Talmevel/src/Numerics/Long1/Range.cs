@@ -25,5 +25,26 @@ namespace Talmevel.Numerics.Long1 {
       this.Min = Math.Min(this.Min, x);
       this.Max = Math.Max(this.Max, x);
     }
+
+    /// <summary>
+    /// True once the range holds a value (Min at or below Max).
+    /// </summary>
+    public bool IsDefined() {
+      return this.Min <= this.Max;
+    }
+
+    /// <summary>
+    /// The number of values in the range, both ends included; 0 when it holds none.
+    /// </summary>
+    public long Span {
+      get { return IsDefined() ? this.Max - this.Min + 1 : 0; }
+    }
+
+    /// <summary>
+    /// Whether the inclusive segments [aBegin, aEnd] and [bBegin, bEnd] share a value.
+    /// </summary>
+    public static bool SegmentsOverlap(long aBegin, long aEnd, long bBegin, long bEnd) {
+      return aBegin <= bEnd && bBegin <= aEnd;
+    }
   }
 }

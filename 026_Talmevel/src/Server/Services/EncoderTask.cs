@@ -35,7 +35,10 @@ namespace Talmevel.Server.Services
             /// <summary>
             /// Do not copy any files
             /// </summary>
-            IgnoreAll
+            IgnoreAll,
+
+            // The name the composition engine (027) uses.
+            ExcludeAllMediaFiles = IgnoreAll,
         }
 
         public enum ParseMediaFilesMode

@@ -29,7 +29,7 @@ namespace Talmevel.Media.Composition.Data.V1
         }
 
         public Clip(string sourceId, RectProjection rectProjection, TimeProjection timeProjection, VolumeProjection
-            volumeProjection)
+            volumeProjection = null)
         {
             SourceId = sourceId;
             RectProjection = rectProjection;

@@ -103,7 +103,7 @@ namespace Talmevel.Media.Composition.Data.V1
             bool hasChanged = false;
             var timelineDuration = this.Duration;
             // Padding covers the fade itself plus the configured trailing blackness after it.
-            var timelineDurationWithPadding = this.Duration + backfadeDuration + TimeUtil.TimeSpanToNanos(SettingsProvider<Settings>.Default.TrailingBlackness);
+            var timelineDurationWithPadding = this.Duration + backfadeDuration + TimeUtil.TimeSpanToNanos(SettingsProvider<Properties.Settings>.Default.TrailingBlackness);
             foreach (Layer layer in this.Layers)
             {
                 // Only each layer's last clip can end at the timeline end. This assumes clips are

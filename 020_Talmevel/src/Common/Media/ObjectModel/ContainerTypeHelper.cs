@@ -59,6 +59,10 @@ namespace Talmevel.Common.Media.ObjectModel
       {
         ret = ContainerType.MKV;
       }
+      else if (String.Compare(extension, ".log", StringComparison.OrdinalIgnoreCase) == 0)
+      {
+        ret = ContainerType.LogFile;
+      }
       else
       {
         // Any unlisted extension, including null or empty, lands here without throwing.

@@ -28,8 +28,8 @@ namespace Talmevel.Shared.Media.ProgressTracking
     /// </summary>
     public interface IProgressNodeBuilder
     {
-        ProgressTracker CreateTracker(double weight);
-        ProgressNode CreateNode(double weight);
+        ProgressTracker CreateTracker(double weight = 1);
+        ProgressNode CreateNode(double weight = 1);
     }
 
     /// <summary>
@@ -105,7 +105,7 @@ namespace Talmevel.Shared.Media.ProgressTracking
             this.ProgressWeight = weight;
         }
 
-        public ProgressTracker CreateTracker(double weight)
+        public ProgressTracker CreateTracker(double weight = 1)
         {
             var tracker = new ProgressTracker(weight);
             // The new tracker counts toward Progress at once with progress 0, which lowers the
@@ -114,7 +114,7 @@ namespace Talmevel.Shared.Media.ProgressTracking
             return tracker;
         }
 
-        public ProgressNode CreateNode(double weight)
+        public ProgressNode CreateNode(double weight = 1)
         {
             var node = new ProgressNode(weight);
             this.Children.Add(node);

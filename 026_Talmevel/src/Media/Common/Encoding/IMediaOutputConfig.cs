@@ -33,6 +33,12 @@ namespace Talmevel.Media.Common.Encoding
         ZoomCrop = PreserveAspectRatioNoLetterbox,
         ScaleUniformToWidth = PreserveAspectRatioFixedWidth,
         ScaleUniformToHeight = PreserveAspectRatioFixedHeight,
+
+        // The names the composition engine (027) uses for the modes above.
+        AddLetterboxes = PreserveAspectRatio,
+        Fit = PreserveAspectRatio,
+        Matte = PreserveAspectRatio,
+        ShrinkToFit = DownScaleWithPadding,
     }
 
     /// <summary>
@@ -42,6 +48,12 @@ namespace Talmevel.Media.Common.Encoding
     {
         Primary = 0,
         Secondary = 1,
-        Podcast = 2
+        Podcast = 2,
+
+        // The names the composition engine (027) uses: the viewer's front-end streams, the ABR ladder of a secondary
+        // stream, and a podcast.
+        FrontEndStreams = Primary,
+        AbrMid = Secondary,
+        PodcastOnly = Podcast,
     }
 }

@@ -30,5 +30,23 @@ namespace Talmevel.Media.Common.Encoding
             File = file;
             StartAtZero = startAtZero;
         }
+
+        /// <summary>
+        /// The form the composition engine (027) uses. pipeInput: the input reaches the encoder as a stream it reads
+        /// once, front to back, so the encoder never seeks in the file. fixEncodingOffsets: the output starts at time
+        /// zero whatever offsets the input's encoder left. convertMotionJpeg: Motion JPEG video is re-encoded where it
+        /// would otherwise be copied.
+        /// </summary>
+        public MediaInputConfig(MediaFile file, bool pipeInput = false, bool fixEncodingOffsets = false, bool convertMotionJpeg = false)
+            : this(file)
+        {
+            PipeInput = pipeInput;
+            FixEncodingOffsets = fixEncodingOffsets;
+            ConvertMotionJpeg = convertMotionJpeg;
+        }
+
+        public bool PipeInput;
+        public bool FixEncodingOffsets;
+        public bool ConvertMotionJpeg;
     }
 }

@@ -43,6 +43,9 @@ namespace Talmevel.Media.Common.Thumbnailing
         Bitmap,
         [FilenameExtension("jpg")]
         Jpeg,
+        // The name the composition engine (027) uses.
+        [FilenameExtension("jpg")]
+        Jpg = Jpeg,
         [FilenameExtension("png")]
         Png,
     }

@@ -13,7 +13,7 @@ namespace Talmevel.Media.Composition.Data.V1.Projections
         public RectProjection()
         {
         }
-        public RectProjection(VideoRect source, VideoRect destination, Tweenable alpha)
+        public RectProjection(VideoRect source, VideoRect destination = null, Tweenable alpha = null)
         {
             this.Alpha = alpha;
             this.Destination = destination;

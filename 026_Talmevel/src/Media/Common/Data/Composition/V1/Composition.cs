@@ -22,7 +22,10 @@ namespace Talmevel.Media.Common.Data.Composition.V1
         L4_1 = 41,
         L4_2 = 42,
         L5   = 50,
-        L5_1 = 51
+        L5_1 = 51,
+
+        // The name the composition engine (027) uses.
+        Level4_2 = L4_2,
     }
 
     /// <summary>
@@ -40,7 +43,12 @@ namespace Talmevel.Media.Common.Data.Composition.V1
     public enum VideoBitrateMode
     {
         Variable = 1,
-        Constant = 2
+        Constant = 2,
+
+        // The names the composition engine (027) uses.
+        Vbr = Variable,
+        ConstantBitrate = Constant,
+        ConstantBitRate = Constant,
     }
 
     public enum VideoCodec
@@ -58,7 +66,11 @@ namespace Talmevel.Media.Common.Data.Composition.V1
         None  = 0,
         AACLC = 1,
         Opus  = 2,
-        PCM   = 3
+        PCM   = 3,
+
+        // The names the composition engine (027) uses.
+        AAC = AACLC,
+        Aac = AACLC,
     }
 
     public enum VideoEntropyMode
@@ -71,7 +83,13 @@ namespace Talmevel.Media.Common.Data.Composition.V1
     {
         Unknown  = 0,
         Standard = 1,
-        Highest  = 2
+        Highest  = 2,
+        /// The fastest, lowest-quality encoder presets (placeholder videos and previews).
+        VeryLow  = 3,
+        UltraFastPreview = 4,
+
+        // The name the composition engine (027) uses.
+        Normal = Standard,
     }
 
     /// <summary>
@@ -86,6 +104,19 @@ namespace Talmevel.Media.Common.Data.Composition.V1
         HLS  = 11,
         M4A  = 13,
         M4V  = 14,
+        /// An MP4 holding both audio and video, and the other containers the engine can write.
+        Mp4AV = 15,
+        Matroska = 16,
+        MpegTransportStream = 17,
+        BluRay = 18,
+        Flv = 19,
+        Avchd = 20,
+
+        // The names the composition engine (027) uses.
+        Mp4 = MP4,
+        M4a = M4A,
+        M4v = M4V,
+        HlsMpegTs = HLS,
     }
 
     /// <summary>

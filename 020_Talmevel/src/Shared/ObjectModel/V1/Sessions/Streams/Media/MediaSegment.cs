@@ -93,7 +93,19 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
         HLSInternal  = 13,
 
         [EnumMember]
-        gif          = 14
+        gif          = 14,
+
+        /// <summary>
+        /// An M4V file, and a log file found beside a stream's media (the media packager leaves it out).
+        /// </summary>
+        [EnumMember]
+        M4v          = 15,
+
+        [EnumMember]
+        LogFile      = 16,
+
+        /// No container type (none could be found).
+        None         = -1,
     }
 
     [DataContract]
@@ -119,6 +131,15 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
         Completed = Valid,
         Failure = Invalid,
         Damaged = Invalid,
+        Ok = Valid,
+        DetectedStreams = Valid,
+        Corrupt = Invalid,
+
+        /// <summary>
+        /// Detection did not finish in time.
+        /// </summary>
+        [EnumMember]
+        TimedOut = 3,
     }
 
     [DataContract]
