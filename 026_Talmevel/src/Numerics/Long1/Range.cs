@@ -46,5 +46,24 @@ namespace Talmevel.Numerics.Long1 {
     public static bool SegmentsOverlap(long aBegin, long aEnd, long bBegin, long bEnd) {
       return aBegin <= bEnd && bBegin <= aEnd;
     }
+
+    /// <summary>
+    /// Ranges compare by value (media discovery compares parsed ranges with ==).
+    /// </summary>
+    public override bool Equals(object obj) {
+      return obj is Range that && that.Min == this.Min && that.Max == this.Max;
+    }
+
+    public override int GetHashCode() {
+      return (this.Min, this.Max).GetHashCode();
+    }
+
+    public static bool operator ==(Range a, Range b) {
+      return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b);
+    }
+
+    public static bool operator !=(Range a, Range b) {
+      return !(a == b);
+    }
   }
 }
