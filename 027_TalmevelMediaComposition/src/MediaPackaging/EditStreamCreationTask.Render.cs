@@ -9,6 +9,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 	using Talmevel.Log.Common;
 	using Talmevel.Shared;
 	using Talmevel.Shared.Locations;
+	using Talmevel.Shared.Media.ProgressTracking;
 	using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 
 	/// <summary>
@@ -23,7 +24,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 		protected void RunPrimaryStreamRender()
 		{
 			List<MediaFile> sources = this.encodeIsRequired
-				? EncodePrimaryStream(EditTempFolder())
+				? CompleteEncodeProgress(EncodePrimaryStream(EditTempFolder()))
 				: FastPathSources(this.audioSource, this.videoSource);
 			RenderEditStream(sources, FileLocations.PrimaryStreamEditFilename(this.mediaStream.Id, this.mediaPackagerTask.EditStreamType));
 		}
@@ -35,11 +36,28 @@ namespace Talmevel.Media.Composition.MediaPackaging
 		{
 			bool multiBitrate = this.mediaPackagerTask.EditStreamType == MediaFileType.hls;
 			List<MediaFile> sources = this.encodeIsRequired
-				? EncodeSecondaryStream(EditTempFolder(), multiBitrate)
+				? CompleteEncodeProgress(EncodeSecondaryStream(EditTempFolder(), multiBitrate))
 				: FastPathSources(null, this.videoSource);
 			EnsureUniqueVideoBitrates(sources);
 			RenderEditStream(sources, FileLocations.SecondaryStreamEditFilename(this.mediaStream.Id, this.mediaStream.Name,
 				MediaTypesHelper.Convert(this.mediaStream.ViewerMediaFileContainerType), this.mediaPackagerTask.EditStreamType));
+		}
+
+		/// <summary>
+		/// The encode leaves its detection step (a tracker for a primary stream, an empty node for a secondary one) to be
+		/// completed once the encoded files come back detected.
+		/// </summary>
+		private List<MediaFile> CompleteEncodeProgress(List<MediaFile> encoded)
+		{
+			foreach (ITaskProgress step in this.progressEncode.Children)
+			{
+				(step as ProgressTracker)?.MarkAsComplete();
+				if (step is ProgressNode node && node.Children.IsEmpty)
+				{
+					node.CreateTracker().MarkAsComplete();
+				}
+			}
+			return encoded;
 		}
 
 		private string EditTempFolder()

@@ -15,7 +15,7 @@ using Talmevel.Log.Operation;
 
 namespace Talmevel.Media.Composition.MediaPackaging
 {
-    public class MediaStreamSubPackager
+    public partial class MediaStreamSubPackager
     {
         protected ActivityLog ActivityLog;
         protected IMediaPackagerComponentFactory componentFactory;
