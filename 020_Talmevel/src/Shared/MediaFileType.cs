@@ -172,6 +172,27 @@ namespace Talmevel.Shared
         ismv,
 
         /// <summary>
+        /// The recording formats a recorder's media settings name (RecordingMediaSettings.MediaFileType): MP4 and its
+        /// H.264 variant, WebM (an archived edit stream's first default), and Other when the recorder's settings name none.
+        /// They come after the file formats, so parsing a file extension still gives the lower-case member.
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".mp4,video/mp4")]
+        MP4,
+
+        [EnumMember]
+        [EnumDescription(Description = ".mp4,video/mp4")]
+        MP4H264,
+
+        [EnumMember]
+        [EnumDescription(Description = ".webm,video/webm")]
+        WebM,
+
+        [EnumMember]
+        [EnumDescription(Description = ".unknown,application/octet-stream")]
+        Other,
+
+        /// <summary>
         /// MPEG transport stream, Blu-ray transport stream and AVCHD files (output containers of the composition engine).
         /// </summary>
         [EnumMember]

@@ -14,7 +14,7 @@ namespace Talmevel.Tests.Media
     public class MediaDetectionTests
     {
         [Fact]
-        public void Detectors_DescribeTheAudioAndVideoOfAFile_AndMarkAnUnreadableOneDamaged()
+        public void Detectors_AndFfprobe_DescribeTheAudioAndVideoOfAFile_AndMarkAnUnreadableOneDamaged()
         {
             var config = FfmpegConfig.Default;
 
@@ -22,9 +22,9 @@ namespace Talmevel.Tests.Media
             var fast = new FfprobeMediaDetector(config).DetectMediaFile(CancellationToken.None, null, TestMedia.AudioVideo,
                 new MediaDetectionOptions(MediaDetectionMode.FastShowStreamsAndFrames));
             // The ffmpeg detector on packets, which the ffprobe detector falls back to in the other modes.
-            var packets = new FfprobeMediaDetector(config).DetectMediaFile(TestMedia.AudioVideo, null, MediaDetectionOptions.Standard, CancellationToken.None);
+            var standard = new FfprobeMediaDetector(config).DetectMediaFile(TestMedia.AudioVideo, null, MediaDetectionOptions.Standard, CancellationToken.None);
 
-            foreach (var mediaFile in new[] { fast, packets })
+            foreach (var mediaFile in new[] { fast, standard })
             {
                 Assert.Equal(DetectionResult.Success, mediaFile.DetectionResult);
                 var video = Assert.Single(mediaFile.VideoContents);
@@ -39,12 +39,9 @@ namespace Talmevel.Tests.Media
             var broken = Path.Combine(TestMedia.NewFolder(), "broken.mp4");
             File.WriteAllBytes(broken, new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
             Assert.Equal(DetectionResult.Damaged, new FfprobeMediaDetector(config).DetectMediaFile(broken, null, MediaDetectionOptions.Standard, CancellationToken.None).DetectionResult);
-        }
 
-        [Fact]
-        public void FfprobeUtil_ShowsStreamsFramesAndPackets()
-        {
-            var ffprobe = new FfprobeUtil(FfmpegConfig.Default);
+            // The ffprobe runs beneath them: streams, every frame (the first one carries nested side data) and packets.
+            var ffprobe = new FfprobeUtil(config);
 
             var streams = new ShowStreams(ffprobe).Execute(TestMedia.AudioVideo, CancellationToken.None);
             Assert.NotNull(streams.ContainerDescriptor);
