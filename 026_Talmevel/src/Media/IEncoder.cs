@@ -15,7 +15,7 @@ namespace Talmevel.Media
     public interface IEncoder
     {
         /// <summary>
-        /// Returns warnings produced while converting the input to the canonical outputs.
+        /// Returns the paths of the canonical outputs it wrote, one per output config.
         /// </summary>
         IEnumerable<string> ConvertToCanonical(
                                   MediaInputConfig mediaInput,
