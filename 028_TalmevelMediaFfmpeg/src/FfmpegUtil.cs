@@ -133,16 +133,16 @@ namespace Talmevel.Media.Ffmpeg
             string versionPath;
             switch (ffmpegVersion)
             {
-                case FfmpegVersion.V4_2_2:
+                case FfmpegVersion.Standard4_2_2:
                     versionPath = "4.2.2";
                     break;
-                case FfmpegVersion.V4_3_2_Talmevel:
+                case FfmpegVersion.Talmevel4_3_2:
                     versionPath = "4.3.2-talmevel";
                     break;
-                case FfmpegVersion.V4_4_1:
+                case FfmpegVersion.Standard4_4_1:
                     versionPath = "4.4.1";
                     break;
-                case FfmpegVersion.V4_4_1_Talmevel:
+                case FfmpegVersion.Talmevel4_4_1:
                     versionPath = "4.4.1-talmevel";
                     break;
                 default:

@@ -79,14 +79,6 @@ namespace Talmevel.Shared
         Swedish = 20,
 
         [EnumDescription("Italiano [Italian]")]
-        Italian = 21,
-
-        // The names the transcription provider clients (038) use
-        English_US = English_USA,
-        English_UK = English_GBR,
-        Spanish_Mexico = Spanish_MEX,
-        Spanish_Spain = Spanish_ESP,
-        German_Germany = German,
-        French_France = French,
+        Italian = 21
     }
 }

@@ -117,17 +117,17 @@ namespace Talmevel.Transcription.Common.Providers
             }
             switch (language.Value)
             {
-                case ContentLanguage.English_US:
+                case ContentLanguage.English_USA:
                     return "English";
-                case ContentLanguage.English_UK:
+                case ContentLanguage.English_GBR:
                     return "English";
-                case ContentLanguage.French_France:
+                case ContentLanguage.French:
                     return "French";
-                case ContentLanguage.Spanish_Spain:
+                case ContentLanguage.Spanish_ESP:
                     return "Spanish";
-                case ContentLanguage.Spanish_Mexico:
+                case ContentLanguage.Spanish_MEX:
                     return "Spanish";
-                case ContentLanguage.German_Germany:
+                case ContentLanguage.German:
                     return "German";
                 default:
                     return "English";

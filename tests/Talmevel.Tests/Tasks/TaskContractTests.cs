@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net;
+using Newtonsoft.Json;
 using Talmevel.Common.Media;
 using Talmevel.Media.Composition.MediaImport;
 using Talmevel.Tasks.Common;
@@ -50,6 +51,15 @@ namespace Talmevel.Tests.Tasks
             Assert.False(MediaImportFastpathConfiguration.TryLoadFromJson("{ \"MaxWidth\": ", out var broken));
             Assert.Null(broken);
             Assert.False(MediaImportFastpathConfiguration.TryLoadFromJson(" ", out _));
+        }
+
+        [Fact]
+        public void FfmpegConfig_InTaskMetadataJson_NamesEachBuildByItsMemberName()
+        {
+            // The task metadata carries the ffmpeg builds by name (StringEnumConverter); a second name for a build must not leak into it.
+            var json = JsonConvert.SerializeObject(FfmpegConfig.Default);
+            Assert.Equal("{\"EncodingVersion\":\"Standard4_2_2\",\"TalmevelVersion\":\"Talmevel4_3_2\"}", json);
+            Assert.Equal(FfmpegConfig.Default, JsonConvert.DeserializeObject<FfmpegConfig>(json));
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Talmevel.Tests.Transcription
         private static TranscriptionRequestInfo NewRequest(TranscriptionProviderType type) => new TranscriptionRequestInfo
         {
             PublicId = Guid.NewGuid(), StreamId = Guid.NewGuid(), SessionName = "Lecture on " + type, StreamName = "Lecture on " + type, Length = TimeSpan.FromSeconds(20),
-            TranscriptionProvider = type, Language = ContentLanguage.English_US, ProviderUsername = "teacher", ProviderPassword = "secret", ProviderUserKey = "user-key",
+            TranscriptionProvider = type, Language = ContentLanguage.English_USA, ProviderUsername = "teacher", ProviderPassword = "secret", ProviderUserKey = "user-key",
         };
 
         private static ITranscriptionProviderClient ClientFor(TranscriptionRequestInfo request, ScratchSpace scratch) =>

@@ -21,11 +21,5 @@ namespace Talmevel.Common.Media
         /// ffmpeg 4.4.1 built by Talmevel
         /// </summary>
         Talmevel4_4_1,
-
-        // The names FfmpegUtil uses for the same builds.
-        V4_2_2 = Standard4_2_2,
-        V4_3_2_Talmevel = Talmevel4_3_2,
-        V4_4_1 = Standard4_4_1,
-        V4_4_1_Talmevel = Talmevel4_4_1,
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 
 namespace Talmevel.Shared.DescriptiveEnum
@@ -6,13 +7,14 @@ namespace Talmevel.Shared.DescriptiveEnum
     public static class DescriptiveEnum
     {
         /// <summary>
-        /// The member's EnumDescription text, or the member name when it has none.
+        /// The EnumDescription text of the member with this value, or the first-declared member's name when none has one.
+        /// The member is found by value, not by ToString(), which may print any one of several names of one value.
         /// </summary>
         public static string GetPrimaryDescription(this Enum value)
         {
-            FieldInfo field = value.GetType().GetField(value.ToString(), BindingFlags.Public | BindingFlags.Static);
-            EnumDescriptionAttribute attribute = field?.GetCustomAttribute<EnumDescriptionAttribute>();
-            return attribute?.Description ?? value.ToString();
+            var fields = value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => Equals(f.GetValue(null), value)).ToList();
+            EnumDescriptionAttribute attribute = fields.Select(f => f.GetCustomAttribute<EnumDescriptionAttribute>()).FirstOrDefault(a => a != null);
+            return attribute?.Description ?? fields.FirstOrDefault()?.Name ?? value.ToString();
         }
     }
 }
