@@ -188,11 +188,11 @@ namespace Talmevel.Media.Composition
 
             // Every podcast type must map explicitly; an unlisted value throws instead of falling
             // back to a default layout.
-            if (VideoPodcastType.None == input)
+            if (VideoPodcastType.MixedVideo == input)
             {
                 output = CompositionLayoutType.None;
             }
-            else if (VideoPodcastType.PictureInPicture == input)
+            else if (VideoPodcastType.PIP == input)
             {
                 output = CompositionLayoutType.PictureInPicturePodcast;
             }
@@ -200,7 +200,7 @@ namespace Talmevel.Media.Composition
             {
                 output = CompositionLayoutType.PrimaryPodcast;
             }
-            else if (VideoPodcastType.SecondaryOnly == input)
+            else if (VideoPodcastType.SecondaryVideoOnly == input)
             {
                 output = CompositionLayoutType.SecondaryOnlyPodcast;
             }
@@ -208,7 +208,7 @@ namespace Talmevel.Media.Composition
             {
                 output = CompositionLayoutType.SideBySidePodcast;
             }
-            else if (VideoPodcastType.Tiled == input)
+            else if (VideoPodcastType.Tile == input)
             {
                 output = CompositionLayoutType.TiledPodcast;
             }

@@ -260,7 +260,7 @@ namespace Talmevel.Media.Composition
                     TimelineElements = new[] { straightRemuxTimelineElement },
                     TranscriptionRequestJobId = null,
                     VideoEncodeQualitySettings = H264EncoderConfigurationSettings.QUALITY_FACTOR_Video_Mobile,
-                    VideoPodcastSettings = new VideoPodcastSettings { type = VideoPodcastType.Resize },
+                    VideoPodcastSettings = new VideoPodcastSettings { type = VideoPodcastType.PrimaryEncoding },
                     VSPVideoBitrate = 0,
                 };
                 // Intermediate outputs are allocated only for the media kinds present, so the
@@ -362,7 +362,7 @@ namespace Talmevel.Media.Composition
                 videoDownloadPodcastType = MediaFileType.unknown;
                 videoStreamingPodcastType = null;
                 audioPodcastType = null;
-                podcastDetails = PodcastDetails.None;
+                podcastDetails = PodcastDetails.Uninitialized;
 
                 // This code is highly dependent on the type and only supports this type at the moment.
                 ChkExpect.AreEqual(EncodeTargetTypes.VideoStreamingPodcastFileType, MediaFileType.hls, "Only HLS streaming files are supported");
@@ -381,12 +381,12 @@ namespace Talmevel.Media.Composition
 
                 if (compositionTask.ContainsAudio)
                 {
-                    podcastDetails |= PodcastDetails.Audio;
+                    podcastDetails |= PodcastDetails.AudioOnly;
                 }
 
                 if (compositionTask.ContainsVideo)
                 {
-                    podcastDetails |= PodcastDetails.Video;
+                    podcastDetails |= PodcastDetails.VideoOnly;
                 }
                 string audioDestinationFile = null;
                 string videoDestinationFile = null;
@@ -671,7 +671,7 @@ namespace Talmevel.Media.Composition
             var mediaFiles = MediaDetectorHelper.DetectMany(this.MediaDetector, mediaDetectionOptions, generatedFiles.Where(outfile => !histOutputs.Contains(outfile)).ToList(), detectProgress);
 
             // Ensure that all the encode outputs we generated were successfully mediadetected
-            var failures = mediaFiles.Where(mediaFile => mediaFile.DetectionResult != DetectionResult.DetectedStreams);
+            var failures = mediaFiles.Where(mediaFile => mediaFile.DetectionResult != DetectionResult.Valid);
             // Every detected output must have streams. Any output without them aborts the whole
             // conversion.
             ChkExpect.IsTrue(failures == null || !failures.Any(), "Some files failed mediadetection. Failed files:" + string.Join(",", failures.Select(r => r.Location)));

@@ -13,9 +13,6 @@ namespace Talmevel.Media.Thumbnailing
         /// <summary>
         /// Extract frames at the original resolution.
         /// </summary>
-        Lossless = 1,
-
-        // The name the media packager (027) uses.
-        LOW = Default,
+        Lossless = 1
     }
 }

@@ -9,10 +9,5 @@ namespace Talmevel.Media
         AudioOnly = 1,
         VideoOnly = 2,
         AudioAndVideo = 3,
-
-        // The names the composition engine (027) uses; it sets Audio and Video as flags.
-        None = Uninitialized,
-        Audio = AudioOnly,
-        Video = VideoOnly,
     }
 }

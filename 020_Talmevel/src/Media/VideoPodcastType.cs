@@ -32,21 +32,5 @@ namespace Talmevel.Media
         /// Encoded by the GStreamer pipeline's backup path, with the slides video copied down like any other stream.
         [EnumDescription("Gstreamer Backup", Custom = "HideEnumValue")]
         Gstreamer_Backup = 9,
-
-        // The names the composition engine (027) uses.
-        [EnumDescription("Mixed Video", Custom = "HideEnumValue")]
-        None = MixedVideo,
-        [EnumDescription("Primary Video Only")]
-        SingleVideoHD = PrimaryOnly,
-        [EnumDescription("Secondary Video Only")]
-        SecondaryOnly = SecondaryVideoOnly,
-        [EnumDescription("Picture-in-Picture")]
-        PictureInPicture = PIP,
-        [EnumDescription("Side-by-Side")]
-        TwoVideosSideBySide = SideBySide,
-        [EnumDescription("Tile All Streams")]
-        Tiled = Tile,
-        [EnumDescription("PrimaryEncoding", Custom = "HideEnumValue")]
-        Resize = PrimaryEncoding,
     }
 }

@@ -72,7 +72,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 
                 if (fileInfo.Length < SettingsProvider<Properties.Settings>.Default.MediaPackagerMinFileSizeBytes)
                 {
-                    MediaFile.DetectionResult = DetectionResult.Corrupt;
+                    MediaFile.DetectionResult = DetectionResult.Invalid;
 
                     MediaFile.AudioContents = null;
                     MediaFile.VideoContents = null;
@@ -90,7 +90,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
             {
                 // Any exception, including a missing file, marks the file corrupt. The failure is
                 // logged here, so the later not-valid log is skipped for this run.
-                MediaFile.DetectionResult = DetectionResult.Corrupt;
+                MediaFile.DetectionResult = DetectionResult.Invalid;
 
                 ApplicationLogger.LogSafe(EventDefinition.MediaDetector_DetectionFailed, new Log.Common.LoggableFileInfo(MediaFile.Location, true), ex);
                 exceptionLogged = true;
@@ -101,7 +101,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
             // video that has a legacy child will appear to be 0 seconds if their associated video's results are stitched.
             // To resolve this, we can use the durations for a .panr's start and end wall time to set the durations
             // of its child .ply files.
-            if (MediaFile.ContainerType == ContainerType.RAWSAMPLE && MediaFile.DetectionResult == DetectionResult.Ok)
+            if (MediaFile.ContainerType == ContainerType.RAWSAMPLE && MediaFile.DetectionResult == DetectionResult.Valid)
             {
                 // GetShortestTrackDuration is trusted only when it falls within zero to two weeks;
                 // anything outside that range is treated as a corrupted duration.
@@ -122,7 +122,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
                         // given a bad duration.
                         if (endWallTimeSelfHealing < 0 || endWallTimeSelfHealing > MediaDetectionSubtask.TicksPerTwoWeeks)
                         {
-                            MediaFile.DetectionResult = DetectionResult.Corrupt;
+                            MediaFile.DetectionResult = DetectionResult.Invalid;
                         }
                         else
                         {
@@ -131,12 +131,12 @@ namespace Talmevel.Media.Composition.MediaPackaging
                     }
                     catch
                     {
-                        MediaFile.DetectionResult = DetectionResult.Corrupt;
+                        MediaFile.DetectionResult = DetectionResult.Invalid;
                     }
 
                     // Durations are overwritten only if the header rebuild succeeded. Every audio
                     // and video track gets the same value.
-                    if (MediaFile.DetectionResult == DetectionResult.Ok)
+                    if (MediaFile.DetectionResult == DetectionResult.Valid)
                     {
                         if (MediaFile.HasAudio)
                         {
@@ -159,7 +159,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
 
             // Non-Ok results that did not come from an exception get one log entry, such as files
             // that were too small, detected as invalid, or had their duration rebuild fail.
-            if (MediaFile.DetectionResult != DetectionResult.Ok && !exceptionLogged)
+            if (MediaFile.DetectionResult != DetectionResult.Valid && !exceptionLogged)
             {
                 ApplicationLogger.LogSafe(EventDefinition.MediaDetector_NotValid, MediaFile.DetectionResult.ToString(), new Log.Common.LoggableFileInfo(MediaFile.Location, true));
             }

@@ -458,7 +458,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
                 (List<Size>)null,
                 ResizeMode.ShrinkToFit,
                 (TimeSpan)eventTarget.ThumbnailInterval,
-                ThumbnailAccuracy.LOW).ToList();
+                ThumbnailAccuracy.Default).ToList();
 
             return extractThumbnails;
         }
@@ -529,7 +529,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
                             (List<Size>)null,
                             ResizeMode.ShrinkToFit,
                             eventsDictionary,
-                            ThumbnailAccuracy.LOW));
+                            ThumbnailAccuracy.Default));
                     }
                     else
                     {

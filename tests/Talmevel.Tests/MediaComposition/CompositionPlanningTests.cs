@@ -43,7 +43,7 @@ namespace Talmevel.Tests.MediaComposition
                 TaskType = TaskTypeIds.PodcastEncode,
                 AllowSlidesAndSecondaryInSameSegment = true,
                 MediaFiles = new[] { primary, secondary },
-                VideoPodcastSettings = new VideoPodcastSettings { type = VideoPodcastType.Tiled, canvasWidth = 320, canvasHeight = 180, bitrateAudio = 64000, bitrateVideo = 300000, fps = 15 },
+                VideoPodcastSettings = new VideoPodcastSettings { type = VideoPodcastType.Tile, canvasWidth = 320, canvasHeight = 180, bitrateAudio = 64000, bitrateVideo = 300000, fps = 15 },
                 TimelineElements = new[]
                 {
                     new TimelineElement

@@ -80,7 +80,7 @@ namespace Talmevel.Tests.MediaComposition
                 ContentStoreArguments = new System.Collections.Generic.Dictionary<Guid, ContentStoreArgumentsWithoutPassword> { [sessionId] = ContentStoreArguments.CreateFromRootPath(1, folder, PreferredContentStoreType.UNC) },
                 MediaFiles = new MediaFile[0],
                 MediaQualityLevels = new MediaQualityLevels { PrimaryVideoMinFramerate = 10, PrimaryVideoMaxFramerate = 30 },
-                VideoPodcastSettings = new VideoPodcastSettings { type = VideoPodcastType.SingleVideoHD, fps = -1 },
+                VideoPodcastSettings = new VideoPodcastSettings { type = VideoPodcastType.PrimaryOnly, fps = -1 },
                 TimelineElements = new[]
                 {
                     new TimelineElement { SessionPublicID = sessionId, StreamPublicID = streamId, FilenameAudio = file, FilenameVideo = file,

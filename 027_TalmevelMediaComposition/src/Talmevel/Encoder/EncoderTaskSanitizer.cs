@@ -77,7 +77,7 @@ namespace Talmevel.Encoder
             // comparisons use the same separator style.
             StandardizePaths(sanitizedTask);
 
-            if (sanitizedTask.VideoPodcastSettings.type == VideoPodcastType.SingleVideoHD || sanitizedTask.VideoPodcastSettings.type == VideoPodcastType.PictureInPicture)
+            if (sanitizedTask.VideoPodcastSettings.type == VideoPodcastType.PrimaryOnly || sanitizedTask.VideoPodcastSettings.type == VideoPodcastType.PIP)
             {
                 filterPipeline = true;
                 originalPluginStreams = new Dictionary<TimelineElement, SecondaryVideoStream[]>();
@@ -126,7 +126,7 @@ namespace Talmevel.Encoder
 
 
                 // Setup expected values for SBS
-                if (sanitizedTask.VideoPodcastSettings.type == VideoPodcastType.TwoVideosSideBySide)
+                if (sanitizedTask.VideoPodcastSettings.type == VideoPodcastType.SideBySide)
                 {
                     // This runs on every iteration but always writes the same constants.
                     sanitizedTask.VideoPodcastSettings.pipScaleFactorX = Constants.SideBySideScaleFactorX;
@@ -195,7 +195,7 @@ namespace Talmevel.Encoder
             sanitizedTask.TimelineElements = elements.ToArray();
 
             // Resolve '-1' values to actual highest framerate
-            if (sanitizedTask.VideoPodcastSettings.type == VideoPodcastType.SingleVideoHD)
+            if (sanitizedTask.VideoPodcastSettings.type == VideoPodcastType.PrimaryOnly)
             {
                 // With a positive configured maximum, both bounds from the quality levels apply.
                 // Otherwise only the constant minimum applies and there is no cap. The last

@@ -131,9 +131,6 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
         Completed = Valid,
         Failure = Invalid,
         Damaged = Invalid,
-        Ok = Valid,
-        DetectedStreams = Valid,
-        Corrupt = Invalid,
 
         /// <summary>
         /// Detection did not finish in time.
