@@ -193,6 +193,21 @@ namespace Talmevel.Shared
         Other,
 
         /// <summary>
+        /// MPEG transport stream, Blu-ray transport stream and AVCHD files (output containers of the composition engine).
+        /// </summary>
+        [EnumMember]
+        [EnumDescription(Description = ".ts,video/mp2t")]
+        Ts,
+
+        [EnumMember]
+        [EnumDescription(Description = ".m2ts,video/mp2t")]
+        M2ts,
+
+        [EnumMember]
+        [EnumDescription(Description = ".mts,video/mp2t")]
+        Avchd,
+
+        /// <summary>
         /// A recorder stream: the MP4 renditions, audio and histogram its multiplexed capture writes.
         /// </summary>
         [EnumMember]
