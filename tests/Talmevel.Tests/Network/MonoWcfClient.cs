@@ -18,12 +18,18 @@ namespace Talmevel.Tests.Network
         private readonly Timer timer;
 
         public MonoWcfClient(CQueueDataSenderExecutive executive)
+            : this(executive, "m_pReceiverNetworkObject")
+        {
+        }
+
+        /// <summary>The same for another owner of a receiver proxy (a ClientBase), kept in the named field.</summary>
+        public MonoWcfClient(object executive, string proxyFieldName)
         {
             if (Type.GetType("Mono.Runtime") == null)
             {
                 return;
             }
-            FieldInfo proxyField = typeof(CQueueDataSenderExecutive).GetField("m_pReceiverNetworkObject", BindingFlags.Instance | BindingFlags.NonPublic);
+            FieldInfo proxyField = executive.GetType().GetField(proxyFieldName, BindingFlags.Instance | BindingFlags.NonPublic);
             FieldInfo channelField = proxyField.FieldType.BaseType.GetField("inner_channel", BindingFlags.Instance | BindingFlags.NonPublic);
             timer = new Timer(_ =>
             {

@@ -9,21 +9,9 @@ using Stream = Talmevel.Recorder.Stream;
 
 namespace Talmevel.Tests.Recorder
 {
-    public class RecordingManifestTests : IDisposable
+    [Collection("moto")]
+    public class RecordingManifestTests : RecordingFolderTests
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "recordings-" + Guid.NewGuid().ToString("N"));
-
-        public RecordingManifestTests()
-        {
-            Directory.CreateDirectory(folder);
-            SystemSettings.Default.RecordingFolder = folder;
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(folder, true);
-        }
-
         [Fact]
         public void Manifest_SavedAndOpened_KeepsSessionStreamsAndEvents()
         {

@@ -11,21 +11,9 @@ using Stream = Talmevel.Recorder.Stream;
 
 namespace Talmevel.Tests.Recorder
 {
-    public class RecordingRepairTests : IDisposable
+    [Collection("moto")]
+    public class RecordingRepairTests : RecordingFolderTests
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "recordings-" + Guid.NewGuid().ToString("N"));
-
-        public RecordingRepairTests()
-        {
-            Directory.CreateDirectory(folder);
-            SystemSettings.Default.RecordingFolder = folder;
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(folder, true);
-        }
-
         [Fact]
         public void RepairRecordings_FixesTheOneCutShort_AndLeavesTheGoodOne()
         {

@@ -19,21 +19,8 @@ using Stream = Talmevel.Recorder.Stream;
 namespace Talmevel.Tests.Recorder
 {
     [Collection("moto")]
-    public class RecordingUploadTests : IDisposable
+    public class RecordingUploadTests : RecordingFolderTests
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "recordings-" + Guid.NewGuid().ToString("N"));
-
-        public RecordingUploadTests()
-        {
-            Directory.CreateDirectory(folder);
-            SystemSettings.Default.RecordingFolder = folder;
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(folder, true);
-        }
-
         [Fact]
         public void UploadManager_UploadsARecordingThroughTheUploadApi_IntoTheContentStore_AndSetsItsStatus()
         {

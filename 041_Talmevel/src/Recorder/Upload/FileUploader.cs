@@ -192,8 +192,12 @@ namespace Talmevel.Recorder.Upload
 
                             switch (responseType)
                             {
+                                // A receiver of the older protocol answers SendChunks / Validating, Complete and
+                                // TryAgainLater where a newer one acknowledges, completes or asks again.
                                 case StreamPostResponseType.SingleAck:
                                 case StreamPostResponseType.CumulativeAck:
+                                case StreamPostResponseType.SendChunks:
+                                case StreamPostResponseType.Validating:
                                     bool bSyncNeeded = false;
                                     lock (fileUpload)
                                     {
@@ -256,9 +260,11 @@ namespace Talmevel.Recorder.Upload
                                     SendChunks(this.fileUpload, rmtSD);
                                     break;
                                 case StreamPostResponseType.StreamComplete:
+                                case StreamPostResponseType.Complete:
                                     CompleteUpload(this.fileUpload);
                                     break;
                                 case StreamPostResponseType.Again:
+                                case StreamPostResponseType.TryAgainLater:
                                     bShouldSleepAfterIteration = true;
                                     break;
                                 case StreamPostResponseType.Decline:
