@@ -159,9 +159,8 @@ namespace Talmevel.Network
 									}
 									basicHttpBinding = new ReceiverHTTPBinding();
                                 }
-								m_pReceiverNetworkObject = new UniDirectionalServiceProxy<ISLReceiver>(basicHttpBinding, new EndpointAddress(m_pReceiverControlLocation), null);
-                                // Every rebuilt proxy gets the user-agent behavior again.
-                                m_pReceiverNetworkObject.Endpoint.Behaviors.Add(UserAgentInjectingEndpointBehavior.Instance);
+                                // Every rebuilt proxy gets the user-agent behavior again (on the factory its channels come from).
+								m_pReceiverNetworkObject = new UniDirectionalServiceProxy<ISLReceiver>(basicHttpBinding, new EndpointAddress(m_pReceiverControlLocation), new[] { UserAgentInjectingEndpointBehavior.Instance });
                             }
                         }
 

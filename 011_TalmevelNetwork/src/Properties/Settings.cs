@@ -5,7 +5,7 @@ namespace Talmevel.Network.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("00:00:05")]
+        [global::System.Configuration.DefaultSettingValueAttribute("00:00:02")]
         public global::System.TimeSpan BroadcastTunnelHeartbeat {
             get {
                 return ((global::System.TimeSpan)(this["BroadcastTunnelHeartbeat"]));

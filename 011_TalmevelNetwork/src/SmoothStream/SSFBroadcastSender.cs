@@ -519,9 +519,11 @@ namespace Talmevel.Network.SmoothStream
     [ServiceContract]
     public interface ISSFMediaServer
     {
+        [OperationContract]
         [WebGet(UriTemplate = "{broadcastId}/manifest", ResponseFormat = WebMessageFormat.Xml, BodyStyle = WebMessageBodyStyle.Bare)]
         Stream GetManifest(string broadcastId);
 
+        [OperationContract]
         [WebGet(UriTemplate = "{broadcastId}/qualitylevels({bitrate})/fragments({streamtype}={starttime}).mp4")]
         Stream GetFragment(string broadcastId, string bitrate, string streamType, string startTime);
     }

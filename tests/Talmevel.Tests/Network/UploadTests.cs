@@ -78,6 +78,7 @@ namespace Talmevel.Tests.Network
                 Assert.Equal(slides, server.ReceivedFiles["session/slides.xml"]);
                 Assert.Equal(video, server.ReceivedFiles["session/primary.mp4"]);
                 Assert.Equal(0, server.RefusedChunks);
+                Assert.All(server.Received, request => Assert.StartsWith("Talmevel/", request.Header("User-Agent")));
             }
         }
     }
