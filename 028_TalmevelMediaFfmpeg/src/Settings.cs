@@ -14,6 +14,12 @@ namespace Talmevel.Media.Ffmpeg
         public TimeSpan ProgressUpdateInterval { get; set; } = TimeSpan.FromSeconds(5);
 
         /// <summary>
+        /// The folder that holds ffmpeg and ffprobe for every version, where the machine has one build of them (as a Linux
+        /// distribution installs them, in /usr/bin). Empty: each version's own folder (FfmpegUtil.GetFfmpegInstallFolder).
+        /// </summary>
+        public string FfmpegInstallFolder { get; set; } = "";
+
+        /// <summary>
         /// The longer the video to analyze, the longer the histogram generating test takes.
         /// Since the histogram utility needs time to "warm up", we are unable to utilize normal progress updates.
         /// Thus we expect a duration for which we may not report progress.
@@ -65,7 +71,7 @@ namespace Talmevel.Media.Ffmpeg
         /// 
         /// We cannot base all future analysis on this as we will still want to be able to determine the maximum rate.
         /// </summary>
-        public double EstimationQuantileForIntendedFramerate = 0.04; // 4% removes a margin of smaller values to handle statics / low framerate files.
+        public double EstimationQuantileForIntendedFramerate { get; set; } = 0.04; // 4% removes a margin of smaller values to handle statics / low framerate files.
 
         /// <summary>
         /// This is passed to the media meta data which otherwise does not decide this.

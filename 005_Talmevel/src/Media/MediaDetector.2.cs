@@ -4,11 +4,8 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 using Talmevel.Shared;
-using Talmevel.Shared.Win32.API;
-using Talmevel.Shared.Win32;
 using Talmevel.LoggerLib;
 using Talmevel.Media.Types;
-using Talmevel.Shared.Video;
 using Talmevel.Shared.Helpers;
 
 namespace Talmevel.Media
@@ -117,7 +114,7 @@ namespace Talmevel.Media
                 // video track that has a rotation matrix, report 0.
                 savedRotation = 0;
                 // currently .mov is the only MKV that we've seen rotated.
-                if (Win32.GetFileExtension(m_pMediaDet.Filename).ToLowerInvariant().Equals("mov"))
+                if (Win32.GetFileExtension(m_pMediaDet.Filename).ToLowerInvariant().Equals(".mov"))
                 {
                     if (hiddenForm == null)
                     {
@@ -315,7 +312,7 @@ namespace Talmevel.Media
             catch ( Exception ex )
             {
                 // Log, release and re-throw.
-                Logger.Log(ex, typeof(MediaDetector), String.Format( "Unable to set filename on MediaDetector for file {0}.", mediaFilename ), Severity.Message );
+                Logger.Log(ex, typeof(MediaDetector), String.Format( "Unable to set filename on MediaDetector for file {0}.", mediaFilename ), Severity.Info );
                 // After a failure the fields keep the reset values, and the MediaDet is released
                 // before the exception propagates.
                 ReleaseMediaDet();

@@ -52,5 +52,16 @@ namespace Talmevel.Data
         SpeakerNotesJson      = 37,
         Vtt                   = 38,
         AudioDescriptionSpeechSynthesis = 39,
+        Unknown               = 40,
+
+        /// <summary>
+        /// The media packager's thumbnail targets (027): thumbnails of the primary video at a fixed interval, and at the
+        /// events of the primary stream, of a secondary stream, of the secondary timeline and of a secondary playlist.
+        /// </summary>
+        PrimaryVideoFile = 41,
+        PrimaryStreamEvents = 42,
+        SecondaryStreamEvents = 43,
+        SecondaryTimelineEvents = 44,
+        SecondaryPlaylistEvents = 45,
     }
 }

@@ -28,6 +28,9 @@ namespace Talmevel.Media
         [EnumDescription("PrimaryEncoding", Custom = "HideEnumValue")]
         PrimaryEncoding = 8,
         [EnumDescription("Uninitialized", Custom = "HideEnumValue")]
-        Uninitialized = int.MaxValue
+        Uninitialized = int.MaxValue,
+        /// Encoded by the GStreamer pipeline's backup path, with the slides video copied down like any other stream.
+        [EnumDescription("Gstreamer Backup", Custom = "HideEnumValue")]
+        Gstreamer_Backup = 9,
     }
 }

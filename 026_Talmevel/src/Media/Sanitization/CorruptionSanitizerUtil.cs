@@ -51,20 +51,20 @@ namespace Talmevel.Media.Sanitization
             ChkExpect.IsNotNull(originalFile, nameof(originalFile));
             ChkExpect.IsNotNullOrWhiteSpace(originalFile.Location, "{0}.{1}", nameof(originalFile), nameof(originalFile.Location));
 
-            // Audio and video become MPEG_4, audio only becomes MP3, and video only becomes FLV. A
-            // file with neither throws.
-            MediaFileType fileType = MediaFileType.Undefined;
+            // Audio and video become MP4, audio only becomes M4A, and video only becomes M4V (the endings
+            // CorruptionSanitizerStorageBehavior maps back to the originals). A file with neither throws.
+            MediaFileType fileType = MediaFileType.unknown;
             if (originalFile.HasAudio && originalFile.HasVideo)
             {
-                fileType = MediaFileType.MPEG_4;
+                fileType = MediaFileType.mp4;
             }
             else if (originalFile.HasAudio)
             {
-                fileType = MediaFileType.MP3;
+                fileType = MediaFileType.m4a;
             }
             else if (originalFile.HasVideo)
             {
-                fileType = MediaFileType.FLV;
+                fileType = MediaFileType.m4v;
             }
             else
             {

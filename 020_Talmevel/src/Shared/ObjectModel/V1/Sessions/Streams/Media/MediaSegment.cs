@@ -75,7 +75,37 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
         /// MKV container
         /// </summary>
         [EnumMember]
-        MKV          = 10
+        MKV          = 10,
+
+        /// <summary>
+        /// The audio and video track files of Smooth Streaming (.isma, .ismv).
+        /// </summary>
+        [EnumMember]
+        IsmAudio     = 11,
+
+        [EnumMember]
+        IsmVideo     = 12,
+
+        /// <summary>
+        /// HLS made by the product itself.
+        /// </summary>
+        [EnumMember]
+        HLSInternal  = 13,
+
+        [EnumMember]
+        gif          = 14,
+
+        /// <summary>
+        /// An M4V file, and a log file found beside a stream's media (the media packager leaves it out).
+        /// </summary>
+        [EnumMember]
+        M4v          = 15,
+
+        [EnumMember]
+        LogFile      = 16,
+
+        /// No container type (none could be found).
+        None         = -1,
     }
 
     [DataContract]
@@ -93,6 +123,20 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
 
         [EnumMember]
         Invalid = 2,
+
+        // The names the media layer uses for the same results.
+        None = Unknown,
+        Success = Valid,
+        Successful = Valid,
+        Completed = Valid,
+        Failure = Invalid,
+        Damaged = Invalid,
+
+        /// <summary>
+        /// Detection did not finish in time.
+        /// </summary>
+        [EnumMember]
+        TimedOut = 3,
     }
 
     [DataContract]
