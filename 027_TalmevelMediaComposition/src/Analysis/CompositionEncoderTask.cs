@@ -321,7 +321,7 @@ namespace Talmevel.Media.Composition.Analysis
                         {
                             throw new InvalidOperationException($"Unsupported service task type {this.EncoderTask.TaskType}."); // Should not get here.
                         }
-                        audioEncodingTask = new EncodingTarget(id: "audio", audio: new AudioEncodingTarget(audioBitrate, AudioCodec.Aac, Constants.AudioSamplesPerSecond), video: null);
+                        audioEncodingTask = new EncodingTarget(id: "audio", audio: new AudioEncodingTarget(audioBitrate, AudioCodec.AACLC, Constants.AudioSamplesPerSecond), video: null);
                     }
                 }
 
@@ -553,7 +553,7 @@ namespace Talmevel.Media.Composition.Analysis
                 {
                     throw new InvalidOperationException($"Unsupported service task type {this.EncoderTask.TaskType}."); // Should not get here.
                 }
-                EncodingTarget audioEncodingTask = new EncodingTarget(id: "audio", audio: new AudioEncodingTarget(audioBitrate, AudioCodec.Aac, Constants.AudioSamplesPerSecond), video: null);
+                EncodingTarget audioEncodingTask = new EncodingTarget(id: "audio", audio: new AudioEncodingTarget(audioBitrate, AudioCodec.AACLC, Constants.AudioSamplesPerSecond), video: null);
                 result.Encodings.Add(audioEncodingTask);
                 // The container's file name includes the bitrate: prefix.96000.m4a. Two renditions
                 // with the same bitrate would get the same file name.

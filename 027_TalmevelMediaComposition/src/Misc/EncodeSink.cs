@@ -149,7 +149,7 @@ namespace Talmevel.Media.Composition.Misc
             /// <summary>
             /// The default audio codec to use for all audio encodings.
             /// </summary>
-            public static readonly AudioCodec AudioCodec = AudioCodec.AAC;
+            public static readonly AudioCodec AudioCodec = AudioCodec.AACLC;
 
             /// <summary>
             /// The default H264 level to use for all video encodings.

@@ -67,10 +67,6 @@ namespace Talmevel.Media.Common.Data.Composition.V1
         AACLC = 1,
         Opus  = 2,
         PCM   = 3,
-
-        // The names the composition engine (027) uses.
-        AAC = AACLC,
-        Aac = AACLC,
     }
 
     public enum VideoEntropyMode
