@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Talmevel.Storage.ContentStore.Common;
 
 namespace Talmevel.Shared
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using Talmevel.Common.Helpers;
 using Talmevel.Shared.Helpers;
 using System.Runtime.Serialization;
 
@@ -543,7 +542,7 @@ namespace Talmevel.Shared.HLS
                 foreach (var subtitleFile in serializedCaptionFiles)
                 {
                     subtitlePlaylistWriter.WriteLine(string.Format(CultureInfo.InvariantCulture, "#EXTINF:{0},", subtitleFile.Item2));
-                    subtitlePlaylistWriter.WriteLine(Win32.GetFileName(subtitleFile.Item1));
+                    subtitlePlaylistWriter.WriteLine(Talmevel.Shared.Helpers.Win32.GetFileName(subtitleFile.Item1));
                 }
                 if (VOD)
                 {

@@ -214,9 +214,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
                                 streamEvent.RelativeStart,
                                 streamEvent.RelativeStart + streamEvent.Duration,
                                 streamReference.Offset,
-                                streamReference.Offset + timelineElement.Length,
-                                true,
-                                false))
+                                streamReference.Offset + timelineElement.Length))
                             .Select(streamEvent => new
                             {
                                 streamEvent,

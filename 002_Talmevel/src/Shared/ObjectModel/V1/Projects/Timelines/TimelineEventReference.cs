@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Events;
+using Talmevel.Shared.Extensions;
 
 namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
 {
