@@ -23,31 +23,14 @@ namespace Talmevel.Shared
         public bool IsTalmevelHosted { get; private set; }
 
         /// <summary>
-        /// Replaces the region read from the instance metadata, for storage that is not Amazon's (the instance id is
-        /// then the machine name).
-        /// </summary>
-        public string AmazonRegionEndpointOverride { get; private set; } = "";
-
-        public string ContentStorePassword { get; private set; } = "";
-
-        /// <summary>
         /// Key of CryptographyHelpers, base64 of 32 bytes, shared with the server.
         /// </summary>
         public string CryptographyKey { get; private set; } = "";
-
-        public int RetryCount { get; private set; } = 3;
-
-        public TimeSpan RetryTimeout { get; private set; } = TimeSpan.FromSeconds(1);
 
         /// <summary>
         /// How long to wait for a killed process to exit.
         /// </summary>
         public TimeSpan ProcessKillTimeout { get; private set; } = TimeSpan.FromSeconds(30);
-
-        /// <summary>
-        /// Lets media files be known by a normalized extension (e.g. .mov as .mp4).
-        /// </summary>
-        public bool FilenameNormalizationEnabled { get; private set; }
 
         /// <summary>
         /// NativeLogger writes only when this is set or a debugger is attached.

@@ -24,6 +24,5 @@ namespace Talmevel.Data
         Mode1280x1024 = 1310720,
         Mode1680x900 = 1512000,
         Mode1920x1080 = 2073600,
-        Mode1920x1200 = 2304000,
     }
 }
