@@ -128,24 +128,12 @@ namespace Talmevel.Shared.Locations
             return string.Join("/", escapedSegments.ToArray());
         }
 
+        public static string StripPathPrepend(string prepend, string fullPath) => PathHelpers.StripPathPrepend(prepend, fullPath);
+
         /// <summary>
         /// Similar to ConditionUrlStemPreserveCase but
         /// unencodes already encoded strings
         /// </summary>
-        public static string StripPathPrepend(string prepend, string fullPath)
-        {
-            prepend = Win32.API.ConditionPath(prepend);
-            fullPath = Win32.API.ConditionPath(fullPath);
-            // This is a plain text prefix test that ignores case. It runs on the conditioned forms
-            // of both paths, so both must be conditioned the same way.
-            if (!fullPath.StartsWith(prepend, StringComparison.InvariantCultureIgnoreCase))
-            {
-                throw new ArgumentException(String.Format("{0} does not begin with {1}.", fullPath, prepend));
-            }
-            // Leading separators are trimmed so the remainder stays relative.
-            return fullPath.Substring(prepend.Length).TrimStart('/', '\\');
-        }
-
         public static string ConditionUrlStemPreserveCaseUnescape(string subPath, params object[] args)
         {
             // This is the same as the lowercasing unescape variant, but segment case is kept.
