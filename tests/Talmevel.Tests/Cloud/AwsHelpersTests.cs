@@ -15,6 +15,7 @@ using Amazon.Runtime;
 using Amazon.S3;
 using Amazon.S3.Model;
 using Talmevel.Aws;
+using Talmevel.Common.Encryption;
 using Talmevel.Cloud.Common.Aws;
 using Xunit;
 
@@ -24,7 +25,7 @@ namespace Talmevel.Tests.Cloud
     public class AwsHelpersTests
     {
         [Fact]
-        public async Task AwsKms_GeneratesADataKey_DecryptsItBack_AndReportsABadCiphertextAsFalse()
+        public async Task AwsKms_GeneratesADataKey_DecryptsItBack_AndServesEnvelopeEncryption_FailuresReportedAsFalse()
         {
             string keyId;
             using (var client = new AmazonKeyManagementServiceClient())
@@ -41,6 +42,23 @@ namespace Talmevel.Tests.Cloud
 
             Assert.False(kms.DecryptKey(keyId, new byte[] { 1, 2, 3 }, out var none));
             Assert.Null(none);
+
+            // Envelope encryption (020) as the program joins it: a fresh data key from KMS for each text.
+            using (var encryption = new EncryptionWithDataKey(kms, keyId))
+            {
+                Assert.True(encryption.Encrypt("refresh-token ü", out string text, out string wrappedKey));
+                Assert.True(encryption.Encrypt("refresh-token ü", out string textAgain, out _));
+                Assert.NotEqual(text, textAgain);
+
+                Assert.True(encryption.Decrypt(text, wrappedKey, out string plainText));
+                Assert.Equal("refresh-token ü", plainText);
+                Assert.False(encryption.Decrypt(text, Convert.ToBase64String(new byte[] { 1, 2, 3 }), out _));
+            }
+
+            using (var encryption = new EncryptionWithDataKey(kms, "alias/missing"))
+            {
+                Assert.False(encryption.Encrypt("x", out _, out _));
+            }
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Talmevel.Common.Email;
-using Talmevel.Common.Encryption;
 using Talmevel.Common.Helpers;
 using Talmevel.Common.Media;
 using Talmevel.Shared;
@@ -67,25 +66,6 @@ namespace Talmevel.Tests.Common
             Assert.Equal("session/stream.mp4", copy.Location);
             Assert.Equal(1280, copy.VideoContents.Single().Width);
             Assert.Equal(1500000, copy.VideoContents.Single().Bitrate);
-        }
-
-        [Fact]
-        public void EncryptionWithDataKey_EncryptsWithAFreshDataKey_AndDecryptsWithTheWrappedKey()
-        {
-            var kms = new WrappingKeyService();
-            using (var encryption = new EncryptionWithDataKey(kms, "alias/talmevel"))
-            {
-                Assert.True(encryption.Encrypt("refresh-token ü", out string encrypted, out string wrappedKey));
-                Assert.True(encryption.Encrypt("refresh-token ü", out string encryptedAgain, out _));
-                Assert.NotEqual(encrypted, encryptedAgain);
-
-                Assert.True(encryption.Decrypt(encrypted, wrappedKey, out string plain));
-                Assert.Equal("refresh-token ü", plain);
-
-                kms.Available = false;
-                Assert.False(encryption.Encrypt("x", out _, out _));
-                Assert.False(encryption.Decrypt(encrypted, wrappedKey, out _));
-            }
         }
 
         [Fact]
@@ -183,34 +163,6 @@ namespace Talmevel.Tests.Common
             finally
             {
                 Directory.Delete(root, true);
-            }
-        }
-
-        /// <summary>
-        /// The key service the encryption is handed: wraps data keys under the master key id, as a key management
-        /// service does.
-        /// </summary>
-        private class WrappingKeyService : IKeyManagementService
-        {
-            public bool Available { get; set; } = true;
-
-            public bool GenerateNewKey(string masterKeyId, out byte[] plainKey, out byte[] encryptedKey)
-            {
-                plainKey = Guid.NewGuid().ToByteArray().Concat(Guid.NewGuid().ToByteArray()).ToArray();
-                encryptedKey = Wrap(masterKeyId, plainKey);
-                return Available;
-            }
-
-            public bool DecryptKey(string masterKeyId, byte[] encryptedKey, out byte[] plainKey)
-            {
-                plainKey = Wrap(masterKeyId, encryptedKey);
-                return Available;
-            }
-
-            private static byte[] Wrap(string masterKeyId, byte[] key)
-            {
-                byte[] mask = System.Text.Encoding.UTF8.GetBytes(masterKeyId);
-                return key.Select((b, i) => (byte)(b ^ mask[i % mask.Length])).ToArray();
             }
         }
     }
