@@ -743,8 +743,7 @@ namespace Talmevel.Common
             Error,  // No attempt made to do copy.
             Copy,   // Failure to make a hard link will instead trigger a file copy.
             Move,   // If the hard link fails because there is already a file there, it will move the file out of the way before the file copy.
-            Unlink, // An existing file at the target is removed first; failure to make the hard link is an error.
-            AGGRESSIVE // An existing file at the target is removed first; failure to make the hard link triggers a file copy.
+            Unlink  // An existing file at the target is removed first; failure to make the hard link is an error.
         }
     }
 }

@@ -41,8 +41,6 @@ namespace Talmevel.Common
 
         public static string StripPathPrepend(string prepend, string fullPath) => PathHelpers.StripPathPrepend(prepend, fullPath);
 
-        public static string RelativePath(string target, string basePath) => PathHelpers.RelativePath(target, basePath);
-
         public static bool FileExists(string path) => File.Exists(PathHelpers.SanitizePath(path));
 
         public static bool DirectoryExists(string path) => Directory.Exists(PathHelpers.SanitizePath(path));
@@ -149,8 +147,7 @@ namespace Talmevel.Common
 
         /// <summary>
         /// Makes target a hard link to the source file. An existing target is replaced only with overwrite (Move sets it
-        /// aside instead of deleting it). When no link can be made, Copy, Move and AGGRESSIVE copy the file; Error and
-        /// Unlink throw.
+        /// aside instead of deleting it). When no link can be made, Copy and Move copy the file; Error and Unlink throw.
         /// </summary>
         public static void HardLinkPath(string source, string target, HardLinkFailureBehavior failureBehavior, bool overwrite)
         {
@@ -228,24 +225,6 @@ namespace Talmevel.Common
         {
             Regex pattern = WildcardPattern(searchPattern, comparison);
             return Directory.EnumerateDirectories(PathHelpers.SanitizePath(path), "*", searchOption).Where(folder => pattern.IsMatch(Path.GetFileName(folder)));
-        }
-
-        /// <summary>
-        /// True for a UNC path or a path on a network drive.
-        /// </summary>
-        public static bool IsPathRemote(string path)
-        {
-            if (string.IsNullOrEmpty(path))
-            {
-                return false;
-            }
-
-            if (path.StartsWith(@"\\", StringComparison.Ordinal) || path.StartsWith("//", StringComparison.Ordinal))
-            {
-                return true;
-            }
-
-            return Path.IsPathRooted(path) && new DriveInfo(Path.GetPathRoot(Path.GetFullPath(path))).DriveType == DriveType.Network;
         }
 
         /// <summary>

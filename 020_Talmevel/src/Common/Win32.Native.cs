@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.InteropServices;
-using Talmevel.Common.Helpers;
 
 namespace Talmevel.Common
 {
@@ -72,11 +71,6 @@ namespace Talmevel.Common
                     return new FILETIME { dwLowDateTime = (uint)(fileTime & 0xFFFFFFFF), dwHighDateTime = (uint)(fileTime >> 32) };
                 }
             }
-
-            /// <summary>
-            /// The form two paths are compared in: one separator, no repeats.
-            /// </summary>
-            public static string ConditionPath(string path) => PathHelpers.StandardizePath(path);
 
             [DllImport("user32.dll", CharSet = CharSet.Unicode)]
             public static extern int FindWindow(string lpClassName, string lpWindowName);
