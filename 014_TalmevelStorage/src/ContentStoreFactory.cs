@@ -167,7 +167,7 @@ namespace Talmevel.Storage
                 }
                 break;
                 default:
-                    // Any PreferredContentStoreType other than UNC or S3 fails here, so every
+                    // Any PreferredContentStoreType other than UNC, Path or S3 fails here, so every
                     // public Get method throws for it rather than returning null.
                     throw new NotImplementedException("The preferred content store type has not been implemented.");
             }

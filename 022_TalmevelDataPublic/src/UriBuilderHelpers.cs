@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.Reflection;
 using System.Text;
 using Microsoft.Security.Application;
-using Encoder = Microsoft.Security.Application.Encoder;
 
 namespace Talmevel.Data.Public
 {

@@ -163,22 +163,22 @@ namespace Talmevel.Storage.ContentStore.Async
 		}
 
 		/// <summary>
-		/// Always asks the base store to load metadata, so each returned ObjectInfo carries its
-		/// file length, whatever the ObjectInfoLoadsMetadata setting is.
+		/// Lists through the base store's public listing with folder objects included, as the base
+		/// store's own listing of this form returns them.
 		/// </summary>
 		protected override async Task<IEnumerable<ObjectInfo>> EnumerateSubFolderAsync(string subfolderKey, bool recursive, CancellationToken cancellationToken)
 		{
-			// If ObjectInfoLoadsMetadata is false, the file length won't have been loaded. Try with isObjectInfoMetadataLoaded true.
+			// Folder objects stay in, as in the base store's own listing of this form.
 			return await this.baseStore.EnumerateSubFolderAsync(subfolderKey, recursive, includeFolderObjects: true, cancellationToken: cancellationToken).ConfigureAwait(false);
 		}
 
 		/// <summary>
-		/// Same as the overload above: metadata loading is forced on and the ignorable keys are
+		/// Same as the overload above: folder objects are included and the ignorable keys are
 		/// passed through.
 		/// </summary>
 		protected override async Task<IEnumerable<ObjectInfo>> EnumerateSubFolderAsync(string subfolderKey, bool recursive, IEnumerable<string> ignorableFolderObjectKeys, CancellationToken cancellationToken)
 		{
-			// If ObjectInfoLoadsMetadata is false, the file length won't have been loaded. Try with isObjectInfoMetadataLoaded true.
+			// Folder objects stay in, as in the base store's own listing of this form.
 			return await this.baseStore.EnumerateSubFolderAsync(subfolderKey, recursive, includeFolderObjects: true, ignorableFolderObjectKeys: ignorableFolderObjectKeys, cancellationToken: cancellationToken).ConfigureAwait(false);
 
 		}

@@ -22,8 +22,7 @@ namespace StandInServers
             XNamespace ns = operation.Name.Namespace;
             if (operation.Name.LocalName != "CreateLogEntry")
             {
-                var fault = new XElement(Soap + "Fault", new XElement("faultcode", "s:Client"), new XElement("faultstring", $"The stand-in does not serve {operation.Name.LocalName}."));
-                return StandInResponse.Text(new XElement(Soap + "Envelope", new XElement(Soap + "Body", fault)).ToString(), "text/xml; charset=utf-8", 500);
+                return SoapFault("s:Client", $"The stand-in does not serve {operation.Name.LocalName}.");
             }
 
             var entry = operation.Elements().ToDictionary(e => e.Name.LocalName, e => e.Value);

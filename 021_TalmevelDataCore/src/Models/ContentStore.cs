@@ -7,7 +7,6 @@ namespace Talmevel.Data.Core.Models
 	using Talmevel.Shared.Helpers;
 	using Talmevel.Shared.ObjectModel;
 	using Talmevel.Storage.ContentStore.Common;
-	using ContentStoreArguments = Talmevel.Storage.ContentStore.Common.ContentStoreArguments;
 
 
 	/// <summary>
