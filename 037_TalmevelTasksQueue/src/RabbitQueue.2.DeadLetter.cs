@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using RabbitMQ.Client;
-using RabbitMQ.Client.Events;
-using RabbitMQ.Client.MessagePatterns;
 
 namespace Talmevel.Tasks.Queue
 {
@@ -21,19 +19,7 @@ namespace Talmevel.Tasks.Queue
         public IQueueMessage<T> ReceiveDeadLetter(TimeSpan timeout)
         {
             DeclareDeadLetterQueue();
-            BasicGetResult result = channel.BasicGet(queue: DlqQueueName, autoAck: false);
-            if (result != null)
-            {
-                return new RabbitQueueMessage(source: this, deliveryTag: result.DeliveryTag, body: result.Body.ToArray());
-            }
-
-            BasicDeliverEventArgs eventArgs = null;
-            using (Subscription subscription = new Subscription(channel, DlqQueueName, false))
-            {
-                subscription.Next((int)timeout.TotalMilliseconds, out eventArgs);
-            }
-
-            return eventArgs != null ? new RabbitQueueMessage(source: this, deliveryTag: eventArgs.DeliveryTag, body: eventArgs.Body.ToArray()) : null;
+            return Receive(DlqQueueName, timeout);
         }
 
         private void SendDeadLetter(T body)

@@ -85,10 +85,12 @@ namespace Talmevel.Tasks.Queue
         /// </summary>
         /// <param name="timeout"></param>
         /// <returns></returns>
-        public IQueueMessage<T> Receive(TimeSpan timeout)
+        public IQueueMessage<T> Receive(TimeSpan timeout) => Receive(QueueName, timeout);
+
+        private IQueueMessage<T> Receive(string queueName, TimeSpan timeout)
         {
             // A plain get first returns an already waiting message without setting up a consumer.
-            BasicGetResult result = channel.BasicGet(queue: QueueName, autoAck: false);
+            BasicGetResult result = channel.BasicGet(queue: queueName, autoAck: false);
             if (result != null)
             {
                 // Wraps the delivery tag and body into a transportable form
@@ -99,7 +101,7 @@ namespace Talmevel.Tasks.Queue
             BasicDeliverEventArgs eventArgs = null;
             // The subscription does not auto-acknowledge, so a delivered message stays
             // unacknowledged until Acknowledge or Reject.
-            using (Subscription subscription = new Subscription(channel, QueueName, false))
+            using (Subscription subscription = new Subscription(channel, queueName, false))
             {
                 // Waits up to the timeout, in whole milliseconds, and leaves eventArgs null when
                 // nothing arrives.

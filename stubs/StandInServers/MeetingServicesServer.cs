@@ -282,8 +282,6 @@ namespace StandInServers
             var offset = int.TryParse(request.QueryValue("next_page_token"), out var o) ? o : 0;
             return StandInResponse.Json(new JObject
             {
-                ["page_size"] = size,
-                ["total_records"] = all.Count,
                 ["next_page_token"] = offset + size < all.Count ? (offset + size).ToString() : string.Empty,
                 [listName] = new JArray(all.Skip(offset).Take(size)),
             });

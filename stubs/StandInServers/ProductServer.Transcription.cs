@@ -1,6 +1,6 @@
 // Transcription area of the product-server stand-in: the endpoint of ServiceTasks2.svc to which the transcription
 // service client (038) posts a request's current fields (status, times, provider data). It keeps each request's
-// latest fields by its public id, and every update in order; a request without a public id is refused.
+// latest fields by its public id; a request without a public id is refused.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -11,9 +11,6 @@ namespace StandInServers
     {
         /// <summary>The latest fields of each transcription request, by public id.</summary>
         public Dictionary<Guid, JObject> TranscriptionRequests { get; } = new Dictionary<Guid, JObject>();
-
-        /// <summary>Every transcription request update, in the order it came.</summary>
-        public List<JObject> TranscriptionUpdates { get; } = new List<JObject>();
 
         [Route("POST", @"/Talmevel/Services/ServiceTasks2\.svc/transcription/info")]
         private StandInResponse TranscriptionInfo(StandInRequest request)
@@ -26,7 +23,6 @@ namespace StandInServers
             lock (TranscriptionRequests)
             {
                 TranscriptionRequests[publicId] = info;
-                TranscriptionUpdates.Add(info);
             }
             return StandInResponse.WithStatus(200);
         }

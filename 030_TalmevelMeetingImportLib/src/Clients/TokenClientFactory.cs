@@ -5,10 +5,10 @@ namespace Talmevel.MeetingImport.Lib.Clients
 {
     public class TokenClientFactory : ITokenClientFactory
     {
-        public TokenClient CreateClient(string address, string clientId, string clientSecret, ClientCredentialStyle clientCredentialStyle)
+        public TokenClient CreateClient(string address, string clientId, string clientSecret, ClientCredentialStyle authenticationStyle)
         {
             // Each call creates a new TokenClient with its own HttpClientHandler.
-            return new TokenClient(new HttpClient(new HttpClientHandler()), new TokenClientOptions { Address = address, ClientId = clientId, ClientSecret = clientSecret, ClientCredentialStyle = clientCredentialStyle });
+            return new TokenClient(new HttpClient(new HttpClientHandler()), new TokenClientOptions { Address = address, ClientId = clientId, ClientSecret = clientSecret, ClientCredentialStyle = authenticationStyle });
         }
     }
 }

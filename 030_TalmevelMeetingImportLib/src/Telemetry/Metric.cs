@@ -4,8 +4,9 @@ using System.Collections.Generic;
 namespace Talmevel.Telemetry
 {
     /// <summary>
-    /// One measured value. A rolling counter sums many values a second; a moving average smooths them;
-    /// includePodName adds the machine as a dimension, for values that differ between machines.
+    /// One measured value. includePodName adds the machine as a dimension, for values that differ between machines;
+    /// how a metrics store would aggregate the value (useRollingCounter, useMovingAverage) does not matter to the log
+    /// it is written to here.
     /// </summary>
     public class Metric
     {
@@ -13,8 +14,6 @@ namespace Talmevel.Telemetry
         {
             Name = name;
             Value = value;
-            UseRollingCounter = useRollingCounter;
-            UseMovingAverage = useMovingAverage;
             Dimensions = new List<Dimension>(dimensions ?? new List<Dimension>());
             if (includePodName)
             {
@@ -25,10 +24,6 @@ namespace Talmevel.Telemetry
         public string Name { get; }
 
         public double Value { get; }
-
-        public bool UseRollingCounter { get; }
-
-        public bool UseMovingAverage { get; }
 
         public List<Dimension> Dimensions { get; }
     }

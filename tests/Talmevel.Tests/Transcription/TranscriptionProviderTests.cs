@@ -165,7 +165,7 @@ namespace Talmevel.Tests.Transcription
                 Assert.Equal("PT1H30M", (string)posted["Length"]);
 
                 Assert.Throws<Talmevel.Common.ChkExpectException>(() => TranscriptionServiceClient.Default.UpdateTranscriptionRequest(new TranscriptionRequestInfo()));
-                Assert.Single(product.TranscriptionUpdates);
+                Assert.Single(product.TranscriptionRequests);
             }
         }
     }

@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
+using StandInServers;
+using Talmevel.Tests.Tasks;
 using Talmevel.WebRtc.Janus.Api;
 using Talmevel.WebRtc.Janus.Manager;
 
@@ -26,7 +26,7 @@ namespace Talmevel.Tests.WebRtcJanus
 
         public JanusFixture()
         {
-            int httpPort = FreePort(), adminPort = FreePort();
+            int httpPort = HttpStandIn.FreePort(), adminPort = HttpStandIn.FreePort();
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "janus-" + Guid.NewGuid().ToString("N"))).FullName;
             var source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebRtcJanus", "janus-config");
             foreach (var file in Directory.GetFiles(source, "*.jcfg"))
@@ -41,7 +41,7 @@ namespace Talmevel.Tests.WebRtcJanus
             this.AdminEndpoint = $"http://127.0.0.1:{adminPort}/admin";
 
             var deadline = DateTime.UtcNow.AddSeconds(20);
-            while (!(Listening(httpPort) && Listening(adminPort)))
+            while (!(RabbitMqServer.Listening(httpPort) && RabbitMqServer.Listening(adminPort)))
             {
                 if (this.janus.HasExited || DateTime.UtcNow > deadline)
                 {
@@ -65,31 +65,6 @@ namespace Talmevel.Tests.WebRtcJanus
             {
                 this.janus.Kill();
                 this.janus.WaitForExit(5000);
-            }
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private static bool Listening(int port)
-        {
-            try
-            {
-                using (var client = new TcpClient())
-                {
-                    client.Connect(IPAddress.Loopback, port);
-                    return true;
-                }
-            }
-            catch (SocketException)
-            {
-                return false;
             }
         }
     }
