@@ -132,7 +132,7 @@ namespace Talmevel.Media.Composition
                     double time;
                     if (at >= 0 && double.TryParse(line.Substring(at + 9), NumberStyles.Float, CultureInfo.InvariantCulture, out time))
                     {
-                        tracker.Progress = Math.Min(1.0, time / duration);
+                        tracker.ClampAndSetProgress(time / duration);
                     }
                 }
             };
@@ -243,10 +243,7 @@ namespace Talmevel.Media.Composition
                 FfmpegProgress progress;
                 if (FfmpegProgress.TryParse(e.Data, duration, out progress))
                 {
-                    if (tracker != null)
-                    {
-                        tracker.Progress = Math.Min(1.0, progress.PercentComplete / 100);
-                    }
+                    tracker?.ClampAndSetProgress(progress.PercentComplete / 100);
                 }
                 else
                 {

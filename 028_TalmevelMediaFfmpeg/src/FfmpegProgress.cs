@@ -13,11 +13,6 @@ namespace Talmevel.Media.Ffmpeg
         private static readonly Regex TimeRegex = new Regex(@"time=\s*(?<hours>\d+):(?<minutes>\d\d):(?<seconds>\d\d(\.\d+)?)");
 
         /// <summary>
-        /// How far ffmpeg has got into the content.
-        /// </summary>
-        public TimeSpan Time { get; private set; }
-
-        /// <summary>
         /// Time as a percentage of the content's duration (not clamped).
         /// </summary>
         public double PercentComplete { get; private set; }
@@ -34,11 +29,7 @@ namespace Talmevel.Media.Ffmpeg
             var time = TimeSpan.FromHours(int.Parse(match.Groups["hours"].Value, CultureInfo.InvariantCulture))
                 + TimeSpan.FromMinutes(int.Parse(match.Groups["minutes"].Value, CultureInfo.InvariantCulture))
                 + TimeSpan.FromSeconds(double.Parse(match.Groups["seconds"].Value, CultureInfo.InvariantCulture));
-            progress = new FfmpegProgress
-            {
-                Time = time,
-                PercentComplete = 100.0 * time.TotalSeconds / contentDuration.TotalSeconds
-            };
+            progress = new FfmpegProgress { PercentComplete = 100.0 * time.TotalSeconds / contentDuration.TotalSeconds };
             return true;
         }
     }

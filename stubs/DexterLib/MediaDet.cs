@@ -44,19 +44,12 @@ namespace DexterLib
     }
 
     /// <summary>
-    /// DirectShow's AM_MEDIA_TYPE.
+    /// DirectShow's AM_MEDIA_TYPE: the subtype and the format block's type and pointer, which the detector reads.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
     public struct _AMMediaType
     {
-        public Guid majortype;
         public Guid subtype;
-        public int bFixedSizeSamples;
-        public int bTemporalCompression;
-        public uint lSampleSize;
         public Guid formattype;
-        public IntPtr pUnk;
-        public uint cbFormat;
         public IntPtr pbFormat;
     }
 }

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using Talmevel.Common;
 using Talmevel.Common.Media;
 using Talmevel.Media.Common.Hls;
-using Talmevel.Platform;
+using Talmevel.Media.Ffmpeg.MediaDetector;
 using Talmevel.Shared.Media.ProgressTracking;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 
@@ -92,12 +91,12 @@ namespace Talmevel.Media.Ffmpeg.Hls
             var packets = new List<BasicPacketInfoStruct>();
             if (audioFile != null)
             {
-                packets.AddRange(ReadPackets(audioFile.Location, "a:0"));
+                packets.AddRange(ReadPackets(audioFile.Location, "audio"));
             }
             cancellationToken.ThrowIfCancellationRequested();
             if (videoFile != null)
             {
-                packets.AddRange(ReadPackets(videoFile.Location, "v:0"));
+                packets.AddRange(ReadPackets(videoFile.Location, "video"));
             }
             tracker?.MarkAsComplete();
 
@@ -118,30 +117,14 @@ namespace Talmevel.Media.Ffmpeg.Hls
         }
 
         /// <summary>
-        /// The size and presentation time of each packet of a file (of one stream, when streamSelect names one).
+        /// The size and presentation time of each packet of a file (of its first stream of codecType, when one is named).
         /// </summary>
-        private List<BasicPacketInfoStruct> ReadPackets(string file, string streamSelect)
+        private List<BasicPacketInfoStruct> ReadPackets(string file, string codecType)
         {
-            var packets = new List<BasicPacketInfoStruct>();
-            var selectClause = streamSelect == null ? "" : " -select_streams " + streamSelect;
-            FfprobeUtil.ExecuteFfprobe(
-                FfprobeUtil.FfprobePath,
-                "-v error" + selectClause + " -show_entries packet=size,pts_time -of csv=p=0 " + file.Replace('\\', '/').UnlexArg(),
-                line =>
-                {
-                    var fields = line.Split(',');
-                    if (fields.Length >= 2
-                        && float.TryParse(fields[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var time)
-                        && int.TryParse(fields[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out var size))
-                    {
-                        lock (packets)
-                        {
-                            packets.Add(new BasicPacketInfoStruct(size, time));
-                        }
-                    }
-                },
-                null);
-            return packets;
+            var packets = new ShowPackets(FfprobeUtil).Execute(file);
+            int? stream = packets.Where(p => p.CodecType == codecType).Min(p => (int?)p.StreamIndex);
+            return packets.Where(p => codecType == null || p.StreamIndex == stream)
+                .Select(p => new BasicPacketInfoStruct((int)p.PacketSizeInBytes, p.PacketPtsSeconds)).ToList();
         }
     }
 }

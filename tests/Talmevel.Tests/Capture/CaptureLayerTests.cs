@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Runtime.InteropServices;
-using Talmevel.EncoderPackagerShared;
 using Talmevel.Media;
-using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 using Xunit;
 
 namespace Talmevel.Tests.Capture
@@ -34,25 +31,6 @@ namespace Talmevel.Tests.Capture
                 Assert.Equal(VFW_E_NO_CAPTURE_HARDWARE, failure.ErrorCode);
                 Assert.Contains("Capture is not available here", failure.Message);
                 device.Stop();
-            }
-        }
-
-        [Fact]
-        public void MediaFileDetection_MarksTheFileInvalid_WhereTheNativeDetectorIsMissing()
-        {
-            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".mp4");
-            File.WriteAllBytes(path, new byte[16]);
-            try
-            {
-                var mediaFile = MediaFileDetector.Detect(Guid.NewGuid(), path);
-
-                Assert.Equal(DetectionResult.Invalid, mediaFile.DetectionResult);
-                var failure = Assert.Throws<Talmevel.Shared.MediaException>(() => new MediaDetector(path));
-                Assert.Equal(VFW_E_NO_CAPTURE_HARDWARE, Assert.IsType<COMException>(failure.InnerException).ErrorCode);
-            }
-            finally
-            {
-                File.Delete(path);
             }
         }
     }

@@ -1,10 +1,10 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Talmevel.Iso.IsoFile;
 using Talmevel.Iso.Smil;
+using Talmevel.Tests.Media;
 using Xunit;
 
 namespace Talmevel.Tests.Iso
@@ -15,11 +15,8 @@ namespace Talmevel.Tests.Iso
         private static readonly Lazy<byte[]> SmoothStreamFile = new Lazy<byte[]>(() =>
         {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".ismv");
-            var ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg",
-                "-hide_banner -loglevel error -f lavfi -i testsrc=size=160x120:rate=10 -f lavfi -i sine=sample_rate=44100 " +
-                "-t 1 -c:v libx264 -c:a aac -f ismv -y " + path) { UseShellExecute = false });
-            ffmpeg.WaitForExit();
-            Assert.Equal(0, ffmpeg.ExitCode);
+            TestMedia.Ffmpeg(Path.GetTempPath(), "-f lavfi -i testsrc=size=160x120:rate=10 -f lavfi -i sine=sample_rate=44100 " +
+                "-t 1 -c:v libx264 -c:a aac -f ismv " + path);
             var bytes = File.ReadAllBytes(path);
             File.Delete(path);
             return bytes;

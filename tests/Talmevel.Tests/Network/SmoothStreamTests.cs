@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -15,6 +14,7 @@ using Talmevel.Network.SmoothStream;
 using Talmevel.Recorder;
 using Talmevel.Shared.Locations;
 using Talmevel.Storage.ContentStore.Common;
+using Talmevel.Tests.Media;
 using Xunit;
 
 namespace Talmevel.Tests.Network
@@ -33,9 +33,7 @@ namespace Talmevel.Tests.Network
         {
             Directory.CreateDirectory(root);
             string path = Path.Combine(root, "video.ismv");
-            var ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg",
-                "-hide_banner -loglevel error -f lavfi -i testsrc=size=160x120:rate=10 -t 2 -c:v libx264 -g 10 -f ismv -y " + path) { UseShellExecute = false });
-            ffmpeg.WaitForExit();
+            TestMedia.Ffmpeg(root, "-f lavfi -i testsrc=size=160x120:rate=10 -t 2 -c:v libx264 -g 10 -f ismv " + path);
             byte[] file = File.ReadAllBytes(path);
             var boxes = new List<byte[]>();
             for (int offset = 0; offset < file.Length;)

@@ -9,8 +9,8 @@ using Talmevel.Common;
 namespace Talmevel.Media.Common.Hls
 {
     /// <summary>
-    /// One media segment of a variant playlist: its EXTINF duration, its URI and, for a single-file playlist, its
-    /// EXT-X-BYTERANGE.
+    /// One media segment of a variant playlist: its EXTINF duration, its URI and, for a single-file playlist, the length
+    /// of its EXT-X-BYTERANGE.
     /// </summary>
     public class VariantPlaylistSegment
     {
@@ -19,8 +19,6 @@ namespace Talmevel.Media.Common.Hls
         public string Uri;
 
         public long? ByteRangeLength;
-
-        public long? ByteRangeOffset;
     }
 
     /// <summary>
@@ -48,7 +46,6 @@ namespace Talmevel.Media.Common.Hls
             }
 
             VariantPlaylistSegment pending = null;
-            long nextOffset = 0;
             foreach (var rawLine in playlist.Lines.Skip(1))
             {
                 var line = rawLine.Trim();
@@ -65,11 +62,8 @@ namespace Talmevel.Media.Common.Hls
                 }
                 else if (line.StartsWith("#EXT-X-BYTERANGE:") && pending != null)
                 {
-                    // length[@offset]; without an offset the range follows the previous one.
-                    var range = line.Substring("#EXT-X-BYTERANGE:".Length).Split('@');
-                    pending.ByteRangeLength = long.Parse(range[0], CultureInfo.InvariantCulture);
-                    pending.ByteRangeOffset = range.Length > 1 ? long.Parse(range[1], CultureInfo.InvariantCulture) : nextOffset;
-                    nextOffset = pending.ByteRangeOffset.Value + pending.ByteRangeLength.Value;
+                    // length[@offset]
+                    pending.ByteRangeLength = long.Parse(line.Substring("#EXT-X-BYTERANGE:".Length).Split('@')[0], CultureInfo.InvariantCulture);
                 }
                 else if (line.Length > 0 && !line.StartsWith("#") && pending != null)
                 {
