@@ -8,15 +8,9 @@ namespace Talmevel.Media.Ffmpeg
     /// </summary>
     public class FfmpegNotInstalledException : Exception
     {
-        public FfmpegVersion FfmpegVersion { get; }
-
-        public string ExpectedPath { get; }
-
         public FfmpegNotInstalledException(FfmpegVersion ffmpegVersion, string expectedPath)
             : base($"ffmpeg {ffmpegVersion} is not installed: {expectedPath} does not exist.")
         {
-            FfmpegVersion = ffmpegVersion;
-            ExpectedPath = expectedPath;
         }
     }
 }

@@ -38,15 +38,12 @@ namespace Talmevel.Iso.IsoFile
 
         public override BoxType BoxType { get { return BoxType.VC1Specific; } }
 
-        public VC1Profile Profile { get; set; }
-
         public byte[] PrivateData { get; set; }
 
         public override void Load(NetworkBinaryReader reader)
         {
             base.Load(reader);
 
-            this.Profile = (VC1Profile)(Data[0] >> 4);
             this.PrivateData = new byte[Data.Length - fixedFieldsSize];
             System.Array.Copy(Data, fixedFieldsSize, this.PrivateData, 0, this.PrivateData.Length);
         }

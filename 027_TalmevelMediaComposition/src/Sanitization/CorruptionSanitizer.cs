@@ -63,12 +63,11 @@ namespace Talmevel.Media.Composition.Sanitization {
                     string generatedFileKey = IsmSanitizerUtil.ComposeSanitizedObjectKey(this.SessionId, sanitizedFilename);
                     string localFile = Talmevel.Common.Helpers.PathHelpers.StandardizePath(Path.Combine(outputScratchSpace.Path, generatedFileKey));
 
+                    Directory.CreateDirectory(Path.GetDirectoryName(localFile));
                     using (var contentStore = AsyncContentStoreFactory.Instance.GetDataContentStore(this.ContentStoreArguments)) {
                         if (contentStore.FileExistsAsync(generatedFileKey, default).Result) {
-                            Directory.CreateDirectory(Path.GetDirectoryName(localFile));
                             contentStore.GetObjectAsync(generatedFileKey, localFile, default).Wait();
                         } else {
-                            Directory.CreateDirectory(Path.GetDirectoryName(localFile));
                             string videoFlags = sourceMediaFile.HasVideo ? "-map 0:v:0 -c:v copy" : "-vn";
                             var result = new ProcessRunner(TimeSpan.FromTicks(Math.Max(TimeSpan.FromMinutes(5).Ticks, sourceMediaFile.GetLongestTrackDuration().Ticks * 10))).Run(
                                 new FfmpegUtil(this.FfmpegConfig).FfmpegEncodePath,

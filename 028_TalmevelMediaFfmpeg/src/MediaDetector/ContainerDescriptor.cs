@@ -1,16 +1,10 @@
-using Newtonsoft.Json;
-
 namespace Talmevel.Media.Ffmpeg.MediaDetector
 {
     /// <summary>
-    /// The container format, from the "format" object of ffprobe -show_format.
+    /// The container format, from the "format" object of ffprobe -show_format. The detectors only ask whether ffprobe
+    /// reported one.
     /// </summary>
     public class ContainerDescriptor
     {
-        [JsonProperty("format_name")]
-        public string FormatName { get; set; }
-
-        [JsonProperty("duration")]
-        public string Duration { get; set; }
     }
 }
