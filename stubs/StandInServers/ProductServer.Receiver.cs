@@ -17,7 +17,6 @@ namespace StandInServers
 {
     public partial class ProductServer
     {
-        private const string ReceiverContractNs = "http://tempuri.org/";
         private const string NetworkNs = "http://schemas.datacontract.org/2004/07/Talmevel.Network";
         private static readonly XNamespace XopNs = "http://www.w3.org/2004/08/xop/include";
 
@@ -190,10 +189,10 @@ namespace StandInServers
 
         private static StandInResponse SoapAnswer(string operation, object result, bool mtom)
         {
-            var answer = new XElement(XName.Get(operation + "Response", ReceiverContractNs));
+            var answer = new XElement(Tempuri + (operation + "Response"));
             if (result != null)
             {
-                var serializer = new DataContractSerializer(result.GetType(), operation + "Result", ReceiverContractNs);
+                var serializer = new DataContractSerializer(result.GetType(), operation + "Result", Tempuri.NamespaceName);
                 var written = new StringBuilder();
                 using (var writer = XmlWriter.Create(written, new XmlWriterSettings { OmitXmlDeclaration = true }))
                 {
