@@ -1,5 +1,6 @@
 using System;
 using System.Drawing.Imaging;
+using Talmevel.Shared.Logging;
 using Talmevel.Shared.Media;
 
 namespace Talmevel.Media

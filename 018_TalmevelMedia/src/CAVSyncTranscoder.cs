@@ -1,3 +1,4 @@
+using Talmevel.Media.Common.Encoding;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,6 @@
 using System.Runtime.ExceptionServices;
+using Talmevel.Media.Common.Encoding;
+using Talmevel.Shared.Logging;
 
 namespace Talmevel.Media
 {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
+using Talmevel.Media.Common.Encoding;
+using Talmevel.Shared.Logging;
 
 namespace Talmevel.Media
 {

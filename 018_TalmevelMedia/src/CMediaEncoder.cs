@@ -1,5 +1,6 @@
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using Talmevel.Media.Common.Encoding;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 
 namespace Talmevel.Media

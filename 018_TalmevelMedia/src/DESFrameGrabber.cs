@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Drawing;
+using Talmevel.Shared.Logging;
 
 namespace Talmevel.Media
 {

@@ -13,6 +13,7 @@ namespace Talmevel.Media.Thumbnailing
     using Talmevel.Media.Common;
     using Talmevel.Media.Common.Encoding;
     using Talmevel.Media.Ffmpeg;
+    using Talmevel.Numerics;
     using Int2 = Talmevel.Numerics.Int2;
     using Talmevel.Platform;
 
