@@ -72,12 +72,13 @@ namespace Talmevel.Tests.Cloud
                 Console.SetOut(previous);
             }
 
-            var lines = console.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-            Assert.Equal(3, lines.Length);
-            Assert.Contains("\"OperationType\":" + (int)OperationType.TabletEncode, lines[0]);
-            Assert.Contains("No endpoint configured", lines[1]);
-            Assert.Contains("<MachineName>recorder-7</MachineName>", lines[2]);
-            Assert.Contains("<Success>true</Success>", lines[2]);
+            // Other tests' background threads may write to the console meanwhile: find the three lines in order.
+            var lines = console.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).ToList();
+            int record = lines.FindIndex(l => l.Contains("\"OperationType\":" + (int)OperationType.TabletEncode));
+            int noEndpoint = lines.FindIndex(record + 1, l => l.Contains("No endpoint configured"));
+            int sent = lines.FindIndex(noEndpoint + 1, l => l.Contains("<MachineName>recorder-7</MachineName>"));
+            Assert.True(record >= 0 && noEndpoint > record && sent > noEndpoint, console.ToString());
+            Assert.Contains("<Success>true</Success>", lines[sent]);
         }
     }
 }
