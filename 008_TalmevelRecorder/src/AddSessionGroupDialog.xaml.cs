@@ -31,7 +31,7 @@ namespace Talmevel.Recorder
             }
             catch (Exception ex)
             {
-                Logger.Verbose("Exception in AddSessionGroupDialog.xaml.cs constructor {0}", ex);
+                NativeLogger.Verbose("Exception in AddSessionGroupDialog.xaml.cs constructor {0}", ex);
             }
         }
 

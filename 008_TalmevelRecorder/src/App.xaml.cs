@@ -1,6 +1,5 @@
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
-using Talmevel.Recorder.Exceptions;
 using Talmevel.Recorder.Properties;
 using Talmevel.Shared;
 using Talmevel.Shared.Helpers;
@@ -13,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {

@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Net;
 using System.Web.Services.Protocols;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {

@@ -16,6 +16,7 @@ using Talmevel.Recorder.Properties;
 using Talmevel.Recorder.RecorderService;
 using Talmevel.Shared.Helpers;
 using Talmevel.Shared.Locations;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {

@@ -351,7 +351,7 @@ namespace Talmevel.Recorder
             }
             catch (Exception exception)
             {
-                Talmevel.LoggerLib.Logger.LogSafe(Talmevel.Log.Application.EventDefinition.Configuration_ChooseRecordingDir_Exception, exception);
+                Talmevel.Log.Application.ApplicationLogger.LogSafe(Talmevel.Log.Application.EventDefinition.Configuration_ChooseRecordingDir_Exception, exception);
             }
         }
 
@@ -878,7 +878,7 @@ namespace Talmevel.Recorder
             {
                 // Registry errors are logged and swallowed. The caller sees null and falls back to
                 // the default folder.
-                Talmevel.LoggerLib.Logger.LogSafe(Talmevel.Log.Application.EventDefinition.Configuration_GetSkypeFolderFromRegistry, e);
+                Talmevel.Log.Application.ApplicationLogger.LogSafe(Talmevel.Log.Application.EventDefinition.Configuration_GetSkypeFolderFromRegistry, e);
             }
 
             return skypeMonitoringPath;
@@ -900,7 +900,7 @@ namespace Talmevel.Recorder
             }
             catch (Exception e)
             {
-                Talmevel.LoggerLib.Logger.LogSafe(Talmevel.Log.Application.EventDefinition.Configuration_GetGoToMeetingFolderFromRegistry, e);
+                Talmevel.Log.Application.ApplicationLogger.LogSafe(Talmevel.Log.Application.EventDefinition.Configuration_GetGoToMeetingFolderFromRegistry, e);
             }
 
 

@@ -8,11 +8,8 @@ using System.ServiceModel;
 
 using DialogResult = System.Windows.Forms.DialogResult;
 
-using SharedLib;
-using Talmevel.ServiceLib;
 using System.Diagnostics;
 using Talmevel.LoggerLib;
-using Talmevel.MediaLib;
 
 namespace Talmevel.Recorder
 {

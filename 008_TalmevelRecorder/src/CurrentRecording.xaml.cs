@@ -12,7 +12,6 @@ using Talmevel.RecorderShared.MachinePerformanceTracking;
 using Talmevel.RecorderShared.Notifications;
 using Talmevel.Server.Services;
 using Talmevel.Shared.Locations;
-using Talmevel.Wcf;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -28,6 +27,14 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 using Shared = Talmevel.Shared;
+using SimpleSession = Talmevel.Recorder.RecorderService.SimpleSession;
+using StreamInfo = Talmevel.Recorder.RecorderService.StreamInfo;
+using RecordingRegInfoEx = Talmevel.Recorder.RecorderService.RecordingRegInfoEx;
+using SessionRegInfo = Talmevel.Recorder.RecorderService.SessionRegInfo;
+using SimpleSessionGroup = Talmevel.Recorder.RecorderService.SimpleSessionGroup;
+using SimpleStream = Talmevel.Recorder.RecorderService.SimpleStream;
+using RecorderType = Talmevel.Recorder.RecorderService.RecorderType;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {
@@ -299,7 +306,7 @@ namespace Talmevel.Recorder
                     primaryAdminPresetLock = value;
                     FirePropertyChanged("PrimaryAdminPresetLock");
 
-                    if (value == AdminPresetLock.Completely)
+                    if (value == AdminPresetLock.Locked)
                     {
                         AllowPrimaryModification = false;
                     }
@@ -338,7 +345,7 @@ namespace Talmevel.Recorder
                     secondaryAdminPresetLock = value;
                     FirePropertyChanged("SecondaryAdminPresetLock");
 
-                    if (value == AdminPresetLock.Completely)
+                    if (value == AdminPresetLock.Locked)
                     {
                         AllowSecondaryModification = false;
                     }
@@ -1139,19 +1146,19 @@ namespace Talmevel.Recorder
 
                 if (Guid.Empty == this.RecordingInfo.SessionGroupID)
                 {
-                    this.RecordingInfo.UploadStatus = RecordingUploadStatus.NoUpload;
+                    this.RecordingInfo.UploadStatus = RecordingUploadStatus.UploadDisabled;
                 }
                 else if (RecordingInfo.FaultedReason == RecordingFaultedReason.DeleteStreamFault)
                 {
-                    this.RecordingInfo.UploadStatus = RecordingUploadStatus.LockedForUpload;
+                    this.RecordingInfo.UploadStatus = RecordingUploadStatus.FaultedFinalizing;
                 }
                 else if (Settings.Default.AutoUpload)
                 {
-                    this.RecordingInfo.UploadStatus = RecordingUploadStatus.SubmittedForUpload;
+                    this.RecordingInfo.UploadStatus = RecordingUploadStatus.Waiting;
                 }
                 else
                 {
-                    this.RecordingInfo.UploadStatus = RecordingUploadStatus.Local;
+                    this.RecordingInfo.UploadStatus = RecordingUploadStatus.Paused;
                 }
 
                 this.RecordingInfo.StartTime = DateTime.Now;
@@ -1305,7 +1312,7 @@ namespace Talmevel.Recorder
             {
                 this.RecordingInfo.SessionID = Guid.Empty;
                 this.RecordingInfo.SessionGroupID = Guid.Empty;
-                this.RecordingInfo.UploadStatus = RecordingUploadStatus.NoUpload;
+                this.RecordingInfo.UploadStatus = RecordingUploadStatus.UploadDisabled;
             }
             else
             {
@@ -1377,7 +1384,7 @@ namespace Talmevel.Recorder
                             Tag = stream.Tag,
                             PublicID = stream.PublicID,
                             IsBroadcast = true,
-                            MediaFileType = MediaFileType.hls_filename
+                            MediaFileType = Talmevel.Shared.MediaFileType.hls
                         };
 
                         try
@@ -2154,7 +2161,7 @@ namespace Talmevel.Recorder
                     this.RecordingInfo.DeleteWhenUploadComplete = SystemSettings.Default.WRDeleteWhenUploadComplete;
                 }
 
-                this.RecordingInfo.ClientInfo = Common.GetSharedClientInfo(Shared.RecorderType.Talmevel);
+                this.RecordingInfo.ClientInfo = Common.GetRecorderServiceClientInfo(RecorderType.Talmevel);
                 this.RecordingInfo.SessionLabel = RecordingInfoExt.GetSessionNameDefault();
 
                 // Apply a session or folder chosen before the recording info existed
@@ -2219,9 +2226,9 @@ namespace Talmevel.Recorder
             }
 
             if (adminPreset != null && !m_usedAdminPreset
-                && (adminPreset.PrimaryPresetLock != AdminPresetLock.None || adminPreset.SecondaryPresetLock != AdminPresetLock.None))
+                && (adminPreset.PrimaryPresetLock != AdminPresetLock.NotSet || adminPreset.SecondaryPresetLock != AdminPresetLock.NotSet))
             {
-                if (adminPreset.SecondaryPresetLock != AdminPresetLock.None)
+                if (adminPreset.SecondaryPresetLock != AdminPresetLock.NotSet)
                 {
                     if (adminPreset.SecondaryDevices.ContainsDevice(preset.PrimaryDevice))
                     {
@@ -2231,20 +2238,20 @@ namespace Talmevel.Recorder
                     preset.SecondaryDevices = adminPreset.SecondaryDevices;
                     preset.SecondarySettings = adminPreset.SecondarySettings;
 
-                    if (adminPreset.SecondaryPresetLock == AdminPresetLock.Completely)
+                    if (adminPreset.SecondaryPresetLock == AdminPresetLock.Locked)
                     {
                         AllowSecondaryModification = false;
                     }
                 }
 
-                if (adminPreset.PrimaryPresetLock != AdminPresetLock.None)
+                if (adminPreset.PrimaryPresetLock != AdminPresetLock.NotSet)
                 {
                     preset.PrimaryDevice = adminPreset.PrimaryDevice;
                     preset.OverrideAudioDevice = adminPreset.OverrideAudioDevice;
                     preset.PrimarySettings = adminPreset.PrimarySettings;
                     preset.CaptureSystemAudio = adminPreset.CaptureSystemAudio;
 
-                    if (adminPreset.PrimaryPresetLock == AdminPresetLock.Completely)
+                    if (adminPreset.PrimaryPresetLock == AdminPresetLock.Locked)
                     {
                         AllowPrimaryModification = false;
                     }
@@ -2498,11 +2505,11 @@ namespace Talmevel.Recorder
             if (RecordingCompleted != null)
             {
                 RecordingCompleted(this,
-                    new ContentEventArgs<string>(this.RecordingInfo.UploadStatus == RecordingUploadStatus.LockedForUpload ? this.RecordingInfo.FaultMessage : customizedMessage));
+                    new ContentEventArgs<string>(this.RecordingInfo.UploadStatus == RecordingUploadStatus.FaultedFinalizing ? this.RecordingInfo.FaultMessage : customizedMessage));
             }
 
             // Let the fault repairer know about a faulted recording.
-            if (this.RecordingInfo.UploadStatus == RecordingUploadStatus.LockedForUpload && App.Instance != null)
+            if (this.RecordingInfo.UploadStatus == RecordingUploadStatus.FaultedFinalizing && App.Instance != null)
                 App.Instance.RepairerTriggerEvent.Set();
         }
 
@@ -3030,7 +3037,7 @@ namespace Talmevel.Recorder
             // Check empty recording files
             if (m_deviceMonitorCount > 2)
             {
-                foreach (Stream stream in this.RecordingInfo.Streams.Where(s => s.Type == Talmevel.Data.StreamType.Normal))
+                foreach (Stream stream in this.RecordingInfo.Streams)
                 {
                     foreach (FileInfo file in stream.Files.Where(f => !FileLocations.IsHistogramFilename(f.FilePath)))
                     {
@@ -3050,7 +3057,7 @@ namespace Talmevel.Recorder
             // Secondary SampleTrackers
             foreach (Recordable device in GetSecondaryDevices())
             {
-                if ((device.DeviceState == DeviceState.Running) && device.RecordsStream 
+                if ((device.DeviceState == DeviceState.Started) && device.RecordsStream 
                     && device.ActiveStream.IsRecording && (DateTime.Now - device.ActiveStream.StartTime) >= Settings.Default.DroppedFrameMonitorInterval)
                 {
                     if (device.SampleTrackingSupported(SampleTrackerType.Video))
@@ -3344,7 +3351,7 @@ namespace Talmevel.Recorder
 
         private void OnDeviceNotification(Recordable device, DeviceNotificationType type)
         {
-            if (type == DeviceNotificationType.ProtectedViewActivate)
+            if (type == DeviceNotificationType.PowerPointProtectedViewWindowActivate)
             {
                 if (PowerPointProtectedViewWindowActivate != null)
                 {
@@ -3398,7 +3405,7 @@ namespace Talmevel.Recorder
                     List<Recordable> errorDevices = null;
                     lock (this.ActiveDevices)
                     {
-                        haveResult = AreAllInState(DeviceState.Running, this.ActiveDevices, out errorDevices);
+                        haveResult = AreAllInState(DeviceState.Started, this.ActiveDevices, out errorDevices);
                     }
 
                     if (haveResult)

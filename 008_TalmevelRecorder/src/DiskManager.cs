@@ -68,7 +68,7 @@ namespace Talmevel.Recorder
         {
             get
             {
-                return Talmevel.Shared.Win32.FreeSpace(Path);
+                return Talmevel.Common.Win32.FreeSpace(Path);
             }
         }
         /// <summary>
@@ -83,6 +83,11 @@ namespace Talmevel.Recorder
                 return FreeSpace / 1048576L;
             }
         }
+        /// <summary>
+        /// Whether the recorder still warns when space runs low (until the user asks not to be warned again)
+        /// </summary>
+        public bool ShouldWarnOnLowSpace { get; set; } = true;
+
         /// <summary>
         /// Returns free space remaining on the drive containing the configured recording path in Gib
         /// </summary>

@@ -28,7 +28,7 @@ namespace Talmevel.Recorder
         private const int c_recentFolderCount = 3;
         private const string c_folderIconPath = "Images/icon_folder.png";
         private const string c_myFolderIconPath = "Images/icon_MyFolder.png";
-        private static TreeItem searchingItem = new TreeItem() { Id = TalmevelGuid.NewGuid(), Name = Resources.FolderTreeViewControl_Searching };
+        private static TreeItem searchingItem = new TreeItem() { Id = TalmevelGuid.NewGuid(), Name = Properties.Resources.FolderTreeViewControl_Searching };
         private static TreeItem errorItem = new TreeItem() { Id = TalmevelGuid.NewGuid() };
         private static readonly string c_myFolderPath = string.Format("{0}/myFolder", c_apiPath);
 
@@ -77,7 +77,7 @@ namespace Talmevel.Recorder
                     var filter = new FolderFilter() { FolderSet = FolderSet.Personal, SearchTerm = searchTerm, IncludeMyFolder = false, IncludePersonalFolders = true };
                     // The filter carries the term, so the converter and next-page delegate can
                     // compare it with the current term and drop responses for an older search.
-                    new GetItemsAsyncDelegate<IEnumerable<Folder>>(this.GetItems).BeginInvoke(RootItem, c_apiPath, paging, filter, currentRequestId, ConvertSearchResultsToTreeItems, GetNextPageForSearch, ErrorSearching, this.GetItemsCallback, null);
+                    new GetItemsAsyncDelegate<IEnumerable<Folder>>(this.GetItems).BeginInvoke(RootItem, c_apiPath, paging, filter, currentRequestId, ConvertSearchResultsToTreeItems, GetNextPageForSearch, ErrorSearching, this.GetItemsCallback<IEnumerable<Folder>>, null);
                 }
             }
         }
@@ -172,7 +172,7 @@ namespace Talmevel.Recorder
             {
                 recentFolders = new TreeItem()
                 {
-                    Name = Resources.FolderTreeViewControl_RecentFolders,
+                    Name = Properties.Resources.FolderTreeViewControl_RecentFolders,
                     Id = TalmevelGuid.NewGuid(),
                     HasChildren = true,
                     IsSelectable = false,
@@ -188,7 +188,7 @@ namespace Talmevel.Recorder
             {
                 allFolders = new TreeItem()
                 {
-                    Name = Resources.FolderTreeViewControl_AllFolders,
+                    Name = Properties.Resources.FolderTreeViewControl_AllFolders,
                     Id = TalmevelGuid.NewGuid(),
                     HasChildren = true,
                     IsSelectable = false,
@@ -241,14 +241,14 @@ namespace Talmevel.Recorder
             // returns only the three most recently changed folders.
             var paging = new PagingParameters() { Sort = Folder.SortOrder.DateModified.ToString(), Page = 0, PageSize = c_recentFolderCount, SortDescending = true };
             var filter = new FolderFilter() { FolderSet = FolderSet.Personal, IncludeMyFolder = false, IncludePersonalFolders = true };
-            new GetItemsAsyncDelegate<IEnumerable<Folder>>(this.GetItems).BeginInvoke(recentFolders, c_apiPath, paging, filter, currentRequestId, ConvertRecentFolderResultsToTreeItems, GetNextPageForRecentFolders, null, this.GetItemsCallback, null);
+            new GetItemsAsyncDelegate<IEnumerable<Folder>>(this.GetItems).BeginInvoke(recentFolders, c_apiPath, paging, filter, currentRequestId, ConvertRecentFolderResultsToTreeItems, GetNextPageForRecentFolders, null, this.GetItemsCallback<IEnumerable<Folder>>, null);
 
             // If we didn't get "My Folder" in a previous instance of GetRecentFolders(), we need to retrieve it here. We then add it to the recent folders after we receive recent folders.
             if (!gotSandboxFolder)
             {
                 // This request runs at the same time as the recent folders request, so either may
                 // finish first; AddTreeItems moves My Folder to the end in both orders.
-                new GetItemsAsyncDelegate<Folder>(this.GetItems).BeginInvoke(recentFolders, c_myFolderPath, null, null, currentRequestId, ConvertMyFolderResultToTreeItem, GetNextPageForMyFolder, null, this.GetItemsCallback, null);
+                new GetItemsAsyncDelegate<Folder>(this.GetItems).BeginInvoke(recentFolders, c_myFolderPath, null, null, currentRequestId, ConvertMyFolderResultToTreeItem, GetNextPageForMyFolder, null, this.GetItemsCallback<Folder>, null);
             }
             else if (sandboxFolder != null)
             {
@@ -274,7 +274,7 @@ namespace Talmevel.Recorder
                 filter.ParentId = parent.Id;
             }
 
-            new GetItemsAsyncDelegate<IEnumerable<Folder>>(this.GetItems).BeginInvoke(parent, c_apiPath, paging, filter, currentRequestId, ConvertFoldersToTreeItems, GetNextPage, ErrorGettingFolders, this.GetItemsCallback, null);
+            new GetItemsAsyncDelegate<IEnumerable<Folder>>(this.GetItems).BeginInvoke(parent, c_apiPath, paging, filter, currentRequestId, ConvertFoldersToTreeItems, GetNextPage, ErrorGettingFolders, this.GetItemsCallback<IEnumerable<Folder>>, null);
         }
 
         /// <summary>
@@ -330,11 +330,11 @@ namespace Talmevel.Recorder
             {
                 if (string.IsNullOrEmpty(folder.Name))
                 {
-                    return Resources.FolderTreeViewControl_PrivateFolderWithoutName;
+                    return Properties.Resources.FolderTreeViewControl_PrivateFolderWithoutName;
                 }
                 else
                 {
-                    return $"{folder.Name} {Resources.FolderTreeViewControl_PrivateFolderWithName}";
+                    return $"{folder.Name} {Properties.Resources.FolderTreeViewControl_PrivateFolderWithName}";
                 }
             }
             return folder.Name;
@@ -387,7 +387,7 @@ namespace Talmevel.Recorder
             RootItem.Children.Clear();
             // The error item is shared and static, so its text is replaced on each failure and
             // only one error line can show.
-            errorItem.Name = Resources.FolderTreeViewControl_ErrorGettingFolders;   
+            errorItem.Name = Properties.Resources.FolderTreeViewControl_ErrorGettingFolders;   
             RootItem.Children.Add(errorItem);
         }
 
@@ -417,7 +417,7 @@ namespace Talmevel.Recorder
                 {
                     // Example: with the term "bio" and no results, the format string gets "bio" as
                     // its placeholder value.
-                    TreeItem noResultsItem = new TreeItem() { Id = TalmevelGuid.NewGuid(), Name = string.Format(Resources.FolderTreeViewControl_NoMatches, searchTerm), ParentId = RootItem.Id };
+                    TreeItem noResultsItem = new TreeItem() { Id = TalmevelGuid.NewGuid(), Name = string.Format(Properties.Resources.FolderTreeViewControl_NoMatches, searchTerm), ParentId = RootItem.Id };
                     results.Add(noResultsItem);
                 }
             }
@@ -445,7 +445,7 @@ namespace Talmevel.Recorder
         {
             RootItem.Children.Clear();
             // The search term is included in this error
-            errorItem.Name = string.Format(Resources.FolderTreeViewControl_ErrorSearching, searchTerm);
+            errorItem.Name = string.Format(Properties.Resources.FolderTreeViewControl_ErrorSearching, searchTerm);
             RootItem.Children.Add(errorItem);
         }
 
@@ -504,7 +504,7 @@ namespace Talmevel.Recorder
         /// <returns>The text to display for the parent folder</returns>
         private string GetParentFolderAdditionalText(Folder folder)
         {
-            return folder.Parent != null && !String.IsNullOrEmpty(folder.Parent.Name) ? String.Format(Resources.FolderTreeViewControl_ChildInParent, folder.Parent.Name) : null;
+            return folder.Parent != null && !String.IsNullOrEmpty(folder.Parent.Name) ? String.Format(Properties.Resources.FolderTreeViewControl_ChildInParent, folder.Parent.Name) : null;
         }
 
         /// <summary>

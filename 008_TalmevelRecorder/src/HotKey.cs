@@ -8,6 +8,7 @@ using Talmevel.Common;
 using Talmevel.Common.Helpers;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {

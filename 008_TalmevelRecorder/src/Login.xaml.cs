@@ -26,6 +26,7 @@ using Talmevel.Shared.Locations;
 using Talmevel.Common;
 using Talmevel.Common.Helpers;
 using Talmevel.Log.Application;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 
 namespace Talmevel.Recorder

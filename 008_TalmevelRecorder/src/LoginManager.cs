@@ -7,7 +7,6 @@ using System.Windows;
 using System.ComponentModel;
 using System.Runtime.Serialization.Json;
 using System.Security.Cryptography.X509Certificates;
-using Talmevel.RecorderShared.RecorderClientLogging;
 using Talmevel.Common;
 using Talmevel.Shared.Helpers;
 using Talmevel.Shared.Locations;
@@ -30,6 +29,7 @@ using System.Collections.Concurrent;
 using Talmevel.RecorderShared.Notifications;
 using System.Web.Script.Serialization;
 using ServerPreset = Talmevel.Server.Services.ServerPreset;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {

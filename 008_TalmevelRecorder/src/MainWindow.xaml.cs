@@ -26,6 +26,7 @@ using System.Windows.Forms;
 using System.Windows.Threading;
 using Application = System.Windows.Application;
 using Logger = Talmevel.LoggerLib.Logger;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {
@@ -503,7 +504,7 @@ namespace Talmevel.Recorder
 
         #region Navigation
 
-        public void SetState(CreateRecordingState state, object stateParams)
+        public void SetState(CreateRecordingState state, object stateParams = null)
         {
             RecordingState = state;
         }

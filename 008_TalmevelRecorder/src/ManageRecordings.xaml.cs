@@ -2,7 +2,6 @@ using Talmevel.Common;
 using Talmevel.Log.Application;
 using Talmevel.Recorder.Properties;
 using Talmevel.Recorder.RecorderService;
-using Talmevel.Shared.Recorder.ViewModel;
 using Talmevel.LoggerLib;
 using Talmevel.Shared.Helpers;
 using System;
@@ -14,6 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {
@@ -216,7 +216,7 @@ namespace Talmevel.Recorder
             // confirm that the user wants to delete the recording.
             bool deleteRecording = true;
             // if it's completed, don't confirm they want to delete it.
-            if (info.UploadStatus != RecordingUploadStatus.UploadCompleted)
+            if (info.UploadStatus != RecordingUploadStatus.Offline)
             {
                 deleteRecording = CommandDialog.ShowDeleteDialog();
             }
@@ -336,7 +336,7 @@ namespace Talmevel.Recorder
                 bool doOffline = true;
 
                 // If this recording is not complete, confirm with the user that we should really set it offline
-                if ( info.UploadStatus != RecordingUploadStatus.UploadCompleted )
+                if ( info.UploadStatus != RecordingUploadStatus.Offline )
                 {
                     // Show a message box to confirm that we want to stop the upload/recording and set the session offline
                     if (CommandDialog.Show(Properties.Resources.ManageRecordings_SetSessionOffline, 
@@ -430,7 +430,7 @@ namespace Talmevel.Recorder
                     new Dictionary<string, int>() { { Properties.Resources.MainWindow_Dialog_OK, 0 } },
                     CommandDialog.CommandDialogImage.Error);
             }
-            else if (info.UploadStatus == RecordingUploadStatus.Pending)
+            else if (info.UploadStatus == RecordingUploadStatus.Waiting)
             {
                 CommandDialog.Show(Properties.Resources.ManageRecordings_UploadFailed,
                     Properties.Resources.ManageRecordings_RetryErrorOffline,
@@ -621,7 +621,7 @@ namespace Talmevel.Recorder
 
                 // Pending after UploadRecording means the upload could not start, which the
                 // offline-retry message reports.
-                if (info.UploadStatus == RecordingUploadStatus.Pending)
+                if (info.UploadStatus == RecordingUploadStatus.Waiting)
                 {
                     CommandDialog.Show(Properties.Resources.ManageRecordings_UploadFailed, Properties.Resources.ManageRecordings_RetryErrorOffline, new Dictionary<string, int>() { { Properties.Resources.MainWindow_Dialog_OK, 0 } }, CommandDialog.CommandDialogImage.Error);
                 }

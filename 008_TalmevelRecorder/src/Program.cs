@@ -9,18 +9,15 @@ using System.ServiceModel.Channels;
 using System.Threading;
 using System.Windows;
 using Talmevel.Common;
-using Talmevel.DeviceInterfaces.Controller.Model;
 using Talmevel.Installer;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
 using Talmevel.Network;
-using Talmevel.Network.Security;
 using Talmevel.Recorder.Properties;
 using Talmevel.Shared;
-using Talmevel.Shared.Win32;
-using Talmevel.VersionValidator.Client;
-using remoteRecorder.Properties;
 using SystemSettings = Talmevel.Recorder.Properties.SystemSettings;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
+using Severity = Talmevel.LoggerLib.Severity;
 
 namespace Talmevel.Recorder
 {
@@ -381,7 +378,7 @@ namespace Talmevel.Recorder
                     case Severity.Warning:
                         eventLogSeverity = EventLogEntryType.Warning;
                         break;
-                    case Severity.Information:
+                    case Severity.Info:
                         eventLogSeverity = EventLogEntryType.Information;
                         break;
                 }

@@ -1,22 +1,14 @@
-using CrashServerLibrary;
 
-using KeyboardHook;
 
 using Microsoft.Deployment.WindowsInstaller;
 
-using Talmevel.Client.UploadClient;
-using Talmevel.Controls.QualitySelector;
-using Talmevel.CustomUIControls;
 using Talmevel.Log.Application;
-using Talmevel.Log.Recorder.Watchers;
 using Talmevel.Media;
-using Talmevel.NotificationCenter;
 using Talmevel.Recorder;
 using Talmevel.Recorder.Properties;
 using Talmevel.RecorderShared;
 using Talmevel.RecorderShared.Notifications;
 using Talmevel.Server.Services;
-using Talmevel.Server.Services.Remote;
 
 using System;
 using System.Collections.Generic;
@@ -38,7 +30,9 @@ using Screen = System.Windows.Forms.Screen;
 using UserControl = System.Windows.Controls.UserControl;
 using Size = System.Windows.Size;
 using DataFormats = System.Windows.DataFormats;
+using Resolution = Talmevel.Data.Resolution;
 using Talmevel.Shared;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {
@@ -567,12 +561,12 @@ namespace Talmevel.Recorder
             // locked settings no longer match. This is skipped during Activate, so restoring saved
             // state does not unlock a preset.
             if (this.CurrentRecording != null) {
-                if (primaryDeviceOrSettingChanged && this.CurrentRecording.PrimaryAdminPresetLock == AdminPresetLock.SETTING_LOCK && !this.isActivating) {
-                        this.CurrentRecording.PrimaryAdminPresetLock = AdminPresetLock.NO_LOCK;
+                if (primaryDeviceOrSettingChanged && this.CurrentRecording.PrimaryAdminPresetLock == AdminPresetLock.Preferred && !this.isActivating) {
+                        this.CurrentRecording.PrimaryAdminPresetLock = AdminPresetLock.NotSet;
                     this.PrimaryAdminPresetsChooser.SelectedIndex = 0;
                 }
-                if (secondaryDeviceOrSettingChanged && this.CurrentRecording.SecondaryAdminPresetLock == AdminPresetLock.SETTING_LOCK && !this.isActivating) {
-                    this.CurrentRecording.SecondaryAdminPresetLock = AdminPresetLock.NO_LOCK;
+                if (secondaryDeviceOrSettingChanged && this.CurrentRecording.SecondaryAdminPresetLock == AdminPresetLock.Preferred && !this.isActivating) {
+                    this.CurrentRecording.SecondaryAdminPresetLock = AdminPresetLock.NotSet;
                     this.SecondaryAdminPresetsChooser.SelectedIndex = 0;
                 }
 
@@ -581,7 +575,7 @@ namespace Talmevel.Recorder
                 Action<AdminPresetLock, System.Windows.Controls.ComboBox> populateAdminPresetsPanel = 
                 (AdminPresetLock lockType, ComboBox adminPresetControl) => {
                     bool isUserAdmin = App.Instance.LoginManager.UserIsRecorderAdmin && App.Instance.LoginManager.LoginStatus == LoginStatus.LoggedIn;
-                    bool makeControlVisible = isUserAdmin || lockType == AdminPresetLock.ADMIN_PASSWORD_LOCK;
+                    bool makeControlVisible = isUserAdmin || lockType == AdminPresetLock.Locked;
                     adminPresetControl.IsEnabled = isUserAdmin;
                     adminPresetControl.Visibility = makeControlVisible ? Visibility.Visible : Visibility.Collapsed;
                 };
@@ -985,6 +979,21 @@ namespace Talmevel.Recorder
             }
         }
 
+        /// <summary>
+        /// Closes the session and folder choosers' dropdowns once a session has been chosen.
+        /// </summary>
+        /// <summary>
+        /// The message a device's failure is shown with.
+        /// </summary>
+        private static string GetDeviceErrorMessage(Exception error) {
+            return error == null ? Talmevel.Recorder.Properties.Resources.Recording_UnspecifiedError : error.Message;
+        }
+
+        public void CloseSessionChooser() {
+            this.SessionPicker.Popup.IsOpen = false;
+            this.FolderPicker.Popup.IsOpen = false;
+        }
+
         private void OnFolderAuthorizationError(object sender, EventArgs e) {
             Common.PerformOnUIThread((object arg) => {
                 if (this.FolderPicker != null && this.FolderPicker.TreeView != null) {
@@ -1009,7 +1018,7 @@ namespace Talmevel.Recorder
                 CommandDialog deviceFailedDialog = new CommandDialog();
                 string message = string.Format(Talmevel.Recorder.Properties.Resources.Recording_StartingDeviceFailed, device.Info.Name, GetDeviceErrorMessage(device.LastError));
                 bool bPpt = device is PowerPointRecorder;
-                if (!bPpt || op != DeviceOperation.Start) {
+                if (!bPpt || op != DeviceOperation.StartPreview) {
                     CommandDialog.Show(Talmevel.Recorder.Properties.Resources.Recording_FailedToStartService, message, new Dictionary<string, int> { { Talmevel.Recorder.Properties.Resources.Recording_DialogOK, 1 } }, CommandDialog.CommandDialogImage.Error);
                 }
 
@@ -1097,7 +1106,7 @@ namespace Talmevel.Recorder
         private void OnPptOperationComplete(Recordable device, DeviceOperation op, bool success) {
             PowerPointRecorder recorder = device as PowerPointRecorder;
             // Check whether the screen showing PowerPoint is captured while broadcasting
-            if (recorder != null && op == DeviceOperation.Record && success) {
+            if (recorder != null && op == DeviceOperation.StartRecording && success) {
 	            // For broadcasts, waits up to 10 seconds for session registration before checking
 	            // screens. This runs on the device callback thread, not the UI thread.
 	            if (m_currentRecording.BroadcastInfo != null) {
@@ -1346,7 +1355,7 @@ namespace Talmevel.Recorder
             // Continue shows any upload error, then goes to Manage Recordings and resets.
             if (recordingContinue) {
                 // Open the Manage Recording screen
-                if ((dialog.RecordingInfo as RecordingInfo).UploadStatus == RecordingUploadStatus.Error) {
+                if ((dialog.RecordingInfo as RecordingInfo).UploadStatus == RecordingUploadStatus.FaultedFinalizing) {
                     CommandDialog.Show(Talmevel.Recorder.Properties.Resources.Recording_ErrorRecording, (dialog.RecordingInfo as RecordingInfo).FaultMessage, new Dictionary<string, int> { { Talmevel.Recorder.Properties.Resources.Recording_DialogOK, 0 } });
                 }
 
@@ -1487,7 +1496,7 @@ namespace Talmevel.Recorder
 
         #region Recording Toolbar Commands
         private void RecordExecuted(object sender, ExecutedRoutedEventArgs e) {
-            Talmevel.LoggerLib.Logger.Log(Talmevel.Log.Application.EventDefinition.Recorder_Recording_RecordingExecuted);
+            Talmevel.Log.Application.ApplicationLogger.Log(Talmevel.Log.Application.EventDefinition.Recorder_Recording_RecordingExecuted);
             this.StartStopRecording();
             // Moves focus off the start button, so a later Space or Enter does not re-trigger the
             // command.
@@ -1515,9 +1524,9 @@ namespace Talmevel.Recorder
 
         private void StopExecuted(object sender, ExecutedRoutedEventArgs e) {
             if (e.OriginalSource == m_startStopButton) {
-                Talmevel.LoggerLib.Logger.LogSafe(Talmevel.Log.Application.EventDefinition.Recorder_Recording_StopExecuted);
+                Talmevel.Log.Application.ApplicationLogger.LogSafe(Talmevel.Log.Application.EventDefinition.Recorder_Recording_StopExecuted);
             } else {
-                Talmevel.LoggerLib.Logger.LogSafe(Talmevel.Log.Application.EventDefinition.Recorder_Recording_StopExecuted_NoButton);
+                Talmevel.Log.Application.ApplicationLogger.LogSafe(Talmevel.Log.Application.EventDefinition.Recorder_Recording_StopExecuted_NoButton);
             }
 
             this.StartStopRecording();
@@ -1977,7 +1986,7 @@ namespace Talmevel.Recorder
                 try {
                     System.Windows.Clipboard.SetData(DataFormats.UnicodeText, this.CurrentRecording.BroadcastInfo.BroadcastURL);
                 } catch (Exception ex) {
-                    Talmevel.LoggerLib.Logger.Log(Talmevel.Log.Application.EventDefinition.Recorder_CopyBroadcastUrlFailed, ex, this.CurrentRecording.BroadcastInfo.BroadcastURL);
+                    Talmevel.Log.Application.ApplicationLogger.Log(Talmevel.Log.Application.EventDefinition.Recorder_CopyBroadcastUrlFailed, ex, this.CurrentRecording.BroadcastInfo.BroadcastURL);
                 }
             }
         }
@@ -1989,13 +1998,13 @@ namespace Talmevel.Recorder
                 this.CurrentRecording.PrimaryQuality = this.CurrentRecording.MaxPrimaryQuality;
             }
 
-            if ((int)this.CurrentRecording.PrimaryQuality < (int)RecordingQuality.STANDARD) {
-                this.CurrentRecording.PrimaryQuality = RecordingQuality.STANDARD;
+            if ((int)this.CurrentRecording.PrimaryQuality < (int)RecordingQuality.Standard) {
+                this.CurrentRecording.PrimaryQuality = RecordingQuality.Standard;
             }
 
-            UltraQualityItem.IsEnabled = this.CurrentRecording.MaxPrimaryQuality >= RecordingQuality.ULTRA;
-            HighQualityItem.IsEnabled = this.CurrentRecording.MaxPrimaryQuality >= RecordingQuality.HIGH;
-            StandardQualityItem.IsEnabled = this.CurrentRecording.MaxPrimaryQuality >= RecordingQuality.STANDARD;
+            UltraQualityItem.IsEnabled = this.CurrentRecording.MaxPrimaryQuality >= RecordingQuality.Ultra;
+            HighQualityItem.IsEnabled = this.CurrentRecording.MaxPrimaryQuality >= RecordingQuality.High;
+            StandardQualityItem.IsEnabled = this.CurrentRecording.MaxPrimaryQuality >= RecordingQuality.Standard;
 
             if (this.CurrentRecording.CustomQualitySettingsAreSet && CustomQualityItem.Visibility == System.Windows.Visibility.Visible) {
                 m_QualityChooser.SelectedItem = CustomQualityItem;
@@ -2022,16 +2031,16 @@ namespace Talmevel.Recorder
             if (customOverrideSettingsCancelled && combo.SelectedItem != CustomQualityItem) {
                 // Leaving Custom for a preset clears the quality to NOT_SET first, so the change
                 // check below always fires.
-                this.CurrentRecording.PrimaryQuality = RecordingQuality.NOT_SET;
+                this.CurrentRecording.PrimaryQuality = RecordingQuality.NotSet;
             }
 
             RecordingQuality oldQuality = this.CurrentRecording.PrimaryQuality;
             if (combo.SelectedItem == UltraQualityItem) {
-                this.CurrentRecording.PrimaryQuality = RecordingQuality.ULTRA;
+                this.CurrentRecording.PrimaryQuality = RecordingQuality.Ultra;
             } else if (combo.SelectedItem == HighQualityItem) {
-                this.CurrentRecording.PrimaryQuality = RecordingQuality.HIGH;
+                this.CurrentRecording.PrimaryQuality = RecordingQuality.High;
             } else if (combo.SelectedItem == StandardQualityItem) {
-                this.CurrentRecording.PrimaryQuality = RecordingQuality.STANDARD;
+                this.CurrentRecording.PrimaryQuality = RecordingQuality.Standard;
             } else if (combo.SelectedItem == CustomQualityItem) {
                 // The custom dialog opens only for a selection the user made with mouse or
                 // keyboard, not for a programmatic one.
@@ -2106,7 +2115,7 @@ namespace Talmevel.Recorder
                     // to DEFAULT_HD.
                     return (Resolution)Enum.Parse(typeof(Resolution), ((ComboBoxItem)m_secondaryPixelCount.SelectedItem).DataContext.ToString());
                 }
-                return Resolution.DEFAULT_HD;
+                return Resolution.Mode1280x720;
             }
             set {
                 if (m_secondaryPixelCount != null) {
@@ -2142,8 +2151,8 @@ namespace Talmevel.Recorder
                 m_secondaryBitRate.Value = currentSettings.BitRate;
 
                 // Manual tweaks break a plain settings lock.
-                if (this.CurrentRecording.SecondaryAdminPresetLock == AdminPresetLock.SETTING_LOCK) {
-                    this.CurrentRecording.SecondaryAdminPresetLock = AdminPresetLock.NO_LOCK;
+                if (this.CurrentRecording.SecondaryAdminPresetLock == AdminPresetLock.Preferred) {
+                    this.CurrentRecording.SecondaryAdminPresetLock = AdminPresetLock.NotSet;
                     PopulateAdminPresetVisuals(false, true);
                 }
             }

@@ -4,6 +4,7 @@ using System.Windows;
 
 using Talmevel.LoggerLib;
 using Talmevel.Log.Application;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {

@@ -11,6 +11,7 @@ using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
 using Talmevel.Recorder.RecorderService;
 using Talmevel.Recorder.Properties;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {

@@ -12,6 +12,7 @@ using Talmevel.Common;
 using Talmevel.Data.Public;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {

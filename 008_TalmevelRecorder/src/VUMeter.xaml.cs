@@ -6,6 +6,7 @@ namespace Talmevel.Recorder
     using System.Windows.Threading;
     using Talmevel.LoggerLib;
     using Talmevel.Log.Application;
+    using EventDefinition = Talmevel.LoggerLib.EventDefinition;
     using Talmevel.Media.AudioDevice;
     using System.Windows.Controls;
 

@@ -28,6 +28,8 @@ using Polly;
 using Polly.Timeout;
 using SysDebugger = System.Diagnostics.Debugger;
 using RecorderMutex = Talmevel.Shared.PassiveMutex;
+using MachineInfo = Talmevel.Recorder.RecorderService.MachineInfo;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
 namespace Talmevel.Recorder
 {
@@ -257,7 +259,7 @@ namespace Talmevel.Recorder
             if (m_EventLogUploaderWorker == null)
             {
                 m_EventLogUploaderWorker = new EventLogUploaderWorker(
-                    EventLogUploaderHost.Launch,
+                    EventLogUploaderHost.WindowsRecorder,
                     (_) => Common.GetLoginCookie(this.m_Server));
                 m_EventLogUploaderWorker.RunInService();
             }

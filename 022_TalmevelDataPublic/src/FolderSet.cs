@@ -28,6 +28,11 @@ namespace Talmevel.Data.Public
         /// <summary>
         /// Get all folders that can have sessions created in them, or are publicly viewable.
         /// </summary>
-        AllSessionCreationOrPublicFolders = 4
+        AllSessionCreationOrPublicFolders = 4,
+
+        /// <summary>
+        /// Get the folders the user works in: their own and those shared with them (the recorder's folder picker).
+        /// </summary>
+        Personal = 5
     }
 }

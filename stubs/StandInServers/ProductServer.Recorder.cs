@@ -196,7 +196,7 @@ namespace StandInServers
             }
 
             yield return new XElement(Tempuri + "publicID", id);
-            yield return new XElement(Tempuri + "name", sessionName);
+            yield return new XElement(Tempuri + "longName", sessionName);
             yield return new XElement(Tempuri + "deliveries", new XElement(Tempuri + "SimpleDeliveryInfo", new XElement(Tempuri + "PublicID", id)));
         }
 

@@ -27,7 +27,11 @@ namespace Talmevel.Media.AudioDevice
         public float m_flChannel2Level;
     }
 
-    public delegate void GainChangedCallback(AudioDeviceVolumeData volumeData);
+    /// <summary>
+    /// An endpoint's volume changed: its level (0 to 1), whether it is muted, and the identifier of the wrapper whose
+    /// write changed it (CallbackIdentifier), so a writer can skip its own changes.
+    /// </summary>
+    public delegate void GainChangedCallback(float volumeLevel, bool isMuted, Guid callbackID);
 
     /// <summary>
     /// Names an audio endpoint (capture or render).
@@ -79,6 +83,7 @@ namespace Talmevel.Media.AudioDevice
     {
         private readonly List<GainChangedCallback> gainChangedCallbacks = new List<GainChangedCallback>();
         private AudioDeviceVolumeData volume = new AudioDeviceVolumeData { m_flMasterVolume = 1.0f };
+        private readonly Guid callbackIdentifier = Guid.NewGuid();
 
         public AudioDeviceWrapper(AudioDeviceDescriptionWrapper description)
         {
@@ -97,7 +102,7 @@ namespace Talmevel.Media.AudioDevice
             volume = volumeData;
             foreach (GainChangedCallback callback in gainChangedCallbacks.ToArray())
             {
-                callback(volumeData);
+                callback(volumeData.m_flMasterVolume, volumeData.m_fIsMuted, callbackIdentifier);
             }
         }
 
@@ -114,6 +119,14 @@ namespace Talmevel.Media.AudioDevice
         public uint ChannelsCount()
         {
             return 2;
+        }
+
+        /// <summary>
+        /// The identifier the volume changes this wrapper writes are reported with.
+        /// </summary>
+        public Guid CallbackIdentifier()
+        {
+            return callbackIdentifier;
         }
 
         public void RegisterGainChangedCallback(GainChangedCallback callback)

@@ -139,6 +139,24 @@ namespace Talmevel.Media
             m_fIgnoreAspectRatio = f_fIgnoreAspectRatio;
         }
 
+        /// <summary>
+        /// The frames dropped and delivered (IAMDroppedFrames); no device delivers frames here, so there are no counts.
+        /// </summary>
+        public bool GetDroppedFrames(out int dropped, out int total)
+        {
+            dropped = 0;
+            total = 0;
+            return false;
+        }
+
+        /// <summary>
+        /// Whether the device's format was scaled down to fit its bandwidth when it started (no device starts here).
+        /// </summary>
+        public bool BandwidthWasScaled()
+        {
+            return m_fBandwidthWasScaled != 0;
+        }
+
         private void ReleaseResources()
         {
         }

@@ -9,7 +9,7 @@ namespace Talmevel.LoggerLib
     /// Include this line at the top of custom installer actions for any Talmevel debugging:
     /// base.LogMessage("Entering " + this.GetType() + ".Install");
     /// </summary>
-    public class TalmevelLoggingInstaller : Installer
+    public class TalmevelLoggingInstaller : System.Configuration.Install.Installer
     {
         /// <summary>
         /// The suffix is chosen once per process, so all installer classes in one run share it. For

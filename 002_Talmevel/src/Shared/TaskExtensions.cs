@@ -30,5 +30,13 @@ namespace Talmevel.Shared
             }
             return completed;
         }
+
+        /// <summary>
+        /// Waits for the task to complete, however long it takes. Ignores OperationCanceledExceptions
+        /// </summary>
+        public static bool WaitAndIgnoreCancellation(this Task task)
+        {
+            return task.WaitAndIgnoreCancellation(System.Threading.Timeout.InfiniteTimeSpan);
+        }
     }
 }

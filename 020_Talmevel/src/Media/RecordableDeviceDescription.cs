@@ -19,6 +19,16 @@ namespace Talmevel.Media
 
         public bool ProvidesAudio { get; set; }
 
+        /// <summary>
+        /// A video device that brings its own audio (a camera or capture card with sound): its audio must be recorded
+        /// with its video, so the audio device can't be chosen apart from it.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public bool RequiresAudioUsage
+        {
+            get { return ProvidesVideo && ProvidesAudio; }
+        }
+
         public int VideoWidth { get; set; }
 
         public int VideoHeight { get; set; }

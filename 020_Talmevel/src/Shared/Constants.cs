@@ -240,6 +240,11 @@ namespace Talmevel.Shared
         
         public static readonly string ClientAppsVersion = "12.0.4";
 
+        /// <summary>
+        /// How the Windows recorder names itself to the partner API (with ClientAppsVersion beside it).
+        /// </summary>
+        public static readonly string RecorderStringVersionForPartnerApi = "Talmevel Windows Recorder";
+
         public static readonly string iOSAppsVersion = "4.4.0";
 
         /// <summary>

@@ -153,7 +153,17 @@ namespace Talmevel.Data.Public.Models
             /// <summary>
             /// Sorts the folders by Relevance based on the results of the search.
             /// </summary>
-            Relevance
+            Relevance,
+
+            /// <summary>
+            /// Sorts the folders by when they were last changed
+            /// </summary>
+            DateModified,
+
+            /// <summary>
+            /// Sorts the folders by whom they are shared to
+            /// </summary>
+            SharedTo
         }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace Talmevel.Recorder
     /// A video capture device (camera, capture card, screen): previews into its VideoHost and records its
     /// stream's MP4 renditions (with its own or an override audio source, and the histogram when primary).
     /// </summary>
-    public class VideoDevice : CaptureDevice
+    public partial class VideoDevice : CaptureDevice
     {
         private const int DeviceOperationTimeoutMs = 30000;
 
@@ -94,6 +94,24 @@ namespace Talmevel.Recorder
         public long FrameIntervalHNS
         {
             get { return m_device != null ? m_device.GetCurrentFrameInterval() : 0; }
+        }
+
+        /// <summary>
+        /// The format the device started with, and whether it scaled it down to fit its bandwidth.
+        /// </summary>
+        public BandwidthScalingInfo BandwidthScalingInfo
+        {
+            get
+            {
+                return new BandwidthScalingInfo
+                {
+                    DeviceName = Info.Name,
+                    BandwidthWasScaled = (m_device as CVideoDevice)?.BandwidthWasScaled() ?? false,
+                    Width = Info.VideoWidth,
+                    Height = Info.VideoHeight,
+                    FrameInterval = FrameIntervalHNS,
+                };
+            }
         }
 
         public override void ShowDeviceProperties(IntPtr rootHwnd)

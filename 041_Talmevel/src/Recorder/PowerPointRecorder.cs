@@ -16,7 +16,7 @@ namespace Talmevel.Recorder
     /// "images" folder and uploaded with the recording. PowerPoint is reached through its running application
     /// object; where PowerPoint is not installed the recorder is not available.
     /// </summary>
-    public class PowerPointRecorder : Recordable
+    public partial class PowerPointRecorder : Recordable
     {
         /// <summary>
         /// The device id presets name PowerPoint capture by.

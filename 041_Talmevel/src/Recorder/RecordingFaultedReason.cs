@@ -45,6 +45,11 @@ namespace Talmevel.Recorder
         /// <summary>
         /// An unrecoverable error occured (like "Out of Memory"), all your bases are belong to us. The Recorder will stop recording and try to gracefully recover what it can when appropriate.
         /// </summary>
-        UnrecoverableError = 7
+        UnrecoverableError = 7,
+
+        /// <summary>
+        /// Deleting a stream from the server failed; the recording stays locked for upload until repaired.
+        /// </summary>
+        DeleteStreamFault = 8
     }
 }

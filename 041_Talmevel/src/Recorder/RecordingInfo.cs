@@ -15,7 +15,7 @@ namespace Talmevel.Recorder
     /// </summary>
     [Serializable]
     [XmlInclude(typeof(ScreenCaptureDeviceDescription))]
-    public class RecordingInfo : INotifyPropertyChanged
+    public class RecordingInfo : INotifyPropertyChanged, INotifyPropertyChanging
     {
         public const string PublicIDPropertyName = "PublicID";
         public const string SessionIDPropertyName = "SessionID";
@@ -48,6 +48,12 @@ namespace Talmevel.Recorder
 
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Raised before a property's value changes (the recorder's window drops what it showed of the old value).
+        /// </summary>
+        [field: NonSerialized]
+        public event PropertyChangingEventHandler PropertyChanging;
 
         public Guid PublicID
         {
@@ -157,6 +163,11 @@ namespace Talmevel.Recorder
         /// </summary>
         public List<DeprecatedSegment> Segments { get; set; }
 
+        /// <summary>
+        /// The recorder that made the recording (type, version, operating system, machine).
+        /// </summary>
+        public RecorderService.ClientInfo ClientInfo { get; set; }
+
         protected virtual void FirePropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
@@ -166,6 +177,7 @@ namespace Talmevel.Recorder
         {
             if (!EqualityComparer<T>.Default.Equals(field, value))
             {
+                PropertyChanging?.Invoke(this, new PropertyChangingEventArgs(propertyName));
                 field = value;
                 FirePropertyChanged(propertyName);
             }

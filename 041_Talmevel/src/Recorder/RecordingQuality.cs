@@ -8,6 +8,11 @@ namespace Talmevel.Recorder
     public enum RecordingQuality
     {
         /// <summary>
+        /// No quality chosen yet (the recorder's quality chooser clears to it before applying a choice).
+        /// </summary>
+        NotSet = -1,
+
+        /// <summary>
         /// The lowest quality of recording.
         /// </summary>
         [EnumDescription(Description = "Basic quality (240p)")]

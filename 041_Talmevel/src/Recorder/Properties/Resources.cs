@@ -1,7 +1,7 @@
 namespace Talmevel.Recorder.Properties
 {
     /// <summary>
-    /// The recorder core library's strings (Resources.resx beside this file).
+    /// The recorder core library's strings (in the recorder's 008_TalmevelRecorder/src/Properties/Resources.resx).
     /// </summary>
     public partial class Resources
     {

@@ -125,15 +125,35 @@ namespace Talmevel.Recorder.RecorderService
     public class SimpleDeliveryInfo
     {
         public Guid PublicID { get; set; }
+
+        /// <summary>
+        /// Where the delivery is watched, shared and edited on the server.
+        /// </summary>
+        public string Url { get; set; }
+
+        public string ShareUrl { get; set; }
+
+        public string EditUrl { get; set; }
+    }
+
+    [Serializable]
+    [XmlType(Namespace = "http://tempuri.org/")]
+    public class SimpleStream
+    {
+        public Guid PublicID { get; set; }
     }
 
     [Serializable]
     [XmlType(Namespace = "http://tempuri.org/")]
     public class SimpleSession
     {
+        public int ID;
+
         public Guid publicID;
 
-        public string name;
+        public string longName;
+
+        public bool isPackaged;
 
         public Guid sessionGroupPublicID;
 
@@ -159,6 +179,11 @@ namespace Talmevel.Recorder.RecorderService
         public bool isActive;
 
         public SimpleSession[] sessions;
+
+        /// <summary>
+        /// The folder's page of sessions on the server.
+        /// </summary>
+        public string listUrl;
     }
 
     [Serializable]
@@ -193,6 +218,13 @@ namespace Talmevel.Recorder.RecorderService
         public MembershipProviderType ProviderType { get; set; }
 
         public string LoginUrl { get; set; }
+
+        /// <summary>
+        /// The page an external (bounce) sign-in starts at; empty for providers signed in with a password.
+        /// </summary>
+        public string BouncePageURL { get; set; }
+
+        public string Description { get; set; }
     }
 
     [Serializable]
@@ -244,6 +276,11 @@ namespace Talmevel.Recorder.RecorderService
     public class RecordingRegInfoEx
     {
         public SimpleSession session;
+
+        /// <summary>
+        /// The streams the server registered for the recording.
+        /// </summary>
+        public SimpleStream[] streams;
 
         /// <summary>
         /// Seconds the server clock is ahead of the recorder's.
