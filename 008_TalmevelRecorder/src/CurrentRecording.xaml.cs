@@ -2975,7 +2975,7 @@ namespace Talmevel.Recorder
                     }
                     if (this.FakePrimaryDevice.SampleTrackingSupported(SampleTrackerType.SecondaryAudio) && !this.FakePrimaryDevice.NewMediaSamplesDetected(SampleTrackerType.SecondaryAudio))
                     {
-                        FireNoSecondaryAudioDataError(SampleTrackerType.SecondaryAudio.ToString());
+                        FireNoSecondaryAudioDataError(nameof(SampleTrackerType.SecondaryAudio));
                     }
                 }
             }
@@ -2999,7 +2999,7 @@ namespace Talmevel.Recorder
 
                 if (m_deviceMonitorCount > 1 && this.m_primaryVideoDevice.SampleTrackingSupported(SampleTrackerType.SecondaryAudio) && !this.m_primaryVideoDevice.NewMediaSamplesDetected(SampleTrackerType.SecondaryAudio))
                 {
-                    FireNoSecondaryAudioDataError(SampleTrackerType.SecondaryAudio.ToString());
+                    FireNoSecondaryAudioDataError(nameof(SampleTrackerType.SecondaryAudio));
                 }
             }
             else if (this.m_primaryAudioDevice != null)
@@ -3014,7 +3014,7 @@ namespace Talmevel.Recorder
                     }
                     if (m_primaryAudioDevice.SampleTrackingSupported(SampleTrackerType.SecondaryAudio) && !m_primaryAudioDevice.NewMediaSamplesDetected(SampleTrackerType.SecondaryAudio))
                     {
-                        FireNoSecondaryAudioDataError(SampleTrackerType.SecondaryAudio.ToString());
+                        FireNoSecondaryAudioDataError(nameof(SampleTrackerType.SecondaryAudio));
                     }
                 }
             }

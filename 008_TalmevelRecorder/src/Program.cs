@@ -43,8 +43,7 @@ namespace Talmevel.Recorder
             public static readonly string DisableUserConfigRepair = "-noUserConfigRepair";
             /// <summary>
             /// Matched with Environment.CommandLine.Contains, a plain substring test, so "-service"
-            /// is also found inside "-noservice"; the install branch is tested first, and
-            /// "-noservice" therefore never reaches the uninstall branch.
+            /// is also found inside "-noservice"; the uninstall branch is therefore tested first.
             /// </summary>
             public static readonly string InstallService = "-service";
             public static readonly string UninstallService = "-noservice";
@@ -87,13 +86,13 @@ namespace Talmevel.Recorder
 
             // Only the first matching switch in this chain is acted on; the rest of the command
             // line is ignored for mode selection.
-            if (Environment.CommandLine.Contains(CommandLineSwitch.InstallService))
-            {
-                RecorderInstaller.InstallService();
-            }
-            else if (Environment.CommandLine.Contains(CommandLineSwitch.UninstallService))
+            if (Environment.CommandLine.Contains(CommandLineSwitch.UninstallService))
             {
                 RecorderInstaller.UnInstallService();
+            }
+            else if (Environment.CommandLine.Contains(CommandLineSwitch.InstallService))
+            {
+                RecorderInstaller.InstallService();
             }
             else if (Environment.CommandLine.Contains(CommandLineSwitch.ConfigureSystemSettings))
             {
@@ -313,16 +312,16 @@ namespace Talmevel.Recorder
                         {
                             try
                             {
-                                // FileName is relative, so the elevated process is resolved
-                                // against the working directory rather than this executable's
-                                // location.
+                                // The elevated process is this executable, given this process's
+                                // arguments (without the executable's own path, which
+                                // Environment.CommandLine starts with) and the admin switch.
                                 Process recorderProcess = new Process()
                                 {
                                     StartInfo =
                                     {
                                         Verb = "runas",
-                                        FileName = @"Recorder.exe",
-                                        Arguments = Environment.CommandLine + " " +Program.CommandLineSwitch.RunAsAdmin
+                                        FileName = Assembly.GetExecutingAssembly().Location,
+                                        Arguments = string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")) + " " + Program.CommandLineSwitch.RunAsAdmin
                                     }
                                 };
                                 // After a successful relaunch this process starts no UI and

@@ -384,13 +384,15 @@ namespace Talmevel.Shared
                 // Try and install once, then fail.
                 if (autoInstall)
                 {
-                    // Install ourselves, passing on what follows "-service" on our command line
+                    // Install ourselves (the executable this process runs, which handles -run),
+                    // passing on what follows "-service" on our command line
                     string[] option = Environment.CommandLine.Split(new string[] { "-service" }, StringSplitOptions.None);
                     // Split always returns at least one element, so the last element is always
                     // taken.
                     string pathParameter = (option.Length > 0) ? option[option.Length - 1] : "";
+                    string executableName = Path.GetFileName(System.Reflection.Assembly.GetEntryAssembly().Location);
                     foundService = ServiceInstaller.InstallService(
-                        "\"" + applicationPath + "\\" + applicationName + ".exe\" -run " + pathParameter,
+                        "\"" + applicationPath + "\\" + executableName + "\" -run " + pathParameter,
                         applicationName,
                         applicationTitle,
                         true,
