@@ -19,7 +19,6 @@ namespace StandInServers
     {
         private const string ReceiverContractNs = "http://tempuri.org/";
         private const string NetworkNs = "http://schemas.datacontract.org/2004/07/Talmevel.Network";
-        private static readonly XNamespace SoapNs = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace XopNs = "http://www.w3.org/2004/08/xop/include";
 
         public const string ReceiverPath = "Talmevel/Services/Receiver.svc";
@@ -40,7 +39,7 @@ namespace StandInServers
         {
             bool mtom = (request.Header("Content-Type") ?? "").StartsWith("multipart/related", StringComparison.OrdinalIgnoreCase);
             XElement operation = (mtom ? ReadMtomEnvelope(request.Body) : XElement.Parse(request.BodyText))
-                .Element(SoapNs + "Body").Elements().First();
+                .Element(Soap + "Body").Elements().First();
             XElement[] args = operation.Elements().ToArray();
             string name = operation.Name.LocalName;
             object result;
@@ -202,8 +201,8 @@ namespace StandInServers
                 }
                 answer.Add(XElement.Parse(written.ToString()));
             }
-            string envelope = new XElement(SoapNs + "Envelope", new XAttribute(XNamespace.Xmlns + "s", SoapNs),
-                new XElement(SoapNs + "Body", answer)).ToString(SaveOptions.DisableFormatting);
+            string envelope = new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "s", Soap),
+                new XElement(Soap + "Body", answer)).ToString(SaveOptions.DisableFormatting);
             if (!mtom)
             {
                 return StandInResponse.Text(envelope, "text/xml; charset=utf-8");
