@@ -21,8 +21,8 @@ namespace Talmevel.Shared
         }
 
         /// <summary>
-        /// Waits for the mutex, or until cancel is signalled. Once it is held, a request from an AggressiveMutex calls
-        /// onRelease with this mutex and then releases it.
+        /// Waits for the mutex, or until cancel is signalled. Once it is held, a request from an AggressiveMutex (or
+        /// PassiveReleaseMutex) calls onRelease with this mutex and then releases it.
         /// </summary>
         /// <returns>True when the mutex is now held.</returns>
         public bool WaitOne(ReleaseSignalDelegate onRelease, WaitHandle cancel)
@@ -49,10 +49,10 @@ namespace Talmevel.Shared
                         return;
                     }
 
-                    if (WaitHandle.WaitAny(new WaitHandle[] { releaseCommand, request }) == 1)
-                    {
-                        onRelease?.Invoke(this);
-                    }
+                    // Released on a request or by PassiveReleaseMutex: either way the holder is told (the
+                    // release signal passes the released mutex back).
+                    WaitHandle.WaitAny(new WaitHandle[] { releaseCommand, request });
+                    onRelease?.Invoke(this);
 
                     mutex.ReleaseMutex();
                 }
@@ -71,7 +71,8 @@ namespace Talmevel.Shared
         }
 
         /// <summary>
-        /// Gives the held mutex up without a request, and waits until it is released.
+        /// Gives the held mutex up without a request. The holding thread calls onRelease and then releases it; this
+        /// does not wait for that, as onRelease may need what the caller holds.
         /// </summary>
         public void PassiveReleaseMutex()
         {
@@ -85,7 +86,6 @@ namespace Talmevel.Shared
             if (thread != null)
             {
                 releaseCommand.Set();
-                thread.Join();
             }
         }
 
