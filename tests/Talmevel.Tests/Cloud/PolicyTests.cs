@@ -11,10 +11,8 @@ namespace Talmevel.Tests.Cloud
         [Fact]
         public async Task RetryBulkheadPolicy_RetriesAFailingCallTheConfiguredNumberOfTimes()
         {
-            // The shared policies are built on first use from these settings.
-            RetryPolicy.MedianFirstNetworkRetryDelay = TimeSpan.FromMilliseconds(1);
-            RetryPolicy.NetworkRetryCount = 3;
-
+            // The shared policies are built on first use (here or in any earlier test) from the retry settings that the
+            // test run sets before any test runs (ProcessSettings): three retries.
             var calls = 0;
             Assert.Throws<IOException>(() => RetryBulkheadPolicy.Policy.Execute(() => { calls++; throw new IOException(); }));
             Assert.Equal(4, calls);

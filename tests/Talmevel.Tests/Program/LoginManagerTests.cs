@@ -11,6 +11,7 @@ using Talmevel.Recorder;
 using RecorderCommon = Talmevel.Recorder.Common;
 using Talmevel.Recorder.Properties;
 using Talmevel.Shared;
+using Talmevel.Tests.Network;
 using Talmevel.Tests.Recorder;
 using Xunit;
 
@@ -96,6 +97,7 @@ namespace Talmevel.Tests.Program
                     string.Join("&", server.Received.Last().Query.Select(q => q.Key + "=" + q.Value)));
                 SystemSettings.Default.Server = null;
             }
+            MonoPipeListener.ReleaseAccept(LoginManager.OAuthLoginServiceAddress);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Talmevel.Network;
+using Talmevel.Tests.Network;
 using Talmevel.Recorder;
 using Talmevel.Recorder.Properties;
 using Xunit;
@@ -12,8 +13,10 @@ namespace Talmevel.Tests.Recorder
         public void ElevatedCopy_FetchesTheSystemSettingsTask_FromTheDispatcher()
         {
             SystemSettings.Default.Server = "server.test";
+            string address;
             using (var dispatcher = new SettingsDispatcher())
             {
+                address = dispatcher.DispatchURI;
                 dispatcher.SetTask(SystemSettings.Default);
                 Assert.Contains(dispatcher.GetTask().SettingsList, setting => setting.Key == "Server" && setting.Value == "server.test");
                 Assert.StartsWith("net.pipe://localhost/", dispatcher.DispatchURI);
@@ -32,6 +35,7 @@ namespace Talmevel.Tests.Recorder
                     Assert.Contains("IDuplexSessionChannel", e.Message);
                 }
             }
+            MonoPipeListener.ReleaseAccept(address);
         }
     }
 }

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using Amazon.Runtime;
 using Amazon.S3;
 using Talmevel.Cloud.Common;
-using RetryPolicy = Talmevel.Cloud.Common.Aws.RetryPolicy;
 using Talmevel.Storage;
 using Talmevel.Storage.Clients;
 using Talmevel.Storage.ContentStore.Async;
@@ -30,9 +29,6 @@ namespace Talmevel.Tests.Storage
         public S3ContentStoreTests()
         {
             Directory.CreateDirectory(scratch);
-            // The shared retry policies the stores use are built on first use from these: short waits in tests (as PolicyTests sets).
-            RetryPolicy.MedianFirstNetworkRetryDelay = TimeSpan.FromMilliseconds(1);
-            RetryPolicy.NetworkRetryCount = 3;
         }
 
         public void Dispose() => Directory.Delete(scratch, true);

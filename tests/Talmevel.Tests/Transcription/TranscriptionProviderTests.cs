@@ -17,13 +17,13 @@ using Xunit;
 namespace Talmevel.Tests.Transcription
 {
     /// <summary>
-    /// The provider clients reach the providers' stand-in through their base-URL settings (web.json, port 47380), and
-    /// report to the product-server stand-in through the task service setting (port 47390).
+    /// The provider clients reach the providers' stand-in through their base-URL settings (web.json), and report to the
+    /// product-server stand-in through the task service setting: each on the free port the test run gave its section.
     /// </summary>
     public class TranscriptionProviderTests
     {
-        private const int ProvidersPort = 47380;
-        private const int ProductPort = 47390;
+        private static readonly int ProvidersPort = ProcessSettings.StandInPort("Talmevel.Transcription.Common");
+        private static readonly int ProductPort = ProcessSettings.StandInPort("Talmevel.Tasks.Client");
 
         private static string Pick(TranscriptionProviderType type)
         {
