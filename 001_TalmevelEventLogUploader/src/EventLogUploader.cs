@@ -4,6 +4,7 @@ using System.Linq;
 using Talmevel.Common;
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Recorder;
 using Talmevel.Recorder.Upload;
 using Talmevel.Shared;
@@ -124,11 +125,11 @@ namespace Talmevel.EventLogUploader
                         // worker.
                         if (eventType == FileUploadEventType.Success)
                         {
-                            fileInfo.FileUploadStatus = FileUploadStatus.FileUploaded;
+                            fileInfo.FileUploadStatus = FileUploadStatus.Completed;
                         }
                         else if (eventType == FileUploadEventType.Failure)
                         {
-                            fileInfo.FileUploadStatus = FileUploadStatus.UploadFailed;
+                            fileInfo.FileUploadStatus = FileUploadStatus.Failed;
                         }
 
                         // Invoked while this lock is held; the worker's handler then takes its own

@@ -1,5 +1,6 @@
 using Talmevel.Log.Application;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Recorder;
 using Talmevel.Recorder.Properties;
 using Talmevel.Recorder.Upload;
@@ -21,6 +22,12 @@ namespace Talmevel.EventLogUploader
     {
         WindowsRecorder,
         RemoteRecorder,
+
+        /// <summary>
+        /// The Windows recorder's upload service (008's Worker names its host so); the same host as
+        /// <see cref="WindowsRecorder"/>. The value is only compared, never written out.
+        /// </summary>
+        Launch = WindowsRecorder,
     }
 
     /// <summary>
@@ -279,7 +286,7 @@ namespace Talmevel.EventLogUploader
                 var info = new Talmevel.Recorder.FileInfo
                 {
                     FilePath = zippedLogFile,
-                    FileUploadStatus = FileUploadStatus.NotUploaded
+                    FileUploadStatus = FileUploadStatus.Waiting
                 };
                 fileInfos.Add(info);
                 eventLogState.FileInfos = fileInfos.ToArray();
@@ -522,12 +529,12 @@ namespace Talmevel.EventLogUploader
             lock (this)
             {
                 //check to see if the file has uploaded
-                var uploadComplete = eventLogState.FileInfos.All(info => info.FileUploadStatus == FileUploadStatus.FileUploaded || info.FileUploadStatus == FileUploadStatus.UploadFailed);
+                var uploadComplete = eventLogState.FileInfos.All(info => info.FileUploadStatus == FileUploadStatus.Completed || info.FileUploadStatus == FileUploadStatus.Failed);
                 // Called after each file event; a result is decided only once every file has a
                 // final status.
                 if (uploadComplete)
                 {
-                    if (eventLogState.FileInfos.All(info => info.FileUploadStatus == FileUploadStatus.FileUploaded))
+                    if (eventLogState.FileInfos.All(info => info.FileUploadStatus == FileUploadStatus.Completed))
                     {
                         eventLogState.Status = EventLogStatus.Uploaded;
                     }

@@ -78,8 +78,7 @@ namespace Talmevel.EventLogUploader
                     , tempEndTime.ToUniversalTime().ToString("o"));//make the UTC timezone explicit
 
                 //query the event log
-                var session = new EventLogSession();
-                session.ExportLogAndMessages("Application", PathType.LogName, query, outputFilename, false, CultureInfo.InvariantCulture);
+                ExportApplicationLog(query, outputFilename);
 
                 // The export also writes a LocaleMetaData subfolder; it is removed so that only
                 // the .evtx file ends up in the zip.
@@ -93,6 +92,18 @@ namespace Talmevel.EventLogUploader
                 // folder as it is.
                 Logger.LogSafe(EventDefinition.TalmevelEventLogEntry_GenerateEventLogs_Exception, eventLogState?.RecordingId ?? Guid.Empty, eventLogState?.SessionId ?? Guid.Empty, e);
             }
+        }
+
+        /// <summary>
+        /// Exports the Application log's entries that the query selects. The Windows event log API is named only here,
+        /// so that where it does not exist (off Windows) this call fails inside GenerateEventLogs' try, which logs it,
+        /// rather than GenerateEventLogs itself failing to load.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ExportApplicationLog(string query, string outputFilename)
+        {
+            var session = new EventLogSession();
+            session.ExportLogAndMessages("Application", PathType.LogName, query, outputFilename, false, CultureInfo.InvariantCulture);
         }
     }
 }

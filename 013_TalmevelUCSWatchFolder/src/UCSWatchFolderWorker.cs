@@ -8,6 +8,7 @@ namespace Talmevel.UCSWatchFolder
     using Talmevel.Common;
     using Talmevel.Common.SafeTimer;
     using Talmevel.LoggerLib;
+    using EventDefinition = Talmevel.LoggerLib.EventDefinition;
     using Talmevel.Log.Application;
     using Talmevel.Recorder;
     using Talmevel.Recorder.RecorderService;
@@ -436,9 +437,9 @@ namespace Talmevel.UCSWatchFolder
         private Cookie LoginToServer()
         {
             Cookie loginCookie = null;
-            // Passed by ref, so a successful login can replace recorderService, and that instance
-            // is used afterwards for folder checks.
-            if (Talmevel.Recorder.Common.LoginAsUploadService(talmevelSiteFQDN, ref recorderService).LoginSuccess)
+            // Passed out, so each login replaces recorderService, and that instance is used
+            // afterwards for folder checks.
+            if (Talmevel.Recorder.Common.LoginAsUploadService(talmevelSiteFQDN, out recorderService).LoginSuccess)
             {
                 loginCookie = Talmevel.Recorder.Common.GetLoginCookie(recorderService);
             }

@@ -118,10 +118,10 @@ namespace Talmevel.SkypeWatchFolder
 
                                         UploadDirectory ucsSession = new UploadDirectory(ucsSessionFolder, talmevelSiteFQDN, talmevelFolderId);
 
-                                        // A queue folder that is no longer Active counts as
+                                        // A queue folder that is no longer NotReady counts as
                                         // already handed over. The video is marked Completed
                                         // without being copied again.
-                                        if (ucsSession.UploadState.Status != UCSUploadStatus.Active)
+                                        if (ucsSession.UploadState.Status != UCSUploadStatus.NotReady)
                                         {
                                             skypeState.Status = PanSkypeStatus.Completed;
                                             skypeState.SerializeSelf(statefilePath);
@@ -147,13 +147,13 @@ namespace Talmevel.SkypeWatchFolder
                                             }
                                         }
 
-                                        // The queue folder is set Inactive before the state file
-                                        // records Completed. If the process stops between the two
-                                        // writes, the next pass reaches the Active check above and
-                                        // finishes without a second copy.
+                                        // The queue folder is set NotStarted (ready to upload) before
+                                        // the state file records Completed. If the process stops
+                                        // between the two writes, the next pass reaches the NotReady
+                                        // check above and finishes without a second copy.
                                         if (skypeState.Status == PanSkypeStatus.Completed)
                                         {
-                                            ucsSession.UploadState.Status = UCSUploadStatus.Inactive;
+                                            ucsSession.UploadState.Status = UCSUploadStatus.NotStarted;
                                             ucsSession.SerializeSelf();
                                         }
 

@@ -2,8 +2,8 @@
 // document/literal, namespace http://tempuri.org/) that the recorder's SOAP client calls, and the broadcast channel
 // the recorder puts its live HLS segments and playlists to. A login checks the user a test registered and sets the
 // auth cookie; the machine's licence is always answered "Unavailable". Sessions a recording registers or adds are
-// kept, and so are the manifests of finalized recordings and the files put to a broadcast channel. An operation the
-// stand-in does not serve gets a SOAP fault.
+// kept, and so are the manifests of finalized recordings and the files put to a broadcast channel; a folder exists
+// when a test made it. An operation the stand-in does not serve gets a SOAP fault.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,6 +24,9 @@ namespace StandInServers
 
         /// <summary>The sessions recordings were added or registered to, by id (their name).</summary>
         public Dictionary<Guid, string> RecorderSessions { get; } = new Dictionary<Guid, string>();
+
+        /// <summary>The folders (session groups) a test made; ConfirmFolderExists answers from them.</summary>
+        public HashSet<Guid> RecorderFolders { get; } = new HashSet<Guid>();
 
         /// <summary>The manifests of the recordings finalized through the recorder service.</summary>
         public List<string> FinalizedManifests { get; } = new List<string>();
@@ -64,6 +67,7 @@ namespace StandInServers
                 case "StartRecordingEx":
                 case "GetSessions":
                 case "FinalizeRecording":
+                case "ConfirmFolderExists":
                     if (user == null)
                     {
                         return SoapFault("s:Client", "Not logged in.");
@@ -173,6 +177,11 @@ namespace StandInServers
                     Guid sessionId = create ? Guid.NewGuid() : Guid.Parse(Value(operation, "sessionID"));
                     string sessionName = create ? newSession.Element(Tempuri + "sessionName")?.Value : null;
                     return new object[] { new XElement(Tempuri + "session", Session(sessionId, sessionName)), new XElement(Tempuri + "timeOffset", 0) };
+                case "ConfirmFolderExists":
+                    lock (RecorderFolders)
+                    {
+                        return RecorderFolders.Contains(Guid.Parse(Value(operation, "folderID")));
+                    }
                 case "GetSessions":
                     lock (RecorderSessions)
                     {

@@ -27,7 +27,7 @@ namespace Talmevel.SkypeWatchFolder
     public class PanSkypeState
     {
         /// <summary>
-        /// Appended by TryDeserialize only; SerializeSelf writes to the path exactly as given.
+        /// Appended to the path without extension by both SerializeSelf and TryDeserialize.
         /// </summary>
         private static string FileExtension => ".panskypestate";
 
@@ -52,7 +52,7 @@ namespace Talmevel.SkypeWatchFolder
 
         public void SerializeSelf(string path)
         {
-            TalmevelSerializer.Serialize(this, path, false);
+            TalmevelSerializer.Serialize(this, path + FileExtension, false);
         }
 
         /// <summary>

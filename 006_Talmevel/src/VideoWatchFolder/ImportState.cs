@@ -79,7 +79,7 @@ namespace Talmevel.VideoWatchFolder
             else
             {
                 PanSkypeState oldPanSkypeState = null;
-                if (PanSkypeState.TryDeserialize(pathWithoutExtension, out oldPanSkypeState))
+                if (PanSkypeState.TryDeserialize(pathWithoutExtension + PanSkypeState.DefaultExtension, out oldPanSkypeState))
                 {
                     result = ConvertFrom(oldPanSkypeState);
                 }

@@ -2,6 +2,7 @@ using Talmevel.Common;
 using Talmevel.Common.Helpers;
 using Talmevel.Common.SafeTimer;
 using Talmevel.LoggerLib;
+using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 using Talmevel.Log.Application;
 using Talmevel.Recorder.Properties;
 using Talmevel.Server.Services;
@@ -15,6 +16,8 @@ using System.Xml.Serialization;
 
 namespace Talmevel.VideoWatchFolder
 {
+    using Settings = Talmevel.VideoWatchFolder.Properties.Settings;
+
     /// <summary>
     /// Polls the enabled meeting-recording folders on a timer and hands each settled MP4 to the
     /// upload folder.
@@ -179,9 +182,9 @@ namespace Talmevel.VideoWatchFolder
             }
 
             var uploadDir = new UploadDirectory(directory, talmevelSiteFQDN, talmevelFolderId);
-            // Once the upload folder has left NotStarted, the file counts as imported and nothing
-            // is copied again.
-            if (UCSUploadStatus.NotStarted != uploadDir.UploadState.Status)
+            // Once the upload folder has left NotReady (handed to the UCS watch folder), the file
+            // counts as imported and nothing is copied again.
+            if (UCSUploadStatus.NotReady != uploadDir.UploadState.Status)
             {
                 return ImportStatus.Completed;
             }
@@ -207,8 +210,9 @@ namespace Talmevel.VideoWatchFolder
 
             if (finalState == ImportStatus.Completed)
             {
-                // Marked Ready only after both the video and the session file are written.
-                uploadDir.UploadState.Status = UCSUploadStatus.Ready;
+                // Marked NotStarted (ready for the UCS watch folder to upload) only after both the
+                // video and the session file are written.
+                uploadDir.UploadState.Status = UCSUploadStatus.NotStarted;
                 uploadDir.SerializeSelf();
             }
 

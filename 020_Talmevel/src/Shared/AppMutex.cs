@@ -5,26 +5,20 @@ namespace Talmevel.Shared
 {
     /// <summary>
     /// A named system mutex that one process at a time holds, e.g. to run a single instance. IsOwned tells whether this
-    /// instance got it.
+    /// instance got it. It is a named semaphore of one, since its holders may take it on one thread and give it up on
+    /// another (the event-log uploader takes it in a timer's pass and gives it up when disposed); once the last handle
+    /// to it is closed, it is free again.
     /// </summary>
     public class AppMutex : SafeDisposable
     {
-        private Mutex mutex;
+        private Semaphore mutex;
 
         /// <param name="name">The mutex name, shared by every process that uses it.</param>
         /// <param name="waitForOwnership">Wait until the mutex is free; otherwise only try once.</param>
         public AppMutex(string name, bool waitForOwnership)
         {
-            mutex = new Mutex(false, name);
-            try
-            {
-                IsOwned = mutex.WaitOne(waitForOwnership ? Timeout.Infinite : 0);
-            }
-            catch (AbandonedMutexException)
-            {
-                // The previous owner ended without releasing it; the mutex now belongs to this instance.
-                IsOwned = true;
-            }
+            mutex = new Semaphore(1, 1, name);
+            IsOwned = mutex.WaitOne(waitForOwnership ? Timeout.Infinite : 0);
         }
 
         public bool IsOwned { get; private set; }
@@ -41,7 +35,7 @@ namespace Talmevel.Shared
         {
             if (IsOwned)
             {
-                mutex.ReleaseMutex();
+                mutex.Release();
                 IsOwned = false;
             }
 

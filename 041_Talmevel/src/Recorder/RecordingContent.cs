@@ -24,34 +24,34 @@ namespace Talmevel.Recorder
     }
 
     /// <summary>
-    /// The status of a download of remote event logs
+    /// The status of the event logs of a recording on their way to the server (the event-log uploader's state file)
     /// </summary>
     public enum EventLogStatus
     {
         /// <summary>
-        /// Ready to be downloaded.
+        /// Waiting to be exported from the event log.
         /// </summary>
-        Ready,
+        EventLogNotGenerated,
 
         /// <summary>
-        /// Has been generated on the remote computer.
+        /// Has been exported and compressed on this computer.
         /// </summary>
-        Generated,
+        EventLogGenerated,
 
         /// <summary>
-        /// Uploading from remote machine
+        /// Uploading from this computer
         /// </summary>
         Uploading,
 
         /// <summary>
-        /// The events have been uploaded from the remote computer and are ready for deleting.
+        /// The events have been uploaded and are ready for deleting.
         /// </summary>
-        ReadyForDeletion,
+        Uploaded,
 
         /// <summary>
-        /// An error occurred downloading
+        /// An error occurred; no further attempt is made
         /// </summary>
-        Error
+        Failure
     }
 
     /// <summary>

@@ -13,5 +13,9 @@ namespace Talmevel.Server.Services
         Secondary,
 
         Audio,
+
+        Presentation,
+
+        Mp4,
     }
 }

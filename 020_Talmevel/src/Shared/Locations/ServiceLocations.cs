@@ -23,6 +23,11 @@ namespace Talmevel.Shared.Locations
             return ServiceUrl(webServer, "Talmevel/Services/ServiceTasks.svc");
         }
 
+        public static string GetUploadApiLocationFromHostName(string hostName)
+        {
+            return ServiceUrl(hostName, "Talmevel/PublicAPI/UploadAPI");
+        }
+
         public static string GetSSFMediaServerIngestFromHostName(string hostName)
         {
             return ServiceUrl(hostName, "Talmevel/Services/BroadcastIngest.svc");
