@@ -22,12 +22,6 @@ namespace Talmevel.EventLogUploader
     {
         WindowsRecorder,
         RemoteRecorder,
-
-        /// <summary>
-        /// The Windows recorder's upload service (008's Worker names its host so); the same host as
-        /// <see cref="WindowsRecorder"/>. The value is only compared, never written out.
-        /// </summary>
-        Launch = WindowsRecorder,
     }
 
     /// <summary>

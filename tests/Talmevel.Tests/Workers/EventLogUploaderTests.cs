@@ -32,7 +32,7 @@ namespace Talmevel.Tests.Workers
                 string zip = EventLogState.GetZippedLogFilePath(recorded.RecordingId);
 
                 SetInterval(typeof(EventLogUploaderWorker), "Talmevel.EventLogUploader.Properties.Settings", "EventLogInterval", TimeSpan.FromMilliseconds(200));
-                var worker = new EventLogUploaderWorker(EventLogUploaderHost.Launch, _ => RecorderCommon.GetLoginCookie(recorder));
+                var worker = new EventLogUploaderWorker(EventLogUploaderHost.WindowsRecorder, _ => RecorderCommon.GetLoginCookie(recorder));
                 worker.RunInService();
                 // Each failed attempt rewrites the state; once it is left alone for a while, the attempts have ended.
                 Until(() => !File.Exists(recorded.FilePath) && DateTime.UtcNow - File.GetLastWriteTimeUtc(blocked.FilePath) > TimeSpan.FromSeconds(1.5));
