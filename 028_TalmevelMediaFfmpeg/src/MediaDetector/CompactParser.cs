@@ -57,12 +57,12 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
 
             try
             {
-                // ConvertFromString can also throw FormatException or other exceptions for
+                // ConvertFromInvariantString (ffprobe writes numbers with a dot, whatever the culture) can also throw FormatException or other exceptions for
                 // malformed input, and only NotSupportedException is caught here.
                 TypeConverter typeConverter = TypeDescriptor.GetConverter(typeof(T));
                 if (typeConverter != null)
                 {
-                    value = (T)typeConverter.ConvertFromString(stringValue);
+                    value = (T)typeConverter.ConvertFromInvariantString(stringValue);
                     return true;
                 }
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -17,12 +18,23 @@ namespace Talmevel.Tests.Media
         public void Detectors_AndFfprobe_DescribeTheAudioAndVideoOfAFile_AndMarkAnUnreadableOneDamaged()
         {
             var config = FfmpegConfig.Default;
+            MediaFile fast, standard;
 
-            // The fast ffprobe detection (stream list, first frames, packets digested as read).
-            var fast = new FfprobeMediaDetector(config).DetectMediaFile(CancellationToken.None, null, TestMedia.AudioVideo,
-                new MediaDetectionOptions(MediaDetectionMode.FastShowStreamsAndFrames));
-            // The ffmpeg detector on packets, which the ffprobe detector falls back to in the other modes.
-            var standard = new FfprobeMediaDetector(config).DetectMediaFile(TestMedia.AudioVideo, null, MediaDetectionOptions.Standard, CancellationToken.None);
+            // ffprobe writes its numbers with a dot, whatever the culture of the threads that read them.
+            var culture = CultureInfo.DefaultThreadCurrentCulture;
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                // The fast ffprobe detection (stream list, first frames, packets digested as read).
+                fast = new FfprobeMediaDetector(config).DetectMediaFile(CancellationToken.None, null, TestMedia.AudioVideo,
+                    new MediaDetectionOptions(MediaDetectionMode.FastShowStreamsAndFrames));
+                // The ffmpeg detector on packets, which the ffprobe detector falls back to in the other modes.
+                standard = new FfprobeMediaDetector(config).DetectMediaFile(TestMedia.AudioVideo, null, MediaDetectionOptions.Standard, CancellationToken.None);
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = culture;
+            }
 
             foreach (var mediaFile in new[] { fast, standard })
             {
