@@ -21,8 +21,8 @@ namespace Talmevel.Tests.Media
             MediaFile fast, standard;
 
             // ffprobe writes its numbers with a dot, whatever the culture of the threads that read them.
-            var culture = CultureInfo.DefaultThreadCurrentCulture;
-            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             try
             {
                 // The fast ffprobe detection (stream list, first frames, packets digested as read).
@@ -33,7 +33,7 @@ namespace Talmevel.Tests.Media
             }
             finally
             {
-                CultureInfo.DefaultThreadCurrentCulture = culture;
+                CultureInfo.CurrentCulture = culture;
             }
 
             foreach (var mediaFile in new[] { fast, standard })
