@@ -30,7 +30,7 @@ namespace Talmevel.Tests.Program
 
                 Assert.False(File.Exists(userConfig));
                 Assert.Single(Directory.GetFiles(versionFolder, "user.config.backup.*"));
-                Assert.True(UserConfigValidator.ValidateConfiguration(Talmevel.Recorder.Properties.Settings.Default, out Exception none));
+                Assert.True(UserConfigValidator.ValidateConfiguration(Talmevel.Recorder.Properties.Settings.Default, out Exception none), none?.ToString());
                 Assert.Null(none);
             }
             finally
