@@ -57,8 +57,9 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
 
             try
             {
-                // ConvertFromInvariantString (ffprobe writes numbers with a dot, whatever the culture) can also throw FormatException or other exceptions for
-                // malformed input, and only NotSupportedException is caught here.
+                // ffprobe writes numbers with a dot, whatever the culture, so they are read
+                // invariantly. ConvertFromInvariantString can also throw FormatException or other
+                // exceptions for malformed input, and only NotSupportedException is caught here.
                 TypeConverter typeConverter = TypeDescriptor.GetConverter(typeof(T));
                 if (typeConverter != null)
                 {
