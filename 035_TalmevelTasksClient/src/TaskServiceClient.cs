@@ -64,8 +64,7 @@ namespace Talmevel.Tasks.Client
             var parameters = new List<(string, string)> { ("trackingId", task.TaskLock.ToString()) };
             if (percentComplete.HasValue)
             {
-                // Formatted with the current culture, so a decimal separator may be a comma.
-                parameters.Add(("percentComplete", percentComplete.Value.ToString()));
+                parameters.Add(("percentComplete", percentComplete.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)));
             }
 
             return TaskServiceRequest.Heartbeat.BuildAndPerformRequest(RestClient, task.AffiliationId, task.Id, null, parameters);

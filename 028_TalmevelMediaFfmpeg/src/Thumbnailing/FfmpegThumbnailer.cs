@@ -163,7 +163,7 @@ namespace Talmevel.Media.Ffmpeg.Thumbnailing
 
             ProcessResult result = thumbnailRunner.Run(
                 FfmpegUtil.FfmpegTalmevelPath,
-                $"-y -hide_banner -loglevel warning -ss {thumbnail.Pts.TotalSeconds} -i {sourceVideoFile} {scaleClause} -vframes 1 {qScaleClause} {outputFile}");
+                FormattableString.Invariant($"-y -hide_banner -loglevel warning -ss {thumbnail.Pts.TotalSeconds} -i {sourceVideoFile} {scaleClause} -vframes 1 {qScaleClause} {outputFile}"));
 
             if (result.Type != ProcessResultType.FinishedWithoutCancelling || result.ExitCode != 0)
             {

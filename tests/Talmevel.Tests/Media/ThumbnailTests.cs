@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -48,8 +49,18 @@ namespace Talmevel.Tests.Media
             var thumbnailer = new FfmpegThumbnailer(Config);
             var jpeg = new ImageEncoderProperties(ImageType.Jpeg, 0.8);
 
+            // The seek time goes to ffmpeg with a dot under a comma culture too.
             var single = new Thumbnail(Path.Combine(folder, "single.jpg"), TimeSpan.FromSeconds(0.5));
-            thumbnailer.CreateThumbnail(CancellationToken.None, null, single, TestMedia.AudioVideo, jpeg, new IntSize(80, 40), ResizeMode.Letterbox);
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                thumbnailer.CreateThumbnail(CancellationToken.None, null, single, TestMedia.AudioVideo, jpeg, new IntSize(80, 40), ResizeMode.Letterbox);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal(new Size(80, 40), ImageSize(single.ImageFile));
 
             var video = new FfprobeMediaDetector(Config).DetectMediaFile(TestMedia.AudioVideo, null, MediaDetectionOptions.Standard, CancellationToken.None);

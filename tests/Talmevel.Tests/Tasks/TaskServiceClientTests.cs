@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using StandInServers;
 using Talmevel.Tasks.Client;
@@ -26,10 +27,20 @@ namespace Talmevel.Tests.Tasks
                 Assert.Equal(ocr.TaskLock, task.TaskLock);
                 Assert.NotNull(ocr.Servant["Id"]);
 
-                Assert.Equal(TaskServiceResult.Success, client.HeartbeatTask(task, 50f));
+                // The progress goes out with a dot under a comma culture too.
+                var culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    Assert.Equal(TaskServiceResult.Success, client.HeartbeatTask(task, 12.5f));
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
                 Assert.Equal(TaskServiceResult.Success, client.PublishResults(task, new NullCoreProcessingResult()));
                 Assert.Equal(TaskServiceResult.Success, client.CompleteTask(task));
-                Assert.Equal(new[] { 50f }, ocr.Progress);
+                Assert.Equal(new[] { 12.5f }, ocr.Progress);
                 Assert.NotNull(ocr.Results);
                 Assert.Equal("Completed", ocr.State);
                 // The lock no longer holds the task.
