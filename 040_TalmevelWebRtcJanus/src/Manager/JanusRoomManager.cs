@@ -621,8 +621,10 @@ namespace Talmevel.WebRtc.Janus.Manager
                     throw new InvalidOperationException("Unexpected result: " + result.Content);
                 }
 
-                // "forwarders" = forwarders list
-                var forwardersList = successMessage.Plugindata.Data.GetValue("rtp_forwarders") as JArray;
+                // "forwarders" = forwarders list; janus 1.x answers "publishers", each with its "forwarders"
+                // whose entries give "stream_id" with its "type" and "host" for "ip".
+                var forwardersList = successMessage.Plugindata.Data.GetValue("rtp_forwarders") as JArray
+                    ?? successMessage.Plugindata.Data.GetValue("publishers") as JArray;
                 var forwarders = new List<JanusForwarder>();
 
                 foreach (var f in forwardersList)
@@ -642,7 +644,7 @@ namespace Talmevel.WebRtc.Janus.Manager
 
                             f1.PublisherId = (int)val;
                         }
-                        else if (string.Equals(jp.Name, "rtp_forwarder", StringComparison.Ordinal))
+                        else if (string.Equals(jp.Name, "rtp_forwarder", StringComparison.Ordinal) || string.Equals(jp.Name, "forwarders", StringComparison.Ordinal))
                         {
                             // Each entry in "rtp_forwarder" describes exactly one stream, either
                             // audio or video, so having both IDs or neither is rejected as
@@ -652,8 +654,9 @@ namespace Talmevel.WebRtc.Janus.Manager
                                 var sourceObject = (JObject)v;
 
                                 var s = new JanusForwarderStream();
-                                var audio_id = sourceObject.GetValue("audio_stream_id")?.ToObject<long?>();
-                                var video_id = sourceObject.GetValue("video_stream_id")?.ToObject<long?>();
+                                var type = sourceObject.GetValue("type")?.ToString();
+                                var audio_id = sourceObject.GetValue("audio_stream_id")?.ToObject<long?>() ?? (type == "audio" ? sourceObject.GetValue("stream_id")?.ToObject<long?>() : null);
+                                var video_id = sourceObject.GetValue("video_stream_id")?.ToObject<long?>() ?? (type == "video" ? sourceObject.GetValue("stream_id")?.ToObject<long?>() : null);
 
                                 if (audio_id.HasValue && video_id.HasValue)
                                 {
@@ -671,7 +674,7 @@ namespace Talmevel.WebRtc.Janus.Manager
                                 s.Id = (audio_id.HasValue ? audio_id.Value : video_id.Value);
                                 s.IsAudio = audio_id.HasValue;
 
-                                s.Ip = sourceObject.GetValue("ip").ToObject<string>();
+                                s.Ip = (sourceObject.GetValue("ip") ?? sourceObject.GetValue("host")).ToObject<string>();
                                 // ToObject<ushort> and ToObject<byte> throw when the port is above
                                 // 65535 or the payload type is above 255.
                                 s.Port = sourceObject.GetValue("port").ToObject<ushort>();

@@ -78,6 +78,11 @@ namespace Talmevel.Tests.WebRtcJanus
                 Assert.True(forward.Success, forward.ErrorMessage);
                 Assert.NotNull(forward.AudioStreamId);
                 Assert.Null(forward.VideoStreamId);
+                var forwarders = rooms.ListForwarders(room, null);
+                Assert.True(forwarders.Success, forwarders.ErrorMessage);
+                Assert.Equal(1, Assert.Single(forwarders.Forwarders).PublisherId);
+                var stream = Assert.Single(forwarders.Forwarders[0].Streams);
+                Assert.Equal((forward.AudioStreamId.Value, true, "127.0.0.1", (ushort)5002), (stream.Id, stream.IsAudio, stream.Ip, stream.Port));
 
                 // Destroying the room ends its forwarders and kicks the publisher.
                 Assert.True(rooms.DeleteRoom(room, null).Success);
