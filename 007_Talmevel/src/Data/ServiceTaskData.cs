@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Talmevel.Server.Services;
+using Talmevel.Shared.ObjectModel.V1;
 
 namespace Talmevel.Data
 {
@@ -85,7 +86,7 @@ namespace Talmevel.Data
                 // The scan includes ServiceTaskStatus itself and every subclass in this assembly,
                 // so a new status subclass is picked up for serialisation without a separate
                 // KnownType entry. Subclasses defined in other assemblies are not found.
-                KnownTypes = typeof(ServiceTaskStatus).Assembly.GetTypes().Where(type => typeof(ServiceTaskStatus).IsAssignableFrom(type)).ToArray();
+                KnownTypes = TalmevelObjects.GetLoadableTypes(typeof(ServiceTaskStatus).Assembly).Where(type => type == typeof(ServiceTaskStatus) || type.IsSubclassOf(typeof(ServiceTaskStatus))).ToArray();
             }
 
             // The result is materialised with ToArray so the reflection scan runs only once and

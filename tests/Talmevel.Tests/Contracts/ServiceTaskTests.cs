@@ -1,6 +1,7 @@
 using System;
 using Talmevel.Data;
 using Talmevel.Server.Services;
+using Talmevel.Shared;
 using Talmevel.Tasks.Common;
 using Xunit;
 
@@ -41,6 +42,15 @@ namespace Talmevel.Tests.Contracts
             Assert.False(ServiceTask.IsReadyToBeProcessedState(TaskState.Draft));
             Assert.False(ServiceTask.IsReadyToBeProcessedState(TaskState.PermanentFailure));
             Assert.False(ServiceTask.IsReadyToBeProcessedState(TaskState.Exceeded));
+        }
+
+        [Fact]
+        public void ServiceTask_Subclass_GoesThroughTheBaseContractAndBack()
+        {
+            var task = new DeleteSessionServiceTask(Guid.NewGuid(), null) { TaskID = 42 };
+
+            var copy = Assert.IsType<DeleteSessionServiceTask>(TalmevelSerializer.Deserialize<ServiceTask>(TalmevelSerializer.StringSerialize<ServiceTask>(task, false), false));
+            Assert.Equal((42, task.DeletedSessionPublicId), (copy.TaskID, copy.DeletedSessionPublicId));
         }
     }
 }

@@ -14,6 +14,7 @@ using Talmevel.Common;
 using Talmevel.Storage.ContentStore.Common;
 using Talmevel.Tasks.Common;
 using Talmevel.Data.Core.Models;
+using Talmevel.Shared.ObjectModel.V1;
 
 namespace Talmevel.Server.Services
 {
@@ -310,9 +311,8 @@ namespace Talmevel.Server.Services
                 // This picks every type in this assembly that is ServiceTask or derives from it,
                 // so subclasses serialize through the base contract. Subclasses in other
                 // assemblies are not included.
-                KnownTypes = typeof(ServiceTask).Assembly
-                    .GetTypes()
-                    .Where(type => typeof(ServiceTask).IsAssignableFrom(type))
+                KnownTypes = TalmevelObjects.GetLoadableTypes(typeof(ServiceTask).Assembly)
+                    .Where(type => type == typeof(ServiceTask) || type.IsSubclassOf(typeof(ServiceTask)))
                     .ToArray();
             }
             return KnownTypes;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
+using Talmevel.Shared.ObjectModel.V1;
 
 namespace Talmevel.Server.Services
 {
@@ -62,7 +63,7 @@ namespace Talmevel.Server.Services
             {
                 // The scan covers only this assembly. It includes the abstract base itself and
                 // every subclass, so a new subclass needs no attribute change.
-                KnownTypes = typeof(ServiceTaskCreationData).Assembly.GetTypes().Where(type => typeof(ServiceTaskCreationData).IsAssignableFrom(type)).ToArray();
+                KnownTypes = TalmevelObjects.GetLoadableTypes(typeof(ServiceTaskCreationData).Assembly).Where(type => type == typeof(ServiceTaskCreationData) || type.IsSubclassOf(typeof(ServiceTaskCreationData))).ToArray();
             }
 
             return KnownTypes;

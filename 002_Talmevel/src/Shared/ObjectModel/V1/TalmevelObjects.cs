@@ -23,6 +23,23 @@ namespace Talmevel.Shared.ObjectModel.V1
         }
 
         /// <summary>
+        /// Gets the types of the assembly that can be loaded: under Mono the types that derive from WPF's cannot be
+        /// (WPF is absent there); the rest still are. Under Mono, IsAssignableFrom throws on those that have a field
+        /// of such a type; IsSubclassOf, which only walks the base types, does not.
+        /// </summary>
+        public static Type[] GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(type => type != null).ToArray();
+            }
+        }
+
+        /// <summary>
         /// Parameters for constructors.
         /// </summary>
         public static Dictionary<Type, TalmevelObjectParameters> ConstructorParameters { get; private set; }
@@ -37,16 +54,7 @@ namespace Talmevel.Shared.ObjectModel.V1
         /// </summary>
         static TalmevelObjects()
         {
-            // Under Mono the types that derive from WPF's cannot be loaded (WPF is absent there); the rest still are.
-            Type[] assemblyTypes;
-            try
-            {
-                assemblyTypes = Assembly.GetExecutingAssembly().GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                assemblyTypes = e.Types.Where(type => type != null).ToArray();
-            }
+            Type[] assemblyTypes = GetLoadableTypes(Assembly.GetExecutingAssembly());
 
             // Collection of Talmevel object parameters.
             var talmevelObjects = (from a in (from type in assemblyTypes
