@@ -140,9 +140,12 @@ namespace Talmevel.Data.Public.Attributes
                 }
                 else
                 {
-                    // GetInterface by name finds IEnumerable`1 with any type argument, so a string
-                    // property resolves to IEnumerable<char> and takes char's settings.
-                    Type collectionType = property.PropertyType.GetInterface(typeof(IEnumerable<>).Name);
+                    // A property typed IEnumerable<T> is taken itself (GetInterface doesn't answer the
+                    // type's own interface); otherwise GetInterface by name finds IEnumerable`1 with any
+                    // type argument, so a string property resolves to IEnumerable<char> and takes char's settings.
+                    Type propertyType = property.PropertyType;
+                    Type collectionType = propertyType.IsGenericType && propertyType.GetGenericTypeDefinition() == typeof(IEnumerable<>)
+                        ? propertyType : propertyType.GetInterface(typeof(IEnumerable<>).Name);
                     if (collectionType != null && collectionType.IsGenericType)
                     {
                         // This property's type is an IEnumerable<>, so we'll try looking for paging settings there.

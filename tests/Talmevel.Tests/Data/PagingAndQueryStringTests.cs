@@ -30,6 +30,8 @@ namespace Talmevel.Tests.Data
             Assert.Equal(1000, PagingSettingsAttribute.GetPropertySettings(typeof(Holder), nameof(Holder.Users)).MaxPageSize);
             Assert.Equal(7, PagingSettingsAttribute.GetPropertySettings(typeof(Holder), nameof(Holder.FewUsers)).MaxPageSize);
             Assert.Same(PagingSettings.Undefined, PagingSettingsAttribute.GetPropertySettings(typeof(Holder), nameof(Holder.Count)));
+            var items = PagingSettingsAttribute.GetPropertySettings(typeof(PlaylistWithItems), nameof(PlaylistWithItems.Items));
+            Assert.Equal((50, 1000), (items.DefaultPageSize, items.MaxPageSize));
             Assert.Throws<ArgumentException>(() => PagingSettingsAttribute.GetPropertySettings(typeof(Holder), "Nope"));
         }
 
