@@ -323,7 +323,7 @@ namespace Talmevel.LoggerLib
             new EventDefinition<Guid?, Guid?, string, string>(8604, "Primary device lost: {0}, {1}, {2}, {3}.", Severity.Error);
 
         public static readonly EventDefinition Recorder_ProblemContructingCommunicationWithServer_Exception =
-            new EventDefinition(8605, "Problem contructing communication with server exception: {0}.", Severity.Error);
+            new EventDefinition(8605, "Problem contructing communication with server exception.", Severity.Error);
 
         public static readonly EventDefinition Recorder_Program_AdminCheckFailed =
             new EventDefinition(8606, "Program admin check failed.", Severity.Error);

@@ -6,6 +6,7 @@ using Serilog.Events;
 using Talmevel.Log.Application;
 using Talmevel.Log.Common.Sinks;
 using Talmevel.LoggerLib;
+using Talmevel.Recorder;
 using Xunit;
 using EventDefinition = Talmevel.LoggerLib.EventDefinition;
 
@@ -26,6 +27,8 @@ namespace Talmevel.Tests.LoggerLib
             {
                 var cutId = Guid.NewGuid();
                 Logger.Log(EventDefinition.Timeline_Cut_CutTargetNotValid, new object[] { cutId });
+                // As the upload service's Worker logs a failed login: the exception and its own type, no format arguments.
+                Logger.Log(EventDefinition.Recorder_ProblemContructingCommunicationWithServer_Exception, new Exception("refused"), typeof(Worker));
 
                 // web.json turns on the counters and the metric entries (Talmevel.Shared settings). The counter
                 // category was never set up here (Windows performance counters), so Stop skips the counters.
@@ -39,8 +42,9 @@ namespace Talmevel.Tests.LoggerLib
                 }
 
                 Assert.Equal("2006|Warning|[\"Talmevel\"]|Cut " + cutId + " was skipped: its target stream has no absolute start.", lines[0]);
-                Assert.Matches(@"^2005\|Information\|\[""Metric""\]\|GetCaptions took \d+ ms\.$", lines[1]);
-                Assert.Equal(2, lines.Length);
+                Assert.Equal("8605|Error|[\"Talmevel\"]|Problem contructing communication with server exception.", lines[1]);
+                Assert.Matches(@"^2005\|Information\|\[""Metric""\]\|GetCaptions took \d+ ms\.$", lines[2]);
+                Assert.Equal(3, lines.Length);
             }
             finally
             {
