@@ -1,13 +1,16 @@
 // Recorder area of the product-server stand-in: the recorder web service (RecorderService.svc, SOAP 1.1
 // document/literal, namespace http://tempuri.org/) that the recorder's SOAP client calls, and the broadcast channel
-// the recorder puts its live HLS segments and playlists to. A login checks the user a test registered and sets the
-// auth cookie; the machine's licence is always answered "Unavailable". Sessions a recording registers or adds are
+// the recorder puts its live HLS segments and playlists to. A login decrypts the password it is sent with the key the
+// server shares with the program, checks it against the user a test registered and sets the auth cookie; the
+// machine's licence is always answered "Unavailable". Sessions a recording registers or adds are
 // kept, and so are the manifests of finalized recordings and the files put to a broadcast channel; a folder exists
 // when a test made it. An operation the stand-in does not serve gets a SOAP fault.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml.Linq;
 
 namespace StandInServers
@@ -18,6 +21,12 @@ namespace StandInServers
 
         private static readonly XNamespace Tempuri = "http://tempuri.org/";
         private readonly Dictionary<string, string> authTokens = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The key the server shares with the program (Talmevel.Shared's CryptographyKey, as the tests' web.json and
+        /// Recorder.json ship it): a password login sends the password encrypted with it (CryptographyHelpers.Encrypt).
+        /// </summary>
+        public string CryptographyKey { get; set; } = "APU7PAYYCQwyFqLM2Td/nN6J5cgSUKvbbkr4yqm8zIE=";
 
         /// <summary>The users that can log in (name to password).</summary>
         public Dictionary<string, string> RecorderUsers { get; } = new Dictionary<string, string>();
@@ -51,7 +60,7 @@ namespace StandInServers
             switch (name)
             {
                 case "LoginWithPassword":
-                    result = Login(Value(operation, "userName"), Value(operation, "password"), cookies);
+                    result = Login(Value(operation, "userName"), Decrypt(Value(operation, "password")), cookies);
                     break;
                 case "LoginWithCookie":
                     result = LoginResult(user != null && user == Value(operation, "userName"));
@@ -207,6 +216,18 @@ namespace StandInServers
             yield return new XElement(Tempuri + "publicID", id);
             yield return new XElement(Tempuri + "longName", sessionName);
             yield return new XElement(Tempuri + "deliveries", new XElement(Tempuri + "SimpleDeliveryInfo", new XElement(Tempuri + "PublicID", id)));
+        }
+
+        /// <summary>Base64 of the IV and the AES-256-CBC cipher text under CryptographyKey, as the program encrypts.</summary>
+        private string Decrypt(string encrypted)
+        {
+            byte[] bytes = Convert.FromBase64String(encrypted);
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = Convert.FromBase64String(CryptographyKey);
+                aes.IV = bytes.Take(aes.BlockSize / 8).ToArray();
+                return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(bytes, aes.IV.Length, bytes.Length - aes.IV.Length));
+            }
         }
 
         private static string Value(XElement operation, string parameter)

@@ -11,6 +11,7 @@ using Talmevel.Recorder;
 using RecorderCommon = Talmevel.Recorder.Common;
 using Talmevel.Recorder.Properties;
 using Talmevel.Shared;
+using Talmevel.Shared.Helpers;
 using Talmevel.Tests.Network;
 using Talmevel.Tests.Recorder;
 using Xunit;
@@ -70,17 +71,21 @@ namespace Talmevel.Tests.Program
                 SynchronizationContext.SetSynchronizationContext(uiThread);
                 try
                 {
-                    Assert.True(loginManager.LoginAsync(ok => { }, server.BaseUrl, "lecturer", "pw"));
+                    // The window sends the password encrypted (CryptographyHelpers.Encrypt); a wrong one is refused.
+                    Assert.True(loginManager.LoginAsync(ok => { }, server.BaseUrl, "lecturer", CryptographyHelpers.Encrypt("wrong")));
+                    Assert.True(SpinWait.SpinUntil(() => uiThread.Posted == 1, 20000));
+                    Assert.Null(RecorderCommon.GetLoginCookie(loginManager.CourseCastClient));
+                    Assert.True(loginManager.LoginAsync(ok => { }, server.BaseUrl, "lecturer", CryptographyHelpers.Encrypt("pw")));
                 }
                 finally
                 {
                     SynchronizationContext.SetSynchronizationContext(caller);
                 }
 
-                Assert.True(SpinWait.SpinUntil(() => uiThread.Posted == 1, 20000));
+                Assert.True(SpinWait.SpinUntil(() => uiThread.Posted == 2, 20000));
                 Assert.Equal(LoginStatus.LoggingIn, loginManager.LoginStatus);
                 Assert.NotNull(RecorderCommon.GetLoginCookie(loginManager.CourseCastClient));
-                Assert.Contains("<userName>lecturer</userName>", server.Received.Single().BodyText);
+                Assert.Contains("<userName>lecturer</userName>", server.Received.Last().BodyText);
 
                 // The folder list goes with the cookie the login set, one page at a time.
                 var filter = new FolderFilter { FolderSet = FolderSet.Personal, SearchTerm = "Biology", IncludePersonalFolders = true };

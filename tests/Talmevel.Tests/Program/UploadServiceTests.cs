@@ -25,7 +25,7 @@ namespace Talmevel.Tests.Program
             {
                 server.RecorderUsers["uploader"] = "secret";
                 Talmevel.Recorder.Properties.Common.Default["UploadServiceLogin"] = "uploader";
-                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = "secret";
+                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = Talmevel.Shared.Helpers.CryptographyHelpers.Encrypt("secret");
                 SystemSettings.Default.Server = server.BaseUrl;
                 SystemSettings.Default.BackgroundUpload = true;
                 // The event-log uploader the service starts would log in too (Workers/EventLogUploaderTests test it).

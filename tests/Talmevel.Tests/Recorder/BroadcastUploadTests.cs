@@ -23,7 +23,7 @@ namespace Talmevel.Tests.Recorder
             {
                 server.RecorderUsers["uploader"] = "secret";
                 Talmevel.Recorder.Properties.Common.Default["UploadServiceLogin"] = "uploader";
-                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = "secret";
+                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = Talmevel.Shared.Helpers.CryptographyHelpers.Encrypt("secret");
                 RecorderCommon.LoginAsUploadService(server.BaseUrl, out RecorderClient recorder);
                 Cookie cookie = RecorderCommon.GetLoginCookie(recorder);
 

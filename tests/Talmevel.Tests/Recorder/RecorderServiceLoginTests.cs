@@ -16,7 +16,7 @@ namespace Talmevel.Tests.Recorder
             {
                 server.RecorderUsers["uploader"] = "secret";
                 Talmevel.Recorder.Properties.Common.Default["UploadServiceLogin"] = "uploader";
-                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = "secret";
+                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = Talmevel.Shared.Helpers.CryptographyHelpers.Encrypt("secret");
 
                 LoginResult result = RecorderCommon.LoginAsUploadService(server.BaseUrl, out RecorderClient recorder);
 
@@ -25,7 +25,7 @@ namespace Talmevel.Tests.Recorder
                 Assert.Equal(server.UploadApiEndpoint, result.RuntimeConfig.UploadApiEndpoint);
                 Assert.NotNull(RecorderCommon.GetLoginCookie(recorder));
 
-                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = "wrong";
+                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = Talmevel.Shared.Helpers.CryptographyHelpers.Encrypt("wrong");
                 Assert.False(RecorderCommon.LoginAsUploadService(server.BaseUrl, out recorder).LoginSuccess);
                 Assert.Null(RecorderCommon.GetLoginCookie(recorder));
             }

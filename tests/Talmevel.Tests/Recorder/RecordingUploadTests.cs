@@ -33,7 +33,7 @@ namespace Talmevel.Tests.Recorder
                 server.ContentStoreBucket = bucket;
                 server.RecorderUsers["uploader"] = "secret";
                 Talmevel.Recorder.Properties.Common.Default["UploadServiceLogin"] = "uploader";
-                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = "secret";
+                Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = Talmevel.Shared.Helpers.CryptographyHelpers.Encrypt("secret");
                 LoginResult login = RecorderCommon.LoginAsUploadService(server.BaseUrl, out RecorderClient recorder);
 
                 // A recording with a small file (put whole) and one over the part size (put in two parts).

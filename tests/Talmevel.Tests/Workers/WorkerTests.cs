@@ -44,7 +44,7 @@ namespace Talmevel.Tests.Workers
             s3.PutBucketAsync(server.ContentStoreBucket).Wait();
             server.RecorderUsers["uploader"] = "secret";
             Talmevel.Recorder.Properties.Common.Default["UploadServiceLogin"] = "uploader";
-            Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = "secret";
+            Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = Talmevel.Shared.Helpers.CryptographyHelpers.Encrypt("secret");
             SystemSettings.Default.Server = server.BaseUrl;
             return server;
         }

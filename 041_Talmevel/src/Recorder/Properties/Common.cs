@@ -312,6 +312,10 @@ namespace Talmevel.Recorder.Properties
             get { return (string)this["UploadServiceLogin"]; }
         }
 
+        /// <summary>
+        /// That account's password as the server takes it, encrypted with CryptographyHelpers.Encrypt (the form the
+        /// login window sends); the upload service sends it as it is.
+        /// </summary>
         [ApplicationScopedSetting, DefaultSettingValue("")]
         public string UploadServiceCredential
         {
