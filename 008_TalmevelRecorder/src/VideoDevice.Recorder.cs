@@ -8,13 +8,27 @@ namespace Talmevel.Recorder
     /// </summary>
     public partial class VideoDevice
     {
+        private RecordableDeviceDescription m_audioDevice;
+        private bool m_captureSystemAudio;
+
         /// <summary>
         /// Stops the device so that its next start records the given audio device (and the system audio when asked)
-        /// instead of its own; StartRecording is given that audio device.
+        /// instead of its own, until it stops recording; StartRecording is given that audio device.
         /// </summary>
         public void StopDeviceAndSetAudio(RecordableDeviceDescription audioDevice, bool captureSystemAudio)
         {
             StopRecording(true, true);
+            m_audioDevice = audioDevice;
+            m_captureSystemAudio = captureSystemAudio;
+        }
+
+        /// <summary>
+        /// The device records its own audio again when it next starts.
+        /// </summary>
+        public override void StopRecording(bool isPrimary, bool bSynchronous)
+        {
+            m_audioDevice = null;
+            base.StopRecording(isPrimary, bSynchronous);
         }
 
         /// <summary>

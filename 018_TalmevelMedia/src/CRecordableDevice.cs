@@ -30,7 +30,7 @@ namespace Talmevel.Media
 		protected int m_lDeviceOperationTimeoutMs;
 
 		uint m_dwGraphRegister;
-		RecordableDeviceDescription m_pAudioDeviceDescription;
+		protected RecordableDeviceDescription m_pAudioDeviceDescription;
 
 		/// <summary>
 		/// Video input devices come before audio input devices in the returned list.

@@ -119,6 +119,10 @@ namespace Talmevel.Media
 
     public partial class CVideoDevice
     {
+        /// <summary>
+        /// With an audio device, the device records that device's audio instead of its own (GetPrimaryAudioSource),
+        /// with the system's audio mixed in when asked; no graph is built here to mix it in.
+        /// </summary>
         public CVideoDevice(string f_strDeviceID,
             int f_lOverrideFrameTimes,
             int f_lMaxPixels,
@@ -127,8 +131,11 @@ namespace Talmevel.Media
             int f_lResolutionDetectionLimitOverride,
             [MarshalAs(UnmanagedType.U1)] bool f_fPreferMJPG,
             [MarshalAs(UnmanagedType.U1)] bool f_fUseTalmevelMJPGDecompressor,
-            [MarshalAs(UnmanagedType.U1)] bool f_fIgnoreAspectRatio)
+            [MarshalAs(UnmanagedType.U1)] bool f_fIgnoreAspectRatio,
+            RecordableDeviceDescription f_pAudioDeviceDescription = null,
+            [MarshalAs(UnmanagedType.U1)] bool f_fCaptureSystemAudio = false)
         {
+            m_pAudioDeviceDescription = f_pAudioDeviceDescription;
             m_lOverrideFrameTimes = f_lOverrideFrameTimes;
             m_lMaxPixels = f_lMaxPixels;
             m_bScaleBandwidth = f_fScaleBandwidth;

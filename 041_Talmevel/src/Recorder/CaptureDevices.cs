@@ -145,7 +145,9 @@ namespace Talmevel.Recorder
                 0,
                 false,
                 false,
-                false);
+                false,
+                m_audioDevice,
+                m_captureSystemAudio);
             CanShowDeviceSettings = m_device.IsDeviceSettingsDialogSupported();
         }
     }
