@@ -214,9 +214,9 @@ namespace Talmevel.Recorder
         }
 
         /// <summary>
-        /// Starts uploading every recording that is ready: ended, belonging to a session of the current server,
-        /// and neither faulted, paused nor uploaded. In the upload service, also deletes the uploaded recordings
-        /// whose time has come.
+        /// Starts uploading every recording that is ready: ended (or repaired), belonging to a session of the current
+        /// server, and neither faulted, paused nor uploaded. In the upload service, also deletes the uploaded
+        /// recordings whose time has come.
         /// </summary>
         public void StartUploading()
         {
@@ -253,7 +253,7 @@ namespace Talmevel.Recorder
             var uploads = new List<IFileUpload>();
             lock (recording)
             {
-                bool recordingEnded = recording.IsEndTimeValid();
+                bool recordingEnded = recording.IsEndTimeValid() || recording.RepairStatus == RecordingRepairStatus.Success;
                 if (recordingEnded)
                 {
                     // Files uploaded while they were recorded have their final length now.
@@ -408,7 +408,7 @@ namespace Talmevel.Recorder
 
             return uploadableStatus
                 && recording.SessionID != Guid.Empty
-                && recording.IsEndTimeValid()
+                && (recording.IsEndTimeValid() || recording.RepairStatus == RecordingRepairStatus.Success)
                 && recording.FaultedReason == RecordingFaultedReason.NotFaulted
                 && (string.IsNullOrEmpty(recording.Server) || string.Equals(recording.Server, CurrentServer, StringComparison.OrdinalIgnoreCase));
         }

@@ -22,7 +22,7 @@ namespace Talmevel.Tests.Recorder
     public class RecordingUploadTests : RecordingFolderTests
     {
         [Fact]
-        public void UploadManager_UploadsARecordingThroughTheUploadApi_IntoTheContentStore_AndSetsItsStatus()
+        public void UploadManager_UploadsARecordingAndARepairedOneThroughTheUploadApi_IntoTheContentStore_AndSetsTheirStatus()
         {
             var bucket = "b" + Guid.NewGuid().ToString("N");
             using (var s3 = new AmazonS3Client(new AmazonS3Config { ForcePathStyle = true }))
@@ -49,10 +49,20 @@ namespace Talmevel.Tests.Recorder
                 recording.Streams.Add(stream);
                 recording.Save();
 
+                // A recording cut short beside it (no end time), which the repairer gives back for upload.
+                var cutShort = new RecordingInfoExt { SessionID = Guid.NewGuid(), StartTime = recording.StartTime };
+                Directory.CreateDirectory(cutShort.RecordingDir);
+                var cutStream = new Stream { Device = stream.Device, RecordingDir = cutShort.RecordingDir, StartTime = cutShort.StartTime };
+                File.WriteAllBytes(cutStream.Path + ".hist", small);
+                cutStream.Files.Add(new Talmevel.Recorder.FileInfo { FilePath = cutStream.Path + ".hist" });
+                cutShort.Streams.Add(cutStream);
+                cutShort.Save();
+
                 var fileManager = new FileManager();
                 using (var uploadManager = new UploadManager(null, () => true, fileManager, true))
                 {
                     uploadManager.UpdateRecordingSets(folder);
+                    new RecordingRepairer(uploadManager, fileManager).RepairRecordingsAsync(CancellationToken.None).GetAwaiter().GetResult();
                     uploadManager.InitializeFileUploader(
                         new TalmevelFileUploaderFactory(
                             new TalmevelUploadApiClient(login.RuntimeConfig.UploadApiEndpoint, _ => RecorderCommon.GetLoginCookie(recorder), fileManager,
@@ -65,20 +75,20 @@ namespace Talmevel.Tests.Recorder
                         manifest => recorder.FinalizeRecording(manifest));
                     uploadManager.StartUploading();
 
-                    RecordingInfoExt uploading = uploadManager.GetRecording(recording.PublicID);
-                    for (int i = 0; i < 600 && uploading.UploadStatus != RecordingUploadStatus.Offline; i++)
+                    for (int i = 0; i < 600 && uploadManager.Recordings.Any(r => r.UploadStatus != RecordingUploadStatus.Offline); i++)
                     {
                         Thread.Sleep(100);
                     }
 
-                    Assert.Equal(RecordingUploadStatus.Offline, uploading.UploadStatus);
+                    Assert.All(uploadManager.Recordings, r => Assert.Equal(RecordingUploadStatus.Offline, r.UploadStatus));
                 }
 
                 Assert.Equal(small, Read(s3, bucket, recording.SessionID + "/" + Path.GetFileName(stream.Path + ".hist")));
                 Assert.Equal(large, Read(s3, bucket, recording.SessionID + "/" + Path.GetFileName(stream.Path + ".primary.mp4")));
+                Assert.Equal(small, Read(s3, bucket, cutShort.SessionID + "/" + Path.GetFileName(cutStream.Path + ".hist")));
                 Assert.True(server.UploadFiles.Values.Single(f => f.FilePath.EndsWith(".mp4")).Multipart);
                 Assert.True(server.UploadFiles.Values.All(f => f.IsComplete));
-                Assert.True(server.UploadStatuses[recording.SessionID]);
+                Assert.True(server.UploadStatuses[recording.SessionID] && server.UploadStatuses[cutShort.SessionID]);
                 Assert.Equal(RecordingUploadStatus.Offline, RecordingInfoExt.Open(recording.ManifestPath).UploadStatus);
             }
         }
