@@ -10,15 +10,19 @@ namespace Talmevel.Tests.Recorder
     public class ElevationChannelTests
     {
         [Fact]
-        public void ElevatedCopy_FetchesTheSystemSettingsTask_FromTheDispatcher()
+        public void ElevatedCopy_FetchesTheSystemSettingsTask_FromTheDispatcher_AndSavesIt()
         {
             SystemSettings.Default.Server = "server.test";
+            string blacklist = "^" + Guid.NewGuid().ToString("N") + "$";
+            SystemSettings.Default.BlacklistedRecordingDevicesRegex = blacklist;
             string address;
+            RecorderSystemSettings handedOver;
             using (var dispatcher = new SettingsDispatcher())
             {
                 address = dispatcher.DispatchURI;
                 dispatcher.SetTask(SystemSettings.Default);
-                Assert.Contains(dispatcher.GetTask().SettingsList, setting => setting.Key == "Server" && setting.Value == "server.test");
+                handedOver = dispatcher.GetTask();
+                Assert.Contains(handedOver.SettingsList, setting => setting.Key == "Server" && setting.Value == "server.test");
                 Assert.StartsWith("net.pipe://localhost/", dispatcher.DispatchURI);
 
                 try
@@ -36,6 +40,12 @@ namespace Talmevel.Tests.Recorder
                 }
             }
             MonoPipeListener.ReleaseAccept(address);
+
+            // The elevated copy, which has read none of its settings, saves the task: here only a setting no other test
+            // uses, as the tests share the machine's settings.
+            handedOver.SettingsList.RemoveAll(setting => setting.Key != "BlacklistedRecordingDevicesRegex");
+            new SystemSettings().SaveFromTask(handedOver);
+            Assert.Equal(blacklist, new SystemSettings().BlacklistedRecordingDevicesRegex);
         }
     }
 }

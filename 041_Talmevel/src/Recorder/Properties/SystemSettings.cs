@@ -284,9 +284,7 @@ namespace Talmevel.Recorder.Properties
                 SettingsPropertyValue value = PropertyValues[setting.Key];
                 if (value != null)
                 {
-                    value.SerializedValue = setting.Value;
-                    value.Deserialized = false;
-                    value.IsDirty = true;
+                    this[setting.Key] = new SettingsPropertyValue(value.Property) { SerializedValue = setting.Value }.PropertyValue;
                 }
             }
 
