@@ -216,8 +216,8 @@ namespace StandInServers
 
         private static StandInResponse SoapFault(string code, string message)
         {
-            var fault = new XElement(Soap + "Fault", new XElement("faultcode", code), new XElement("faultstring", message));
-            return StandInResponse.Text(new XElement(Soap + "Envelope", new XElement(Soap + "Body", fault)).ToString(), "text/xml; charset=utf-8", 500);
+            var fault = new XElement(Soap + "Fault", new XElement("faultcode", code), new XElement("faultstring", message), new XElement("detail"));
+            return StandInResponse.Text(new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "s", Soap), new XElement(Soap + "Body", fault)).ToString(), "text/xml; charset=utf-8", 500);
         }
     }
 }

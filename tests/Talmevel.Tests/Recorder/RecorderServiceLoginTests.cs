@@ -1,3 +1,4 @@
+using System.Web.Services.Protocols;
 using StandInServers;
 
 using Talmevel.Recorder.RecorderService;
@@ -10,7 +11,7 @@ namespace Talmevel.Tests.Recorder
     public class RecorderServiceLoginTests
     {
         [Fact]
-        public void UploadServiceLogin_ThroughTheSoapClient_IsAnsweredWithTheLicenceUnavailable()
+        public void UploadServiceLogin_ThroughTheSoapClient_IsAnsweredWithTheLicenceUnavailable_AndAnUnservedOperationWithAFault()
         {
             using (var server = new ProductServer().Start<ProductServer>())
             {
@@ -24,6 +25,7 @@ namespace Talmevel.Tests.Recorder
                 Assert.Equal(MachineLicenseStatus.Unavailable, result.LicenseStatus);
                 Assert.Equal(server.UploadApiEndpoint, result.RuntimeConfig.UploadApiEndpoint);
                 Assert.NotNull(RecorderCommon.GetLoginCookie(recorder));
+                Assert.Throws<SoapException>(() => recorder.GetSessionGroups());
 
                 Talmevel.Recorder.Properties.Common.Default["UploadServiceCredential"] = "wrong";
                 Assert.False(RecorderCommon.LoginAsUploadService(server.BaseUrl, out recorder).LoginSuccess);
