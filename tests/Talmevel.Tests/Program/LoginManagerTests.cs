@@ -38,13 +38,24 @@ namespace Talmevel.Tests.Program
 
         /// <summary>
         /// Stands for the recorder's UI thread: the SOAP client hands its completions to the context it was called on,
-        /// and here they are only counted.
+        /// and here they are only counted. Anything else posted to it runs, as on the UI thread: under Mono, a web
+        /// request whose request stream was ready at once awaits its response on the caller's context.
         /// </summary>
         private class UiThread : SynchronizationContext
         {
             public int Posted;
 
-            public override void Post(SendOrPostCallback d, object state) => Interlocked.Increment(ref Posted);
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                if (d.Target is Talmevel.Recorder.RecorderService.Recorder)
+                {
+                    Interlocked.Increment(ref Posted);
+                }
+                else
+                {
+                    base.Post(d, state);
+                }
+            }
         }
 
         [Fact]
