@@ -279,9 +279,13 @@ namespace Talmevel.Platform
 
               try
               {
-                // The loop ends right after Kill without waiting for the exit or the pipes, so
-                // ExitCode may stay null.
+                // The killed process is waited for, to its exit event and the end of its output,
+                // before its pipes are closed (under Mono, reads still pending in closed pipes go on
+                // in the descriptors the next started process gets, and take its output); ExitCode
+                // stays null.
                 process.Kill();
+                exitHandle.WaitOne();
+                process.WaitForExit();
                 break; // Exit-loop condition.
               }
               catch (InvalidOperationException ex)
@@ -307,6 +311,8 @@ namespace Talmevel.Platform
               try
               {
                 process.Kill();
+                exitHandle.WaitOne();
+                process.WaitForExit();
                 break; // Exit-loop condition.
               }
               catch (InvalidOperationException ex)

@@ -27,7 +27,11 @@ namespace Talmevel.Tests.Media
             Assert.Equal(3, new ProcessRunner(TimeSpan.FromSeconds(10)).Run("sh", @"-c ""exit 3""").ExitCode);
 
             var stopwatch = Stopwatch.StartNew();
-            Assert.Throws<TimeoutException>(() => new ProcessRunner(TimeSpan.FromMilliseconds(300)).Run("sleep", "10"));
+            // A stopped process's output is read to its end (here when the shell's sleep lets go of it) before Run returns.
+            bool ended = false;
+            Assert.Throws<TimeoutException>(() => new ProcessRunner(TimeSpan.FromMilliseconds(300), stdoutHandler: (s, e) => ended |= e.Data == null)
+                .Run("sh", @"-c ""sleep 1; true"""));
+            Assert.True(ended);
             var timedOut = new ProcessRunner(TimeSpan.FromMilliseconds(300), null, CancellationToken.None, CancellationToken.None, throwIfTimedOut: false)
                 .Run("sleep", "10");
             Assert.Equal(ProcessResultType.TimedOut, timedOut.Type);
