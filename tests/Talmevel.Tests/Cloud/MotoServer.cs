@@ -88,6 +88,9 @@ namespace Talmevel.Tests.Cloud
             {
                 process.Kill();
             }
+            // Its output is read until it is gone: disposed before, the reads (under Mono) go on in the descriptors
+            // the next started process gets, and take that process's output.
+            process.WaitForExit();
             process.Dispose();
         }
     }
