@@ -253,7 +253,7 @@ namespace Talmevel.Recorder
             var uploads = new List<IFileUpload>();
             lock (recording)
             {
-                bool recordingEnded = recording.IsEndTimeValid() || recording.RepairStatus == RecordingRepairStatus.Success;
+                bool recordingEnded = HasEnded(recording);
                 if (recordingEnded)
                 {
                     // Files uploaded while they were recorded have their final length now.
@@ -399,6 +399,14 @@ namespace Talmevel.Recorder
             fileUploader = null;
         }
 
+        /// <summary>
+        /// A recording has ended when its end time is set, or when the repairer gave it back for upload.
+        /// </summary>
+        private static bool HasEnded(RecordingInfoExt recording)
+        {
+            return recording.IsEndTimeValid() || recording.RepairStatus == RecordingRepairStatus.Success;
+        }
+
         private bool IsReadyToUpload(RecordingInfoExt recording)
         {
             bool uploadableStatus = recording.UploadStatus == RecordingUploadStatus.Waiting
@@ -408,7 +416,7 @@ namespace Talmevel.Recorder
 
             return uploadableStatus
                 && recording.SessionID != Guid.Empty
-                && (recording.IsEndTimeValid() || recording.RepairStatus == RecordingRepairStatus.Success)
+                && HasEnded(recording)
                 && recording.FaultedReason == RecordingFaultedReason.NotFaulted
                 && (string.IsNullOrEmpty(recording.Server) || string.Equals(recording.Server, CurrentServer, StringComparison.OrdinalIgnoreCase));
         }
