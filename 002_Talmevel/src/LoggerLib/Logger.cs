@@ -728,12 +728,11 @@ namespace Talmevel.LoggerLib
                     EventDefinition.Logger_FormatMessageFailed,
                     eventDef.Id,
                     exception);
-                // item.ToString() throws if any argument is null, and that exception would reach
-                // the caller.
+                // A null argument is written as the literal text "null".
                 return String.Format(
                     "String format failed for message \"{0}\", and arguments \"{1}\"",
                     eventDef.Message,
-                    string.Join(",", (from item in formatArgs select item.ToString()).ToArray()));
+                    string.Join(",", (from item in formatArgs select item == null ? "null" : item.ToString()).ToArray()));
             }
         }
     }
