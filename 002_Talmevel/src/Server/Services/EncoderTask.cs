@@ -635,11 +635,13 @@ namespace Talmevel.Server.Services
                     {
                         foreach (SecondaryVideoStream file2 in file.SecondaryStreams)
                         {
+                            string localSecondaryPath = file2.Filename != null ? CalculateLocalMediaPath(basepath, file2.Filename) : null;
+
                             // If it is a directory, it is slides (it would be pre-encoded slides or it would have no Filename).
-                            if (!Directory.Exists(file2.Filename))
+                            if (!Directory.Exists(localSecondaryPath))
                             {
                                 // If it is a file, it is short-format slides, so we need to pass the file down.
-                                if (File.Exists(file2.Filename))
+                                if (File.Exists(localSecondaryPath))
                                 {
                                     file2.FileVideo = this.SetupLocalFile(false, basepath, ref file2.Filename);
                                 }
@@ -759,19 +761,21 @@ namespace Talmevel.Server.Services
                         // When audio and video share a stream, one entry holds all of that
                         // stream's files, in the order GetAllMediaFilesForStream gives them,
                         // rather than separate audio and video lists.
-                        results.Add(videoStreamId.Value, this.GetAllMediaFilesForStream(audioStreamId.Value).ToList());
+                        if (!results.ContainsKey(videoStreamId.Value))
+                        {
+                            results.Add(videoStreamId.Value, this.GetAllMediaFilesForStream(audioStreamId.Value).ToList());
+                        }
                     }
                     else
                     {
-                        if (videoStreamId.HasValue)
+                        if (videoStreamId.HasValue && !results.ContainsKey(videoStreamId.Value))
                         {
-                            // Unlike the secondary branch, these Add calls have no ContainsKey
-                            // guard. Two timeline elements on the same stream throw
-                            // ArgumentException.
+                            // Like the secondary branch, a stream that is already a key keeps
+                            // its existing entry.
                             results.Add(videoStreamId.Value, this.GetOrderedVideoMediaFiles(videoStreamId.Value).ToList());
                         }
 
-                        if (audioStreamId.HasValue)
+                        if (audioStreamId.HasValue && !results.ContainsKey(audioStreamId.Value))
                         {
                             results.Add(audioStreamId.Value, this.GetOrderedAudioMediaFiles(audioStreamId.Value).ToList());
                         }
