@@ -97,11 +97,13 @@ namespace Talmevel.Shared
                     // Seems that this only starts with the "Start" method.
 
                     projectedEndTime = DateTime.MaxValue;
+                    return;
                 }
                 else if (percentComplete == 0.0)
                 {
                     // no work done. So can't estimate
                     projectedEndTime = DateTime.MaxValue;
+                    return;
                 }
                 else if (samples.Count < minSampleCount)
                 {
@@ -147,7 +149,8 @@ namespace Talmevel.Shared
                     double Eavg = Esum / n;
 
                     // If all ten samples share one elapsed time the denominator is zero; a flat
-                    // progress line gives slope zero. Both yield an infinite or NaN projection.
+                    // progress line gives a slope of zero, or near zero after rounding. These yield
+                    // a NaN projection or one too large for a date, so no estimate is made.
                     double slope = (TEsum - Tsum * Esum / n) / (T2sum - Tsum * Tsum / n);
 
                     // intercept = yavg - slope * xavg
@@ -155,6 +158,11 @@ namespace Talmevel.Shared
 
                     // extrapolate to 100 percent, solve for that X.
                     double projected100 = (100.0 - intercept) / slope;
+                    if (double.IsNaN(projected100) || Math.Abs(projected100) >= (DateTime.MaxValue - startTime).TotalMilliseconds)
+                    {
+                        projectedEndTime = DateTime.MaxValue;
+                        return;
+                    }
 
                     // Example: slope 0.01 %/ms and intercept 5 give (100 - 5) / 0.01 = 9500 ms
                     // total.
