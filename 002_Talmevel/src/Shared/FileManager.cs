@@ -51,8 +51,8 @@ namespace Talmevel.Shared
 
         public void SetFullControl(string directoryPath, SecurityIdentifier securityIdentifier)
         {
-            // The securityIdentifier argument is ignored; full control always goes to Everyone.
-            Win32Framework.SetFullControl(directoryPath, Win32Framework.SecurityWrappers.Everyone);
+            // Full control goes to the account given by securityIdentifier.
+            Win32Framework.SetFullControl(directoryPath, securityIdentifier);
         }
 
         /// <summary>
