@@ -369,12 +369,12 @@ namespace Talmevel.Shared.HLS
         {
             bool forceH264Level = false;
             string[] content = System.IO.File.ReadAllLines(masterManifestPath);
-            // The codec group captures the hex after "avc1." up to the closing quote. Its first
+            // The codec group captures the hex after "avc1." up to the comma or closing quote. Its first
             // two characters are taken as the profile byte.
-            string matchForH264ProfileAndLevel = @"(?:CODECS=""avc1\.)(?<codec>[0-9a-z]+)\""";
+            string matchForH264ProfileAndLevel = @"(?:CODECS=""avc1\.)(?<codec>[0-9a-z]+)[,""]";
 
-            //overwrite with the same file
-            using (StreamWriter Writer = new StreamWriter(Win32.FileOpen(masterManifestPath, FileMode.Truncate)))
+            //overwrite with the same file once every line has been processed
+            using (StringWriter Writer = new StringWriter())
             {
                 foreach (string currentline in content)
                 {
@@ -398,6 +398,7 @@ namespace Talmevel.Shared.HLS
                     }
                     Writer.WriteLine(modifiedline);
                 }
+                System.IO.File.WriteAllText(masterManifestPath, Writer.ToString());
             }
 
             return forceH264Level;
@@ -455,6 +456,7 @@ namespace Talmevel.Shared.HLS
                 string subtitleLine = string.Format("#EXT-X-MEDIA:TYPE=SUBTITLES,GROUP-ID=\"subs\",NAME=\"Default\",DEFAULT=YES,AUTOSELECT=YES,FORCED=NO,LANGUAGE=\"en\",CHARACTERISTICS=\"public.accessibility.transcribes-spoken-dialog\"" + ",URI=\"{0}\"",
                                                     Win32.RelativePath(subtitleManifestPath, Win32.GetDirectoryName(masterManifestPath)).Replace('\\', '/'));
                 // always insert the new line for the subtitles
+                newFileContent.RemoveAll(existing => existingSubtitleGroupLines.Contains(existing));
                 newFileContent.Insert(1, subtitleLine);
                 fileContents = newFileContent;
             }
@@ -524,9 +526,9 @@ namespace Talmevel.Shared.HLS
             }
 
             string subtitleManifestPath = Win32.PathCombine(subtitleDirectory, "index.m3u8");
-            // OpenWrite does not truncate, so a shorter new playlist would keep the old file's
-            // trailing bytes.
-            using (FileStream fileStream = File.OpenWrite(subtitleManifestPath))
+            // Create truncates any existing playlist, so no trailing bytes of an older file
+            // remain.
+            using (FileStream fileStream = File.Create(subtitleManifestPath))
             using (StreamWriter subtitlePlaylistWriter = new StreamWriter(fileStream))
             {
                 subtitlePlaylistWriter.WriteLine("#EXTM3U");
