@@ -18,6 +18,8 @@ namespace Talmevel.Shared.HLS
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                Flush();
             base.Dispose(false);
         }
     }
