@@ -100,6 +100,8 @@ namespace Talmevel.Shared.Helpers
 
                 // To avoid deadlocks, always read the output stream before recalling WaitForExit
                 bool didExitInTimeout = p.WaitForExit((int)timeout.TotalMilliseconds);     // timeout waiting for exit
+                if (didExitInTimeout)
+                    p.WaitForExit();    // lets the async readers reach end of stream
 
                 // Stops the event readers so later lines cannot change the builders while they are
                 // copied out.
