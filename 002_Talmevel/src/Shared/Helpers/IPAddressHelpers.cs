@@ -104,10 +104,10 @@ namespace Talmevel.Shared.Helpers
             if (IPAddress.TryParse(ipLiteral, out ipAddress))
             {
                 // Convert IPv6-mapped IPv4 addresses to IPv4 address format.
-                if (ipAddress.AddressFamily == AddressFamily.InterNetworkV6)
+                if (ipAddress.AddressFamily == AddressFamily.InterNetworkV6 && ipAddress.IsIPv4MappedToIPv6)
                 {
-                    // Will be an IPv6-mapped IPv4 address. Ensure the first IPv4 address is returned instead.
-                    ipAddress = Dns.GetHostEntry(ipAddress).AddressList.FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork);
+                    // Is an IPv6-mapped IPv4 address. Ensure the IPv4 address is returned instead.
+                    ipAddress = ipAddress.MapToIPv4();
                 }
                 success = (ipAddress != null);
             }
