@@ -170,7 +170,7 @@ namespace Talmevel.Shared.Helpers
                 using ( Image fromStream = Image.FromStream( file ) )
                 {
                     // Check minimum dimensions
-                    if ( fromStream.Width < minWidth && fromStream.Height < minHeight )
+                    if ( fromStream.Width < minWidth || fromStream.Height < minHeight )
                     {
                         result = ImageValidationResult.InvalidDimensions;
                     }
