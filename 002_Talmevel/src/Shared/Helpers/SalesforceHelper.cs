@@ -107,7 +107,7 @@ namespace Talmevel.Shared.Helpers
 
         public bool FinishSiteCreation(string contractId, ContractServerLocation serverLocation)
         {
-            return (bool)AttemptToInvokeExternalMethod("FinishSiteCreation", new object[] { contractId, serverLocation });
+            return ((bool?)AttemptToInvokeExternalMethod("FinishSiteCreation", new object[] { contractId, serverLocation })) ?? false;
         }
 
         public void UpdateContractsWithNewSiteName(int affiliationId, System.Collections.Generic.IEnumerable<string> contractIds)
