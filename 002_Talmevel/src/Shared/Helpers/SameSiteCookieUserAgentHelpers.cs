@@ -52,7 +52,7 @@ namespace Talmevel.Shared.Helpers
                 // https://bugs.chromium.org/p/chromium/issues/detail?id=1020097
                 if (IsUserAgentRegexMatch(IsUcBrowserRegex, userAgentString))
                 {
-                    disallowsSameSiteNone = !IsUcBrowserVersionMinimum(12, 13, 2, userAgentString);
+                    disallowsSameSiteNone = disallowsSameSiteNone || !IsUcBrowserVersionMinimum(12, 13, 2, userAgentString);
                 }
 
                 // All browsers with Chromium based rendering engines share some quirks, including
