@@ -780,7 +780,7 @@ namespace Talmevel.Shared.Helpers
 
             if (!myUri.IsWellFormedOriginalString())
             {
-                returnURL = HttpUtility.HtmlEncode((object)myUri);
+                returnURL = myUri.AbsoluteUri;
             }
             return returnURL;
         }
