@@ -22,7 +22,7 @@ namespace Talmevel.Shared.Helpers
             {
                 if (String.IsNullOrWhiteSpace(cookieTokenValue))
                 {
-                    isFormsAuthenticated = true;
+                    isFormsAuthenticated = false;
                 }
                 else if (!String.IsNullOrWhiteSpace(requestTokenValue))
                 {
