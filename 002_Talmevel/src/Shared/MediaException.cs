@@ -53,8 +53,9 @@ namespace Talmevel.Shared
         /// <param name="hresult">An HRESULT code arising from the exception.</param>
         public MediaException(string message, bool shouldPermafail, Exception innerException, uint? hresult) : base(message, innerException)
         {
-            // All three shorter constructors chain to this one, so it is the only place either
-            // property is set. Their setters are private, so the values never change after
+            // All three shorter constructors chain to this one, so apart from the serialization
+            // constructor it is the only place either property is set. Their setters are private,
+            // so the values never change after
             // construction. A null HRESULT means no platform error code was supplied. It does not
             // mean zero.
             HRESULT = hresult;
@@ -66,6 +67,22 @@ namespace Talmevel.Shared
         /// </summary>
         /// <param name="info">Serialization info.</param>
         /// <param name="context">Serialization context.</param>
-        public MediaException(SerializationInfo info, StreamingContext context) : base(info, context) { }
+        public MediaException(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            ShouldPermafail = info.GetBoolean("ShouldPermafail");
+            HRESULT = (uint?)info.GetValue("HRESULT", typeof(uint?));
+        }
+
+        /// <summary>
+        /// Writes the exception data, including ShouldPermafail and HRESULT, for serialization.
+        /// </summary>
+        /// <param name="info">Serialization info.</param>
+        /// <param name="context">Serialization context.</param>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ShouldPermafail", ShouldPermafail);
+            info.AddValue("HRESULT", HRESULT, typeof(uint?));
+        }
    }
 }
