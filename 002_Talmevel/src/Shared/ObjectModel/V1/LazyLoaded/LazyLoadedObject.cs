@@ -425,9 +425,9 @@ namespace Talmevel.Shared.ObjectModel.V1.LazyLoaded
                                         // if the object has not been "initialized", it means the property was not set to a valid value so we exclude that property and its parent from the computed property dependency tree
                                         if (collectionDependencyValueItem.Initialized)
                                         {
-                                            // Nested registration always uses the default of no
-                                            // forced loading, even when this call forces it.
-                                            this.RegisterDependencies(collectionDependencyValueItem);
+                                            // Nested registration passes on the forced loading
+                                            // setting of this call.
+                                            this.RegisterDependencies(collectionDependencyValueItem, loadLazyLoads);
                                         }
                                     }
                                 }
@@ -446,7 +446,7 @@ namespace Talmevel.Shared.ObjectModel.V1.LazyLoaded
                                     
                                     if (referenceDependencyValue.Initialized)
                                     {
-                                        this.RegisterDependencies(referenceDependencyValue);
+                                        this.RegisterDependencies(referenceDependencyValue, loadLazyLoads);
                                     }
                                 }
 
