@@ -74,14 +74,14 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects
             validationHelper.IsNotNull(PropertyNames.Project);
             // The cut's start offset relative to its target must be positive.
             validationHelper.TimespanIsPositive(RelativelyTimedObject.PropertyNames.RelativeStart);
-            if (!validationHelper.IsTrue<TimedObject>(PropertyNames.Target, (TimedObject target) => SupportedCutTypes.Contains(target.ObjectType)))
+            if (!validationHelper.IsTrue<TimedObject>(PropertyNames.Target, (TimedObject target) => target == null || SupportedCutTypes.Contains(target.ObjectType)))
             {
                 validationHelper.Errors.Add(ValidationErrorType.InvalidCutTarget, PropertyNames.Target);
             }
-            // The lambda reads Target.Duration directly, so a null Target would throw here even
-            // though it is reported as an error above. The duration is checked against the
-            // target's duration. A 30-second target allows at most a 30-second cut.
-            if (!validationHelper.IsTrue<TimeSpan>(TimedObject.PropertyNames.Duration, (TimeSpan duration) => duration <= Target.Duration))
+            // A null Target is skipped here because it is reported as an error above. The
+            // duration is checked against the target's duration. A 30-second target allows at
+            // most a 30-second cut.
+            if (!validationHelper.IsTrue<TimeSpan>(TimedObject.PropertyNames.Duration, (TimeSpan duration) => Target == null || duration <= Target.Duration))
             {
                 validationHelper.Errors.Add(ValidationErrorType.OutOfRange, TimedObject.PropertyNames.Duration);
             }
