@@ -129,16 +129,16 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Events
                                     TimeSpan duration = TimeSpan.Zero;
                                     if (nextEvent != null)
                                     {
-                                        // This subtracts this event's RelativeStart, not
-                                        // eventObject's. For example, if the next event starts at
-                                        // 00:20 and this one at 00:05, the duration is 15 s.
-                                        duration = nextEvent.RelativeStart - RelativeStart;
+                                        // This subtracts eventObject's RelativeStart. For example,
+                                        // if the next event starts at 00:20 and eventObject at
+                                        // 00:05, the duration is 15 s.
+                                        duration = nextEvent.RelativeStart - eventObject.RelativeStart;
                                     }
                                     else
                                     {
                                         // The last timed event runs to the end of the stream. For
                                         // example, a 60 s stream and a start at 00:50 give 10 s.
-                                        duration = Stream.Duration - RelativeStart;
+                                        duration = Stream.Duration - eventObject.RelativeStart;
                                     }
                                     durationProperty.Value = duration;
                                     // The pass fills durations for the entire collection, but only
