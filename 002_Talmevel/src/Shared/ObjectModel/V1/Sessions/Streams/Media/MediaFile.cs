@@ -258,11 +258,11 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
     {
       IEnumerable<MediaFile> validMFs = null;
 
-      // With a stream id, files are only matched to that stream, so files that are not Valid can
-      // still come back. Without one, only Valid files are returned.
+      // With a stream id, files are matched to that stream and then kept only if Valid. Without
+      // one, only Valid files are returned.
       if (streamID != null)
       {
-        validMFs = GetAllMediaFilesForStream(mediaFiles, streamID.Value);
+        validMFs = GetAllMediaFilesForStream(mediaFiles, streamID.Value).Where((mediafile) => (mediafile.DetectionResult == DetectionResult.Valid));
       }
       else
       {
@@ -288,8 +288,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
     /// <returns>Ordered list of video media files(lowest quality to highest quality)</returns>
     public static IEnumerable<MediaFile> GetOrderedVideoMediaFiles(IEnumerable<MediaFile> mediaFiles, Guid? streamID)
     {
-      // The Valid check is repeated because the stream-id path of GetValidMediaFiles does not
-      // filter on detection. Only the first video track's bitrate is used for ordering, and files
+      // The Valid check is repeated here as well. Only the first video track's bitrate is used for ordering, and files
       // without it are dropped so the sort cannot hit a null.
       List<MediaFile> videoMediaFiles = GetValidMediaFiles(mediaFiles, streamID).Where((mediafile) =>
                                                                                         mediafile.DetectionResult == DetectionResult.Valid
@@ -312,8 +311,8 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
     /// <returns>Ordered list of Audio media files(lowest quality to highest quality)</returns>
     public static IEnumerable<MediaFile> GetOrderedAudioMediaFiles(IEnumerable<MediaFile> mediaFiles, Guid? streamID)
     {
-      // There is no Valid check here, unlike the video path, so with a stream id a file that is
-      // not Valid but has an audio bitrate can be included.
+      // There is no Valid check here, unlike the video path; GetValidMediaFiles already returns
+      // only Valid files.
       List<MediaFile> audioMediaFiles = GetValidMediaFiles(mediaFiles, streamID).Where((mediafile) =>
                                                                                         mediafile.HasAudio
                                                                                         && mediafile.AudioContents.Count > 0
