@@ -8,7 +8,7 @@ namespace Talmevel.Shared.ObjectModel.V1
     /// <summary>
     /// TalmevelObject created by a specific user.
     /// </summary>
-    [DataContract] //Required so DataMembers in superclasses can be deserialized.  Data members of superclasses must be DataContracts in their own right.
+    [DataContract(IsReference = true)] //Required so DataMembers in superclasses can be deserialized.  Data members of superclasses must be DataContracts in their own right.
     public abstract class UserCreatedObject : TalmevelObject
     {
         /// <summary>
