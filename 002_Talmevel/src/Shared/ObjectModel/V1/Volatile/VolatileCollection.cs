@@ -50,6 +50,9 @@ namespace Talmevel.Shared.ObjectModel.V1.Volatile
         {
             get
             {
+                this.EnsureCollectionChangedHandler();
+                this.EnsureCollectionLoaded();
+
                 return items.Count;
             }
         }
@@ -234,11 +237,22 @@ namespace Talmevel.Shared.ObjectModel.V1.Volatile
             this.EnsureCollectionChangedHandler();
             this.EnsureCollectionLoaded();
 
-            // deletedItems is filled here ahead of UpdateCollection, and Clear on an
-            // ObservableCollection raises a Reset with no OldItems, so the handler records nothing
-            // for it. If a listener cancels, these items still stay in deletedItems.
-            this.deletedItems.AddRange(this.items);
+            // Clear on an ObservableCollection raises a Reset with no OldItems, so the handler
+            // records nothing for it. The cleared items are recorded here once the clear has gone
+            // through; a cancelled clear leaves tracking untouched.
+            var clearedItems = this.items.ToList();
             this.UpdateCollection(items => items.Clear());
+
+            if (this.items.Count == 0)
+            {
+                foreach (var item in clearedItems)
+                {
+                    this.addedItems.Remove(item);
+                    this.deletedItems.Add(item);
+
+                    this.TeardownItemHandlers(item);
+                }
+            }
         }
 
         public bool Contains(T item)
