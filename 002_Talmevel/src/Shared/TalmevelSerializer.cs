@@ -207,7 +207,7 @@ namespace Talmevel.Shared
             if (source != null)
             {
                 result = new string(source
-                    .Select( ch => new { ch, isValidChar = ch == '\t' || ch == '\n' || ch == '\r' || (ch >= ' ' && ch <= 0xD7FF || ch >= 0xE000 && ch <= 0xFFFD) })
+                    .Select( (ch, i) => new { ch, isValidChar = ch == '\t' || ch == '\n' || ch == '\r' || (ch >= ' ' && ch <= 0xD7FF || ch >= 0xE000 && ch <= 0xFFFD) || char.IsSurrogatePair(source, i) || i > 0 && char.IsSurrogatePair(source, i - 1) })
                     .Select( a => a.isValidChar ? a.ch : ' ')
                     .ToArray());
             }
@@ -226,8 +226,8 @@ namespace Talmevel.Shared
             using (StreamReader reader = new StreamReader(inputStream))
             using (StreamWriter writer = new StreamWriter(outputStream) { AutoFlush = true })
             {
-                // The filter works one character at a time, so where a 4096-character chunk ends
-                // does not affect the output.
+                // A chunk never ends between the two halves of a surrogate pair, so where a chunk
+                // ends does not affect the output.
                 char[] buffer = new char[4096];
                 // The seek must come before the first Read, because StreamReader buffers. It
                 // requires a seekable input, and anything already consumed from the stream is read
@@ -239,7 +239,11 @@ namespace Talmevel.Shared
                 int readChars = 1;
                 while (readChars > 0)
                 {
-                    readChars = reader.Read(buffer, 0, buffer.Length);
+                    readChars = reader.Read(buffer, 0, buffer.Length - 1);
+                    if (readChars > 0 && char.IsHighSurrogate(buffer[readChars - 1]))
+                    {
+                        readChars += reader.Read(buffer, readChars, 1);
+                    }
                     string str = StripInvalidXmlCharacters(new string(buffer, 0, readChars));
                     writer.Write(str);
                 }
