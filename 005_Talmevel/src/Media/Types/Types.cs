@@ -170,11 +170,11 @@ namespace Talmevel.Media.Types
         /// <summary>
         /// Interlace Flags
         /// </summary>
-        public Int64 InterlaceFlags;
+        public int InterlaceFlags;
         /// <summary>
         /// Copy Protect Flags
         /// </summary>
-        public Int64 CopyProtectFlags;
+        public int CopyProtectFlags;
         /// <summary>
         /// Picture Aspect Ratio X
         /// </summary>
@@ -186,7 +186,7 @@ namespace Talmevel.Media.Types
         /// <summary>
         /// Control Flags
         /// </summary>
-        public Int64 ControlFlags;
+        public int ControlFlags;
         /// <summary>
         /// Reserved2
         /// </summary>
