@@ -26,11 +26,11 @@ namespace Talmevel.Server.Services
         /// <param name="videoFilter">The video filter of the copy</param>
         public CourseCopyV2TaskCreationData(int affiliationId, int targetContextID, CourseCopyTaskType taskType, CourseVideoFilter videoFilter) : base(affiliationId, false)
         {
-            // Of the three values set here, only TargetContextID is a DataMember.
+            // All three values set here are DataMembers.
             TargetContextID = targetContextID;
-            // Has no DataMember, so it is not carried through data contract serialization.
+            // Is a DataMember, so it is carried through data contract serialization.
             CourseCopyTaskType = taskType;
-            // Has no DataMember, so it is not carried through data contract serialization.
+            // Is a DataMember, so it is carried through data contract serialization.
             CourseCopyVideoFilter = videoFilter;
         }
 
@@ -43,11 +43,13 @@ namespace Talmevel.Server.Services
         /// <summary>
         /// Gets or sets the Type of this course copy
         /// </summary>
+        [DataMember]
         public CourseCopyTaskType CourseCopyTaskType { get; set; }
 
         /// <summary>
         /// Gets or sets the Video Filter of this course copy
         /// </summary>
+        [DataMember]
         public CourseVideoFilter CourseCopyVideoFilter { get; set; }
     }
 }
