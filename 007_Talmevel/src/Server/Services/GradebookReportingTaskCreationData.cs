@@ -35,7 +35,7 @@ namespace Talmevel.Server.Services
             this.ResultSourcedID = resultSourcedID;
             // The URL that grades are pushed back to.
             this.OutcomeServiceUrl = outcomeServiceUrl;
-            // Has no DataMember, so it is not carried through data contract serialization.
+            // Marked as a DataMember, so it is carried through data contract serialization.
             this.GradebookReportingType = gradebookReportingType;
         }
 
@@ -48,6 +48,7 @@ namespace Talmevel.Server.Services
         /// <summary>
         /// The type of gradebook reporting to use for this task
         /// </summary>
+        [DataMember]
         public GradebookReportingType GradebookReportingType { get; set; }
 
         /// <summary>
