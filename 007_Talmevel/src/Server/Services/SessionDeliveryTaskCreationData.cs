@@ -37,6 +37,7 @@ namespace Talmevel.Server.Services
         /// <summary>
         /// The EntityPublicId for an associated Experiment, or <see cref="Guid.Empty"/> if there is no associated Experiment.
         /// </summary>
+        [DataMember]
         public Guid ExperimentEntityPublicId { get; set; }
     }
 }
