@@ -46,9 +46,9 @@ namespace Talmevel.Server.Services
         public bool DoFastPodcastEncode { get; set; }
 
         /// <summary>
-        /// Has no DataMember, so it is not carried through data contract serialization and must be
-        /// set again after deserialization.
+        /// Carried through data contract serialization so it survives deserialization.
         /// </summary>
+        [DataMember]
         public Guid DeliveryPublicId { get; set; }
     }
 }
