@@ -78,9 +78,8 @@ namespace Talmevel.Recorder
         {
             get
             {
-                // Integer division runs before the float conversion, so the result is whole MiB,
-                // e.g. 1572864 bytes gives 1, not 1.5.
-                return FreeSpace / 1048576L;
+                // Converted to float before dividing, so fractions of a MiB are kept.
+                return (float)FreeSpace / 1048576L;
             }
         }
         /// <summary>
@@ -95,8 +94,8 @@ namespace Talmevel.Recorder
         {
             get
             {
-                // Also truncated to whole GiB; anything under 1073741824 bytes reads as 0.
-                return FreeSpace / 1073741824L;
+                // Converted to float before dividing, so fractions of a GiB are kept.
+                return (float)FreeSpace / 1073741824L;
             }
         }
     }
