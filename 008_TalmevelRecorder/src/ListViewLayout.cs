@@ -398,8 +398,8 @@ namespace Talmevel.Recorder
             if (proportional.Count > 0)
             {
                 // the space left over after the non-proportional columns take their preferred width
-                double inputSpace = Math.Max(0, m_listView.ActualWidth - headerAdjustment);
-                // Shares are computed from the ListView's ActualWidth minus the preferred widths
+                double inputSpace = Math.Max(0, m_scrollViewer.ViewportWidth - headerAdjustment);
+                // Shares are computed from the ScrollViewer's viewport width minus the preferred widths
                 // of the non-proportional columns, clamped at zero. Example: 800 wide with fixed
                 // columns needing 200 leaves 600, so two proportional columns start at 300 each.
                 double proportionalSplitSpaceSize = inputSpace / proportional.Count;
