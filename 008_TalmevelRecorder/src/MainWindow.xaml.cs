@@ -71,6 +71,11 @@ namespace Talmevel.Recorder
         public event PropertyChangedEventHandler PropertyChanged;
 
         Recording m_recording;
+        /// <summary>
+        /// Set when the recording page agreed to close on WM_QUERYENDSESSION and so shut down its devices; the
+        /// application then closes on WM_ENDSESSION even when the session goes on.
+        /// </summary>
+        bool m_closedForEndSession;
         public Login m_login;
 
         Thread m_workerThread;
@@ -323,13 +328,14 @@ namespace Talmevel.Recorder
                 {
                     suspend = m_recording.OnWindowClose(true);
                 }
+                m_closedForEndSession = m_recording != null && suspend;
                 return new IntPtr(suspend ? 1 : 0);
             }
-            else if (msg == WM_ENDSESSION)
+            else if (msg == WM_ENDSESSION && (wParam != IntPtr.Zero || m_closedForEndSession))
             {
                 handled = true;
                 // Finalizes only a recording that is actually running, then shuts the application
-                // down because the session is ending.
+                // down because the session is ending (or the recording page has already closed).
                 lock (this)
                 {
                     if (m_recording != null && m_recording.CurrentRecording.RecordingState == RecordingStates.Recording)
@@ -422,7 +428,7 @@ namespace Talmevel.Recorder
                                             var inRecording = false;
                                             lock (this)
                                             {
-                                                inRecording = m_recording.CurrentRecording.RecordingState == RecordingStates.Recording;
+                                                inRecording = m_recording != null && m_recording.CurrentRecording.RecordingState == RecordingStates.Recording;
                                             }
 
                                             // show critical error dialog to the user
