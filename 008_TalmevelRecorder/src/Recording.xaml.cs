@@ -484,6 +484,10 @@ namespace Talmevel.Recorder
             if (state == RecordingStates.StoppingDevices || state == RecordingStates.RecordingComplete) {
                 return;
             }
+            // The lists are filled by Activate; until then there is nothing to keep in step.
+            if (VideoDevices == null || AudioDevices == null) {
+                return;
+            }
 
             if (e.OldItems != null) {
                 foreach (Recordable oldDevice in e.OldItems) {
