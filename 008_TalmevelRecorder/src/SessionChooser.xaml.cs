@@ -865,10 +865,9 @@ namespace Talmevel.Recorder
                     OnSessionChosen(session, sessionGroup); 
                 }
 
-                // Sets Visibility as a local value, which takes precedence over the style trigger,
-                // so the panel stays collapsed even if ShowAddSessionPanel is later set to true
-                // again.
-                newSessionPanel.Visibility = Visibility.Collapsed;
+                // Clears the attached flag on the expander, so the style trigger hides the panel
+                // and can show it again when ShowAddSessionPanel is later set to true.
+                SetShowAddSessionPanel(FindExpander(architectButton), false);
                 sessionNameTxt.Text = "";
 
                 var expander = FindExpander(architectButton);
