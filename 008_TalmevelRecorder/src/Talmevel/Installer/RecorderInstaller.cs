@@ -152,7 +152,7 @@ namespace Talmevel.Installer
                 }
 
                 // This call to PropertyValues avoids triggering a deadlock. We really only care if it's there in the CurrentValue. There is a known bug with FileIOPermission and deserialization of objects during the the Default getter property that can trigger a deadlock.
-                if (Recorder.Properties.SystemSettings.Default.PropertyValues["RecordingFolder"] == null)
+                if (string.IsNullOrEmpty(Recorder.Properties.SystemSettings.Default.PropertyValues["RecordingFolder"]?.PropertyValue as string))
                 {
                     InstallerBase.LogMessage("Setting registry entry: RecordingFolder = " + session.CustomActionData["RECORDINGFOLDER"]);
                     Recorder.Properties.SystemSettings.Default.RecordingFolder = session.CustomActionData["RECORDINGFOLDER"];
@@ -221,7 +221,7 @@ namespace Talmevel.Installer
                     NTAccount account = (NTAccount)(new SecurityIdentifier(WellKnownSidType.WorldSid, null).Translate(typeof(NTAccount)));
 
                     RegistrySecurity accontrol = appKey.GetAccessControl();
-                    RegistryAccessRule rule = new RegistryAccessRule(account.ToString(), RegistryRights.FullControl, AccessControlType.Allow);
+                    RegistryAccessRule rule = new RegistryAccessRule(account.ToString(), RegistryRights.ReadKey | RegistryRights.WriteKey, AccessControlType.Allow);
                     accontrol.AddAccessRule(rule);
                     appKey.SetAccessControl(accontrol);
                 }
