@@ -234,7 +234,8 @@ namespace Talmevel.Recorder
                     // before the "_*" suffix is added. For example, with a limit of 25, a
                     // 30-character name keeps its first 25 characters followed by "_*", and a
                     // shorter name is used whole.
-                    var searchPattern = this.AssemblyFileName.Substring(0, Math.Min(UserConfigHelper.MaximumAssemblyNameLength, this.AssemblyFileName.Length)) + "_*";
+                    var assemblyName = Path.GetFileName(this.AssemblyFileName);
+                    var searchPattern = assemblyName.Substring(0, Math.Min(UserConfigHelper.MaximumAssemblyNameLength, assemblyName.Length)) + "_*";
                     // Each matching executable folder is expected to hold one subfolder per
                     // version, and the config file is looked for one level below it. Files at any
                     // other depth are not touched.
