@@ -48,7 +48,6 @@ namespace Talmevel.Recorder
                 foreach (SettingsProperty property in appSettings.Properties)
                 {
                     var value = appSettings[property.Name];
-                    break;
                 }
 
                 // If we haven't thrown an exception yet, we can believe that appSettings is valid.
