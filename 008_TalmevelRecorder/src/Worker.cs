@@ -163,6 +163,8 @@ namespace Talmevel.Recorder
                     bool waitedForRecorderMutex = m_talmevelRecorderMutex.WaitOne(OnRelease, CancellationTokenSource.Token.WaitHandle);
                     Logger.LogSafe(EventDefinition.RecorderShared_AppMutexValidationComplete, waitedForRecorderMutex, waitedForRemoteRecorderMutex);
 
+                    try
+                    {
                     // after each mutex free event we should wait until Presenter/Remote releases the recording profile value
                     if (waitedForRemoteRecorderMutex && waitedForRecorderMutex)
                     {
@@ -204,6 +206,9 @@ namespace Talmevel.Recorder
                             }
                         }
                     }
+                    }
+                    finally
+                    {
                     // Wait for Inner Loop to exit
                     m_innerLoopCompletion.SetResult(true);
 
@@ -219,6 +224,7 @@ namespace Talmevel.Recorder
 
                         if (waitedForRemoteRecorderMutex && !m_remoteRecorderMutexFree.WaitOne(0))
                             m_remoteRecorderMutex.PassiveReleaseMutex();
+                    }
                     }
 
                     // Wait for release signals
