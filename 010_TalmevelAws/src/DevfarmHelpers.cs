@@ -406,12 +406,12 @@ namespace Talmevel.Aws
         /// <returns>A subset of the objects within this object set</returns>
         public S3ObjectSet GetDirectory(string path)
         {
-            // The upper bound appends the highest ASCII character, so the view spans every
+            // The upper bound appends the highest UTF-16 code unit, so the view spans every
             // directory that starts with path; for "a/b/" it covers "a/b/" and "a/b/c/" but not
             // "a/c/". The lower bound has an empty file name, which sorts before any file in the
             // directory itself. The directory lookup table is copied rather than filtered, so the
             // subset still shares directory segments with the parent set.
-            return new S3ObjectSet(this.innerSet.GetViewBetween(new S3ObjectName(path, string.Empty, default), new S3ObjectName(path + "\u007F", string.Empty, default)), new HashSet<Microsoft.Extensions.Primitives.StringSegment>(this.directoryNames));
+            return new S3ObjectSet(this.innerSet.GetViewBetween(new S3ObjectName(path, string.Empty, default), new S3ObjectName(path + "\uFFFF", string.Empty, default)), new HashSet<Microsoft.Extensions.Primitives.StringSegment>(this.directoryNames));
         }
 
         /// <summary>
