@@ -344,8 +344,9 @@ namespace Talmevel.Network.SmoothStream
                 // Walks the bitrate index upward until some timeline's queue head holds its
                 // bitrate at that index; index 0 is the lowest rate since Bitrates is kept sorted.
                 // If no queue head holds any of its timeline's bitrates, the index passes every
-                // list's length, the query turns up nothing and the loop never ends.
-                for (int bitrateIndex = 0; mostRecentTimeline == null; bitrateIndex++)
+                // list's length and nothing is sent on this pass.
+                int maxBitrateCount = timelines.Values.Select(t => t.Bitrates.Count).DefaultIfEmpty(0).Max();
+                for (int bitrateIndex = 0; mostRecentTimeline == null && bitrateIndex < maxBitrateCount; bitrateIndex++)
                 {
                     var mostRecentIL =
                         from timeline in timelines
@@ -365,6 +366,11 @@ namespace Talmevel.Network.SmoothStream
                         .Select(ils => ils.fragment.timeline.Value).FirstOrDefault();
                 }
 
+                if (mostRecentTimeline == null)
+                {
+                    return;
+                }
+
                 fragmentToSend = mostRecentTimeline.SendQueue.Dequeue();
                 var lastTransmission =
                     mostRecentTimeline.TransmissionLog.SkipWhile(tr => tr.FragmentStart >= fragmentToSend.StartTime)
@@ -375,7 +381,19 @@ namespace Talmevel.Network.SmoothStream
 
             // The send runs outside the lock so DescribeTrack and PostFragment are not held up by
             // network time.
-            TransmissionRecord sent = SendSingleFragment(lastStartTime, fragmentToSend);
+            TransmissionRecord sent;
+            try
+            {
+                sent = SendSingleFragment(lastStartTime, fragmentToSend);
+            }
+            catch
+            {
+                lock (timelines)
+                {
+                    mostRecentTimeline.SendQueue.Enqueue(fragmentToSend.StartTime, fragmentToSend);
+                }
+                throw;
+            }
             // Only the lowest remaining bitrate is sent per pass; the bundle goes back in the
             // queue until every bitrate is gone, so each quality level goes out in its own pass.
             fragmentToSend.Remove(sent.Bitrate);
