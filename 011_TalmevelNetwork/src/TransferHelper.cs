@@ -168,9 +168,9 @@ namespace Talmevel.Network
 
             StreamChunk chunkToReturn = null;
 
-            // The read lock keeps TryCommitChunk from seeking and writing the shared stream while
-            // this read runs.
-            this.FileLock.EnterReadLock();
+            // The write lock keeps TryCommitChunk and other readers from seeking the shared stream
+            // while this read runs.
+            this.FileLock.EnterWriteLock();
             try
             {
                 this.OpenFileStream(securedFilePath);
@@ -187,7 +187,7 @@ namespace Talmevel.Network
             }
             finally
             {
-                this.FileLock.ExitReadLock();
+                this.FileLock.ExitWriteLock();
             }
 
             return chunkToReturn;
@@ -403,7 +403,7 @@ namespace Talmevel.Network
             ulong retVal;
             string securedFilePath = Win32.SecurePathCombine(m_fileBasePath, fileName);
 
-            this.FileLock.EnterReadLock();
+            this.FileLock.EnterWriteLock();
             try
             {
                 // In ReadWrite mode a missing file is created here, so its length reads as 0
@@ -418,7 +418,7 @@ namespace Talmevel.Network
             }
             finally
             {
-                this.FileLock.ExitReadLock();
+                this.FileLock.ExitWriteLock();
             }
 
             return retVal;
