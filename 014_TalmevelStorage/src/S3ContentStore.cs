@@ -1107,9 +1107,11 @@ namespace Talmevel.Storage
 
             foreach (var objectInfo in this.EnumerateSubFolder(folderKey, recursive: true, includeFolderObjects: true))
             {
-                // Folders without a marker object have nothing to delete but are still counted.
+                // Folder markers are deleted where present. Folders without a marker object have
+                // nothing to delete but are still counted.
                 if (objectInfo.IsFolder)
                 {
+                    S3Wrapper.DeleteObject(this.s3Client, this.BucketName, this.DetermineS3FolderPath(objectInfo.ObjectKey, this.PreserveCase), deleteAllFileVersions, S3ContentStore.AttemptCount, S3ContentStore.RetrySleepInterval);
                     filesDeleted++;
                 }
                 else if (this.DeleteObject(objectInfo.ObjectKey, deleteAllFileVersions))
@@ -1123,7 +1125,7 @@ namespace Talmevel.Storage
             }
 
             // The folder's own marker is deleted last, after everything under it.
-            if (this.DeleteObject(folderKey, deleteAllFileVersions))
+            if (S3Wrapper.DeleteObject(this.s3Client, this.BucketName, this.DetermineS3FolderPath(folderKey, this.PreserveCase), deleteAllFileVersions, S3ContentStore.AttemptCount, S3ContentStore.RetrySleepInterval))
             {
                 filesDeleted++;
             }
@@ -1141,10 +1143,11 @@ namespace Talmevel.Storage
             ChkArg.AreNotEqual("/", sourceFolder, "Cannot move top-level object");
             ChkArg.AreNotEqual("\\", sourceFolder, "Cannot move top-level object");
 
+            long objectCount = this.EnumerateSubFolder(sourceFolder, recursive: true, includeFolderObjects: true).LongCount();
             long fileCount = this.CopyFolder(sourceFolder, targetFolder);
-            // The source is deleted only if something was copied and the folders differ. Deleting
+            // The source is deleted only if everything was copied and the folders differ. Deleting
             // when source and target are the same would destroy the data.
-            if (sourceFolder != targetFolder && fileCount > 0)
+            if (sourceFolder != targetFolder && fileCount > 0 && fileCount == objectCount)
             {
                 // 416169: For folder move, we must move all versions on such move.
                 // This avoids issue where prior bugs had caused files to be left in an unusable state where the current version
