@@ -352,8 +352,8 @@ namespace Talmevel.Storage
       {
         if (deleteAllFileVersions)
         {
-          // The listing is by prefix, so a key like "a/b" also matches versions of "a/bc", and
-          // those are deleted too.
+          // The listing is by prefix, but only versions whose key equals this key are kept, so
+          // versions of "a/bc" are not deleted for "a/b".
           var objectVersions = GetObjectVersions(s3Client, bucketName, objectKey);
           result = DeleteObjectVersions(s3Client, bucketName, objectVersions, true);
         }
@@ -421,7 +421,7 @@ namespace Talmevel.Storage
         // The out markers are read on the next pass, so the first call starts with both markers
         // null.
         var pagedVersions = GetObjectVersionsPaged(s3Client, bucketName, objectKey, keyMarker, versionMarker, out shouldContinue, out keyMarker, out versionMarker);
-        objectVersions.AddRange(pagedVersions);
+        objectVersions.AddRange(pagedVersions.FindAll(v => v.Key == objectKey));
       }
       while (shouldContinue);
 
@@ -558,8 +558,12 @@ namespace Talmevel.Storage
       // Push back info for new paging mechanism
       shouldContinue = listObjectsResponse.IsTruncated == true;
       // S3 fills in NextMarker only when a delimiter is set, so with this request it can be null
-      // even while the listing is truncated.
+      // even while the listing is truncated; the last key returned is used then.
       nextMarker = listObjectsResponse.NextMarker;
+      if (shouldContinue && string.IsNullOrEmpty(nextMarker) && listObjectsResponse.S3Objects.Count > 0)
+      {
+        nextMarker = listObjectsResponse.S3Objects[listObjectsResponse.S3Objects.Count - 1].Key;
+      }
 
       s3Objects.AddRange(listObjectsResponse.S3Objects ?? new List<S3Object>());
 
