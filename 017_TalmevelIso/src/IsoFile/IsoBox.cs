@@ -14,6 +14,7 @@ namespace Talmevel.Iso.IsoFile
         #region class members
         private static Dictionary<BoxType, ConstructorInfo> officialSubClasses = new Dictionary<BoxType, ConstructorInfo>();
         private static Dictionary<Guid, ConstructorInfo> extendedSubClasses = new Dictionary<Guid, ConstructorInfo>();
+        private bool hasLargeSize;
         #endregion
 
         #region constructor
@@ -111,6 +112,7 @@ namespace Talmevel.Iso.IsoFile
             // set box type
             isoBox.BoxType = boxType;
             isoBox.Size = boxSize;
+            isoBox.hasLargeSize = largeboxsize != 0;
 
             return isoBox;
         }
@@ -120,6 +122,12 @@ namespace Talmevel.Iso.IsoFile
         public static int CalculateHeaderSize(BoxType boxType, long totalSize)
         {
             return 8 + (totalSize > uint.MaxValue ? 8 : 0) + (boxType == BoxType.Uuid ? 16 : 0);
+        }
+
+        /// <summary>Determines the size of this box's header, counting a 64-bit size read from the stream.</summary>
+        protected int CalculateHeaderSize(long totalSize)
+        {
+            return CalculateHeaderSize(BoxType, totalSize) + (hasLargeSize && totalSize <= uint.MaxValue ? 8 : 0);
         }
         #endregion
 
@@ -134,7 +142,7 @@ namespace Talmevel.Iso.IsoFile
         public virtual Guid ExtendedType { get; private set; }
 
         /// <summary>Size of the iso box header, in bytes.</summary>
-        public int HeaderSize { get { return CalculateHeaderSize(BoxType, Size); } }
+        public int HeaderSize { get { return CalculateHeaderSize(Size); } }
 
         /// <summary>Returns whether the iso box size is set to 0, which is an unbounded set.</summary>
         public bool IsUnbounded { get { return Size == 0; } set { Size = 0; } }
@@ -182,7 +190,7 @@ namespace Talmevel.Iso.IsoFile
         {
             // write size and type
             long boxSize = Size;
-            if (boxSize <= uint.MaxValue)
+            if (boxSize <= uint.MaxValue && !hasLargeSize)
             {
                 writer.Write((uint)boxSize);
                 writer.Write((uint)BoxType);
