@@ -446,7 +446,19 @@ namespace Talmevel.Iso.Smil
 
         public virtual SmoothStreamingMedia Clone()
         {
-            return (SmoothStreamingMedia) MemberwiseClone();
+            var clone = (SmoothStreamingMedia) MemberwiseClone();
+            if (this.streamIndexField != null)
+            {
+                var holder = new SmoothStreamingMedia();
+                holder.streamIndexField = this.streamIndexField;
+                using (var stream = new MemoryStream())
+                {
+                    holder.SaveToStream(stream);
+                    stream.Position = 0;
+                    clone.streamIndexField = LoadFromStream(stream).streamIndexField;
+                }
+            }
+            return clone;
         }
 
         public SmoothStreamingMedia()
