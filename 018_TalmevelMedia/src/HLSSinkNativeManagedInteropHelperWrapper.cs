@@ -17,6 +17,7 @@ namespace Talmevel.Media
             if(m_pNativeManagedInteropHelper != null)
             {
                 Module1.DeleteInteropHelper(m_pNativeManagedInteropHelper, 1u);
+                m_pNativeManagedInteropHelper = null;
             }
         }
 
