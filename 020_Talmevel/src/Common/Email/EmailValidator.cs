@@ -46,7 +46,7 @@ namespace Talmevel.Common.Email
         public static bool IsValidEmailDomain(string domain)
         {
             // The domain is checked by placing it after a fixed local part.
-            return IsValidEmail(string.Format("any@" + domain));
+            return IsValidEmail(string.Format("any@{0}", domain));
         }
 
         /// <summary>
