@@ -198,7 +198,7 @@ namespace Talmevel.Common.OpenVideo {
             int[] indexes = GetIndexOfElementByName(openVideoSession, "markers");
             if (indexes.Length > 0) {
                 // Keys are deck file URLs. If two markers elements name the same deck, the later
-                // one replaces that deck's list instead of adding to it.
+                // one adds to that deck's list.
                 Dictionary<string, List<DeckMarkerDType>> deckMarkerMap = new Dictionary<string, List<DeckMarkerDType>>();
 
                 foreach (int markersIdx in indexes) {
@@ -209,7 +209,9 @@ namespace Talmevel.Common.OpenVideo {
                                 .GroupBy(marker => marker.deckFile.url)
                                 .Select(marker => marker.Key);
                         foreach (string deckFileUrl in presentationUrls) {
-                            deckMarkerMap[deckFileUrl] = new List<DeckMarkerDType>();
+                            if (!deckMarkerMap.ContainsKey(deckFileUrl)) {
+                                deckMarkerMap[deckFileUrl] = new List<DeckMarkerDType>();
+                            }
 
                             var markersInDeck = markersDType
                                 .slideMarker
