@@ -241,9 +241,9 @@ namespace Talmevel.Shared
                 return (uint)e.ErrorCode;
             }
 
-            // The boxed value is cast straight to uint; this only works if the property's runtime
-            // type converts to uint under an unboxing cast.
-            return (uint)errorCodeProperty.GetValue(e, null);
+            // The boxed value is unboxed as its int runtime type and then reinterpreted as
+            // unsigned.
+            return (uint)(int)errorCodeProperty.GetValue(e, null);
         }
     }
 }
