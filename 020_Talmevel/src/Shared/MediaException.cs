@@ -93,6 +93,20 @@ namespace Talmevel.Shared
         public MediaException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
+            this.ShouldPermafail = info.GetBoolean("ShouldPermafail");
+            this.HRESULT = (uint?)info.GetValue("HRESULT", typeof(uint?));
+        }
+
+        /// <summary>
+        /// Writes the exception data, including the permafail bit and HRESULT, for serialization.
+        /// </summary>
+        /// <param name="info">The object that holds the serialized object data.</param>
+        /// <param name="context">The contextual information about the source or destination.</param>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ShouldPermafail", this.ShouldPermafail);
+            info.AddValue("HRESULT", this.HRESULT, typeof(uint?));
         }
     }
 }
