@@ -501,6 +501,10 @@ namespace Talmevel.Shared
                     return ContainerType.HLS;
                 case MediaFileType.rawsample:
                     return ContainerType.RAWSAMPLE;
+                case MediaFileType.webm:
+                    return ContainerType.WEBM;
+                case MediaFileType.mkv:
+                    return ContainerType.MKV;
                 // Unknown and any unlisted value such as manifest or hist map to WMV, so the
                 // mapping is lossy and does not round-trip.
                 case MediaFileType.unknown:
@@ -552,8 +556,8 @@ namespace Talmevel.Shared
                     return MediaFileType.webm;
                 case ContainerType.MKV:
                     return MediaFileType.mkv;
-                // WEBM and MKV have legacy values here but not in the reverse mapping, so they
-                // come back as WMV after a round trip.
+                // WEBM and MKV have legacy values here and in the reverse mapping, so they
+                // survive a round trip.
                 case ContainerType.Other:
                 default:
                     return MediaFileType.wmv;
