@@ -279,13 +279,13 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
 
         public static IEnumerable<MediaFile> GetAllMediaFilesForStream(IEnumerable<MediaFile> mediaFiles, Guid streamId)
         {
-            // A Valid file with an owning stream is matched on MediaStream.Id. Any other file,
-            // including one that is not Valid, is matched by parsing its Location, which throws if
-            // Location is null or has no GUID prefix.
+            // Only Valid files are returned. A Valid file with an owning stream is matched on
+            // MediaStream.Id. A Valid file without one is matched by parsing its Location, which
+            // throws if Location has no GUID prefix.
             return mediaFiles
-                .Where(mediaFile => mediaFile.IsValidMediaFile && mediaFile.MediaStream != null
+                .Where(mediaFile => mediaFile.IsValidMediaFile && (mediaFile.MediaStream != null
                             ? mediaFile.MediaStream.Id == streamId
-                            : GetStreamIdFromFilename(mediaFile.Location) == streamId);
+                            : GetStreamIdFromFilename(mediaFile.Location) == streamId));
         }
 
         public static IEnumerable<MediaFile> GetValidMediaFiles(IEnumerable<MediaFile> mediaFiles, Guid? streamID)
