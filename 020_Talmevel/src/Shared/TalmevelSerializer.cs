@@ -192,14 +192,16 @@ namespace Talmevel.Shared
             if (source != null)
             {
                 // Each disallowed character becomes a space, so length is kept: "a\x01b" becomes
-                // "a b". Surrogate code units fall outside both ranges, so a character outside the
-                // Basic Multilingual Plane turns into two spaces.
-                result = new string(source.Select(ch => new
+                // "a b". A character outside the Basic Multilingual Plane is kept when both halves
+                // of its surrogate pair are present; a lone surrogate half becomes a space.
+                result = new string(source.Select((ch, i) => new
                 {
                     ch,
                     isValidChar = (ch == '\x9') || (ch == '\xA') || (ch == '\xD')
                                 || ((ch >= '\x20') && (ch <= '\xD7FF'))
                                 || ((ch >= '\xE000') && (ch <= '\xFFFD'))
+                                || char.IsSurrogatePair(source, i)
+                                || ((i > 0) && char.IsSurrogatePair(source, i - 1))
                 }).Select(a => a.isValidChar ? a.ch : ' ').ToArray());
             }
             
@@ -209,10 +211,10 @@ namespace Talmevel.Shared
         public static void StripInvalidXmlCharacters(Stream inputStream, Stream outputStream)
         {
             // Disposing the reader also closes inputStream. The writer is created with leaveOpen,
-            // so outputStream stays open. Output uses Encoding.Default, the system ANSI code page,
+            // so outputStream stays open. Output is written as UTF-8 without a byte order mark,
             // whatever the input encoding was.
-            using (StreamReader reader = new StreamReader(inputStream))
-            using (StreamWriter writer = new StreamWriter(outputStream, Encoding.Default, 4 * 1024, true) { AutoFlush = true })
+            using (StreamReader reader = new StreamReader(inputStream, Encoding.UTF8, true))
+            using (StreamWriter writer = new StreamWriter(outputStream, new UTF8Encoding(false), 4 * 1024, true) { AutoFlush = true })
             {
                 char[] buffer = new char[4 * 1024];
                 // The input must be seekable. Reading always starts from the beginning, whatever
@@ -224,9 +226,14 @@ namespace Talmevel.Shared
                 int read = 1;
                 while (read > 0)
                 {
-                    read = reader.Read(buffer, 0, buffer.Length);
-                    // A surrogate pair split across two 4096-character chunks gives the same
-                    // result, since each half is replaced on its own anyway.
+                    read = reader.Read(buffer, 0, buffer.Length - 1);
+                    // A chunk never ends between the two halves of a surrogate pair, so where a
+                    // chunk ends does not affect the output.
+                    if ((read > 0) && char.IsHighSurrogate(buffer[read - 1]))
+                    {
+                        read += reader.Read(buffer, read, 1);
+                    }
+
                     writer.Write(StripInvalidXmlCharacters(new string(buffer, 0, read)));
                 }
             }
