@@ -137,51 +137,61 @@ namespace Talmevel.Data.Core.Models
             /// <summary>
             /// Unique key identifier
             /// </summary>
+            [DataMember]
             public string Key { get; set; }
 
             /// <summary>
             /// The user's email
             /// </summary>
+            [DataMember]
             public string Email { get; set; }
 
             /// <summary>
             /// The user's name
             /// </summary>
+            [DataMember]
             public string Name { get; set; }
 
             /// <summary>
             /// The user's first name
             /// </summary>
+            [DataMember]
             public string FirstName { get; set; }
 
             /// <summary>
             /// The user's last name
             /// </summary>
+            [DataMember]
             public string LastName { get; set; }
 
             /// <summary>
             /// The user's initial password (needed for migration from SC to FFT)
             /// </summary>
+            [DataMember]
             public string InitialPassword { get; set; }
 
             /// <summary>
             /// The URL to which the user should be directed when the sign up is complete 
             /// </summary>
+            [DataMember]
             public string FFTTargetURL { get; set; }
 
             /// <summary>
             /// The id of the signup token to use.
             /// </summary>
+            [DataMember]
             public string SignupTokenId { get; set; }
 
             /// <summary>
             /// The name of the provider the user is trying to sign up with
             /// </summary>
+            [DataMember]
             public string ProviderName { get; set; }
 
             /// <summary>
             /// The provider authentication token for the provider
             /// </summary>
+            [DataMember]
             public string ProviderAuthToken { get; set; }
         }
     }
