@@ -164,7 +164,7 @@ namespace Talmevel.Data.Core.Models
             var evnt = new Event
             {
                 // Time can be null if caption is being edited without a timing
-                Time = ExtendedProperties.StreamStartTime + StreamRelativeSeconds,
+                Time = ExtendedProperties.StreamStartTime + StreamRelativeSeconds ?? ExtendedProperties.AbsoluteSeconds,
                 Data = this.Data,
                 PublicID = this.PublicId,
                 CreationTime = TimeHelpers.ToSeconds(this.CreationTime),
