@@ -601,7 +601,7 @@ namespace Talmevel.Data.Core.Models
             /// <summary> PublicApiProperties is loaded.  </summary>
             PublicApiProperties = 2,
             /// <summary> The deliveries' context is loaded.  </summary>
-            Context = 3,
+            Context = 4,
         }
     }
 
