@@ -27,18 +27,22 @@ namespace Talmevel.Data.Core.Models
         }
 
         /// <summary>
-        /// The properties carry no DataMember attribute, so under this DataContract none of them is
+        /// The properties carry the DataMember attribute, so under this DataContract each of them is
         /// serialized.
         /// </summary>
         [DataContract]
         public class DepartmentExtendedProperties
         {
+            [DataMember]
             public string SessionGroupName { get; set; }
 
+            [DataMember]
             public Guid SessionGroupPublicId { get; set; }
 
+            [DataMember]
             public string WebLogoUrl { get; set; }
 
+            [DataMember]
             public string AccentColor { get; set; }
         }
     }
