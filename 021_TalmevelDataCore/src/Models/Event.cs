@@ -340,8 +340,7 @@ namespace Talmevel.Data.Core.Models
         #endregion
 
         /// <summary>
-        /// Although marked Flags, values 3, 5, 6 and 7 overlap the bits of 1, 2 and 4. Combining
-        /// options with bitwise OR therefore cannot be told apart from those single values.
+        /// Each option occupies its own bit, so options may be combined with bitwise OR.
         /// </summary>
         [Flags]
         public enum IncludeOptions
@@ -349,11 +348,11 @@ namespace Talmevel.Data.Core.Models
             None = 0,
             DeliveryId = 1,
             IsDefaultThumbnail = 2,
-            SessionInformation = 3,
+            SessionInformation = 16,
             UserInformation = 4,
-            StreamInformation = 5,
-            ContainerRelativeTime = 6,
-            EventTargetTypeShortName = 7,
+            StreamInformation = 32,
+            ContainerRelativeTime = 64,
+            EventTargetTypeShortName = 128,
             SessionId = 8
         }
 
