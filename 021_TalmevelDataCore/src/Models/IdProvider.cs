@@ -223,6 +223,7 @@ namespace Talmevel.Data.Core.Models
         public bool Uses(string propertyName)
         {
 			IList<IdProviderType> applicableTypes;
+			SetupUsingIdProviderTypesList(this);
 			if (!UsingIdProviderTypesList.TryGetValue(propertyName, out applicableTypes))
 			{
 				throw new ArgumentException(propertyName + " is not a data member of IdProvider.");
