@@ -36,6 +36,7 @@ namespace Talmevel.Data.Core.Models
         [DataContract]
         public class JobSLAExtendedProperties
         {
+            [DataMember]
             public Guid AffiliationId { get; set; }
         }
 
