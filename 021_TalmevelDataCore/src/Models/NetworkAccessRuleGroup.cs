@@ -94,10 +94,12 @@ namespace Talmevel.Data.Core.Models
         public class NetworkAccessRuleGroupExtendedProperties
         {
             /// <summary>
-            /// Neither field has DataMember inside a DataContract class, so Rules and IsDefault are
-            /// left out when this nested object is serialized.
+            /// Both fields have DataMember inside a DataContract class, so Rules and IsDefault are
+            /// included when this nested object is serialized.
             /// </summary>
+            [DataMember]
             public IList<NetworkAccessRule> Rules;
+            [DataMember]
             public bool? IsDefault;
         }
     }
