@@ -12,10 +12,12 @@ namespace Talmevel.Data.Core.Models
         /// <summary>
         /// The notification channel type
         /// </summary>
+        [DataMember]
         public NotificationChannelType NotificationChannelType { get; set; }
         /// <summary>
         /// The user Id of the owner of this notification channel
         /// </summary>
+        [DataMember]
         public Guid UserId { get; set; }
 
         /// <summary>
@@ -25,8 +27,8 @@ namespace Talmevel.Data.Core.Models
         /// <param name="userId">The user Id of the owner of this notification channel </param>
         public NotificationChannelCreateData(NotificationChannelType notificationChannelType, Guid userId)
         {
-            // These properties have no DataMember under the class's DataContract, so neither value
-            // is serialized.
+            // These properties are DataMembers under the class's DataContract, so both values
+            // are serialized.
             NotificationChannelType = notificationChannelType;
             UserId = userId;
         }
