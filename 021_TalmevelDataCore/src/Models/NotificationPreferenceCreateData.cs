@@ -24,16 +24,19 @@ namespace Talmevel.Data.Core.Models
         /// <summary>
         /// The notification event type.
         /// </summary>
+        [DataMember]
         public NotificationEventType NotificationEventType { get; set; }
 
         /// <summary>
         /// The notification frequency.
         /// </summary>
+        [DataMember]
         public NotificationFrequency NotificationFrequency { get; set; }
 
         /// <summary>
         /// The user id.
         /// </summary>
+        [DataMember]
         public Guid NotificationUserId { get; set; }
 
         /// <summary>
