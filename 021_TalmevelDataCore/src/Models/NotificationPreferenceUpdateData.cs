@@ -12,16 +12,19 @@ namespace Talmevel.Data.Core.Models
         /// <summary>
         /// The notification preference id.
         /// </summary>
+        [DataMember]
         public Guid Id { get; set; }
 
         /// <summary>
         /// The owner of the notification preference.
         /// </summary>
+        [DataMember]
         public Guid NotificationUserId { get; set; }
 
         /// <summary>
         /// The notification frequency.
         /// </summary>
+        [DataMember]
         public NotificationFrequency NotificationFrequency { get; set; }
 
         /// <summary>
@@ -30,8 +33,8 @@ namespace Talmevel.Data.Core.Models
         /// <param name="id"></param> 
         public NotificationPreferenceUpdateData(Guid id, Guid notificationUserId, NotificationFrequency notificationFrequency)
         {
-            // None of these properties has DataMember under the class's DataContract, so none of
-            // them is serialized.
+            // Each of these properties has DataMember under the class's DataContract, so all of
+            // them are serialized.
             Id = id;
             NotificationUserId = notificationUserId;
             NotificationFrequency = notificationFrequency;
