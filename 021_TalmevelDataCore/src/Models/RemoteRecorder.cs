@@ -547,7 +547,7 @@ namespace Talmevel.Data.Core.Models
 
                 // If this is a primary audio device and we used a primary video device to gather preview data (case of video-only device).
                 // Use that video device's preview data. Don't bother if there is no primary video device at all (case of audio-only primary device).
-                if (isPrimaryAudioDevice && primaryVideoId != null)
+                if (isPrimaryAudioDevice && !string.IsNullOrEmpty(primaryVideoId))
                 {
                     devicePreview = remoteRecorder.GetDevicePreview(primaryVideoId);
                 }
