@@ -149,24 +149,31 @@ namespace Talmevel.Data.Core.Models
             Justification = "Instantiated by fuse_core at runtime.")]
         public class ScheduledRecordingExtendedProperties
         {
+            [DataMember]
             public Guid RemoteRecorderId { get; set; }
 
             /// <summary>
             /// Session public ID (or similarly-named id depending on language)
             /// </summary>
+            [DataMember]
             public Guid DeliveryId { get; set; }
 
             /// <summary>
             /// User public ID (or similarly-named id depending on language)
             /// </summary>
+            [DataMember]
             public Guid? UserId { get; set; }
 
+            [DataMember]
             public bool UserHasSessionWriteAccess { get; set; }
 
+            [DataMember]
             public bool UserHasViewScheduleDetailsAccess { get; set; }
 
+            [DataMember]
             public string SessionName { get; set; }
 
+            [DataMember]
             public string RemoteRecorderDescription { get; set; }
         }
 
