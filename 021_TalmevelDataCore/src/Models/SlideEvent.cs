@@ -267,11 +267,16 @@ namespace Talmevel.Data.Core.Models
                 CreationTime = TimeHelpers.UtcSecondsToDateTime(evnt.CreationTime),
             };
             
-            // Only these six extended fields are copied from the event. SessionId,
-            // SessionStartTime, SlideUrl, ThumbnailUrl, UserKey, UserDisplayName, InternalId and
+            // Only these extended fields are copied from the event. InternalId and
             // EventTargetInternalId are left at their defaults, so a round trip through ToEvent
             // loses them.
             slideEvent.ExtendedProperties.EventTargetId = evnt.ExtendedProperties.EventTargetId;
+            slideEvent.ExtendedProperties.SessionId = evnt.ExtendedProperties.SessionId;
+            slideEvent.ExtendedProperties.SessionStartTime = evnt.ExtendedProperties.SessionStartTime;
+            slideEvent.ExtendedProperties.SlideUrl = evnt.ExtendedProperties.SlideUrl;
+            slideEvent.ExtendedProperties.ThumbnailUrl = evnt.ExtendedProperties.ThumbnailUrl;
+            slideEvent.ExtendedProperties.UserKey = evnt.ExtendedProperties.UserKey;
+            slideEvent.ExtendedProperties.UserDisplayName = evnt.ExtendedProperties.UserDisplayName;
             slideEvent.ExtendedProperties.SlideId = evnt.ExtendedProperties.SlideId;
             slideEvent.ExtendedProperties.SlideDeckId = evnt.ExtendedProperties.SlideDeckId;
             slideEvent.ExtendedProperties.DeliveryId = evnt.ExtendedProperties.DeliveryId;
