@@ -275,9 +275,9 @@ namespace Talmevel.Data.Core.Models
             [DataMember]
             public EventTarget ThumbnailEventTarget { get; set; }
             /// <summary>
-            /// Has no DataMember, so it is lost on serialization, unlike the ThumbnailEventTarget
-            /// beside it.
+            /// Serialized together with the ThumbnailEventTarget beside it.
             /// </summary>
+            [DataMember]
             public Guid ThumbnailEventTargetFileId { get; set; }
             [DataMember]
             public ContentStore ContentStore { get; set; }
