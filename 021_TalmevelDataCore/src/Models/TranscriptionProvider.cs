@@ -18,13 +18,13 @@ namespace Talmevel.Data.Core.Models
         [DataContract]
         public class TranscriptionProviderExtendedProperties
         {
-            public bool AllowSendingFolderName { get; set; }
-            public bool NeedsCustomerUserKey { get; set; }
-            public bool NeedsCustomerPrivateKey { get; set; }
-            public bool NeedsCustomerAccountInfo { get; set; }
-            public bool ShowInUI { get; set; }
-            public string DisplayName { get; set; }
-            public string Description { get; set; }
+            [DataMember] public bool AllowSendingFolderName { get; set; }
+            [DataMember] public bool NeedsCustomerUserKey { get; set; }
+            [DataMember] public bool NeedsCustomerPrivateKey { get; set; }
+            [DataMember] public bool NeedsCustomerAccountInfo { get; set; }
+            [DataMember] public bool ShowInUI { get; set; }
+            [DataMember] public string DisplayName { get; set; }
+            [DataMember] public string Description { get; set; }
         }
 
         /// <summary>
