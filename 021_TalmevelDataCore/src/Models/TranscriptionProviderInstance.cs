@@ -22,11 +22,13 @@ namespace Talmevel.Data.Core.Models
 		{
 
 			/// <summary>
-			/// Provider and DisplayName carry no DataMember attribute inside a DataContract class.
-			/// They are never serialized and are lost on a round trip.
+			/// Provider and DisplayName carry a DataMember attribute inside a DataContract class.
+			/// They are serialized and kept on a round trip.
 			/// </summary>
+			[DataMember]
 			public TranscriptionProvider Provider { get; set; }
 
+			[DataMember]
 			public String DisplayName { get; set; }
 
 			public TranscriptionProviderInstanceExtendedProperties(){}
@@ -47,7 +49,7 @@ namespace Talmevel.Data.Core.Models
 
 		/// <summary>
 		/// This is null after deserialization if it is absent from the payload. A round trip
-		/// therefore drops Provider and DisplayName.
+		/// from such a payload therefore carries no Provider or DisplayName.
 		/// </summary>
 		[DataMember]
 		private TranscriptionProviderInstanceExtendedProperties extendedProperties = new TranscriptionProviderInstanceExtendedProperties();
