@@ -133,25 +133,40 @@ namespace Talmevel.Data.Core.Models
         [DataContract]
         public class TranscriptionRequestExtendedProperties
         {
+            [DataMember]
             public DateTime? LastProviderUpdateTime { get; set; }
+            [DataMember]
             public DateTime? RequestCreatedTime { get; set; }
 
+            [DataMember]
             public Guid? RequesterId { get; set; }
 
+            [DataMember]
             public DateTime? RequestSentTime { get; set; }
+            [DataMember]
             public TimeSpan? Length { get; set; }
+            [DataMember]
             public string ErrorMessage { get; set; }
+            [DataMember]
             public DateTime? TranscriptReceivedTime { get; set; }
 
+            [DataMember]
             public Guid StreamId { get; set; }
 
+            [DataMember]
             public string TranscriptionProviderInstanceName { get; set; }
+            [DataMember]
             public string TranscriptionProviderTypeName { get; set; }
+            [DataMember]
             public ContentLanguage? Language { get; set; }
+            [DataMember]
             public string ServiceLevel { get; set; }
+            [DataMember]
             public string RequesterName { get; set; }
+            [DataMember]
             public string StatusMessage { get; set; }
 
+            [DataMember]
             public string SessionLength { get; set; }
         }
 
