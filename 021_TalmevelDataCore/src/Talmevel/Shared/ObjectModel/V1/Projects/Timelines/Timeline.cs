@@ -568,7 +568,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
                         // No event overrides this state: push it forward
                         if (leadingEvent != null)
                         {
-                            leadingEvent.TimelineDuration = leadingEvent.TimelineDuration + (leadingEvent.TimelineDuration - outputRelativeTime);
+                            leadingEvent.TimelineDuration = leadingEvent.TimelineDuration + (leadingEvent.Offset - outputRelativeTime);
                             leadingEvent.TimelineTimeRelativeToPrimaries = outputRelativeTime;
                         }
 
