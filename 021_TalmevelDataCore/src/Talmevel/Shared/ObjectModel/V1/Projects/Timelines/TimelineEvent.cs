@@ -88,156 +88,182 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
                 userId: coreEvent.ExtendedProperties.UserId);
         }
 
+        [DataMember]
         public ContentLanguage? Language
         {
             get;
             private set;
         }
 
+        [DataMember]
         public Guid PublicID
         {
             get;
             private set;
         }
 
+        [DataMember]
         public Guid? EventTargetId
         {
             get;
             private set;
         }
 
+        [DataMember]
         public Guid? SessionId
         {
             get;
             private set;
         }
 
+        [DataMember]
         public Guid? StreamId
         {
             get;
             private set;
         }
 
+        [DataMember]
         public Guid? UserId
         {
             get;
             private set;
         }
 
+        [DataMember]
         public EventTargetType EventTargetType
         {
             get;
             private set;
         }
 
+        [DataMember]
         public bool? HiddenFromViewer
         {
             get;
             private set;
         }
 
+        [DataMember]
         public bool? IsContextReady
         {
             get;
             private set;
         }
 
+        [DataMember]
         public double? CreationTime
         {
             get;
             private set;
         }
 
+        [DataMember]
         public double? SessionStartTime
         {
             get;
             private set;
         }
 
+        [DataMember]
         public double? StreamStartTime
         {
             get;
             private set;
         }
 
+        [DataMember]
         public double? Time
         {
             get;
             private set;
         }
 
+        [DataMember]
         public int? EventTargetInternalId
         {
             get;
             private set;
         }
 
+        [DataMember]
         public long InternalId
         {
             get;
             private set;
         }
 
+        [DataMember]
         public int? SequenceNumber
         {
             get;
             private set;
         }
 
+        [DataMember]
         public string Caption
         {
             get;
             private set;
         }
 
+        [DataMember]
         public string Data
         {
             get;
             private set;
         }
 
+        [DataMember]
         public string EventTargetTypeShortName
         {
             get;
             private set;
         }
 
+        [DataMember]
         public string OriginID
         {
             get;
             private set;
         }
 
+        [DataMember]
         public string ThumbnailUrl
         {
             get;
             private set;
         }
 
+        [DataMember]
         public string Url
         {
             get;
             private set;
         }
 
+        [DataMember]
         public string UserKey
         {
             get;
             private set;
         }
 
+        [DataMember]
         public bool? IsModerated
         {
             get;
             private set;
         }
 
+        [DataMember]
         public Guid? TopLevelCommentUserId
         {
             get;
             private set;
         }
 
+        [DataMember]
         public LifeCycleState? LifeCycleState
         {
             get;
