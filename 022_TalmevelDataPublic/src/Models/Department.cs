@@ -40,7 +40,7 @@ namespace Talmevel.Data.Public.Models
         /// </summary>
         public static bool IsTypeName(string typeName)
         {
-            return string.Equals(typeName, Brand.ClassName, StringComparison.InvariantCultureIgnoreCase);
+            return string.Equals(typeName, Department.ClassName, StringComparison.InvariantCultureIgnoreCase);
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Talmevel.Data.Public.Models
         /// </summary>
         public static bool IsType(ModelBase model)
         {
-            return Brand.IsTypeName(model.TypeName);
+            return Department.IsTypeName(model.TypeName);
         }
     }
 }
