@@ -50,10 +50,12 @@ namespace Talmevel.Data.Public.Models
                 throw new ArgumentNullException(nameof(bytes));
             }
 
-            // GetBuffer returns the stream's own buffer, which can be larger than the data, so
-            // Count is limited to Length. A 10-byte stream with a 256-byte buffer yields Count 10.
-            // Later writes to the stream show through here.
-            Content = new ArraySegment<byte>(bytes.GetBuffer(), 0, (int)bytes.Length);
+            // TryGetBuffer returns the stream's own buffer, which can be larger than the data, so
+            // the segment covers only the data. A 10-byte stream with a 256-byte buffer yields Count 10.
+            // Later writes to the stream show through here, unless the buffer is not exposable,
+            // in which case the data is copied.
+            ArraySegment<byte> buffer;
+            Content = bytes.TryGetBuffer(out buffer) ? buffer : new ArraySegment<byte>(bytes.ToArray());
         }
 
         /// <summary>
