@@ -20,9 +20,9 @@ namespace Talmevel.Data.Public.Models
         public ExternalProviderZoomStatus Status { get; set; }
 
         /// <summary>
-        /// Static, so the value is shared across all instances and not serialised per provider.
+        /// Time of the last successful API call for this provider.
         /// </summary>
-        public static DateTime? LastSuccessfulApiCall { get; set; }
+        public DateTime? LastSuccessfulApiCall { get; set; }
 
         public Guid? DefaultFolder { get; set; }
 
