@@ -36,8 +36,8 @@ namespace Talmevel.Media.Common.Sanitization
         public bool IsSanitizedFile(string file)
         {
             ChkArg.IsNotNull(file, nameof(file));
-            // The match is case-sensitive; only the audio and video suffixes are tested.
-            return file.EndsWith(sanitizedAudioSuffix) || file.EndsWith(sanitizedVideoSuffix);
+            // The match is case-sensitive; the audio, video and combined suffixes are tested.
+            return file.EndsWith(sanitizedAudioSuffix) || file.EndsWith(sanitizedVideoSuffix) || file.EndsWith(sanitizedAvSuffix);
         }
 
         /// <summary>
