@@ -29,7 +29,7 @@ namespace Talmevel.Media.Extensions
             }
             // Both paths are split on either separator so mixed slash styles compare segment by
             // segment.
-            string[] parentFolders = folder.FullName.Split('\\', '/');
+            string[] parentFolders = folder.FullName.TrimEnd('\\', '/').Split('\\', '/');
             string[] childFolders = file.FullName.Split('\\', '/');
 
             // The file needs more segments than the folder, so a folder does not contain itself.
