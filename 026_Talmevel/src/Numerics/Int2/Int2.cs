@@ -57,12 +57,12 @@ namespace Talmevel.Numerics.Int2 {
     // Return one of A x B sub rectangles.
     // Row major indexing.
     public Rect SubRect(int numRows, int numCols, int iRow, int iCol) {
-      double unitHeight = (double)this.Height / (double)numCols;
-      double unitWidth = (double)this.Width / (double)numRows;
-      int left = (int)(0.5 + iRow * unitWidth);
-      int right = (int)(0.5 + (iRow + 1) * unitWidth) - 1;
-      int bottom = (int)(0.5 + iCol * unitHeight);
-      int top = (int)(0.5 + (iCol + 1) * unitHeight) - 1;
+      double unitHeight = (double)this.Height / (double)numRows;
+      double unitWidth = (double)this.Width / (double)numCols;
+      int left = (int)(0.5 + iCol * unitWidth);
+      int right = (int)(0.5 + (iCol + 1) * unitWidth) - 1;
+      int bottom = (int)(0.5 + iRow * unitHeight);
+      int top = (int)(0.5 + (iRow + 1) * unitHeight) - 1;
       Rect rect = new Rect(left, right, top, bottom);
       return rect;
     }
