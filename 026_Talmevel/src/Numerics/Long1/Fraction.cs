@@ -112,8 +112,8 @@ namespace Talmevel.Numerics.Long1
           if(!didCloseEnough)
           {
             // For example, 0.333333 with maxDenominator 10 ends at a = 3/10 and b = 1/3, and the
-            // result is b, not whichever bound is nearer.
-            if(a.Denominator > maxDenominator)
+            // result is b, the nearer bound.
+            if(Math.Abs(fPart - b.ToDouble()) < Math.Abs(fPart - a.ToDouble()))
             {
               result = b;
             }
