@@ -90,7 +90,7 @@ namespace Talmevel.Platform
             else
             {
                 string[] pathParts = thisPath.Split( new char[] { '\\', '/' } );
-                string[] folderParts = thatFolder.Split( new char[] { '\\', '/' } );
+                string[] folderParts = thatFolder.TrimEnd( new char[] { '\\', '/' } ).Split( new char[] { '\\', '/' } );
 
                 int minLength = Math.Min( pathParts.Length, folderParts.Length );
                 StringBuilder sb = new StringBuilder();
