@@ -40,10 +40,10 @@ namespace Talmevel.Platform
                 (sender, args) => { lock (stderr) stderr.AppendLine(args.Data ?? string.Empty); });
 
             // Attach the stdout/stderr we've accumulated into the string builders to the result
-            result.Output = stdout.ToString();
+            lock (stdout) result.Output = stdout.ToString();
             // Read only after Execute returns, when the unbounded WaitForExit has drained both
             // streams; on a timeout the text may be partial.
-            result.Error = stderr.ToString();
+            lock (stderr) result.Error = stderr.ToString();
             return result;
         }
 
