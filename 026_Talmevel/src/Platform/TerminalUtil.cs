@@ -103,11 +103,11 @@ namespace Talmevel.Platform
       if (lexedArg == null)
         return null;
 
-      bool needsEscape = false;
+      bool needsEscape = lexedArg.Length == 0;
 
       foreach (char c in lexedArg)
       {
-        // Only quotes and whitespace force quoting; an empty string is returned unquoted, as "".
+        // Quotes and whitespace force quoting; an empty string is always quoted.
         if (c == '"' || c == ' ' || c == '\t' || c == '\n')
         {
           needsEscape = true;
