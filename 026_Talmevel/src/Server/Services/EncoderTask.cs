@@ -608,11 +608,12 @@ namespace Talmevel.Server.Services
                         {
                             // A secondary whose Filename is a directory is left as it is and gets
                             // no MediaFile.
-                            if (Directory.Exists(ss.Filename))
+                            string localFilename = ss.Filename == null ? null : PathHelpers.StandardizePath(PathHelpers.PathCombine(basepath, ss.Filename));
+                            if (Directory.Exists(localFilename))
                             {
                                 continue;
                             }
-                            if (File.Exists(ss.Filename))
+                            if (File.Exists(localFilename))
                             {
                                 ss.FileVideo = SetupLocalFile(false, basepath, ref ss.Filename);
                                 continue;
@@ -724,19 +725,21 @@ namespace Talmevel.Server.Services
                         && ( audioFileStreamID == videoFileStreamID ) )
                     {
                         //model comes back from the web service with the same streamID for both audio and video files. 
-                        mediaFilesPerStream.Add(videoFileStreamID.GetValueOrDefault(), GetAllMediaFilesForStream(audioFileStreamID.GetValueOrDefault()).ToList() );
+                        if (!mediaFilesPerStream.ContainsKey(videoFileStreamID.GetValueOrDefault()))
+                        {
+                            mediaFilesPerStream.Add(videoFileStreamID.GetValueOrDefault(), GetAllMediaFilesForStream(audioFileStreamID.GetValueOrDefault()).ToList() );
+                        }
                     }
                     else //the streamIDs for the video and audio are not the same. query based on videoFileStreamID and audioFileStreamID seperatly.
                     {
-                        if (videoFileStreamID != null)
+                        if (videoFileStreamID != null && !mediaFilesPerStream.ContainsKey(videoFileStreamID.GetValueOrDefault()))
                         {
-                            // Add throws if two timeline elements share a stream id, or if an
-                            // audio id equals a video id from another element, unlike the
-                            // secondary branch which checks ContainsKey first.
+                            // Like the secondary branch, a stream that is already a key (from
+                            // another timeline element) keeps its existing entry.
                             mediaFilesPerStream.Add(videoFileStreamID.GetValueOrDefault(), GetOrderedVideoMediaFiles(videoFileStreamID).ToList());
                         }
 
-                        if (audioFileStreamID != null)
+                        if (audioFileStreamID != null && !mediaFilesPerStream.ContainsKey(audioFileStreamID.GetValueOrDefault()))
                         {
                             mediaFilesPerStream.Add(audioFileStreamID.GetValueOrDefault(), GetOrderedAudioMediaFiles(audioFileStreamID).ToList());
                         }
