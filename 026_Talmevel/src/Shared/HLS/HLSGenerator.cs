@@ -345,15 +345,15 @@ namespace Talmevel.Shared.HLS
 		public static bool OverrideMasterManifestH264Level(string masterManifestPath, byte? h264OverrideLevel)
         {
 			var result = false;
-			// The whole file is read before it is opened with Truncate, which empties it.
+			// The whole file is read, and is rewritten only after every line has been processed.
 			var lines = File.ReadAllLines(masterManifestPath);
 
-			// Captures the hex after "avc1." up to the closing quote. Its first two digits are the
+			// Captures the hex after "avc1." up to the comma or closing quote. Its first two digits are the
 			// profile, which is kept, and only the level is replaced. For example, "4d001f" with
 			// override 42 becomes "4d002a".
-			var codecExpression = @"(?:CODECS=""avc1\.)(?<codec>[0-9a-z]+)\""";
+			var codecExpression = @"(?:CODECS=""avc1\.)(?<codec>[0-9a-z]+)[,""]";
 
-			using (var sw = new StreamWriter(File.Open(masterManifestPath, FileMode.Truncate)))
+			using (var sw = new StringWriter())
 			{
 				foreach (var line in lines)
                 {
@@ -376,6 +376,7 @@ namespace Talmevel.Shared.HLS
 
 					sw.WriteLine(modified_line);
 				}
+				File.WriteAllText(masterManifestPath, sw.ToString());
 			}
 			// True if at least one CODECS entry was rewritten.
 			return result;
@@ -446,6 +447,7 @@ namespace Talmevel.Shared.HLS
 				foreach (var line in originalFileLines)
 				{
 					const string hlsClosedCaptionsNone = "CLOSED-CAPTIONS=NONE";
+					if (existingSubtitlesLines.Contains(line)) continue;
 					// A variant with captions turned off is switched to the shared subtitle group.
 					if (line.IndexOf(hlsClosedCaptionsNone, StringComparison.OrdinalIgnoreCase) != -1)
 					{
@@ -648,8 +650,8 @@ namespace Talmevel.Shared.HLS
 					var files = Directory.GetFiles(avIndexSubDir, "*", SearchOption.AllDirectories)
 						.Select(fileName => fileName.Replace(avIndexSubDir + Path.DirectorySeparatorChar, ""))
 						.Select(fileName => fileName.Replace(avIndexSubDir + Path.AltDirectorySeparatorChar, "")).ToArray();
-					indexFilePresent = files.Contains(FileLocations.HlsVariantPlaylistFilename);
-					tsFilePresent = files.Any(fileName => Path.GetExtension(fileName) == ".ts");
+					indexFilePresent |= files.Contains(FileLocations.HlsVariantPlaylistFilename);
+					tsFilePresent |= files.Any(fileName => Path.GetExtension(fileName) == ".ts");
 				}
 			}
 
