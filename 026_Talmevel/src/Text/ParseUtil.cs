@@ -75,9 +75,8 @@ namespace Talmevel.Text
       {
         strings = new List<string>();
 
-        // The first search skips the character at idxBegin, so a splitter at that exact position
-        // becomes part of the first piece.
-        for (int idxEnd = FindUnquoted(text, splitter, idxBegin); idxEnd != -1; idxEnd = FindUnquoted(text, splitter, idxBegin))
+        // Each search starts one before idxBegin, so the character at idxBegin itself is examined.
+        for (int idxEnd = FindUnquoted(text, splitter, idxBegin - 1); idxEnd != -1; idxEnd = FindUnquoted(text, splitter, idxBegin - 1))
         {
           int count = idxEnd - idxBegin;
           if (count > 0) strings.Add(text.Substring(idxBegin, count));
