@@ -144,8 +144,8 @@ namespace Talmevel.WebRtc.Janus
         }
 
         /// <summary>
-        /// The long poller is started before the argument checks below, so when one of them throws,
-        /// the poller has already been started and nothing here stops it.
+        /// The long poller is started after the argument checks below, so when one of them throws,
+        /// no poller has been started.
         /// </summary>
         internal JanusVideoRoomSession(JanusSession session, JanusVideoRoomSessionFlags sessionFlags, UInt32 roomNumber, UInt64 roomSessionHandle, String passwordToJoin, String passwordToManage)
         {
@@ -164,9 +164,6 @@ namespace Talmevel.WebRtc.Janus
             this.Session = session;
             this.SessionFlags = sessionFlags;
             this.State = JanusVideoRoomSessionState.Attached;
-
-            this.longPoller = new JanusLongPoller(this.Session.ApiClient, this.Session.SessionId);
-            this.longPoller.Start();
 
             // Every flag except DestroyPluginHandleOnDisposal is rejected, so the create-room and
             // destroy-room flags currently cannot be used.
@@ -189,6 +186,9 @@ namespace Talmevel.WebRtc.Janus
             {
                 throw new NotImplementedException($"BUGBUG tfs-110263: This only works without passwords right now.");
             }
+
+            this.longPoller = new JanusLongPoller(this.Session.ApiClient, this.Session.SessionId);
+            this.longPoller.Start();
         }
 
         /// <summary>
@@ -271,9 +271,17 @@ namespace Talmevel.WebRtc.Janus
 
             // The loop consumes long-poll messages, and those messages move the state to
             // RunningPublish and queue SDP answers.
-            this.loopCancellationSource = new CancellationTokenSource();
-            this.loopThread = new Thread(() => { this.Loop(this.loopCancellationSource.Token); });
-            this.loopThread.Start();
+            lock (this.mutex)
+            {
+                if (this.State == JanusVideoRoomSessionState.Disposed)
+                {
+                    return;
+                }
+
+                this.loopCancellationSource = new CancellationTokenSource();
+                this.loopThread = new Thread(() => { this.Loop(this.loopCancellationSource.Token); });
+                this.loopThread.Start();
+            }
         }
 
         /// <summary>
