@@ -383,14 +383,14 @@ namespace Talmevel.Media.Composition.Analysis
                         {
                             // With CABAC and B-frames, the bitrate is scaled first, and the
                             // maximum is then derived from the scaled value. Reversing the two
-                            // steps would change the maximum. This branch needs
-                            // H264EncoderSettings to be non-null.
+                            // steps would change the maximum. Without H264EncoderSettings,
+                            // the configured multiple is used.
                             if (videoEncodingTask.Video.UseBframes && videoEncodingTask.Video.EntropyMode == VideoEntropyMode.Cabac)
                             {
                                 ChkExpect.IsTrue(encoderTaskMetadata.BitrateScalarForCabacWithBframes > 0, "The bitrate scalar for cabac with b-frames must be a positive number.");
                                 videoEncodingTask.Video.Bitrate = (int)(0.5 + videoEncodingTask.Video.Bitrate * encoderTaskMetadata.BitrateScalarForCabacWithBframes);
                             }
-                            videoEncodingTask.Video.MaxBitrate = (int)(0.5 + videoEncodingTask.Video.Bitrate * encoderTaskMetadata.H264EncoderSettings.MaxBitrateMultiple);
+                            videoEncodingTask.Video.MaxBitrate = (int)(0.5 + videoEncodingTask.Video.Bitrate * (encoderTaskMetadata.H264EncoderSettings?.MaxBitrateMultiple ?? SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264MaxBitrateMultiple));
                         }
                     }
                 }
@@ -614,7 +614,7 @@ namespace Talmevel.Media.Composition.Analysis
                             ChkExpect.IsTrue(encoderTaskMetadata.BitrateScalarForCabacWithBframes > 0, "The bitrate scalar for cabac with b-frames must be a positive number.");
                             videoEncodingTask.Video.Bitrate = (int)(0.5 + videoEncodingTask.Video.Bitrate * encoderTaskMetadata.BitrateScalarForCabacWithBframes);
                         }
-                        videoEncodingTask.Video.MaxBitrate = (int)(0.5 + videoEncodingTask.Video.Bitrate * encoderTaskMetadata.H264EncoderSettings.MaxBitrateMultiple);
+                        videoEncodingTask.Video.MaxBitrate = (int)(0.5 + videoEncodingTask.Video.Bitrate * (encoderTaskMetadata.H264EncoderSettings?.MaxBitrateMultiple ?? SettingsProvider<Talmevel.Media.Properties.Settings>.Default.H264MaxBitrateMultiple));
                     }
                 }
 
