@@ -768,8 +768,8 @@ namespace Talmevel.Media.Composition.Analysis
 
                         // This merges the chunks and slides by destination start. Where both start
                         // at the same time, the slide goes to Major and the chunk to Minor. The
-                        // loop stops when either list runs out, so leftover items are not added.
-                        while (primaryChunksIndex < chunks.Count && slideStreamIndex < slideClips.Count)
+                        // loop runs until both lists run out, so leftover items are still added.
+                        while (primaryChunksIndex < chunks.Count || slideStreamIndex < slideClips.Count)
                         {
                             Clip slide = null;
 
@@ -791,7 +791,7 @@ namespace Talmevel.Media.Composition.Analysis
                             }
 
                             // A chunk that starts before the next slide is shown full-size.
-                            if (slide == null || slide.TimeProjection.Destination.Begin > primaryClip.TimeProjection.Destination.Begin)
+                            if (slide == null || (primaryClip != null && slide.TimeProjection.Destination.Begin > primaryClip.TimeProjection.Destination.Begin))
                             {
                                 viewablePair.Major.Add(primaryClip);
                                 primaryChunksIndex++;
