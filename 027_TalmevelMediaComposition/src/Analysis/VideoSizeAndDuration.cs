@@ -136,8 +136,8 @@ namespace Talmevel.Media.Composition.Analysis
                 if (aspectRatioRange.Min < 1 && aspectRatioRange.Max > 1)
 				{
 					// Portrait entries are dropped so mixed orientations resolve to landscape;
-					// VideoSize must be non-null here.
-					applicableViewables = viewables.Where(x => x.VideoSize.AspectRatio.ToDouble() >= 1);
+					// entries without a VideoSize are skipped.
+					applicableViewables = viewables.Where(x => x.VideoSize != null && x.VideoSize.AspectRatio.ToDouble() >= 1);
 				}
 
                 aspectRatio = MedianAspectRatio(applicableViewables);
@@ -222,7 +222,7 @@ namespace Talmevel.Media.Composition.Analysis
 		{
 			double ret = double.NaN;
 
-			List<Tuple<double, long>> squthViable = list.Select(vsd => new Tuple<double, long>(vsd.VideoSize.AspectRatio.ToDouble(), vsd.Duration.Ticks)).ToList();
+			List<Tuple<double, long>> squthViable = list.Where(vsd => vsd.VideoSize != null).Select(vsd => new Tuple<double, long>(vsd.VideoSize.AspectRatio.ToDouble(), vsd.Duration.Ticks)).ToList();
 			squthViable.Sort((a, b) => a.Item1.CompareTo(b.Item1));
 
 			long totalDuration = squthViable.Sum(x => x.Item2);
