@@ -56,7 +56,7 @@ namespace Talmevel.Media.Composition.AudioSignals
         }
 
         /// <summary>
-        /// State here persists across CalculateGain calls on one instance, including dequeTime, the
+        /// State here is reset at the start of each CalculateGain call, including dequeTime, the
         /// sliding aggregator and the boost flag.
         /// </summary>
         protected TimeSpan dequeTime = TimeSpan.Zero;
@@ -83,6 +83,10 @@ namespace Talmevel.Media.Composition.AudioSignals
                     peakRmsAhead[idx] = new LinkedList<AnchorRange>();
                     peakRmsCurrent[idx] = new LinkedList<AnchorRange>();
                 }
+
+                dequeTime = TimeSpan.Zero;
+                boostVolumeEnabled = false;
+                slidingMaxAmplitude = new SlidingWindowAggregator(VolumeNormalizer.Constants.SubWindowDuration, TimeWindowAggregationFunc.Max, VolumeNormalizer.Constants.SlidingWindowDurations, TimeWindowAggregationFunc.Max);
 
                 // Starting one bin before zero makes the first digested bin sit at time zero.
                 digestTime = -binDuration;
@@ -135,7 +139,7 @@ namespace Talmevel.Media.Composition.AudioSignals
                                 // A window clipped to start at zero supersedes everything queued
                                 // for this duration.
                                 peakRmsAhead[idx].Clear();
-                                currentRange.TimeRange.Duration -= currentRange.TimeRange.Begin;
+                                currentRange.TimeRange.Duration += currentRange.TimeRange.Begin;
                                 currentRange.TimeRange.Begin = TimeSpan.Zero;
                             }
 
