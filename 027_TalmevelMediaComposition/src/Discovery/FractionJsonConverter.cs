@@ -7,8 +7,8 @@ namespace Talmevel.Media.Composition.Discovery
     public class FractionJsonConverter : JsonConverter<Fraction>
     {
         /// <summary>
-        /// String tokens go through Fraction.Parse; a JSON null throws, and any other token type
-        /// yields null.
+        /// String tokens go through Fraction.Parse; a JSON null yields null, and any other token type
+        /// throws.
         /// </summary>
         public override Fraction ReadJson( JsonReader reader, Type objectType, Fraction existingValue, bool hasExistingValue, JsonSerializer serializer )
         {
@@ -18,7 +18,7 @@ namespace Talmevel.Media.Composition.Discovery
             {
                 result = Fraction.Parse( (string)reader.Value );
             }
-            else if ( reader.TokenType == JsonToken.Null )
+            else if ( reader.TokenType != JsonToken.Null )
             {
                 throw new System.IO.InvalidDataException( "Can only convert strings to NodeInfo." );
             }
