@@ -589,7 +589,7 @@ namespace Talmevel.Media.Composition.Discovery
 
                         case StructFieldType.SimpleType.Float:
                             // Depending on the gstreamer library, we might be using floats or doubles.
-                            return new StructFieldValue() { FloatRange = new Talmevel.Numerics.Double1.Range(Double.Parse(splitValues[0]), Double.Parse(splitValues[1])) };
+                            return new StructFieldValue() { FloatRange = new Talmevel.Numerics.Double1.Range(Double.Parse(splitValues[0], CultureInfo.InvariantCulture), Double.Parse(splitValues[1], CultureInfo.InvariantCulture)) };
 
                         default:
                             ApplicationLogger.LogSafe(EventDefinition.MediaDiscovery_FailedToParseStructFieldValue, simpleType.ToString(), unparsed, null);
@@ -611,7 +611,7 @@ namespace Talmevel.Media.Composition.Discovery
 
                         case StructFieldType.SimpleType.Float:
                             // Depending on the gstreamer library, we might be using floats or doubles.
-                            return new StructFieldValue() { FloatList = splitValues.Select(x => Double.Parse(x)).ToList() };
+                            return new StructFieldValue() { FloatList = splitValues.Select(x => Double.Parse(x, CultureInfo.InvariantCulture)).ToList() };
 
                         case StructFieldType.SimpleType.Fraction:
                             return new StructFieldValue() { FractionList = splitValues.Select(x => Fraction.Parse(x)).ToList() };
@@ -645,7 +645,7 @@ namespace Talmevel.Media.Composition.Discovery
 
                     case StructFieldType.SimpleType.Float:
                         // Depending on the gstreamer library, we might be using floats or doubles.
-                        return new StructFieldValue() { Float = Double.Parse(tokenString) };
+                        return new StructFieldValue() { Float = Double.Parse(tokenString, CultureInfo.InvariantCulture) };
 
                     case StructFieldType.SimpleType.Fraction:
                         return new StructFieldValue() { Fraction = Fraction.Parse(tokenString) };
