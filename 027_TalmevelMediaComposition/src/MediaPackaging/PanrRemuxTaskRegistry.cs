@@ -117,9 +117,9 @@ namespace Talmevel.Media.Composition.MediaPackaging
             {
                 foreach (var mapping in this.mappings)
                 {
-                    // Only finished tasks are taken, so no source is deleted while a remux may
-                    // still be reading it.
-                    if (mapping.Value.RemuxTask.IsCompleted)
+                    // Only successfully finished tasks are taken, so no source is deleted while a remux may
+                    // still be reading it or when no remuxed output was produced.
+                    if (mapping.Value.RemuxTask.Status == TaskStatus.RanToCompletion)
                     {
                         // A delete that throws leaves the path in the returned list; a path
                         // already gone counts as removed.
