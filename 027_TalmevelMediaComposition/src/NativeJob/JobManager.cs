@@ -267,7 +267,7 @@ namespace Talmevel.Media.Composition.NativeJob {
 
                 // wait for the monitor thread (if any) to terminate gracefully
                 try {
-                    if (this.monitorThread != null) {
+                    if (this.monitorThread != null && this.monitorThread != Thread.CurrentThread) {
                         this.monitorThread.Join(timeAllowedToStopJobMonitor);
                         if (this.monitorThread.IsAlive) {
                             // When the thread does not exit within 10 seconds, the finally block
@@ -304,7 +304,10 @@ namespace Talmevel.Media.Composition.NativeJob {
                 ApplicationLogger.LogSafe(EventDefinition.JobManager_FailAndStopCurrentJobFailed, this.JobHandle, ex);
             } finally {
                 this.jobState = JobState.Failed;
-                this.jobStoppedEvent?.Set();
+                try {
+                    this.jobStoppedEvent?.Set();
+                } catch (ObjectDisposedException) {
+                }
             }
         }
 
@@ -333,7 +336,10 @@ namespace Talmevel.Media.Composition.NativeJob {
                 ApplicationLogger.LogSafe(EventDefinition.JobManager_MonitorFailureDuringWait, this.JobHandle, ex);
             } finally {
                 // The stopped event is signaled on every exit path, including failures.
-                this.jobStoppedEvent?.Set();
+                try {
+                    this.jobStoppedEvent?.Set();
+                } catch (ObjectDisposedException) {
+                }
             }
         }
 
