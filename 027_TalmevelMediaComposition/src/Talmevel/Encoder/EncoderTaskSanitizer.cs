@@ -210,6 +210,15 @@ namespace Talmevel.Encoder
                 }
             }
 
+            // Restore the secondaries that were set aside for the filter pipeline.
+            if (filterPipeline)
+            {
+                foreach (var pair in originalPluginStreams)
+                {
+                    pair.Key.SecondaryStreams = pair.Value;
+                }
+            }
+
             return sanitizedTask;
         }
 
@@ -375,9 +384,9 @@ namespace Talmevel.Encoder
                 if (element.SecondaryStreams != null)
                 {
                     // The Where is evaluated lazily, so after one secondary moves
-                    // Segments[0].Start, later secondaries are compared against the new start. A
-                    // non-null but empty Segments array would make the [0] index throw.
-                    foreach (var secondary in element.SecondaryStreams.Where(secondary => element.Segments != null && secondary.RelativeStart > element.Segments[0].Start && !secondary.ContainsSlides))
+                    // Segments[0].Start, later secondaries are compared against the new start. An
+                    // element with no segments is skipped.
+                    foreach (var secondary in element.SecondaryStreams.Where(secondary => element.Segments != null && element.Segments.Length > 0 && secondary.RelativeStart > element.Segments[0].Start && !secondary.ContainsSlides))
                     {
                         // A secondary may start no more than Bug27651FudgeFactor seconds after the
                         // first segment. For example, with the segment at 10.000, a stream at
@@ -389,7 +398,7 @@ namespace Talmevel.Encoder
                         // The previous element is stretched only when the two were exactly
                         // contiguous, so that no gap opens. For example, previous End 10.0 and
                         // current Start 10.0 with a secondary at 10.003 both become 10.003.
-                        if (previousElement != null && previousElement.Segments[previousElement.Segments.Count() - 1].End == element.Segments[0].Start)
+                        if (previousElement != null && previousElement.Segments.Length > 0 && previousElement.Segments[previousElement.Segments.Count() - 1].End == element.Segments[0].Start)
                         {
                             previousElement.Segments[previousElement.Segments.Count() - 1].End = secondary.RelativeStart;
                         }
