@@ -409,6 +409,7 @@ namespace Talmevel.Media.Ffmpeg
             {
                 var inputFile = m3u8Path;
                 var shortestClause = "";
+                Directory.CreateDirectory(tempFolder);
                 // The intermediate MP4 already has -shortest applied. The split below runs again
                 // with the same flags on that file.
                 if (disableMuxDelay)
@@ -511,7 +512,7 @@ namespace Talmevel.Media.Ffmpeg
 
             // Only the first audio stream is taken.
             var selectStreamFlag = "-map a:0";
-            var audioCodecFlag = reencodeRequired ? "-c:a pcm_16le" : "-c:a copy";
+            var audioCodecFlag = reencodeRequired ? "-c:a pcm_s16le" : "-c:a copy";
 
             // Example: start 5.5 and end 8 give "-ss 5.5 -t 2.5". Because -ss comes after -i,
             // ffmpeg decodes up to the start instead of seeking in the input.
