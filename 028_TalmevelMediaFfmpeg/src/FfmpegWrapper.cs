@@ -208,6 +208,7 @@ namespace Talmevel.Media.Ffmpeg
                     var outputMP4Path = Path.Combine(folder, "ffmpeg_intermediary_output_temp.mp4");
 
                     ChkExpect.IsFalse(File.Exists(outputMP4Path), nameof(outputMP4Path));
+                    intermediateMp4Path = outputMP4Path;
 
                     var intermediateRunner = new ProcessRunner(TimeSpan.FromHours(2));
                     // This pass rewrites the playlist into one MP4 with -shortest and no edit
