@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -142,9 +143,9 @@ namespace Talmevel.Media.Ffmpeg
             ChkExpect.IsTrue(match.Success, "Failed to parse stdout.\n{0}", result);
             ChkExpect.IsTrue(match.Groups.Count >= 2, "Unexpected number of capture groups in regex match.");
             double firstPtsTimeBaseUnits;
-            // double.TryParse uses the current culture, so a decimal comma locale could reject
+            // double.TryParse uses the invariant culture, so a decimal comma locale still reads
             // "1.5".
-            if (double.TryParse(match.Groups[1].Value, out firstPtsTimeBaseUnits))
+            if (double.TryParse(match.Groups[1].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out firstPtsTimeBaseUnits))
                 firstPtsTimeSeconds = firstPtsTimeBaseUnits;
             else
                 throw new InvalidOperationException(string.Format("Failed to parse {0} (from stdout) as double.\n{1}", stdout, result));
@@ -303,12 +304,12 @@ namespace Talmevel.Media.Ffmpeg
                 // previous frame to diff against. We don't want to log this so we do a switch on the count
                 if (line.Count() == 1)
                 {
-                    parseSuccess = double.TryParse(line.First(), out pts);
+                    parseSuccess = double.TryParse(line.First(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out pts);
                 }
                 else if (line.Count() == 2)
                 {
-                    parseSuccess = double.TryParse(line.First(), out pts);
-                    parseSuccess &= double.TryParse(line.Skip(1).First(), out YDiff);
+                    parseSuccess = double.TryParse(line.First(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out pts);
+                    parseSuccess &= double.TryParse(line.Skip(1).First(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out YDiff);
                 }
 
                 if (parseSuccess)
