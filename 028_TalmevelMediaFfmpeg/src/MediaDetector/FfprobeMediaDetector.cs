@@ -64,6 +64,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
             this.UseFallbackMediaDetector = useFallbackMediaDetector;
             this.ShowFramesDriver = showFrames;
             this.ShowStreamsDriver = showStreams;
+            this.FallbackMediaDetector = new FfmpegMediaDetector( showFrames.FfmpegConfig );
             this.FfmpegConfig = showFrames.FfmpegConfig;
         }
 
@@ -247,14 +248,14 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     {
                         // Result blocks until digestion ends, and a failure in the digestor
                         // surfaces here.
-                        mediaFile.AudioContents.Add( audioPacketsTask.Result as AudioFileContent );
+                        mediaFile.AudioContents.Add( audioPacketsTask.GetAwaiter().GetResult() as AudioFileContent );
                         // Links each content back to its owning file.
                         audioPacketsTask.Result.MediaFile = mediaFile;
                     }
 
                     if ( videoPacketsTask != null )
                     {
-                        mediaFile.VideoContents.Add( videoPacketsTask.Result as VideoFileContent );
+                        mediaFile.VideoContents.Add( videoPacketsTask.GetAwaiter().GetResult() as VideoFileContent );
                         videoPacketsTask.Result.MediaFile = mediaFile;
                     }
 
@@ -265,6 +266,10 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     mediaFile.DetectionResult = DetectionResult.Damaged;
                     ApplicationLogger.LogSafe( EventDefinition.MediaDetector_DetectionFailed, new LoggableFileInfo( inputFile, true ), ide );
                 }
+            }
+            catch ( OperationCanceledException ) when ( cancellationToken.IsCancellationRequested )
+            {
+                throw;
             }
             catch ( Exception fastException ) when ( this.UseFallbackMediaDetector )
             {
@@ -293,6 +298,10 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                         inputFile, fallbackTracker, options, cancellationToken );
                     ApplicationLogger.LogSafe( EventDefinition.MediaDetector_FallbackSucceeded,
                         mediaFile.DetectionResult.ToString(), new LoggableFileInfo( inputFile, true ), fastException );
+                }
+                catch ( OperationCanceledException ) when ( cancellationToken.IsCancellationRequested )
+                {
+                    throw;
                 }
                 catch ( Exception fallbackException )
                 {
