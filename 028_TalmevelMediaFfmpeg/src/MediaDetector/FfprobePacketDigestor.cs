@@ -456,10 +456,10 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     }
 
                     // The span from the last keyframe to the end of the stream also counts as a
-                    // keyframe gap. It is measured against Duration, not the absolute end time.
+                    // keyframe gap. It is measured against the absolute end time, RelativeStart plus Duration.
                     if (this.observedPtsPriorKeyframe.HasValue)
                     {
-                        TimeSpan durationSinceLastKeyframe = contents.Duration - TimeSpan.FromSeconds(this.observedPtsPriorKeyframe.Value);
+                        TimeSpan durationSinceLastKeyframe = contents.RelativeStart + contents.Duration - TimeSpan.FromSeconds(this.observedPtsPriorKeyframe.Value);
                         if (!videoContents.LargestKeyframeGap.HasValue || durationSinceLastKeyframe > videoContents.LargestKeyframeGap.Value)
                         {
                             videoContents.LargestKeyframeGap = durationSinceLastKeyframe;
