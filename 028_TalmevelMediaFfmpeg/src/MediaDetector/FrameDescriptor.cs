@@ -155,14 +155,18 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
         /// </summary>
         public VideoFrameType? VideoFrameType
         {
-            // Enum.Parse is case-sensitive and throws on any picture type with no matching
-            // VideoFrameType member. Blank or null values give null instead.
+            // The picture type is matched case-sensitively to a VideoFrameType member (ffprobe's
+            // "b" is BI, not B). Blank, null or unrecognised values give null instead.
             get
             {
                 VideoFrameType? result = null;
                 if (!string.IsNullOrWhiteSpace(this.PictureType))
                 {
-                    result = (VideoFrameType)Enum.Parse(typeof(VideoFrameType), this.PictureType);
+                    Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media.VideoFrameType parsed;
+                    if (Enum.TryParse(this.PictureType, out parsed))
+                    {
+                        result = parsed;
+                    }
                 }
 
                 return result;
@@ -216,8 +220,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
             ChkArg.IsNotNull(frameDescriptors, nameof(frameDescriptors));
             if (frameDescriptors.Any())
             {
-                // Each frame's picture type is parsed here, so an unknown pict_type throws instead
-                // of returning false.
+                // Each frame's picture type is parsed here; an unknown pict_type counts as not a B-Frame.
                 result = frameDescriptors.Any(fd => fd.VideoFrameType.HasValue && fd.VideoFrameType.Value == Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media.VideoFrameType.B);
             }
 
