@@ -282,7 +282,7 @@ namespace Talmevel.Media.Thumbnailing
         {
             TimeSpan d = TimeSpan.FromSeconds(durationSeconds);
             // For example, 125.5 s gives "00:02:05.500".
-            return $"{Convert.ToInt32(d.TotalHours):D2}:{d.Minutes:D2}:{d.Seconds:D2}.{d.Milliseconds:D3}"; // {HH:mm:ss.fff}
+            return $"{(int)d.TotalHours:D2}:{d.Minutes:D2}:{d.Seconds:D2}.{d.Milliseconds:D3}"; // {HH:mm:ss.fff}
         }
 
         /// <summary>
