@@ -220,8 +220,8 @@ namespace Talmevel.MeetingImport.Lib.Clients
                     // A refresh is attempted only when the refresh token is stored in the form
                     // this instance expects: plain without an encryptor, encrypted with one.
                     // Otherwise refreshedTokenInfo stays null and the failure branch runs.
-                    if ((this.encryptWithDataKey == null && !string.IsNullOrWhiteSpace(tokenInfo.OAuthRefreshToken)) ||
-                        (this.encryptWithDataKey != null && !string.IsNullOrWhiteSpace(tokenInfo.OAuthRefreshTokenEncrypted)))
+                    if ((this.encryptWithDataKey == null && !string.IsNullOrWhiteSpace(tokenInfo?.OAuthRefreshToken)) ||
+                        (this.encryptWithDataKey != null && !string.IsNullOrWhiteSpace(tokenInfo?.OAuthRefreshTokenEncrypted)))
                     {
                         refreshedTokenInfo = await this.GetRefreshTokenAsync(tokenInfo).ConfigureAwait(false);
                     }
@@ -331,7 +331,20 @@ namespace Talmevel.MeetingImport.Lib.Clients
 
                 // An error response leaves tokenInfo null, which the caller's retry policy treats
                 // as a failed attempt.
-                if (!response.IsError)
+                if (!response.IsError && string.IsNullOrWhiteSpace(response.RefreshToken))
+                {
+                    // The server issued no new refresh token, so the stored one is kept as it is.
+                    tokenInfo = new OAuthTokenInfo
+                    {
+                        Expiration = DateTime.UtcNow + TimeSpan.FromSeconds(response.ExpiresIn),
+                        OAuthToken = response.AccessToken,
+                        IsValid = true,
+                        OAuthRefreshToken = currentTokenInfo.OAuthRefreshToken,
+                        OAuthRefreshTokenEncrypted = currentTokenInfo.OAuthRefreshTokenEncrypted,
+                        OAuthRefreshTokenEncryptionKeyEncrypted = currentTokenInfo.OAuthRefreshTokenEncryptionKeyEncrypted
+                    };
+                }
+                else if (!response.IsError)
                 {
                     tokenInfo = this.CreateTokenInfoFromResponse(response);
                 }
