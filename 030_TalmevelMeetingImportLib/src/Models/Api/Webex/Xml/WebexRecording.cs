@@ -23,7 +23,7 @@ namespace Talmevel.MeetingImport.Lib.Models.Api.Webex.Xml
         /// <summary>
         /// Reads a recording from a Webex XML node whose elements use the ep prefix, which the
         /// namespace manager must map. A missing duration or size node passes null to double.Parse,
-        /// which throws; parsing uses the current culture.
+        /// which throws; parsing uses the invariant culture.
         /// </summary>
         public static WebexRecording BuildFromXmlNode(XmlNode xmlNode, XmlNamespaceManager xmlNamespaceManager)
         {
@@ -35,8 +35,8 @@ namespace Talmevel.MeetingImport.Lib.Models.Api.Webex.Xml
                 HostFileUrl = xmlNode.SelectSingleNode("ep:hostFileURL", xmlNamespaceManager)?.InnerText,
                 ConfID = xmlNode.SelectSingleNode("ep:confID", xmlNamespaceManager)?.InnerText,
                 CreateTime = ParseTime(xmlNode.SelectSingleNode("ep:createTime", xmlNamespaceManager)?.InnerText, xmlNode.SelectSingleNode("ep:timeZoneID", xmlNamespaceManager)?.InnerText),
-                Duration = TimeSpan.FromSeconds(double.Parse(xmlNode.SelectSingleNode("ep:duration", xmlNamespaceManager)?.InnerText)),
-                Size = (int)Math.Round(double.Parse(xmlNode.SelectSingleNode("ep:size", xmlNamespaceManager)?.InnerText) * 1024 * 1024),
+                Duration = TimeSpan.FromSeconds(double.Parse(xmlNode.SelectSingleNode("ep:duration", xmlNamespaceManager)?.InnerText, CultureInfo.InvariantCulture)),
+                Size = (int)Math.Round(double.Parse(xmlNode.SelectSingleNode("ep:size", xmlNamespaceManager)?.InnerText, CultureInfo.InvariantCulture) * 1024 * 1024),
                 MeetingUuid = xmlNode.SelectSingleNode("ep:meetingUUID", xmlNamespaceManager)?.InnerText,
                 SessionKey = xmlNode.SelectSingleNode("ep:sessionKey", xmlNamespaceManager)?.InnerText,
             };
