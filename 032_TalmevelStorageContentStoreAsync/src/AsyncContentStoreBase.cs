@@ -116,7 +116,7 @@ namespace Talmevel.Storage.ContentStore.Async
 
 				foreach (var localRemote in localRemoteObjectKeys)
 				{
-					putTasks.Add(PutObjectAsync(localRemote.localPath, localRemote.remoteKey, cancellationToken));
+					putTasks.Add(PutObjectAsync(localRemote.remoteKey, localRemote.localPath, cancellationToken));
 				}
 
 				// All uploads start at once. If any upload throws, that exception surfaces after
