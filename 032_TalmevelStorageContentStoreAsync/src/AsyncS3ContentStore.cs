@@ -1226,9 +1226,17 @@ namespace Talmevel.Storage.ContentStore.Async
 				// files.
 				result = objectInfos.Count();
 
+				// Folder marker objects, counted above, are deleted where present.
+				foreach (var folderInfo in objectInfos.Where(obj => !obj.IsFile))
+				{
+					await AsyncS3Wrapper.DeleteObjectAsync(s3Client, BucketName, DetermineS3FolderPath(folderInfo.ObjectKey, PreserveCase), deleteAllFileVersions,
+						SettingsProvider<Settings>.Default.S3ContentStoreAttemptCount, SettingsProvider<Settings>.Default.S3ContentStoreRetrySleepInterval, cancellationToken).ConfigureAwait(false);
+				}
+
 				//The specification only mentions a status code of 204 when using DeleteObjectVersions, but it seems to work on deleting folders
-				//as well. I have not found the folder object to be found in versioning, but it deletes any file in the folder just fine.	
-				if (await DeleteObjectAsync(folderKey, deleteAllFileVersions, cancellationToken).ConfigureAwait(false))
+				//as well.
+				if (await AsyncS3Wrapper.DeleteObjectAsync(s3Client, BucketName, DetermineS3FolderPath(folderKey, PreserveCase), deleteAllFileVersions,
+					SettingsProvider<Settings>.Default.S3ContentStoreAttemptCount, SettingsProvider<Settings>.Default.S3ContentStoreRetrySleepInterval, cancellationToken).ConfigureAwait(false))
 				{
 					result += 1;
 				}
@@ -1252,10 +1260,11 @@ namespace Talmevel.Storage.ContentStore.Async
 			ChkArg.AreNotEqual("/", sourceFolder, "Cannot move top-level object");
 			ChkArg.AreNotEqual(@"\", sourceFolder, "Cannot move top-level object");
 
+			long sourceCount = (await EnumerateSubFolderAsync(sourceFolder, true, cancellationToken).ConfigureAwait(false)).LongCount();
 			long objectCount = await CopyFolderAsync(sourceFolder, targetFolder, cancellationToken).ConfigureAwait(false);
-			// The source is deleted only when something was copied and the names differ. This is a
-			// plain case-sensitive string comparison.
-			if (sourceFolder != targetFolder && objectCount > 0)
+			// The source is deleted only when every object was copied and the conditioned S3
+			// folder paths differ.
+			if (!string.Equals(DetermineS3FolderPath(sourceFolder, PreserveCase), DetermineS3FolderPath(targetFolder, PreserveCase), StringComparison.Ordinal) && objectCount > 0 && objectCount == sourceCount)
 			{
 				await DeleteFolderAsync(sourceFolder, cancellationToken).ConfigureAwait(false);
 			}
@@ -1648,7 +1657,7 @@ namespace Talmevel.Storage.ContentStore.Async
 				var putTaggingRequest = new PutObjectTaggingRequest()
 				{
 					BucketName = BucketName,
-					Key = DetermineS3FilePath(objectKey, true),
+					Key = DetermineS3FilePath(objectKey, PreserveCase),
 					Tagging = new Tagging()
 					{
 						TagSet = new List<Tag>(
