@@ -36,7 +36,10 @@ namespace Talmevel.Tasks.Client
                 var resultsDirectory = Path.GetDirectoryName(resultsFilePath);
                 // Creates the results folder up front so that PublishResults can write without
                 // checking for it.
-                Directory.CreateDirectory(resultsDirectory);
+                if (!string.IsNullOrEmpty(resultsDirectory))
+                {
+                    Directory.CreateDirectory(resultsDirectory);
+                }
             }
 
             ManifestContentStore = AsyncContentStoreFactory.Instance.GetDataContentStore(new ContentStoreArguments(
