@@ -22,7 +22,9 @@ namespace Talmevel.Tasks.Client
             // With the defaults, up to 4 retries after the first attempt, jittered around a median
             // first delay of one second.
             return Policy.Handle<Exception>()
-                .OrResult<IRestResponse>(response => RetryErrors.Contains(response.StatusCode))
+                .OrResult<IRestResponse>(response => RetryErrors.Contains(response.StatusCode)
+                    || response.ResponseStatus == ResponseStatus.Error
+                    || response.ResponseStatus == ResponseStatus.TimedOut)
                 .WaitAndRetry(
                     Backoff.DecorrelatedJitterBackoffV2(
                         medianFirstRetryDelay: Settings.Default.MedianFirstNetworkRetryDelay,
