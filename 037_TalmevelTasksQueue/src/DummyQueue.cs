@@ -120,7 +120,7 @@ namespace Talmevel.Tasks.Queue
             this.MaxSendCount = maxSendCount;
 
             // This thread takes messages off the queue and serializes messages that are queued on the sendQueue
-            this.sender = new Task(async () =>
+            this.sender = new Task<Task>(async () =>
             {
                 // Each wake-up drains the whole queue. An AutoResetEvent set several times before
                 // the wait still releases only one pass, and that pass sends everything.
