@@ -171,9 +171,11 @@ namespace Talmevel.Tasks.Queue
             int? maxSendCount = null)
         {
             networkPolicy = networkPolicy ?? NetworkPolicy.Default;
-            // The SQS default is applied to every provider here, so RabbitMQ and Dummy opened
-            // through this method get MaxSendCount instead of MaxRejectCountForNonSQS.
-            maxSendCount = maxSendCount ?? QueueSettings.MaxSendCount;
+            // SQS defaults to MaxSendCount. RabbitMQ and Dummy default to
+            // MaxRejectCountForNonSQS.
+            maxSendCount = maxSendCount ?? ((provider == QueueProvider.Sqs || provider == QueueProvider.SqsSingle)
+                ? QueueSettings.MaxSendCount
+                : QueueSettings.MaxRejectCountForNonSQS);
             // This is lazy: queues are opened only as the result is enumerated, and again on each
             // enumeration.
             foreach (var queueId in queueIds)
