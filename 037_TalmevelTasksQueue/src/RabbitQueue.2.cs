@@ -253,7 +253,16 @@ namespace Talmevel.Tasks.Queue
                 this.source = source;
                 this.deliveryTag = deliveryTag;
                 // A null body yields a null Body instead of a failed read.
-                this.Body = body != null ? (T)serializer.ReadObject(new MemoryStream(body)) : default(T);                 
+                try
+                {
+                    this.Body = body != null ? (T)serializer.ReadObject(new MemoryStream(body)) : default(T);
+                }
+                catch
+                {
+                    // A body that cannot be read is settled without requeue so the channel is not held.
+                    source.channel.BasicNack(deliveryTag, false, false);
+                    throw;
+                }
             }
 
             public T Body { get; }
