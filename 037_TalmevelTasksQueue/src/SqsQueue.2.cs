@@ -313,6 +313,9 @@ namespace Talmevel.Tasks.Queue
                 timeoutSeconds = 1;
             }
 
+            // SQS accepts a long-poll wait of at most 20 seconds.
+            timeoutSeconds = Math.Min(timeoutSeconds, 20);
+
             var messageResponse = this.ExpensiveRunSynchronously<ReceiveMessageResponse>(() => 
                 sqs.ReceiveMessageAsync(new ReceiveMessageRequest(queueUrl)
                 {
@@ -517,7 +520,7 @@ namespace Talmevel.Tasks.Queue
             var messageResponse = this.ExpensiveRunSynchronously<ReceiveMessageResponse>(() =>
                 sqs.ReceiveMessageAsync(new ReceiveMessageRequest(this.deadLetterQueueUrl)
                 {
-                    WaitTimeSeconds = (int)timeout.TotalSeconds,
+                    WaitTimeSeconds = Math.Min((int)timeout.TotalSeconds, 20),
                     MaxNumberOfMessages = 1
                 }));
 
@@ -530,6 +533,7 @@ namespace Talmevel.Tasks.Queue
             if (qm != null)
             {
                 this.DeleteFromQueue(this.deadLetterQueueUrl, messageResponse.Messages[0]);
+                qm.IsMessageHandleValid = false;
             }
                 
             return qm;
