@@ -489,6 +489,9 @@ namespace Talmevel.Tasks.Queue
                     timeoutSeconds = 1;
                 }
 
+                // The long poll wait cannot exceed twenty seconds.
+                timeoutSeconds = Math.Min(timeoutSeconds, 20);
+
                 ReceiveMessageResponse result = AsyncHelper.RunSync(() => this.SqsClient.ReceiveMessageAsync(
                     new ReceiveMessageRequest(queueDescription.Url)
                     {
@@ -717,8 +720,11 @@ namespace Talmevel.Tasks.Queue
                             entries.Add(new SendMessageBatchRequestEntry(idStr, QueueMessageBase.SerializedMessage(message)));
 
                             // remember the messages we are processing
-                            messagesById[idStr] = message;
-                            unsentMessageIds.Add(idStr);
+                            lock (messageResultLock)
+                            {
+                                messagesById[idStr] = message;
+                                unsentMessageIds.Add(idStr);
+                            }
                         }
 
                         async Task<bool> sendAsync(CancellationToken tkn)
