@@ -141,6 +141,7 @@ namespace Talmevel.Transcription.Common.Providers
                 .WithContent(new StringContent(content, Encoding.UTF8, "application/x-www-form-urlencoded"))
                 .Build();
             HttpResponseMessage webResponse;
+            AccessToken = null;
             if (SendRequestWithValidation(authRequest, request, token, out webResponse))
             {
                 AccessToken = ParseContent<AiMediaOauthResponse>(webResponse)?.access_token;
