@@ -181,6 +181,8 @@ namespace Talmevel.Transcription.Common.Providers
             var authRequest = HttpRequestBuilder.Post(BaseUrl, AuthenticatePath)
                 .WithJsonContent(authenticateRequest).Build();
 
+            AccessToken = null;
+            AccessTokenType = null;
             HttpResponseMessage webResponse;
             if (SendRequestWithValidation(authRequest, request, token, out webResponse))
             {
