@@ -68,11 +68,11 @@ namespace Talmevel.Recorder
                                     && !serverPreset.AllowModification))
                         {
                             PrimaryDevice = capture.Info;
-                            // When the chosen capture device has no audio, the first virtual
-                            // screen capture device supplies it.
+                            // When the chosen capture device has no audio, the first audio-only
+                            // device supplies it.
                             if (!capture.Info.ProvidesAudio)
                             {
-                                Recordable screen = (from d in devices where d.Info.MediaType == DeviceMediaType.VirtualScreenCapture orderby d.Info.MediaType ascending select d).FirstOrDefault();
+                                Recordable screen = (from d in devices where d.Info.ProvidesAudio && !d.Info.ProvidesVideo orderby d.Info.MediaType ascending select d).FirstOrDefault();
                                 if (screen != null)
                                 {
                                     OverrideAudioDevice = screen.Info;
