@@ -236,6 +236,7 @@ namespace Talmevel.Recorder
                     {
                         recording.RepairStatus = RecordingRepairStatus.FailedClassNotRegistered;
                         recording.FaultMessage = Resources.RecordingRepairer_FailedClassNotRegistered;
+                        RepairedRecordings.Add(recording.PublicID);
                     }
                 }
                 else if (ex is OperationCanceledException ||
@@ -252,6 +253,7 @@ namespace Talmevel.Recorder
                     {
                         recording.RepairStatus = RecordingRepairStatus.FailedUnknown;
                         recording.FaultMessage = Resources.RecordingRepairer_FailedUnknown;
+                        RepairedRecordings.Add(recording.PublicID);
                     }
                 }
             }
