@@ -36,8 +36,8 @@ namespace Talmevel.Recorder
             var isModifyingFramerate = this.BitRate != Properties.Common.Default.SecondaryQualitySettings.VideoBitrate;
 
             // Loops until the current bitrate meets the required rate; FrameRate keeps falling
-            // until that holds.
-            while (this.GetRequiredBitRate(this.PixelCount, this.FrameRate, minBitPerPixel, minBitRate) > this.BitRate)
+            // until that holds or FrameRate reaches 1.
+            while (this.FrameRate > 1 && this.GetRequiredBitRate(this.PixelCount, this.FrameRate, minBitPerPixel, minBitRate) > this.BitRate)
             {
                 // If we are modifying frame rate, then ignore bit rate
                 if (isModifyingFramerate)
@@ -71,18 +71,17 @@ namespace Talmevel.Recorder
             {
                 var validFrameRate = 0;
 
-                // validFrameRates must be ascending and contain a value at least the current frame
-                // rate.
-                while (validFrameRates[validFrameRate] < this.FrameRate)
+                // validFrameRates must be ascending.
+                while (validFrameRate < validFrameRates.Length && validFrameRates[validFrameRate] < this.FrameRate)
                 {
                     validFrameRate++;
                 }
 
                 // Rounds down to the nearest valid frame rate; for example 24 with {15, 30} gives
                 // 15.
-                this.FrameRate = validFrameRates[validFrameRate] == this.FrameRate 
+                this.FrameRate = validFrameRate < validFrameRates.Length && validFrameRates[validFrameRate] == this.FrameRate 
                     ? this.FrameRate
-                    : validFrameRates[validFrameRate - 1];
+                    : validFrameRates[System.Math.Max(validFrameRate - 1, 0)];
             }
 
             var qualitySettings = Properties.Common.Default.SecondaryQualitySettings;
