@@ -215,18 +215,18 @@ namespace Talmevel.Recorder.Upload
             // throttle, then HTTP error. A request waits for a bulkhead slot before its timeout
             // starts. Each HTTP error or throttle retry re-enters its inner breaker, and none of
             // them queues on the bulkhead again.
-            return GetHttpErrorPolicy() // Inner policy
-                .WrapAsync(GetThrottlePolicy())
+            return this.ConcurrentRequestPolicies[requestType] // Outer policy
                 .WrapAsync(GetTimeoutAndExceptionPolicy(GetRequestTimeout(requestType)))
-                .WrapAsync(this.ConcurrentRequestPolicies[requestType]); // Outer policy
+                .WrapAsync(GetThrottlePolicy())
+                .WrapAsync(GetHttpErrorPolicy()); // Inner policy
         }
 
         private AsyncPolicyWrap<ContentStoreResponse<TResult>> GetPolicy<TResult>(UploadRequestType requestType)
         {
-            return GetHttpErrorPolicy<TResult>() // Inner policy
-                .WrapAsync(GetThrottlePolicy<TResult>())
+            return this.ConcurrentRequestPolicies[requestType] // Outer policy
                 .WrapAsync(GetTimeoutAndExceptionPolicy(GetRequestTimeout(requestType)))
-                .WrapAsync(this.ConcurrentRequestPolicies[requestType]); // Outer policy
+                .WrapAsync(GetThrottlePolicy<TResult>())
+                .WrapAsync(GetHttpErrorPolicy<TResult>()); // Inner policy
         }
     
         /// <summary>
