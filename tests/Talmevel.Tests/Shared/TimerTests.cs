@@ -47,5 +47,22 @@ namespace Talmevel.Tests.Shared
             Assert.Equal(TimeSpan.Zero, countdown.ProjectedRemainingTime);
             Assert.Throws<ArgumentOutOfRangeException>(() => countdown.EstimateTimeRemaining(5, 4));
         }
+
+        [Fact]
+        public void CountdownTimer_CannotEstimate_WithoutProgress()
+        {
+            var countdown = new CountdownTimer();
+            Thread.Sleep(20);
+            countdown.EstimateTimeRemaining(0, 4);
+            Assert.Equal(DateTime.MaxValue, countdown.ProjectedEndTime);
+
+            // Progress stuck at 50%: the regression over the last ten reports finds no slope.
+            for (int i = 0; i < 11; i++)
+            {
+                Thread.Sleep(2);
+                countdown.EstimateTimeRemaining(2, 4);
+            }
+            Assert.Equal(DateTime.MaxValue, countdown.ProjectedEndTime);
+        }
     }
 }
