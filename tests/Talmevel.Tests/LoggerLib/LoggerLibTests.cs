@@ -51,5 +51,22 @@ namespace Talmevel.Tests.LoggerLib
                 Logger.SetEmitLogMessagesDuringTestExecution(emitted);
             }
         }
+
+        [Fact]
+        public void LoggerLog_WithTooFewArgumentsOneOfThemNull_LogsTheRawTextInsteadOfThrowing()
+        {
+            string logged = null;
+            Logger.TestHook = (id, message, severity) => { if (id == 11002) logged = message; };
+            try
+            {
+                Logger.Log(EventDefinition.TransferHelper_DefaultChunkAcquirer_UnhandledException, "stream", null);
+            }
+            finally
+            {
+                Logger.TestHook = null;
+            }
+
+            Assert.Equal("String format failed for message \"Reading the chunk of stream {0} (object {1}) at {2}, {3} bytes failed.\", and arguments \"stream,null\"", logged);
+        }
     }
 }
