@@ -100,5 +100,17 @@ namespace Talmevel.Tests.Shared
             Assert.Equal(2, recorder.SelectNodes("setting").Count);
             Assert.Equal("/Talmevel", config.FindTalmevelSharedSettingsNode().GetSettingValue("appRoot"));
         }
+
+        [Fact]
+        public void WebSecurityHelpers_RefusesAFormsRequestWithoutTheCsrfCookie()
+        {
+            Assert.False(WebSecurityHelpers.ValidateCSRFTokenFromRequest("token", null, "Forms", Guid.NewGuid(), false));
+        }
+
+        [Fact]
+        public void SameSiteNone_IsWithheldFromACurrentUcBrowserOnIos12()
+        {
+            Assert.True("Mozilla/5.0 (iPhone; CPU iPhone OS 12_4 like Mac OS X) AppleWebKit/605.1.15 (KHTML, like Gecko) UCBrowser/12.13.5.1209 Mobile Safari/605.1.15".DisallowsSameSiteNone());
+        }
     }
 }
