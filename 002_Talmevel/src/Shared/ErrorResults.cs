@@ -77,7 +77,7 @@ namespace Talmevel.Shared
                 Logger.Log(EventDefinition.ErrorResults_GetHResult, e);
                 return (uint) e.ErrorCode;
             }
-            return (uint)pi.GetValue(e, null);
+            return (uint)(int)pi.GetValue(e, null);
         }
 
         /// <summary>
