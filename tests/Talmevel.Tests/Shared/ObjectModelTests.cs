@@ -7,6 +7,7 @@ using Talmevel.Shared.ObjectModel.V1.Folders;
 using Talmevel.Shared.ObjectModel.V1.Projects;
 using Talmevel.Shared.ObjectModel.V1.Sessions;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams;
+using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Events;
 using Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media;
 using Talmevel.Shared.ObjectModel.V1.Validation;
 using Talmevel.Shared.ObjectModel.V1.Volatile;
@@ -100,6 +101,44 @@ namespace Talmevel.Tests.Shared
                 Tuple.Create(main.Id, 30.0, 30.0),
             }, segments);
             Assert.Equal(TimeSpan.FromSeconds(75), project.Duration);
+        }
+
+        [Fact]
+        public void Cut_WithoutATarget_ReportsItNotSet_InsteadOfThrowing()
+        {
+            var cut = new Cut { Target = null, Duration = TimeSpan.FromSeconds(5) };
+
+            Assert.Contains(cut.Validate(), error => error.PropertyName == Cut.PropertyNames.Target && error.ErrorType == ValidationErrorType.NotSet);
+        }
+
+        [Fact]
+        public void Labels_WithoutDurations_EachRunToTheNextLabel_OrTheStreamEnd()
+        {
+            var stream = AddStream(new Session { Name = "Main" }, StreamType.Primary, 0, 60);
+            var labels = new[] { 0, 10, 30 }.Select(start => new Label { Stream = stream, RelativeStart = TimeSpan.FromSeconds(start) }).ToArray();
+            foreach (var label in labels)
+            {
+                stream.Labels.Add(label);
+            }
+
+            Assert.Equal(new[] { 10.0, 20.0, 30.0 }, labels.Select(label => label.Duration.TotalSeconds));
+        }
+
+        [Fact]
+        public void VolatileCollection_Clear_TracksTheClearedItemsAsDeletedOnly_AndStopsListeningToThem()
+        {
+            var folder = new Folder { Name = "Lectures" };
+            var folders = new VolatileCollection<Folder>("Folders");
+            folders.Add(folder);
+            folders.Clear();
+
+            var changed = new List<string>();
+            folders.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            folder.Name = "Seminars";
+
+            Assert.Empty(folders.AddedItems);
+            Assert.Equal(new[] { folder }, folders.DeletedItems);
+            Assert.Empty(changed);
         }
 
         [Fact]
