@@ -44,5 +44,15 @@ namespace Talmevel.Tests.Shared
             Assert.Equal(new[] { screen }, task.GetSecondaryStreamMediaFiles());
             Assert.Equal(new[] { screenStream, slides }, task.GetSecondaries());
         }
+
+        [Fact]
+        public void EncoderTask_GetValidMediaFiles_ForAStream_LeavesOutItsInvalidFiles()
+        {
+            Guid primary = Guid.NewGuid();
+            MediaFile good = File(primary, "good.mp4", 1500000, 128000), broken = File(primary, "broken.mp4", null, null, DetectionResult.Invalid);
+            var task = new EncoderTask { MediaFiles = new[] { good, broken } };
+
+            Assert.Equal(new[] { good }, task.GetValidMediaFiles(primary));
+        }
     }
 }
