@@ -69,6 +69,27 @@ namespace Talmevel.Tests.Common
         }
 
         [Fact]
+        public void TalmevelSerializer_StripInvalidXmlCharacters_KeepsCharactersOutsideTheBmp()
+        {
+            Assert.Equal("caf\u00e9 \U0001F600 b", TalmevelSerializer.StripInvalidXmlCharacters("caf\u00e9 \U0001F600\u0001b"));
+        }
+
+        [Fact]
+        public void MediaException_KeepsPermafailAndHresult_ThroughTheBinaryFormatter()
+        {
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            using (var buffer = new MemoryStream())
+            {
+                formatter.Serialize(buffer, new MediaException("corrupt upload", true, 0x80004005u));
+                buffer.Position = 0;
+                ErrorResults.GetHresultAndPermafailedFromException((Exception)formatter.Deserialize(buffer), out uint? hresult, out bool permafail);
+
+                Assert.True(permafail);
+                Assert.Equal(0x80004005u, hresult);
+            }
+        }
+
+        [Fact]
         public void ProgressTree_ReportsTheWeightedProgressToTheNotifier()
         {
             var root = new ProgressNode();
