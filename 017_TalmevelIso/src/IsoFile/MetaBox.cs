@@ -16,7 +16,7 @@ namespace Talmevel.Iso.IsoFile
             get
             {
                 long size = this.children.Sum(childBox => childBox.Size);
-                base.Size = size + CalculateHeaderSize(this.BoxType, size);
+                base.Size = size + CalculateHeaderSize(size);
                 return base.Size;
             }
             set
@@ -28,7 +28,7 @@ namespace Talmevel.Iso.IsoFile
         /// <summary>Parses the child boxes, as many as the size read from the header holds.</summary>
         public override void Load(NetworkBinaryReader reader)
         {
-            long remainingBytes = base.Size == 0 ? 0 : base.Size - CalculateHeaderSize(this.BoxType, base.Size);
+            long remainingBytes = base.Size == 0 ? 0 : base.Size - CalculateHeaderSize(base.Size);
             while (remainingBytes > 0)
             {
                 IsoBox childBox = Parse(reader);
