@@ -43,7 +43,7 @@ namespace Talmevel.Iso.IsoFile
             minorVersion = reader.ReadUInt32();
 
             // determine the number of entries based on the size and how much we read
-            long remainingBytes = base.Size - IsoBox.CalculateHeaderSize(this.BoxType, base.Size) - 8;
+            long remainingBytes = base.Size - CalculateHeaderSize(base.Size) - 8;
             for (; remainingBytes > 0; remainingBytes -= sizeof(int))
             {
                 compatibleBrands.Add((IsoFileBrand)reader.ReadUInt32());
@@ -59,7 +59,7 @@ namespace Talmevel.Iso.IsoFile
             get
             {
                 long size = (2 + this.compatibleBrands.Count) * sizeof(int);
-                base.Size = size + CalculateHeaderSize(this.BoxType, size);
+                base.Size = size + CalculateHeaderSize(size);
                 return base.Size;
             }
             set
