@@ -121,7 +121,7 @@ namespace Talmevel.Iso.IsoFile
                     ismManifest.WriteTo(writer);
                 }
                 Data = stream.ToArray();
-                base.Size = CalculateHeaderSize(Talmevel.Iso.IsoFile.BoxType.Uuid, Data.Length) + Data.Length;
+                base.Size = CalculateHeaderSize(Data.Length) + Data.Length;
             }
             isDirty = false;
         }
