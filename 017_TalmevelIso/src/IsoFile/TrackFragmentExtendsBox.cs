@@ -60,7 +60,7 @@ namespace Talmevel.Iso.IsoFile
                 writer.Flush();
                 Data = stream.ToArray();
             }
-            base.Size = CalculateHeaderSize(BoxType.Uuid, Data.Length) + Data.Length;
+            base.Size = CalculateHeaderSize(Data.Length) + Data.Length;
         }
     }
 }
