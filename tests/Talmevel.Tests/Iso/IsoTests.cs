@@ -50,6 +50,20 @@ namespace Talmevel.Tests.Iso
         }
 
         [Fact]
+        public void IsoFragment_BoxesWithA64BitSize_ParseWithoutOverrunAndWriteWhatTheyRead()
+        {
+            // A 'moov' and its 'free' child given a 64-bit size that fits 32 bits, then a plain 'free' box.
+            var bytes = new byte[] { 0, 0, 0, 1, (byte)'m', (byte)'o', (byte)'o', (byte)'v', 0, 0, 0, 0, 0, 0, 0, 36,
+                0, 0, 0, 1, (byte)'f', (byte)'r', (byte)'e', (byte)'e', 0, 0, 0, 0, 0, 0, 0, 20, (byte)'a', (byte)'b', (byte)'c', (byte)'d',
+                0, 0, 0, 12, (byte)'f', (byte)'r', (byte)'e', (byte)'e', (byte)'w', (byte)'x', (byte)'y', (byte)'z' };
+            var fragment = IsoFragment.Parse(bytes);
+
+            Assert.Equal(2, fragment.Count);
+            Assert.Equal(4, Assert.IsType<UnspecifiedIsoBox>(Assert.IsType<MovieBox>(fragment[0]).children.Single()).Data.Length);
+            Assert.Equal(bytes, fragment.Write());
+        }
+
+        [Fact]
         public void SmoothStreamingMedia_AddsTracks_SavesAndLoads_AndIsmlKeepsItsMeta()
         {
             var manifest = SmoothStreamingMedia.GetEmptyBroadcastManifest();
