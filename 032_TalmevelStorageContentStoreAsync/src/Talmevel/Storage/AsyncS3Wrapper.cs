@@ -225,7 +225,7 @@ namespace Talmevel.Storage
 		}
 
 		/// <summary>
-		/// Every version of the objects under the key (one, where the bucket is not versioned).
+		/// Every version of the object with the key (one, where the bucket is not versioned).
 		/// </summary>
 		public static async Task<List<S3ObjectVersion>> GetObjectVersionsAsync(AmazonS3Client s3Client, string bucketName, string objectKey, CancellationToken cancellationToken)
 		{
@@ -236,7 +236,7 @@ namespace Talmevel.Storage
 			do
 			{
 				response = await s3Client.ListVersionsAsync(request, cancellationToken).ConfigureAwait(false);
-				objectVersions.AddRange(response.Versions ?? new List<S3ObjectVersion>());
+				objectVersions.AddRange((response.Versions ?? new List<S3ObjectVersion>()).Where(version => version.Key == objectKey));
 				request.KeyMarker = response.NextKeyMarker;
 				request.VersionIdMarker = response.NextVersionIdMarker;
 			}
