@@ -76,6 +76,38 @@ namespace Talmevel.Tests.Storage
         }
 
         [Fact]
+        public async Task DeletingAFolderOrEveryVersionOfAnObject_RemovesFolderMarkers_AndSparesKeysThatOnlyShareThePrefix()
+        {
+            var arguments = Bucket();
+            using (var store = ContentStoreFactory.Instance.GetDataContentStore(arguments))
+            {
+                store.PutObject("clip.mp4", Text("video"));
+                store.PutObject("clip.mp4.log", Text("log"));
+                Assert.True(store.DeleteObject("clip.mp4", true));
+                Assert.True(store.FileExists("clip.mp4.log"));
+
+                Assert.True(store.CreateFolder("session/sub"));
+                store.PutObject("session/a.txt", Text("alpha"));
+                store.PutObject("sessions/b.txt", Text("beta"));
+                store.DeleteFolder("session", true);
+                Assert.False(store.FolderExists("session"));
+                Assert.True(store.FileExists("sessions/b.txt"));
+            }
+            using (var store = (AsyncContentStoreBase)AsyncContentStoreFactory.Instance.GetDataContentStore(arguments))
+            {
+                await store.PutObjectAsync("talk.mp4", Text("video"), none);
+                await store.PutObjectAsync("talk.mp4.log", Text("log"), none);
+                Assert.True(await store.DeleteObjectAsync("talk.mp4", true, none));
+                Assert.True(await store.FileExistsAsync("talk.mp4.log", none));
+
+                Assert.True(await store.CreateFolderAsync("talk/sub", none));
+                await store.PutObjectAsync("talk/a.txt", Text("alpha"), none);
+                await store.DeleteFolderAsync("talk", true, none);
+                Assert.False(await store.FolderExistsAsync("talk", none));
+            }
+        }
+
+        [Fact]
         public async Task LargeObjectsAreCopiedInParts_ObjectsCombine_AndAPresignedUrlReadsWithAPlainGet()
         {
             // Above the 40 MB at which a copy goes in parts (32 MB each).
