@@ -109,6 +109,18 @@ namespace Talmevel.Tests.Cloud
         }
 
         [Fact]
+        public void S3ObjectSet_GetDirectory_TakesSubfoldersWithNonAsciiNames()
+        {
+            var objects = new S3ObjectSet();
+            foreach (var key in new[] { "talk/a.ts", "talk/été/b.ts", "tall.ts" })
+            {
+                objects.Add(new S3Object { Key = key, Size = 1 });
+            }
+
+            Assert.Equal(2, objects.GetDirectory("talk/").Count);
+        }
+
+        [Fact]
         public async Task RegionalClient_UsesTheDeployedRegionAndStoredProfile_WithTablesPrefixedByEnvironment()
         {
             // Off AWS the environment is the fallback "deployed", which has no prefix of its own.
