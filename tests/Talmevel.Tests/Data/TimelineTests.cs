@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using Talmevel.Data;
 using Talmevel.Data.Core.Models;
 using Talmevel.Shared.Helpers;
@@ -44,6 +46,49 @@ namespace Talmevel.Tests.Data
 
             Assert.True(timeline.TryGetRelativeTime(TimeHelpers.UtcSecondsToDateTime(1027.0), out TimeSpan relative));
             Assert.Equal(TimeSpan.FromSeconds(27), relative);
+        }
+
+        [Fact]
+        public void Finish_MovesALeadingSlideToItsSessionStart_AndLengthensItByTheShift()
+        {
+            var sessionId = Guid.NewGuid();
+            var streamId = Guid.NewGuid();
+            // A slide 10 s into a 60 s primary: it runs 50 s, then is moved to 0 s and so runs 60 s.
+            var slide = TimelineEvent.Create(new Event
+            {
+                Time = 1010,
+                PublicID = Guid.NewGuid(),
+                ExtendedProperties = new Event.EventExtendedProperties
+                {
+                    EventTargetType = Talmevel.Data.EventTargetType.Slide, EventTargetId = Guid.NewGuid(),
+                    SessionId = sessionId, StreamId = streamId, StreamStartTime = 1000,
+                },
+            });
+            var primary = TimelineStream.CreateStream(false, null, null, 1060, null, null, 1000, new[] { slide }, streamId, sessionId, null, StreamType.Primary, null, null);
+            var timeline = new Timeline(Session(primary), false);
+
+            timeline.Finish(new TimelineOptions(), null);
+
+            var leading = Assert.Single(timeline.TimelineEvents);
+            Assert.Equal(TimeSpan.Zero, leading.TimelineTimeRelativeToPrimaries);
+            Assert.Equal(TimeSpan.FromSeconds(60), leading.TimelineDuration);
+        }
+
+        [Fact]
+        public void EventReference_KeepsItsEventThroughTheDataContract()
+        {
+            var id = Guid.NewGuid();
+            var reference = new TimelineEventReference(new Event { Time = 1010, Caption = "Intro", PublicID = id, ExtendedProperties = new Event.EventExtendedProperties() }, TimeSpan.FromSeconds(10));
+
+            var serializer = new DataContractSerializer(typeof(TimelineEventReference));
+            var buffer = new MemoryStream();
+            serializer.WriteObject(buffer, reference);
+            buffer.Position = 0;
+            var read = (TimelineEventReference)serializer.ReadObject(buffer);
+
+            Assert.Equal(id, read.Reference.PublicID);
+            Assert.Equal("Intro", read.Reference.Caption);
+            Assert.Equal(1010, read.Reference.Time);
         }
     }
 }
