@@ -36,5 +36,15 @@ namespace Talmevel.Tests.Data
             Assert.Equal(item.GetHashCode(), fromStream.GetHashCode());
             Assert.False(item == new HlsMediaPlaylistItem(new ArraySegment<byte>(bytes, 0, 8)));
         }
+
+        [Fact]
+        public void PlaylistItem_IsBuiltFromAStreamOverAnExistingArray()
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes("123456789");
+
+            var fromStream = new HlsMediaPlaylistItem(new MemoryStream(bytes));
+
+            Assert.True(new HlsMediaPlaylistItem(bytes) == fromStream);
+        }
     }
 }
