@@ -52,7 +52,7 @@ namespace Talmevel.Tasks.Queue
             queueId = id;
             // The sender task is created unstarted and only started by the first Send, so a queue
             // that never sends opens no pipe.
-            sender = new Task(
+            sender = new Task<Task>(
                 async () =>
                 {
                     //Loop until this instance is disposed.
