@@ -152,6 +152,7 @@ namespace Talmevel.Transcription.Common.Providers
                 .Build();
 
             HttpResponseMessage response = null;
+            ApiToken = null;
             if (SendRequestWithValidation(loginRequest, request, token, out response))
             {
                 var tokenObj = ParseContent<Cielo24ApiToken>(response);
