@@ -29,8 +29,18 @@ namespace Talmevel.Tasks.Queue
 		public static RabbitQueueMessage CreateFromReceived(RabbitQueue queue, ulong deliveryTag, byte[] messageBody)
 		{
 			// The wrapper count is raised on receive, so the first delivery reports a count of 1.
-			var msg = RetryingMessageBody.Deserialize(Encoding.UTF8.GetString(messageBody));
-			msg.DeliveryCount++;
+			RetryingMessageBody msg;
+			try
+			{
+				msg = RetryingMessageBody.Deserialize(Encoding.UTF8.GetString(messageBody));
+				msg.DeliveryCount++;
+			}
+			catch
+			{
+				// A body that cannot be read is settled without requeue so the channel is not held.
+				queue.channel.BasicNack(deliveryTag, false, false);
+				throw;
+			}
 
 			return new RabbitQueueMessage(queue, deliveryTag, msg.GetBody(), msg.DeliveryCount, Talmevel.Tasks.Queue.Priority.FromPriorityIndex(msg.PriorityIndex));
 		}
