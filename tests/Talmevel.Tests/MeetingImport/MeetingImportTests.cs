@@ -76,6 +76,15 @@ namespace Talmevel.Tests.MeetingImport
         }
 
         [Fact]
+        public async Task OAuthClient_ForcedRefreshOfAnEmptyCache_ReportsTheFailureWithoutThrowing()
+        {
+            var cache = new TokenCache();
+            var microsoft = new MicrosoftOAuthClient(new TokenClientFactory(), cache, null, "contoso.example");
+            Assert.Null(await microsoft.AttemptRefreshTokenAsync());
+            Assert.Equal(1, cache.Failures);
+        }
+
+        [Fact]
         public async Task Zoom_ListsRecordings_ReadsOneAndDownloadsItsFile()
         {
             using (var zoom = StartServices())
@@ -185,6 +194,26 @@ namespace Talmevel.Tests.MeetingImport
 
                 // Outside the searched hour the site finds nothing, and the manager reports failure.
                 Assert.False((await manager.GetWebexRecordingInfoAsync("5501", new DateTime(2024, 3, 6, 10, 0, 0, DateTimeKind.Utc))).Success);
+            }
+        }
+
+        [Fact]
+        public void WebexRecording_ReadsDurationAndSize_WhateverTheCurrentCulture()
+        {
+            var document = new System.Xml.XmlDocument();
+            document.LoadXml("<ep:recording xmlns:ep=\"http://www.webex.com/schemas/2002/06/service/ep\"><ep:duration>1800</ep:duration><ep:size>2.5</ep:size></ep:recording>");
+            var names = new System.Xml.XmlNamespaceManager(document.NameTable);
+            names.AddNamespace("ep", "http://www.webex.com/schemas/2002/06/service/ep");
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var recording = Talmevel.MeetingImport.Lib.Models.Api.Webex.Xml.WebexRecording.BuildFromXmlNode(document.DocumentElement, names);
+                Assert.Equal((TimeSpan.FromMinutes(30), 2621440), (recording.Duration.Value, recording.Size.Value));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
