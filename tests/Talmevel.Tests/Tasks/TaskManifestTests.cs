@@ -70,5 +70,12 @@ namespace Talmevel.Tests.Tasks
                 Directory.Delete(root, true);
             }
         }
+
+        [Fact]
+        public void TaskFileClient_TakesAResultsFileNamedWithoutAFolder()
+        {
+            ITaskClient client = new TaskFileClient(Path.Combine(Path.GetTempPath(), "manifest.json"), "results.json");
+            Assert.NotNull(client);
+        }
     }
 }
