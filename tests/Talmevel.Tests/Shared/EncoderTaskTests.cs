@@ -54,5 +54,44 @@ namespace Talmevel.Tests.Shared
 
             Assert.Equal(new[] { good }, task.GetValidMediaFiles(primary));
         }
+
+        [Fact]
+        public void EncoderTask_ListsAStreamOnce_WhenSeveralTimelineElementsUseIt()
+        {
+            Guid primary = Guid.NewGuid();
+            MediaFile high = File(primary, "high.mp4", 1500000, 128000), low = File(primary, "low.mp4", 500000, 64000);
+            var task = new EncoderTask
+            {
+                MediaFiles = new[] { high, low },
+                TimelineElements = new[]
+                {
+                    new TimelineElement { StreamPublicID = primary, FilenameVideo = high.Location, FilenameAudio = low.Location },
+                    new TimelineElement { StreamPublicID = primary, FilenameVideo = high.Location, FilenameAudio = low.Location },
+                    new TimelineElement { StreamPublicID = primary, FilenameVideo = high.Location },
+                },
+            };
+
+            Assert.Equal(new[] { high, low }, task.GetUniquePrimaryStreamMediaFiles());
+        }
+
+        [Fact]
+        public void EncoderTask_MakeLocal_FindsASecondaryFileUnderTheBasePath()
+        {
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            MediaFile screen = File(Guid.NewGuid(), "screen.mp4", 800000, null);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, screen.Location), "");
+            var screenStream = new SecondaryVideoStream { Filename = screen.Location };
+            var task = new EncoderTask
+            {
+                MediaFiles = new[] { screen },
+                TimelineElements = new[] { new TimelineElement { SecondaryStreams = new[] { screenStream } } },
+            };
+
+            task.MakeLocal(folder, EncoderTask.CopySessionFilter.AllBitrates, EncoderTask.CopySessionFilter.AllBitrates);
+            System.IO.Directory.Delete(folder, true);
+
+            Assert.Same(screen, screenStream.FileVideo);
+        }
     }
 }
