@@ -41,6 +41,17 @@ namespace Talmevel.Tests.Shared
         }
 
         [Fact]
+        public void HLSGenerator_OverridesTheH264Level_OfAVariantWithVideoAndAudio()
+        {
+            var master = Path.GetTempFileName();
+            File.WriteAllLines(master, new[] { "#EXTM3U", "#EXT-X-STREAM-INF:PROGRAM-ID=1,BANDWIDTH=900000,CODECS=\"avc1.4d001f,mp4a.40.2\",CLOSED-CAPTIONS=NONE", "high/index.m3u8" });
+
+            Assert.True(HLSGenerator.OverrideMasterManifestH264Level(master, 0x2a));
+            Assert.Contains("CODECS=\"avc1.4d002a,mp4a.40.2\"", File.ReadAllLines(master)[1]);
+            File.Delete(master);
+        }
+
+        [Fact]
         public void TSMuxer_MuxesH264AndAacSamples_IntoATransportStreamFfprobeReads()
         {
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
