@@ -92,6 +92,19 @@ namespace Talmevel.Tests.Media
         }
 
         [Fact]
+        public void FileUtil_RelativizesAPath_AgainstAFolderEndingInASeparator()
+        {
+            Assert.Equal("b/c.txt", FileUtil.RelativizePath("/x/a/b/c.txt", "/x/a/"));
+        }
+
+        [Fact]
+        public void Fraction_FromFloat_TakesTheNearerBound_WhenTheDenominatorRunsOut()
+        {
+            // 0.333333 with denominators up to 10 lies between 3/10 and 1/3.
+            Assert.Equal("1/3", Fraction.FromFloat(0.333333, 10).ToString());
+        }
+
+        [Fact]
         public void Numerics_Fractions_TimesAndGrids()
         {
             Assert.Equal(16.0 / 9, Fraction.Parse("16:9", ':').ToDouble());
