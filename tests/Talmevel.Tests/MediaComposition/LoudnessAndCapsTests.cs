@@ -3,6 +3,7 @@ using System.Linq;
 using Talmevel.Media.Composition;
 using Talmevel.Media.Composition.AudioSignals;
 using Talmevel.Media.Composition.Discovery;
+using Newtonsoft.Json;
 using Talmevel.Tests.Media;
 using Xunit;
 
@@ -41,6 +42,15 @@ namespace Talmevel.Tests.MediaComposition
             Assert.True(Caps.CheckEqual(caps, Caps.FromGstreamerString("video/x-raw(memory:SystemMemory), format=(string)I420, width=(int)[ 16, 4096 ], framerate=(fraction){ 30000/1001, 15/1 }, interlaced=(boolean)false")));
 
             Assert.Throws<CapsParsingException>(() => Caps.FromGstreamerString("video/x-raw(memory:SystemMemory, width=320"));
+        }
+
+        [Fact]
+        public void DiscoveredVideoInfo_WithANullFramerate_ReadsAsNoFramerate()
+        {
+            var info = JsonConvert.DeserializeObject<VideoInfo>("{\"Framerate\": null, \"PixelAspectRatio\": \"1/1\", \"Width\": 160}");
+
+            Assert.Null(info.Framerate);
+            Assert.Equal("1/1", info.PixelAspectRatio.ToString());
         }
     }
 }
