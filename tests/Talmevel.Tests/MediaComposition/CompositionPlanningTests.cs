@@ -105,5 +105,44 @@ namespace Talmevel.Tests.MediaComposition
                 Assert.Contains("while discovering", podcast.Message);
             }
         }
+
+        [Fact]
+        public void PrimaryViewerCanvas_OfMixedOrientations_SkipsAnEntryWithoutVideoSize()
+        {
+            var viewables = new[]
+            {
+                new VideoSizeAndDuration(new VideoSize(640, 360), TimeSpan.FromSeconds(10)),
+                new VideoSizeAndDuration(new VideoSize(360, 640), TimeSpan.FromSeconds(10)),
+                new VideoSizeAndDuration(null, TimeSpan.FromSeconds(10)),
+            };
+
+            var size = VideoSizeAndDuration.CalculatePrimaryViewerCanvasSize(viewables, 1, 640 * 640);
+
+            Assert.Equal(new[] { 640, 360 }, new[] { size.Width, size.Height });
+        }
+
+        [Fact]
+        public void PodcastJob_WithMetadataLackingH264Settings_TakesTheConfiguredMaxBitrateMultiple()
+        {
+            var folder = TestMedia.NewFolder();
+            var streamId = Guid.NewGuid();
+            File.Copy(TestMedia.AudioVideo, Path.Combine(folder, $"{streamId}.AUDIO.mp4"));
+            IMediaEngine engine = new MediaEngine(FfmpegConfig.Default);
+            var primary = engine.DetectMediaFile(Path.Combine(folder, $"{streamId}.AUDIO.mp4"), null);
+            var task = new EncoderTask
+            {
+                TaskType = TaskTypeIds.PodcastEncode,
+                MediaFiles = new[] { primary },
+                VideoPodcastSettings = new VideoPodcastSettings { type = VideoPodcastType.PrimaryOnly, canvasWidth = 320, canvasHeight = 180, bitrateAudio = 64000, bitrateVideo = 300000, fps = 15 },
+                TimelineElements = new[] { new TimelineElement { StreamPublicID = streamId, FileAudio = primary, FileVideo = primary, FilenameAudio = primary.Location, FilenameVideo = primary.Location } },
+            };
+
+            var job = CompositionEncoderTask.FromEncoderTask(folder, new EncoderTaskMetadata(), task, engine, new Thumbnailer(FfmpegConfig.Default), new AudioGainCache(new VolumeNormalizerFactory()))
+                .CompositionJob(Path.Combine(folder, "podcast.m4a"), Path.Combine(folder, "podcast.m4v"));
+
+            // The bitrate times the configured H264MaxBitrateMultiple of 2.
+            Assert.Equal(300000, job.Encodings[1].Video.Bitrate);
+            Assert.Equal(600000, job.Encodings[1].Video.MaxBitrate);
+        }
     }
 }
