@@ -101,5 +101,19 @@ namespace Talmevel.Tests.MediaComposition
                 Assert.Equal(1.0, progress.Progress, 2);
             }
         }
+
+        [Fact]
+        public void PanrRemuxRegistry_KeepsTheSourceOfARemuxThatFailed()
+        {
+            var panr = Path.Combine(TestMedia.NewFolder(), "recording.panrv");
+            File.WriteAllBytes(panr, new byte[4096]);
+            var registry = new PanrRemuxTaskRegistry(new MediaEngine(FfmpegConfig.Default), default, true);
+            var source = new MediaFile { Location = panr, ContainerType = ContainerType.RAWSAMPLE, VideoContents = new List<VideoFileContent> { new VideoFileContent() } };
+
+            Assert.ThrowsAny<Exception>(() => registry.GetRemuxTask(source).Result);
+
+            Assert.Empty(registry.TryDeleteAllRemuxSources());
+            Assert.True(File.Exists(panr));
+        }
     }
 }
