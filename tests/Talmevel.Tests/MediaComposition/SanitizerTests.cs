@@ -102,5 +102,39 @@ namespace Talmevel.Tests.MediaComposition
             Assert.Single(element.Segments);
             Assert.Equal(-1, task.VideoPodcastSettings.fps);
         }
+
+        [Fact]
+        public void SanitizedPipTask_KeepsItsSecondaryStream()
+        {
+            var folder = TestMedia.NewFolder();
+            Guid sessionId = Guid.NewGuid(), streamId = Guid.NewGuid(), secondaryId = Guid.NewGuid();
+            var file = Path.Combine(folder, $"{streamId}.AUDIO.mp4");
+            File.Copy(TestMedia.AudioVideo, file);
+            TestMedia.Ffmpeg(folder, $"-i {TestMedia.AudioVideo} -an -c copy {secondaryId}.SCREEN.mp4");
+            var task = new EncoderTask
+            {
+                TaskType = TaskTypeIds.PodcastEncode,
+                ContentStoreArguments = new System.Collections.Generic.Dictionary<Guid, ContentStoreArgumentsWithoutPassword> { [sessionId] = ContentStoreArguments.CreateFromRootPath(1, folder, PreferredContentStoreType.UNC) },
+                MediaFiles = new MediaFile[0],
+                MediaQualityLevels = new MediaQualityLevels(),
+                VideoPodcastSettings = new VideoPodcastSettings { type = VideoPodcastType.PIP, fps = 15 },
+                TimelineElements = new[]
+                {
+                    new TimelineElement { SessionPublicID = sessionId, StreamPublicID = streamId, FilenameAudio = file, FilenameVideo = file,
+                        Segments = new[] { new DeprecatedSegment { Start = 0, End = 2, StreamPublicID = streamId } },
+                        SecondaryStreams = new[] { new SecondaryVideoStream { PublicID = secondaryId, Filename = Path.Combine(folder, $"{secondaryId}.SCREEN.mp4") } } },
+                },
+            };
+
+            EncoderTask sanitized;
+            using (var scratch = new ScratchSpace())
+            {
+                sanitized = EncoderTaskSanitizer.CreateSanitizedTask(new MediaEngine(FfmpegConfig.Default), task, null, scratch);
+            }
+
+            var secondary = Assert.Single(Assert.Single(sanitized.TimelineElements).SecondaryStreams);
+            Assert.Equal(secondaryId, secondary.PublicID);
+            Assert.True(secondary.FileVideo.HasVideo);
+        }
     }
 }
