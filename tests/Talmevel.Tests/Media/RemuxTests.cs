@@ -78,5 +78,16 @@ namespace Talmevel.Tests.Media
             wrapper.ExtractSrt(Path.Combine(folder, "av.mp4"), srt);
             Assert.True(File.Exists(srt));
         }
+
+        [Fact]
+        public void AudioSlice_WithReencodeRequired_IsWrittenAsPcm()
+        {
+            var wav = Path.Combine(TestMedia.NewFolder(), "slice.wav");
+
+            new FfmpegUtil(Config).RemuxOrReencodeAudioSlice(TestMedia.AudioVideo, wav, 0.5, 1.5, true);
+
+            var audio = Probe(wav).AudioStreamDescriptors.Single();
+            Assert.Equal("pcm_s16le", audio.CodecName);
+        }
     }
 }
