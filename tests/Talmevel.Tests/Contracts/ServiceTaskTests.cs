@@ -1,5 +1,6 @@
 using System;
 using Talmevel.Data;
+using Talmevel.Data.Core.Models;
 using Talmevel.Server.Services;
 using Talmevel.Shared;
 using Talmevel.Tasks.Common;
@@ -51,6 +52,30 @@ namespace Talmevel.Tests.Contracts
 
             var copy = Assert.IsType<DeleteSessionServiceTask>(TalmevelSerializer.Deserialize<ServiceTask>(TalmevelSerializer.StringSerialize<ServiceTask>(task, false), false));
             Assert.Equal((42, task.DeletedSessionPublicId), (copy.TaskID, copy.DeletedSessionPublicId));
+        }
+
+        private static T ThroughTheBaseContract<T>(T data) where T : ServiceTaskCreationData
+        {
+            return Assert.IsType<T>(TalmevelSerializer.Deserialize<ServiceTaskCreationData>(TalmevelSerializer.StringSerialize<ServiceTaskCreationData>(data, false), false));
+        }
+
+        [Fact]
+        public void TaskCreationData_KeepsTheValuesItWasCreatedWith()
+        {
+            var deliveryPublicId = Guid.NewGuid();
+            var experimentId = Guid.NewGuid();
+
+            CourseCopyV2TaskCreationData courseCopy = ThroughTheBaseContract(new CourseCopyV2TaskCreationData(7, 3, CourseCopyTaskType.CopySourceMetadata, CourseVideoFilter.NoZoomVideos));
+            Assert.Equal((3, CourseCopyTaskType.CopySourceMetadata, CourseVideoFilter.NoZoomVideos), (courseCopy.TargetContextID, courseCopy.CourseCopyTaskType, courseCopy.CourseCopyVideoFilter));
+
+            GradebookReportingTaskCreationData gradebook = ThroughTheBaseContract(new GradebookReportingTaskCreationData(7, 2, "result", "https://lms.example/outcomes", GradebookReportingType.Resync));
+            Assert.Equal(GradebookReportingType.Resync, gradebook.GradebookReportingType);
+
+            SessionDeliveryTaskCreationData sessionDelivery = ThroughTheBaseContract(new SessionDeliveryTaskCreationData(5, 7, 9, experimentId));
+            Assert.Equal((9, experimentId), (sessionDelivery.DeliveryId, sessionDelivery.ExperimentEntityPublicId));
+
+            ViewerEncodeTaskCreationData viewerEncode = ThroughTheBaseContract(new ViewerEncodeTaskCreationData(5, 7, 9, deliveryPublicId, false));
+            Assert.Equal((9, deliveryPublicId), (viewerEncode.DeliveryId, viewerEncode.DeliveryPublicId));
         }
     }
 }
