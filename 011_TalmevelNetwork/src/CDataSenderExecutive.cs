@@ -5,7 +5,7 @@ namespace Talmevel.Network
     /// <summary> Failure condition of a DataSender. </summary>
     public partial class DataSenderEventArgs : EventArgs
     {
-        /// <summary> The sender sets EventCondition (Current status of the Data Sender, declared in CDataSender.2.cs). </summary>
+        /// <summary> The sender sets EventCondition (Current status of the Data Sender, declared in DataSenderEvents.cs). </summary>
         internal DataSenderEventArgs() { }
     }
 
