@@ -79,7 +79,7 @@ namespace Talmevel.Shared.Helpers
             // calculate y-axes for both audio channels
             double channel1Y = (bmp.Height / 4.0);
             double channel1Max = channel1Y - 2.5;
-            Int32 channel1Min = (Int32)(0);
+            Int32 channel1Min = 0;
             Int32 channel1Height = (Int32)(bmp.Height / 2.0) - 5;
 
             // generate histogram for channel 1
