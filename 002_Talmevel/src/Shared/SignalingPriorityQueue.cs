@@ -72,8 +72,7 @@ namespace Talmevel.Shared
             {
                 // A snapshot in ascending priority order; later changes to the queue do not show
                 // in it.
-                var ret = this.data.ToList();
-                return ret;
+                return this.data.ToList();
             }
         }
 
