@@ -231,7 +231,7 @@ namespace Talmevel.Network
                 originalChunkLength = remainingLength < chunkDescriptor.Length ? (int)remainingLength : (int)chunkDescriptor.Length;
 
                 fileStream.Seek((long)chunkDescriptor.Offset, SeekOrigin.Begin);
-                chunkToReturn = new StreamChunk((int)originalChunkLength);
+                chunkToReturn = new StreamChunk(originalChunkLength);
                 chunkToReturn.ChunkDescriptor.Offset = chunkDescriptor.Offset;
 
                 int numGot = 0;

@@ -72,7 +72,7 @@ namespace Talmevel.Storage
       {
         foreach (var additionalHeader in additionalHeaders.Keys)
         {
-          putRequest.Headers[(string)additionalHeader] = (string)additionalHeaders[(string)additionalHeader];
+          putRequest.Headers[(string)additionalHeader] = additionalHeaders[(string)additionalHeader];
         }
       }
 
@@ -167,7 +167,7 @@ namespace Talmevel.Storage
         {
           foreach (var additionalHeader in additionalHeaders.Keys)
           {
-            putRequest.Headers[(string)additionalHeader] = (string)additionalHeaders[(string)additionalHeader];
+            putRequest.Headers[(string)additionalHeader] = additionalHeaders[(string)additionalHeader];
           }
         }
 
@@ -598,7 +598,7 @@ namespace Talmevel.Storage
         var goAheadAndDelete = true;
         // "null" is the version id S3 gives objects written while versioning was off or suspended;
         // such a version is deleted only when the flag allows it.
-        if (objectVersion.VersionId == ((string)"null"))
+        if (objectVersion.VersionId == "null")
         {
           goAheadAndDelete = deleteNullVersionIds;
         }

@@ -416,12 +416,12 @@ namespace Talmevel.WCFLib.Editor
 
             if (this.Stream != null)
             {
-                if (this.Start != (double?)this.Stream.Start)
+                if (this.Start != this.Stream.Start)
                 {
                     this.Start = this.Stream.Start;
                 }
 
-                if (this.End != (double?)this.Stream.End)
+                if (this.End != this.Stream.End)
                 {
                     this.End = this.Stream.End;
                 }
