@@ -316,7 +316,7 @@ namespace Talmevel.Network
                                     Debug.WriteLine(pPairing.RawSocketPort + ": Data: " + nextHeader.DataSize + " bytes");
                                 if ((pPairing.RawSocketState == RawSocketState.Connected) && (nextHeader.ConnectionID == pPairing.ConnectionID))
                                 {
-                                    int rawSendOffset = 4;
+                                    int rawSendOffset = TalmevelChunkHeader.SerializedSize;
 
                                     ThreadPool.QueueUserWorkItem(RawSocketSendCallback,
                                                                 new SocketCommand
