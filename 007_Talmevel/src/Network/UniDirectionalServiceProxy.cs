@@ -36,7 +36,7 @@ namespace Talmevel.Network
             foreach (var operation in channelFactory.Endpoint.Contract.Operations)
             {
                 // Operations without a data contract serializer behavior keep their default limit.
-                var serializerOperationBehavior = operation.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+                var serializerOperationBehavior = operation.Behaviors.Find<DataContractSerializerOperationBehavior>();
                 if (serializerOperationBehavior != null)
                 {
                     // The default setting is 1048576 items.
