@@ -29,12 +29,12 @@ namespace Talmevel.Aws
         /// <exception cref="KeyNotFoundException">Will throw if the tag was is not able to be fetched.</exception>
         public static string GetTagFromInstance(AWSCredentials credentials, string region, string instanceID, string tagName)
         {
-            var config = new Amazon.EC2.Model.DescribeInstancesRequest()
+            var request = new Amazon.EC2.Model.DescribeInstancesRequest()
             {
                 InstanceIds = new System.Collections.Generic.List<string>() { instanceID }
             };
             var client = new Amazon.EC2.AmazonEC2Client(credentials, Amazon.RegionEndpoint.GetBySystemName(region));
-            var r = AsyncHelper.RunSync(() => client.DescribeInstancesAsync(config));
+            var r = AsyncHelper.RunSync(() => client.DescribeInstancesAsync(request));
             // Only the first instance of the first reservation is inspected. That matches the
             // single instance ID in the request.
             if( r != null && r.Reservations?.Any() == true && r.Reservations.First().Instances?.Any() == true )

@@ -62,12 +62,12 @@ namespace Talmevel.Network {
                 {
                     // Single() throws unless exactly one non-directory entry matches the file
                     // path, so a vanished or ambiguous file aborts the whole constructor.
-                    var root = Win32.GetFileSystemEntries(sLocalFilePath, "*", SearchOption.TopDirectoryOnly, StringComparison.InvariantCultureIgnoreCase, FileAttributes.Archive | FileAttributes.Normal, FileAttributes.Directory).Single();
+                    var fileInfo = Win32.GetFileSystemEntries(sLocalFilePath, "*", SearchOption.TopDirectoryOnly, StringComparison.InvariantCultureIgnoreCase, FileAttributes.Archive | FileAttributes.Normal, FileAttributes.Directory).Single();
 
                     StreamDescriptor pStreamDescriptor = new StreamDescriptor
                     {
                         ID = sStreamID,
-                        ModificationTime = root.Win32NativeData.ftLastWriteTime.DateTimeUtc,
+                        ModificationTime = fileInfo.Win32NativeData.ftLastWriteTime.DateTimeUtc,
                         Length = (ulong)pFile.Length,
                         Finalized = true,
                         Replaceable = true,

@@ -425,13 +425,13 @@ namespace Talmevel.Network
 
         private static void SubtractTalmevelMessage(SocketPairing pPairing)
         {
-            TalmevelChunkHeader chunkCode =
+            TalmevelChunkHeader chunkHeader =
                 TalmevelChunkHeader.Deserialize(pPairing.TalmevelSocketReadBuffer);
 
             if (DeepTracingEnabled)
-                Debug.WriteLine(chunkCode.ChunkCode);
+                Debug.WriteLine(chunkHeader.ChunkCode);
 
-            int messageSize = chunkCode.DataSize + TalmevelChunkHeader.SerializedSize;
+            int messageSize = chunkHeader.DataSize + TalmevelChunkHeader.SerializedSize;
 
             pPairing.CurrentTalmevelBufferPosition -= messageSize;
             if (pPairing.CurrentTalmevelBufferPosition > 0)

@@ -279,10 +279,10 @@ namespace Talmevel.Network
                 else
                 {
                     // The hash covers exactly the bytes read, never unused buffer space.
-                    using (SHA512CryptoServiceProvider second = new SHA512CryptoServiceProvider())
+                    using (SHA512CryptoServiceProvider sha = new SHA512CryptoServiceProvider())
                     {
-                        second.Initialize();
-                        chunkToReturn.ChunkDescriptor.ChunkHash = second.ComputeHash(chunkToReturn.TheData, 0, (int)chunkToReturn.ChunkDescriptor.Length);
+                        sha.Initialize();
+                        chunkToReturn.ChunkDescriptor.ChunkHash = sha.ComputeHash(chunkToReturn.TheData, 0, (int)chunkToReturn.ChunkDescriptor.Length);
                     }
                 }
             }
@@ -302,7 +302,7 @@ namespace Talmevel.Network
             ChkArg.IsNotNull(streamDescriptor, "streamDescriptor");
             ChkArg.IsNotNull(chunkDescriptor, "chunkDescriptor");
 
-            bool linked = false;
+            bool hashMatches = false;
 
             // Here we shouldn't be bounded by the MaxChunkSize; we're only asked for the chunks recorded in the database, and these can be of any size.
             StreamChunk chunk = GetStreamChunk(streamDescriptor, chunkDescriptor, fileName);
@@ -311,9 +311,9 @@ namespace Talmevel.Network
             {
                 // Byte-by-byte hash comparison. An out-of-range chunk gives false, but I/O
                 // failures arrive as AcquireChunkException from GetStreamChunk.
-                linked = chunkDescriptor.ChunkHash.SequenceEqual(chunk.ChunkDescriptor.ChunkHash);
+                hashMatches = chunkDescriptor.ChunkHash.SequenceEqual(chunk.ChunkDescriptor.ChunkHash);
 
-                if (!linked)
+                if (!hashMatches)
                 {
                     // Both hashes are logged as comma-separated decimal byte values.
                     Talmevel.LoggerLib.Logger.Log(LogEvents.TransferHelper_DefaultChunkValidator_HashMismatch, streamDescriptor.ID, streamDescriptor.ObjectID, chunkDescriptor.Offset, chunkDescriptor.Length, string.Join(",", chunkDescriptor.ChunkHash.Select(b => b.ToString()).ToArray()), string.Join(",", chunk.ChunkDescriptor.ChunkHash.Select(b => b.ToString()).ToArray()));
@@ -324,7 +324,7 @@ namespace Talmevel.Network
                 Talmevel.LoggerLib.Logger.Log(LogEvents.TransferHelper_DefaultChunkValidator_NullChunk, streamDescriptor.ID, streamDescriptor.ObjectID, chunkDescriptor.Offset, chunkDescriptor.Length);
             }
 
-            return linked;
+            return hashMatches;
         }
 
         /// <summary>
