@@ -764,8 +764,8 @@ namespace Talmevel.Recorder
         /// <param name="e"></param>
         private void ShowAddNewSession_Click(object sender, RoutedEventArgs e)
         {
-            var architectButton = sender as Button;
-            var expander = FindExpander(architectButton);
+            var button = sender as Button;
+            var expander = FindExpander(button);
             ExpandSessionGroup(expander);
         }
 
@@ -847,13 +847,13 @@ namespace Talmevel.Recorder
         {
             try
             {
-                var architectButton = sender as Button;
+                var button = sender as Button;
                 // FindName resolves within the template namescope of the button, which is the
                 // group's expander template, so it finds that group's own panel and text box.
-                var newSessionPanel = architectButton.FindName("AddNewSessionPanel") as DockPanel;
-                var sessionNameTxt = architectButton.FindName("SessionName") as TextBox; 
+                var newSessionPanel = button.FindName("AddNewSessionPanel") as DockPanel;
+                var sessionNameTxt = button.FindName("SessionName") as TextBox; 
 
-                var sessionGroup = (architectButton.DataContext as SessionGroupContainer).SessionGroup;
+                var sessionGroup = (button.DataContext as SessionGroupContainer).SessionGroup;
 
                 // AddSession is called synchronously on the UI thread; a failure goes to the catch
                 // below, which shows its message in a dialog.
@@ -867,10 +867,10 @@ namespace Talmevel.Recorder
 
                 // Clears the attached flag on the expander, so the style trigger hides the panel
                 // and can show it again when ShowAddSessionPanel is later set to true.
-                SetShowAddSessionPanel(FindExpander(architectButton), false);
+                SetShowAddSessionPanel(FindExpander(button), false);
                 sessionNameTxt.Text = "";
 
-                var expander = FindExpander(architectButton);
+                var expander = FindExpander(button);
                 expander.IsExpanded = true;
             }
             catch (Exception exception)
