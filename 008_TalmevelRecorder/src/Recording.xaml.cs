@@ -1114,7 +1114,7 @@ namespace Talmevel.Recorder
 	            // For broadcasts, waits up to 10 seconds for session registration before checking
 	            // screens. This runs on the device callback thread, not the UI thread.
 	            if (m_currentRecording.BroadcastInfo != null) {
-					m_currentRecording.SessionRegisteredEvent.WaitOne(10000);
+					m_currentRecording.SessionRegisteredEvent.WaitOne(CurrentRecording.c_sessionRegistrationWaitTimeoutMs);
 	            }
 	            Common.PerformOnUIThread(CheckPptScreencapBroadcast, recorder);
             }
