@@ -16,7 +16,7 @@ namespace Talmevel.Shared.Helpers
         /// </summary>
         public static DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-        public const long c_lTicksPerSecond = (long)TimeSpan.TicksPerSecond;
+        public const long c_lTicksPerSecond = TimeSpan.TicksPerSecond;
         public const int c_SecondsPerHour = 60 * 60;
 
         /// <summary>

@@ -33,10 +33,10 @@ namespace Talmevel.Shared.Media
                                 TimeSpan completeCheckTimeoutInterval,
                                 TimeSpan encodeEOSTimeoutInterval)
         {
-            ChkArg.IsLessThan(0, (double)progressUpdateInterval.TotalMilliseconds, "progressUpdateInterval");
-            ChkArg.IsLessThan(0, (double)encodeTimeoutInterval.TotalMilliseconds, "encodeTimeoutInterval");
-            ChkArg.IsLessThan(0, (double)completeCheckTimeoutInterval.TotalMilliseconds, "completeCheckTimeoutInterval");
-            ChkArg.IsLessThan(0, (double)encodeEOSTimeoutInterval.TotalMilliseconds, "encodeEOSTimeoutInterval");
+            ChkArg.IsLessThan(0, progressUpdateInterval.TotalMilliseconds, "progressUpdateInterval");
+            ChkArg.IsLessThan(0, encodeTimeoutInterval.TotalMilliseconds, "encodeTimeoutInterval");
+            ChkArg.IsLessThan(0, completeCheckTimeoutInterval.TotalMilliseconds, "completeCheckTimeoutInterval");
+            ChkArg.IsLessThan(0, encodeEOSTimeoutInterval.TotalMilliseconds, "encodeEOSTimeoutInterval");
 
             this.Callback = progressCallback;
             this.ProgressUpdateInterval = progressUpdateInterval;
