@@ -205,9 +205,7 @@ namespace Talmevel.Shared.Locations
         {
             // The trailing '/' marks a folder key for IsS3FolderObjectKey:
             // "{session}/{delivery}-{file}.{type}/".
-            var r = SessionFolderObjectKey(sessionPublicId) + "/" + StreamingPodcastFolderName(deliveryPublicId, streamingPodcastFileId, mediaFileType) + "/";
-
-            return r.ToLowerInvariant();
+            return (SessionFolderObjectKey(sessionPublicId) + "/" + StreamingPodcastFolderName(deliveryPublicId, streamingPodcastFileId, mediaFileType) + "/").ToLowerInvariant();
         }
 
         public static string PodcastDownloadObjectKey(Guid sessionPublicId, Guid deliveryPublicId, Guid podcastFileId, MediaFileType mediaFileType)
@@ -231,8 +229,7 @@ namespace Talmevel.Shared.Locations
         /// <returns>the output folder name of the file being generated</returns>
         public static string EncodeTargetObjectKeyNoExtension(Guid sessionId, Guid deliveryId, Guid fileId)
         {
-            var r = SessionFolderObjectKey(sessionId) + "/" + EncodeTargetFileNameNoExtension(deliveryId, fileId);
-            return r.ToLowerInvariant();
+            return (SessionFolderObjectKey(sessionId) + "/" + EncodeTargetFileNameNoExtension(deliveryId, fileId)).ToLowerInvariant();
         }
 
         /// <summary>
@@ -243,8 +240,7 @@ namespace Talmevel.Shared.Locations
         /// <returns>the output file name of the file being generated</returns>
         public static string EncodeTargetFileNameNoExtension(Guid deliveryId, Guid fileId)
         {
-            var r = $"{deliveryId}-{fileId}";
-            return r.ToLowerInvariant();
+            return $"{deliveryId}-{fileId}".ToLowerInvariant();
         }
 
         /// <summary>
@@ -258,8 +254,7 @@ namespace Talmevel.Shared.Locations
         public static string PodcastFileName(Guid deliveryPublicId, Guid fileId, MediaFileType mediaFileType)
         {
             // The enum name becomes the extension, e.g. "{delivery}-{file}.mp4".
-            var r = $"{EncodeTargetFileNameNoExtension(deliveryPublicId, fileId)}.{mediaFileType}";
-            return r.ToLowerInvariant();
+            return $"{EncodeTargetFileNameNoExtension(deliveryPublicId, fileId)}.{mediaFileType}".ToLowerInvariant();
         }
 
         #region S3 FileNaming Helpers

@@ -43,9 +43,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
         {
             // MemberwiseClone copies field values only. The clone keeps the same Id and shares the
             // NonPersisted object with the original, so changes to that object show in both.
-            var clone = (AudioFileContent)this.MemberwiseClone();
-
-            return clone;
+            return (AudioFileContent)this.MemberwiseClone();
         }
     }
 }

@@ -108,8 +108,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Sessions.Streams.Media
             {
                 if (this.VideoContents != null && this.AudioContents != null)
                 {
-                    IEnumerable<MediaFileContent> t = this.VideoContents;
-                    return t.Concat<MediaFileContent>(this.AudioContents);
+                    return this.VideoContents.Concat<MediaFileContent>(this.AudioContents);
                 }
                 else if (this.VideoContents != null)
                 {
