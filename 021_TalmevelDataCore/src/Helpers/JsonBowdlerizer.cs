@@ -56,7 +56,7 @@ namespace Talmevel.Data.Core.Helpers
         {
             if (val.Type == JTokenType.String || val.Type == JTokenType.Guid)
             {
-                return Bowdlerize(((JToken)val).ToString());
+                return Bowdlerize(val.ToString());
             }
             return val;
         }

@@ -584,8 +584,8 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
             // primary-stream checks. It excludes only those removed by type, hidden or language
             // filtering.
             this.AllEventsInSession = eventCache.Values.SelectMany(eventList => eventList).ToArray();
-            this.TimelineEvents = eventReferences.OrderBy(eventReference => (TimeSpan?)eventReference.TimelineTimeRelativeToPrimaries).ToArray();
-            this.TimelineQuestionLists = questionListReferences.OrderBy(questionListReference => (TimeSpan?)questionListReference.TimelineTimeRelativeToPrimaries).ToArray();
+            this.TimelineEvents = eventReferences.OrderBy(eventReference => eventReference.TimelineTimeRelativeToPrimaries).ToArray();
+            this.TimelineQuestionLists = questionListReferences.OrderBy(questionListReference => questionListReference.TimelineTimeRelativeToPrimaries).ToArray();
         }
 
         /// <summary>
