@@ -393,7 +393,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
 
                                 // Each event lasts until the next event of the same target;
                                 // the last one lasts until the end of the stream.
-                                var temp = new Dictionary<Guid, TimelineEvent>();
+                                var lastEventByTarget = new Dictionary<Guid, TimelineEvent>();
 
                                 // Events are sorted by time, so each event's duration runs until
                                 // the next event with the same target. For example, slides on one
@@ -408,21 +408,21 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
                                     {
                                         TimelineEvent existing = null;
 
-                                        if (temp.TryGetValue(ev.EventTargetId.Value, out existing))
+                                        if (lastEventByTarget.TryGetValue(ev.EventTargetId.Value, out existing))
                                         {
                                             eventDurations[existing.PublicID] = TimeSpan.FromSeconds(ev.Time.Value - existing.Time.Value);
                                         }
 
-                                        temp[ev.EventTargetId.Value] = ev;
+                                        lastEventByTarget[ev.EventTargetId.Value] = ev;
                                     }
                                 }
 
                                 // The last event of each target lasts until the stream's absolute
                                 // end. This handles both a single event and an unbounded tail.
-                                foreach (var ev in temp.Values)
+                                foreach (var ev in lastEventByTarget.Values)
                                 {
-                                    var absoluteStart = streamReference.Stream.AbsoluteStart + streamReference.Stream.Duration;
-                                    eventDurations[ev.PublicID] = absoluteStart - TimeHelpers.UtcSecondsToDateTime(ev.Time.Value);
+                                    var streamAbsoluteEnd = streamReference.Stream.AbsoluteStart + streamReference.Stream.Duration;
+                                    eventDurations[ev.PublicID] = streamAbsoluteEnd - TimeHelpers.UtcSecondsToDateTime(ev.Time.Value);
                                 }
 
                                 eventCache[streamReference.Stream.PublicID] = allTimelineEventsForStream;
@@ -764,13 +764,13 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects.Timelines
                 // Only elements that contain the given stream are checked. The stream must be
                 // paired with a primary in the same element, but it does not have to be a primary
                 // itself.
-                var primaryStream = timelineElement.Streams.FirstOrDefault(stream => stream.Stream.PublicID == streamId);
+                var streamReference = timelineElement.Streams.FirstOrDefault(stream => stream.Stream.PublicID == streamId);
 
-                if (hasPrimaryStream && primaryStream != null)
+                if (hasPrimaryStream && streamReference != null)
                 {
                     var streamRelativeTime = TimeSpan.FromSeconds(absoluteTime - streamStartTime);
 
-                    containsTime = MathHelpers.RangesOverlap(primaryStream.Offset, primaryStream.Offset + timelineElement.Length, streamRelativeTime, streamRelativeTime, true, true);
+                    containsTime = MathHelpers.RangesOverlap(streamReference.Offset, streamReference.Offset + timelineElement.Length, streamRelativeTime, streamRelativeTime, true, true);
 
                     if (containsTime)
                     {
