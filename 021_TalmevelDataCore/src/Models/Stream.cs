@@ -316,8 +316,7 @@ namespace Talmevel.Data.Core.Models
         /// </summary>
         public Guid GetFileId()
         {
-            bool? filesCopied = this.FilesCopied;
-            if (filesCopied == false && this.CopiedFromStreamPublicId != null)
+            if (this.FilesCopied == false && this.CopiedFromStreamPublicId != null)
             {
                 return this.CopiedFromStreamPublicId.Value;
             }
