@@ -308,11 +308,11 @@ namespace Talmevel.Data.Core.Models
 			}
 			if (Uses("SamlSkewToleranceInSeconds") && SamlSkewToleranceInSeconds < 1)
 			{
-				SamlSkewToleranceInSeconds = 60; // If an IDP uses this property but it is below 1 we should set it to the default.
+				SamlSkewToleranceInSeconds = Talmevel.Shared.Constants.DefaultSamlSkewToleranceInSeconds; // If an IDP uses this property but it is below 1 we should set it to the default.
 			}
 			if (Uses("AuthTokenDurationInMinutes") && AuthTokenDurationInMinutes < 1)
 			{
-				AuthTokenDurationInMinutes = 120; // If an IDP uses this property but it is below 1 we should set it to the default. 
+				AuthTokenDurationInMinutes = Talmevel.Shared.Constants.DefaultAuthTokenDurationInMinutes; // If an IDP uses this property but it is below 1 we should set it to the default. 
 			}
 		}
 
