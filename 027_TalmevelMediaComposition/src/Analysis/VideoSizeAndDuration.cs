@@ -222,14 +222,14 @@ namespace Talmevel.Media.Composition.Analysis
 		{
 			double ret = double.NaN;
 
-			List<Tuple<double, long>> squthViable = list.Where(vsd => vsd.VideoSize != null).Select(vsd => new Tuple<double, long>(vsd.VideoSize.AspectRatio.ToDouble(), vsd.Duration.Ticks)).ToList();
-			squthViable.Sort((a, b) => a.Item1.CompareTo(b.Item1));
+			List<Tuple<double, long>> aspectRatioDurations = list.Where(vsd => vsd.VideoSize != null).Select(vsd => new Tuple<double, long>(vsd.VideoSize.AspectRatio.ToDouble(), vsd.Duration.Ticks)).ToList();
+			aspectRatioDurations.Sort((a, b) => a.Item1.CompareTo(b.Item1));
 
-			long totalDuration = squthViable.Sum(x => x.Item2);
+			long totalDuration = aspectRatioDurations.Sum(x => x.Item2);
 			totalDuration = totalDuration / 2;
 			long currentDuration = 0;
             
-			foreach(Tuple<double, long> item in squthViable)
+			foreach(Tuple<double, long> item in aspectRatioDurations)
 			{
 				currentDuration += item.Item2;
 				if(currentDuration >= totalDuration)
