@@ -101,7 +101,7 @@ namespace Talmevel.Shared.HLS
 
 					string videoCodec = null;
 					// The override replaces every stream's own level, including a null level.
-					byte? h264Level = overrideH264Level != null ? (byte?)overrideH264Level : s.H264Level;
+					byte? h264Level = overrideH264Level != null ? overrideH264Level : s.H264Level;
 					var videoPresent = TryGetVideoCodec(s.H264Profile, h264Level, out videoCodec);
 					
 					// Each variant must yield at least one codec, either a known audio profile or
@@ -551,7 +551,7 @@ namespace Talmevel.Shared.HLS
 				}
 
 				// Every segment is listed with the full 30 s length.
-				vttFileOutputs.Add(new Tuple<string, int>(curFilePath, (int)Math.Max(endTime - startTime, 1)));
+				vttFileOutputs.Add(new Tuple<string, int>(curFilePath, Math.Max(endTime - startTime, 1)));
 			}
 
 			var m3u8MasterManifestLocation = PathHelpers.PathCombine(new string[] { subtitlePath, FileLocations.HlsVariantPlaylistFilename });
