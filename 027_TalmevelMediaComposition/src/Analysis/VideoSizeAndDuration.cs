@@ -67,7 +67,7 @@ namespace Talmevel.Media.Composition.Analysis
 			else
 			{
 				// Two or more viewables require a non-null suggestion here.
-				ret = (Size)suggestedCanvasSize.Clone();
+				ret = suggestedCanvasSize.Clone();
 				float candidateAspectRatio = (float)ret.Width / ret.Height;
 				FloatRange aspectRatioRange = VideoSizeAndDuration.MeasureRangeOfAspectRatio(bigViewables);
 				LongRange pixelCountRange = VideoSizeAndDuration.MeasureRangeOfPixelCount(bigViewables);

@@ -362,7 +362,7 @@ namespace Talmevel.Media.Composition.MediaPackaging
                         ChkExpect.IsNotNull(vfc.Width, $"{nameof(vfc)}.{nameof(vfc.Width)}");
                         ChkExpect.IsNotNull(vfc.Height, $"{nameof(vfc)}.{nameof(vfc.Height)}");
 
-                        Talmevel.Numerics.Int2.Size thresholdedSize = new Talmevel.Numerics.Int2.Size((int)vfc.Width.Value, (int)vfc.Height.Value)
+                        Talmevel.Numerics.Int2.Size thresholdedSize = new Talmevel.Numerics.Int2.Size(vfc.Width.Value, vfc.Height.Value)
                             .EnforceMaximumArea(MaxTargetPixels);
 
                         // Requested times are fitted to the content's relative start and end
