@@ -386,9 +386,7 @@ namespace Talmevel.Media.Common.Data.Composition.V1
             // both origin and extent are meant to be rounded down to integer pixel coordinates
             var x0 = (int)(cellCoord.X * (cellWidth + cellHGap));
             var y0 = (int)(cellCoord.Y * (cellHeight + cellVGap));
-            var width = cellWidth;
-            var height = cellHeight;
-            return new VideoRect(x0, y0, width, height);
+            return new VideoRect(x0, y0, cellWidth, cellHeight);
         }
 
         public Size ToNumericSize()
@@ -457,9 +455,7 @@ namespace Talmevel.Media.Common.Data.Composition.V1
 
         public VideoRect Clone()
         {
-            var height = Height;
-            var width = Width;
-            return new VideoRect(X, Y, width, height);
+            return new VideoRect(X, Y, Width, Height);
         }
 
         public VideoSize Size()
