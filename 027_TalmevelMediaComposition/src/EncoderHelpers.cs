@@ -683,25 +683,25 @@ namespace Talmevel.Media.Composition
 
             var ret = new List<Task>();
             IEnumerable<string> histogramPaths = encoderTask.GetAudioHistogramsForVolumeNormalization();
-            foreach (var history in histogramPaths ?? Enumerable.Empty<string>())
+            foreach (var histogramPath in histogramPaths ?? Enumerable.Empty<string>())
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
-                var parentFolderName = Path.GetDirectoryName(history);
+                var parentFolderName = Path.GetDirectoryName(histogramPath);
                 // The histogram path's parent must be a session id guid; for example
                 // "<guid>/AudioHistogram.np" gives that guid. Paths that don't parse are logged
                 // and skipped.
                 if (!Guid.TryParse(parentFolderName, out var sessionId))
                 {
-                    ApplicationLogger.LogSafe(EventDefinition.EncodeTask_FailedToParseSessionIdFromHistFilePath, history, null);
+                    ApplicationLogger.LogSafe(EventDefinition.EncodeTask_FailedToParseSessionIdFromHistFilePath, histogramPath, null);
                     continue;
                 }
 
                 var sessionArgs = encoderTask.GetContentStoreArguments(sessionId);
-                string histFileDestPath = Path.Combine(destFolder, history);
+                string histFileDestPath = Path.Combine(destFolder, histogramPath);
                 var webstore = contentStoreFactory.GetWebContentStore(sessionArgs);
                 // do these downloads in parallel
-                ret.Add(webstore.GetObjectWithoutRetryAsync(history, histFileDestPath, cancellationToken));
+                ret.Add(webstore.GetObjectWithoutRetryAsync(histogramPath, histFileDestPath, cancellationToken));
             }
 
             return ret;

@@ -548,30 +548,30 @@ namespace Talmevel.Media.Composition.Data.V1
         {
             List<Clip> result = new List<Clip>();
 
-            Clip mergeEarned = null;
+            Clip runningClip = null;
             for (int nextIndex = 0; nextIndex < inputClips.Count; ++nextIndex)
             {
                 var next = inputClips[nextIndex];
-                if (mergeEarned == null)
+                if (runningClip == null)
                 {
                     // The running clip is always a clone or a newly merged clip, so the input
                     // clips are never changed.
-                    mergeEarned = next.Clone();
+                    runningClip = next.Clone();
                 }
                 else if (
-                        CheckMergeable(mergeEarned, next, timeTolerance))
+                        CheckMergeable(runningClip, next, timeTolerance))
                 {
-                    mergeEarned = MergeAdjacent(mergeEarned, next);
+                    runningClip = MergeAdjacent(runningClip, next);
                 }
                 else
                 {
-                    result.Add(mergeEarned);
-                    mergeEarned = next.Clone();
+                    result.Add(runningClip);
+                    runningClip = next.Clone();
                 }
             }
-            if (mergeEarned != null)
+            if (runningClip != null)
             {
-                result.Add(mergeEarned);
+                result.Add(runningClip);
             }
 
             return result;
