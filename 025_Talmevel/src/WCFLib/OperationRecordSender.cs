@@ -102,12 +102,11 @@ namespace Talmevel.WCFLib
             {
                 // output operation record to console if we have no endpoint
                 Console.WriteLine("[OperationRecordSender.SendAsync]: No endpoint configured outputting OperationRecord to console.");
-                // This is the XML data-contract serializer despite the variable name, so console
-                // output is XML.
-                DataContractSerializer jsonSer = new DataContractSerializer(record.GetType());
+                // This is the XML data-contract serializer, so console output is XML.
+                DataContractSerializer xmlSer = new DataContractSerializer(record.GetType());
                 using (var stream = new MemoryStream())
                 {
-                    jsonSer.WriteObject(stream, record);
+                    xmlSer.WriteObject(stream, record);
                     stream.Seek(0, SeekOrigin.Begin);
                     using (var reader = new StreamReader(stream))
                     {
