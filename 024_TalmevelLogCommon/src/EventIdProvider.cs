@@ -36,8 +36,7 @@ namespace Talmevel.Log.Common
 
                     // Values above 65535 map to 0; negative ints pass the check and wrap, e.g. -1
                     // becomes 65535.
-                    ushort uEventIdValue = eventIdValue <= ushort.MaxValue ? (ushort) eventIdValue : (ushort) 0;
-                    eventId = uEventIdValue;
+                    eventId = eventIdValue <= ushort.MaxValue ? (ushort) eventIdValue : (ushort) 0;
                 }
                 else
                 {
