@@ -263,7 +263,7 @@ namespace Talmevel.Media.Ffmpeg
                     var seconds = double.Parse(mtc.Groups["seconds"].Value, CultureInfo.InvariantCulture);
                     // Example: "time=00:01:08.15" gives 60 + 8.15 = 68.15 s. Two-digit hours limit
                     // this to under 100 h.
-                    duration = (double)(3600 * hours + 60 * minutes + seconds);
+                    duration = 3600 * hours + 60 * minutes + seconds;
                 }
             }
 
@@ -822,7 +822,7 @@ namespace Talmevel.Media.Ffmpeg
             ChkArg.IsNotNull(size, nameof(size));
 
             // The clone prevents side-effects from surprising our caller.
-            var clonedSize = (Size)size.Clone();
+            var clonedSize = size.Clone();
 
             // Adjust sizes to ensure they are even.
             // Extra precaution on windows since libx encoder sometimes fails with an odd number.

@@ -424,7 +424,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                 {
                     audioContents.AudioCodecID = audioStreamDescriptor.CodecId;
                     // The first frame's channel count overrides the descriptor's.
-                    audioContents.ChannelCount = firstFrame?.Channels ?? (int)audioStreamDescriptor.Channels;
+                    audioContents.ChannelCount = firstFrame?.Channels ?? audioStreamDescriptor.Channels;
                     audioContents.SampleRateHz = audioStreamDescriptor.SampleRate;
 
                     if (this.observedKeyframeTimes?.Count > 0)

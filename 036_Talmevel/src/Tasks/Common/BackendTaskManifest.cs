@@ -132,7 +132,7 @@ namespace Talmevel.Tasks.Common
                 // The first object is the task being serialized, the next
                 // is the task's respective metadata.
 
-                JArray parsedObject = (JArray)JArray.Load(reader);
+                JArray parsedObject = JArray.Load(reader);
                 // Only the two-element [task, metadata] array written by WriteAsync is accepted.
                 ChkExpect.AreEqual(2, parsedObject.Children().Count(), 
                                    "Unexpeceted number of objects in manifest");
