@@ -40,7 +40,7 @@ namespace Talmevel.Tasks.Client
 
             // Reports this worker to the service as the task's holder, using the compute instance
             // id for both id and name.
-            var servant = new CommonMachineInfo
+            var machineInfo = new CommonMachineInfo
             {
                 // Some sitemanagement services given the ComputeInstanceID as what they believe is the environment's MachineName.
                 Id = ComputeEnvironment.InstanceMetadata.InstanceID,
@@ -51,7 +51,7 @@ namespace Talmevel.Tasks.Client
                 User = ""
             };
 
-            return TaskServiceRequest.Checkout.BuildAndPerformRequest(RestClient, affiliationId, taskId, servant, null, out backendTask);
+            return TaskServiceRequest.Checkout.BuildAndPerformRequest(RestClient, affiliationId, taskId, machineInfo, null, out backendTask);
         }
 
         public TaskServiceResult HeartbeatTask(BackendTask task, float? percentComplete)
