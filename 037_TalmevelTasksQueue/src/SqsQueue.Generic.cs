@@ -107,7 +107,7 @@ namespace Talmevel.Tasks.Queue
             }
             else
             {
-                queueUrls = new string[5];
+                queueUrls = new string[Priority.NumberOfElements];
 
                 // VERY IMPORTANT: These must stay in priority order from highest index (Idle) to lowest index (Urgent)
                 queueUrls[Priority.Urgent.Index] = this.GetQueueUrl(baseQueueName, Priority.Urgent.Prefix);
