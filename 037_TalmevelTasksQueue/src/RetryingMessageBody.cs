@@ -56,8 +56,8 @@ namespace Talmevel.Tasks.Queue
 		public static RetryingMessageBody Create(int deliveryCount, Priority priority, string messageBody)
 		{
 			// convert the message body to base64 to preserve it's JSON markup upon after serialization
-			var utf8Body = Convert.ToBase64String(Encoding.UTF8.GetBytes(messageBody));
-			return new RetryingMessageBody(deliveryCount, priority, utf8Body);
+			var base64Body = Convert.ToBase64String(Encoding.UTF8.GetBytes(messageBody));
+			return new RetryingMessageBody(deliveryCount, priority, base64Body);
 		}
 
 		public string Serialize()

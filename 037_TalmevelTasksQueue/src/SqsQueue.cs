@@ -53,15 +53,15 @@ namespace Talmevel.Tasks.Queue
         /// </summary>
         /// <param name="region">The AWS region of the queues</param>
         /// <param name="queueId">The queue ID</param>
-        /// <param name="multiplePrioritiesSupported">If set, only the normal priority queue is described.</param>
-        private Dictionary<Priority, SqsQueueDescription> GetQueuesByPriority(RegionEndpoint region, string queueId, bool multiplePrioritiesSupported)
+        /// <param name="singlePriority">If set, only the normal priority queue is described.</param>
+        private Dictionary<Priority, SqsQueueDescription> GetQueuesByPriority(RegionEndpoint region, string queueId, bool singlePriority)
         {
             var queueDescriptionsByPriority = new Dictionary<Priority, SqsQueueDescription>();
             queueId.Split(':');
 
             // When the flag is set, only the Normal queue and the dead letter queue are described.
             // Otherwise five priority queues share one dead letter queue.
-            if (multiplePrioritiesSupported)
+            if (singlePriority)
             {
                 queueDescriptionsByPriority[Priority.Normal] = new SqsQueueDescription(region, queueId, Priority.Normal, this.AccountId);
             }
