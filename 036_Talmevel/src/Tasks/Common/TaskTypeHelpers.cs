@@ -173,14 +173,14 @@ namespace Talmevel.Tasks.Common
             // Every public static Guid field of TaskTypeIds gets an entry, so values there must be
             // distinct. Add throws on a duplicate key and breaks initialization of
             // TaskTypeHelpers.
-            foreach (var fieldName in typeof(TaskTypeIds).GetFields())
+            foreach (var fieldInfo in typeof(TaskTypeIds).GetFields())
             {
                 // The description is matched by field name. When no field of that name exists, the
                 // entry falls back to the id's field name, e.g. "MergeCore".
-                var descriptionField = typeof(TaskTypeDescriptions).GetField(fieldName.Name);
+                var descriptionField = typeof(TaskTypeDescriptions).GetField(fieldInfo.Name);
                 newDictionary.Add(
-                    (Guid)fieldName.GetValue(null),
-                    (string)(descriptionField?.GetValue(null) ?? fieldName.Name));
+                    (Guid)fieldInfo.GetValue(null),
+                    (string)(descriptionField?.GetValue(null) ?? fieldInfo.Name));
             }
             // Holds one entry per TaskTypeIds field, including ids with no TaskType object, such
             // as BulkProvisioning.
