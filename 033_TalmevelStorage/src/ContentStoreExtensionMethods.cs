@@ -260,8 +260,8 @@ namespace Talmevel.Storage
             
             // Both folder keys are conditioned the same way as each input key below, so that
             // prefix stripping on the input key lines up.
-            var sourceFolderKeyLowerCase = FileLocations.ConditionUrlStemPreserveCase(sourceFolderKey);
-            var targetFolderKeyLowerCase = FileLocations.ConditionUrlStemPreserveCase(targetFolderKey);
+            var conditionedSourceFolderKey = FileLocations.ConditionUrlStemPreserveCase(sourceFolderKey);
+            var conditionedTargetFolderKey = FileLocations.ConditionUrlStemPreserveCase(targetFolderKey);
 
             if (fileExtensionsToSkip != null)
             {
@@ -323,7 +323,7 @@ namespace Talmevel.Storage
 
                 // Example: a source folder "a/src", a target "b/dst" and an input "a/src/x/f.mp4"
                 // give the output key "b/dst/x/f.mp4".
-                var outputKey = targetFolderKeyLowerCase + "/" + Win32.StripPathPrepend(sourceFolderKeyLowerCase, FileLocations.ConditionUrlStemPreserveCase(inputKey));
+                var outputKey = conditionedTargetFolderKey + "/" + Win32.StripPathPrepend(conditionedSourceFolderKey, FileLocations.ConditionUrlStemPreserveCase(inputKey));
 
                 bool performCopy = overwrite;
                 // The destination is looked up only when overwrite is off and the file is not
