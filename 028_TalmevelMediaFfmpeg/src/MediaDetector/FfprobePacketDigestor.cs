@@ -396,7 +396,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     // Copy the maximum frame gap into the media file contents
                     contents.LargestFrameGap = TimeSpan.FromSeconds(this.observedPts[this.observedPts.Count - 1]);
 
-                    IReadOnlyList<float> framerate = this.observedPts;
+                    IReadOnlyList<float> frameGaps = this.observedPts;
 
                     //Grab the quantile from the settings to use for Cumulative calculation
                     float q = (float)SettingsProvider<Talmevel.Media.Ffmpeg.Settings>.Default.EstimationQuantileForIntendedFramerate;
@@ -404,7 +404,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     // The intended framerate is the reciprocal of the q-quantile frame gap. It
                     // ignores rare long gaps, unlike TotalFrames / Duration. For example, a gap of
                     // 0.04 s at q gives 25 fps.
-                    double estimatedFramerate = 1 / TabulatedDistribution.InverseCumulative(framerate, q);
+                    double estimatedFramerate = 1 / TabulatedDistribution.InverseCumulative(frameGaps, q);
 
                     //The estimated framerate here might be zero or NaN, which we don't want to set
                     if (double.IsNaN(estimatedFramerate) || double.IsInfinity(estimatedFramerate) || estimatedFramerate <= 0)
