@@ -233,8 +233,7 @@ namespace Talmevel.Storage.ContentStore.Async
 			Exception lastException = await LanguageHelpers.ExecuteWithRetryExponentialBackoffAsync(
 					async () =>
 					{
-						Stream result = await GetObjectWithoutRetryAsync(objectKey, cancellationToken).ConfigureAwait(false);
-						streamResult = result;
+						streamResult = await GetObjectWithoutRetryAsync(objectKey, cancellationToken).ConfigureAwait(false);
 					},
 					SettingsProvider<Settings>.Default.S3ContentStoreAttemptCount,
 					SettingsProvider<Settings>.Default.S3ContentStoreRetrySleepInterval).ConfigureAwait(false);
@@ -260,8 +259,7 @@ namespace Talmevel.Storage.ContentStore.Async
 					BucketName = BucketName,
 					Key = DetermineS3FilePath(objectKey, PreserveCase),
 				};
-				Stream response = await transferClient.OpenStreamAsync(request, cancellationToken).ConfigureAwait(false);
-				return response;
+				return await transferClient.OpenStreamAsync(request, cancellationToken).ConfigureAwait(false);
 			}
 			catch (Exception ex)
 			{
@@ -534,8 +532,7 @@ namespace Talmevel.Storage.ContentStore.Async
 			Exception lastException = await LanguageHelpers.ExecuteWithRetryExponentialBackoffAsync(
 					async () =>
 					{
-						GetObjectMetadataResponse result = await AsyncS3Wrapper.GetObjectMetadataAsync(s3Client, BucketName, s3Path, cancellationToken).ConfigureAwait(false);
-						response = result;
+						response = await AsyncS3Wrapper.GetObjectMetadataAsync(s3Client, BucketName, s3Path, cancellationToken).ConfigureAwait(false);
 					},
 					SettingsProvider<Settings>.Default.S3ContentStoreAttemptCount,
 					SettingsProvider<Settings>.Default.S3ContentStoreRetrySleepInterval).ConfigureAwait(false);

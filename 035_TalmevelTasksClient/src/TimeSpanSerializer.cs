@@ -30,8 +30,7 @@ namespace Talmevel.Tasks.Client
         {
             using (var reader = new StringReader(response.Content))
             {
-                var result = JsonConvert.DeserializeObject<T>(reader.ReadToEnd(), TimeSpanJsonConverter.Instance);
-                return result;
+                return JsonConvert.DeserializeObject<T>(reader.ReadToEnd(), TimeSpanJsonConverter.Instance);
             }
         }
     }

@@ -144,8 +144,7 @@ namespace Talmevel.Storage
 			string uncPath = DetermineUNCPath(objectKey);
 			// FileShare.Read lets other readers open the object at the same time, but refuses
 			// writers while the stream is open.
-			var stream = Win32.FileOpen(uncPath, FileMode.Open, FileAccess.Read, FileShare.Read, EFileAttributes.Archive);
-			return stream;
+			return Win32.FileOpen(uncPath, FileMode.Open, FileAccess.Read, FileShare.Read, EFileAttributes.Archive);
 		}
  
 		/// <inheritdoc />
