@@ -579,7 +579,7 @@ namespace Talmevel.Media.Ffmpeg
 
             // FFmpeg command line params
             var command = new StringBuilder("-hide_banner -loglevel warning");
-            var rbCommand = new StringBuilder();
+            var mapOptions = new StringBuilder();
 
             uint? segmentDuration = null;
             var audioInputFileIndex = -1;
@@ -641,7 +641,7 @@ namespace Talmevel.Media.Ffmpeg
                         command.Append(" -i " + TerminalUtil.UnlexArg(variant.Job.AudioFile));
                     }
 
-                    rbCommand.Append($" -map {inputFileIndex}:a:0");
+                    mapOptions.Append($" -map {inputFileIndex}:a:0");
                     // The var_stream_map refers to the Nth mapped audio stream across all
                     // variants, not to the "-i" index. audioInputFileIndex counts audio variants,
                     // including ones that reuse a file.
@@ -678,7 +678,7 @@ namespace Talmevel.Media.Ffmpeg
                         command.Append(" -i " + TerminalUtil.UnlexArg(variant.Job.VideoFile));
                     }
 
-                    rbCommand.Append($" -map {inputFileIndex}:v:0");
+                    mapOptions.Append($" -map {inputFileIndex}:v:0");
                     // Audio and video of one variant are joined by a comma to make one entry. A
                     // video-only variant starts a new entry with a space.
                     if (firstLayer)
@@ -706,9 +706,9 @@ namespace Talmevel.Media.Ffmpeg
                 varStringMapBuilder.Append(",name:" + variantOutputFolderName);
             }
 
-            command.Append(rbCommand.ToString());
+            command.Append(mapOptions.ToString());
 
-            // Stream copy only. The -map options gathered in rbCommand come after all the "-i"
+            // Stream copy only. The -map options gathered in mapOptions come after all the "-i"
             // inputs, as ffmpeg requires.
             command.Append(audioInputFileIndex >= 0 ? " -c:a copy" : " -an");
             command.Append(videoInputFileIndex >= 0 ? " -c:v copy" : " -vn");
