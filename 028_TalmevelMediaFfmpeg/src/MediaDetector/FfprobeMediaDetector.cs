@@ -94,7 +94,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     cancellationToken );
             }
 
-            ProgressTracker goAdapterTracker = null;
+            ProgressTracker progShowStreams = null;
             ProgressTracker progFirstAudioFrame = null;
             ProgressTracker progFirstVideoFrame = null;
             ProgressTracker progAudioPackets = null;
@@ -105,7 +105,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
             ProgressNode myNode = progressNode?.CreateNode( 1.0 );
             if (progressNode != null)
             {
-                goAdapterTracker = myNode?.CreateTracker( 0.05 );
+                progShowStreams = myNode?.CreateTracker( 0.05 );
                 progFirstAudioFrame = myNode?.CreateTracker( 0.05 );
                 progFirstVideoFrame = myNode?.CreateTracker( 0.05 );
                 progAudioPackets = myNode?.CreateTracker( 1.0 );
@@ -139,7 +139,7 @@ namespace Talmevel.Media.Ffmpeg.MediaDetector
                     return mediaFile;
                 }
 
-                goAdapterTracker?.MarkAsComplete();
+                progShowStreams?.MarkAsComplete();
 
                 AudioStreamDescriptor audioStreamDescriptor = null;
                 VideoStreamDescriptor videoStreamDescriptor = null;
