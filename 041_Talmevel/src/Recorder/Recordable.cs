@@ -94,7 +94,7 @@ namespace Talmevel.Recorder
                 // Ten histogram slots are kept per second of thumbnail interval. For example, a 5
                 // second interval gives 50 bytes per channel, so mono is 50 bytes and stereo is
                 // 100.
-                var histogramSize = (int)Talmevel.Recorder.Properties.Common.Default.AudioThumbnailIntervalSecs * 10;
+                var histogramSize = Talmevel.Recorder.Properties.Common.Default.AudioThumbnailIntervalSecs * 10;
                 AudioHistogramModeType = RemoteRecorderAudioHistogramType.DuplicateMono;
                 histogramData = new Recordable.HistogramData(histogramSize);
             }
