@@ -36,8 +36,7 @@ namespace Talmevel.WebRtc.Janus
             // Trailing dots are stripped so a fully qualified name such as "media.example.org."
             // becomes "media.example.org" before it goes into the URL.
             serverName = serverName.TrimEnd('.');
-            string endpoint = string.Format("https://{0}/janus", serverName);
-            return endpoint;
+            return string.Format("https://{0}/janus", serverName);
         }
 
         /// <summary>
@@ -65,8 +64,7 @@ namespace Talmevel.WebRtc.Janus
             serverName = serverName.TrimEnd('.');
             // The admin endpoint always uses port 7889 and the "/admin" path, while GetEndpoint
             // uses the default HTTPS port and "/janus".
-            string endpoint = string.Format("https://{0}:7889/admin", serverName);
-            return endpoint;
+            return string.Format("https://{0}:7889/admin", serverName);
         }
 
         /// <summary>

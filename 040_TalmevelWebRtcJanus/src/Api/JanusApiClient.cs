@@ -444,16 +444,14 @@ namespace Talmevel.WebRtc.Janus.Api
         /// <returns>A <code>string</code> which containings a JSON text.</returns>
         public string Serialize(object obj)
         {
-            string json = JsonConvert.SerializeObject(obj, SerializerSettings);
-            return json;
+            return JsonConvert.SerializeObject(obj, SerializerSettings);
         }
 
         /// <summary>Serialize a <see cref="RestSharp.Parameter"/> instance into a JSON text.</summary>
         /// <returns>A <code>string</code> which containings a JSON text.</returns>
         public string Serialize(Parameter parameter)
         {
-            string json = JsonConvert.SerializeObject(parameter.Value, SerializerSettings);
-            return json;
+            return JsonConvert.SerializeObject(parameter.Value, SerializerSettings);
         }
 
         /// <summary>Deserialize a given <see cref="IRestResponse"/> object into type <code>T</code>.</summary>
