@@ -315,8 +315,7 @@ namespace Talmevel.Transcription.Common.Providers
                     // run.
                     if (SettingsProvider<Talmevel.Cloud.Common.Settings>.Default.IsTalmevelHosted)
                     {
-                        var sendRequestWithRetriers = SendRequest(addMediaRequest, token, out addMediaResponse);
-                        if (sendRequestWithRetriers)
+                        if (SendRequest(addMediaRequest, token, out addMediaResponse))
                         {
                             uploadComplete = true;
                         }
