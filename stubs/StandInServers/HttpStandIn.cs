@@ -184,8 +184,7 @@ namespace StandInServers
                 {
                     continue;
                 }
-                var regex = path;
-                request.RouteValues = regex.GetGroupNames().Where(n => !int.TryParse(n, out _))
+                request.RouteValues = path.GetGroupNames().Where(n => !int.TryParse(n, out _))
                     .ToDictionary(n => n, n => Uri.UnescapeDataString(match.Groups[n].Value), StringComparer.OrdinalIgnoreCase);
                 try
                 {
