@@ -329,7 +329,7 @@ namespace Talmevel.Recorder
             // LastError always describes the most recent operation. It is cleared first and set
             // only by a caught exception.
             this.LastError = null;
-            bool esSucceeded = false;
+            bool succeeded = false;
 
             try
             {
@@ -337,11 +337,11 @@ namespace Talmevel.Recorder
                 // below acts on them, and they count as successful unless the sender throws.
                 if (op == DeviceOperation.StartBroadcast || op == DeviceOperation.PauseBroadcast)
                 {
-                    esSucceeded = true;
+                    succeeded = true;
                 }
                 else
                 {
-                    esSucceeded = PerformDeviceOperation(op, args);
+                    succeeded = PerformDeviceOperation(op, args);
                 }
 
                 // Sender actions run after the device operation, even when that operation returned
@@ -382,12 +382,12 @@ namespace Talmevel.Recorder
             }
             catch (Exception ex)
             {
-                esSucceeded = false;
+                succeeded = false;
                 Logger.LogSafe(EventDefinition.RecorderShared_Recordable_PerformActualDeviceOperationError, ex);
 
                 this.LastError = ex;
             }
-            return esSucceeded;
+            return succeeded;
         }
 
         private void PerformDeviceOperationBase(DeviceOperation op, DeviceOperationArgs args)
