@@ -120,13 +120,13 @@ namespace Talmevel.WebRtc.Janus.Manager
         {
             JanusUtils.ValidateRoomNumber(roomNumber);
 
-            // The values below stay zero or null unless the room type sets them; vp9Profile is
+            // The values below stay zero or null unless the room type sets them; h264Profile is
             // never set, so it is always sent as null.
-            var bitrateCap = 0;
-            var sampleRate = 0;
+            var maxPublishers = 0;
+            var maxBitrate = 0;
             string audocCodec = null;
             string videoCodec = null;
-            string vp9Profile = null;
+            string h264Profile = null;
             var fir_freq = 0;
 
             // Only these three room types are accepted; Unknown and any other value throw before
@@ -135,15 +135,15 @@ namespace Talmevel.WebRtc.Janus.Manager
             {
                 case JanusRoomType.AudioMonitoring:
                 {
-                    bitrateCap = 1;
-                    sampleRate = 65536;
+                    maxPublishers = 1;
+                    maxBitrate = 65536;
                     audocCodec = "opus";
                     break;
                 }
                 case JanusRoomType.VideoConference:
                 {
-                    bitrateCap = 4;
-                    sampleRate = 1500000;
+                    maxPublishers = 4;
+                    maxBitrate = 1500000;
                     audocCodec = "opus";
                     videoCodec = "vp8";
                     fir_freq = 0;
@@ -151,8 +151,8 @@ namespace Talmevel.WebRtc.Janus.Manager
                 }
                 case JanusRoomType.RtmpRelay:
                 {
-                    bitrateCap = 1;
-                    sampleRate = 3000000;
+                    maxPublishers = 1;
+                    maxBitrate = 3000000;
                     audocCodec = "opus";
                     videoCodec = "vp8";
                     fir_freq = 5;
@@ -170,7 +170,7 @@ namespace Talmevel.WebRtc.Janus.Manager
             {
                 // The room number is passed as ulong; ValidateRoomNumber runs first, and the cast
                 // is only meaningful for a non-negative number.
-                var result = this.apiClient.CreateRoom(this.apiSessionId.Value, this.pluginHandle.Value, (ulong)roomNumber, false, adminKey, secret, bitrateCap, sampleRate, audocCodec, videoCodec, vp9Profile, fir_freq);
+                var result = this.apiClient.CreateRoom(this.apiSessionId.Value, this.pluginHandle.Value, (ulong)roomNumber, false, adminKey, secret, maxPublishers, maxBitrate, audocCodec, videoCodec, h264Profile, fir_freq);
                 ChkExpect.AreEqual(HttpStatusCode.OK, result.StatusCode, result.ErrorMessage ?? $"Failed to create a room.");
                 ChkExpect.IsNotNull(result.Data, "The JSON response was not parsed into an object.\n{0}", result.Content);
 
