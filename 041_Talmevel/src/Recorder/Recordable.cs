@@ -458,7 +458,7 @@ namespace Talmevel.Recorder
                 // Histogram data counts as stale after six thumbnail intervals, the multiple named
                 // by c_histThumbnailValidMultiple. For example, a 5 second interval gives a 30
                 // second timeout. DateTime.MinValue means no buffer has been filled yet.
-                var thumbTimeout = new TimeSpan(0, 0, Recorder.Properties.Common.Default.AudioThumbnailIntervalSecs * 6);
+                var thumbTimeout = new TimeSpan(0, 0, Recorder.Properties.Common.Default.AudioThumbnailIntervalSecs * c_histThumbnailValidMultiple);
                 bool thumbnailValid = this.histogramData.ThumbnailTimestamp != DateTime.MinValue && (currTimestamp - this.histogramData.ThumbnailTimestamp) < thumbTimeout;
 
                 // Null is returned when there is no buffer or the data is stale. Callers must
