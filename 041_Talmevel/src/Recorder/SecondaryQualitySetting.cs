@@ -69,19 +69,19 @@ namespace Talmevel.Recorder
             // Check for valid frame rate if provided
             if (validFrameRates != null)
             {
-                var validFrameRate = 0;
+                var validFrameRateIndex = 0;
 
                 // validFrameRates must be ascending.
-                while (validFrameRate < validFrameRates.Length && validFrameRates[validFrameRate] < this.FrameRate)
+                while (validFrameRateIndex < validFrameRates.Length && validFrameRates[validFrameRateIndex] < this.FrameRate)
                 {
-                    validFrameRate++;
+                    validFrameRateIndex++;
                 }
 
                 // Rounds down to the nearest valid frame rate; for example 24 with {15, 30} gives
                 // 15.
-                this.FrameRate = validFrameRate < validFrameRates.Length && validFrameRates[validFrameRate] == this.FrameRate 
+                this.FrameRate = validFrameRateIndex < validFrameRates.Length && validFrameRates[validFrameRateIndex] == this.FrameRate 
                     ? this.FrameRate
-                    : validFrameRates[System.Math.Max(validFrameRate - 1, 0)];
+                    : validFrameRates[System.Math.Max(validFrameRateIndex - 1, 0)];
             }
 
             var qualitySettings = Properties.Common.Default.SecondaryQualitySettings;
