@@ -94,5 +94,68 @@ namespace Talmevel.Tests.Recorder
                 Assert.Equal(0, server.RefusedChunks);
             }
         }
+
+        [Fact]
+        public void FileUploader_RepeatsTheLocalChunkCheck_WhenTheResendListFailsOnce()
+        {
+            string path = Path.Combine(folder, "primary.mp4");
+            File.WriteAllBytes(path, Enumerable.Range(0, 3000).Select(i => (byte)(i % 251)).ToArray());
+            var descriptor = new StreamDescriptor { ID = "session/primary.mp4", ObjectID = Guid.NewGuid(), ChunkSize = 1000 };
+            var receiver = new ResendListReceiver();
+            var events = new System.Collections.Concurrent.BlockingCollection<FileUploadEventType>();
+            var upload = new FileUpload(new Talmevel.Recorder.FileInfo { FilePath = path }, new FileManager(), descriptor, (u, e) => events.Add(e));
+            upload.FinalizeLength();
+
+            using (var uploader = new FileUploader(receiver, "http://localhost/receiver", 1000, false, "2", new FileManager(), null))
+            {
+                uploader.StartUpload(upload);
+
+                Assert.True(events.TryTake(out FileUploadEventType outcome, TimeSpan.FromSeconds(10)));
+                Assert.Equal(FileUploadEventType.Success, outcome);
+            }
+
+            Assert.Equal(new[] { 0 }, receiver.ResendList);
+        }
+
+        // Holds chunk 0 with a hash the local file doesn't match, and fails the first resend list it is given.
+        private class ResendListReceiver : IWCFReceiver
+        {
+            private int resendCalls;
+
+            public int[] ResendList { get; private set; }
+
+            public uint ChunkSize() => 1000;
+
+            public StreamPostResponse PostDataStream(StreamDescriptor descriptor) => new StreamPostResponse
+            {
+                ResponseType = ResendList == null ? StreamPostResponseType.SendChunks : StreamPostResponseType.Complete,
+                ChunkSize = 1000
+            };
+
+            public StreamLocalStatus SlGetReceiverLocalStatus(string streamId) => new StreamLocalStatus
+            {
+                CommitedChunks = new System.Collections.Generic.Dictionary<ulong, StreamChunkDescriptor>
+                {
+                    [0] = new StreamChunkDescriptor { Offset = 0, Length = 1000, ChunkHash = new byte[32] }
+                }
+            };
+
+            public void SlProvideChunkResendList(string streamId, System.Collections.Generic.HashSet<int> chunkIndices)
+            {
+                if (resendCalls++ == 0)
+                {
+                    throw new TimeoutException("receiver busy");
+                }
+                ResendList = chunkIndices.ToArray();
+            }
+
+            public void SetSynchronizationState(string streamId, bool synchronizationNeeded) { }
+
+            public System.Collections.Generic.HashSet<int> SlGetChunksNeedingSend(string streamId) => new System.Collections.Generic.HashSet<int>();
+
+            public void SendChunk(string streamId, StreamChunk chunk) { }
+
+            public void SendChunkV2(string streamId, StreamChunk chunk) { }
+        }
     }
 }

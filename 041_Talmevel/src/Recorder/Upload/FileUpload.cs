@@ -121,7 +121,7 @@ namespace Talmevel.Recorder.Upload
             var helper = new TransferHelper(System.IO.Path.GetDirectoryName(FileInfo.FilePath), System.IO.FileAccess.Read);
             foreach (StreamChunkDescriptor committed in receiverStatus.CommitedChunks.Values)
             {
-                if (!helper.ValidateChunk(StreamDescriptor, committed, FileInfo.FilePath))
+                if (!helper.ValidateChunk(StreamDescriptor, committed, System.IO.Path.GetFileName(FileInfo.FilePath)))
                 {
                     changed.Add(StreamDescriptor.OffsetToChunkIndex(committed.Offset));
                 }

@@ -214,15 +214,6 @@ namespace Talmevel.Recorder.Upload
                                         // Get status of chunks on Receiver and determine which ones to resend
                                         StreamLocalStatus pReceiverStreamStatus = GetReceiverStreamStatus(rmtSD.ID);
 
-                                        // Reset flag
-                                        lock (fileUpload)
-                                        {
-                                            // The flag is cleared before the resend list is sent.
-                                            // If a call below throws, the check is not repeated
-                                            // unless something sets the flag again.
-                                            this.fileUpload.NeedLocalChunkCheck = false;
-                                        }
-
                                         // This determines which chunks need a resend since we may be recording to the existing content uplod
                                         HashSet<int> resendChunks = this.fileUpload.GetChangedChunks(pReceiverStreamStatus);
 
@@ -234,6 +225,15 @@ namespace Talmevel.Recorder.Upload
 
                                         // Unblock Receiver so it can make progress
                                         SetSynchronizationState(rmtSD.ID, false);
+
+                                        // Reset flag
+                                        lock (fileUpload)
+                                        {
+                                            // The flag is cleared only after the resend list and
+                                            // the synchronization call succeed, so a failed call
+                                            // repeats the check on the upload's next turn.
+                                            this.fileUpload.NeedLocalChunkCheck = false;
+                                        }
                                     }
 
                                     // Put all completed chunks in an initialized state
