@@ -244,7 +244,7 @@ namespace Talmevel.Shared
                 thumbnailFilePath = ExtractTargetPointThumbnails( inputUrl, thumbnailsPath, thumbnailFilenamePrefix, outputSize, thumbnailResizeMode, new List<KeyValuePair<int, double>>
                 {
                         new KeyValuePair< int, double >( 0, 0 )
-                }, thumbnailAccuracy ).ToList().FirstOrDefault().Key;
+                }, thumbnailAccuracy, authorizationHeader ).ToList().FirstOrDefault().Key;
             }
 
             return thumbnailFilePath;
@@ -316,8 +316,9 @@ namespace Talmevel.Shared
         /// <param name="thumbnailResizeMode">Thumbnail resizing mode.</param>
         /// <param name="thumbnailPoints">List of (session_id, timestamp in centiseconds) to determine what the thumbnails should be.</param>
         /// <param name="thumbnailAccuracy">Accuracy of thumbnails.</param>
+        /// <param name="authorizationHeader">Authorization header sent in the request, if any.</param>
         /// <returns>List of (thumbnail_filename, timestamp)</returns>
-        public static IList<KeyValuePair<string, TimeSpan>> ExtractTargetPointThumbnails( string inputFilePath, string thumbnailsPath, string thumbnailFilenamePrefix, Size outputSize, ThumbnailMode thumbnailResizeMode, List<KeyValuePair<int, double>> thumbnailPoints, ThumbnailAccuracy thumbnailAccuracy )
+        public static IList<KeyValuePair<string, TimeSpan>> ExtractTargetPointThumbnails( string inputFilePath, string thumbnailsPath, string thumbnailFilenamePrefix, Size outputSize, ThumbnailMode thumbnailResizeMode, List<KeyValuePair<int, double>> thumbnailPoints, ThumbnailAccuracy thumbnailAccuracy, string authorizationHeader = null )
         {
             // Framerates of videos are usually in 25 frames per second
             int centisecondsToSnapToZero = 10;
@@ -375,14 +376,15 @@ namespace Talmevel.Shared
             // Command that retrieves thumbnails
             string arguments =
                 string.Format( "-y -loglevel warning "
-                               + "-t {4} "
+                               + "-t {4} {6}"
                                + "-i \"{0}\" -vf fps=fps=100:start_time=0,setpts=N,select={1},setpts=N/TB,{2} -vsync vfr -start_number 0 \"{3}%d.{5}\"",
                                EscapeQuotedArgument( inputPath ),
                                eqFilter,
                                resize,
                                EscapeQuotedArgument( outputPathGuid ),
                                GetFFMpegDurationFormat( durationSeconds ),
-                               outputExtension
+                               outputExtension,
+                               string.IsNullOrWhiteSpace( authorizationHeader ) ? string.Empty : $"-headers \"Authorization: {EscapeQuotedArgument( authorizationHeader )}\" "
                 );
 
             // run FFMpeg

@@ -47,8 +47,9 @@ namespace Talmevel.Media.Thumbnailing
         /// Returns the width and height of the video frames in the file at the specified path.
         /// </summary>
         /// <param name="path">The path to the file.</param>
+        /// <param name="authorizationHeader">The authorization header sent with the video request, if any.</param>
         /// <returns>The width and height of the video frames.</returns>
-        public Size ProbeVideoFrameSize(string path)
+        public Size ProbeVideoFrameSize(string path, string authorizationHeader = null)
         {
             // Windows accepts forward slashes as well, and this keeps backslashes out of the
             // quoted argument, where they would sit next to the quote escaping.
@@ -57,7 +58,9 @@ namespace Talmevel.Media.Thumbnailing
             ProcessRunner ffProbeRunner = new ProcessRunner(TimeSpan.FromMinutes(1));
             // -v panic silences ffprobe logging, so the captured output holds only the JSON
             // document. The probe is allowed one minute.
-            ProcessResult rawResults = ffProbeRunner.Run(this.FfprobeUtil.FfprobePath, $@"-v panic -print_format json -show_format -show_streams ""{EscapeArgument(normalizedPath)}""");
+            // Set authorization if available.
+            var authorizationString = string.IsNullOrWhiteSpace(authorizationHeader) ? string.Empty : $@"-headers ""Authorization: {EscapeArgument(authorizationHeader)}""";
+            ProcessResult rawResults = ffProbeRunner.Run(this.FfprobeUtil.FfprobePath, $@"-v panic -print_format json -show_format -show_streams {authorizationString} ""{EscapeArgument(normalizedPath)}""");
 
             // A timeout or a non-zero exit counts as failure, and the process result text is
             // carried in the exception message.

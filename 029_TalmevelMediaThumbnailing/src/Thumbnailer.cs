@@ -148,9 +148,9 @@ namespace Talmevel.Media.Thumbnailing
 
         private Size GetBestThumbnailSize(string videoFilename, List<Size> thumbnailImageSizes,
             ResizeMode thumbnailResizeMode,
-                ThumbnailAccuracy thumbnailAccuracy)
+                ThumbnailAccuracy thumbnailAccuracy, string authorizationHeader = null)
         {
-            var videoSize = FFMpegThumbnailer.ProbeVideoFrameSize(videoFilename);
+            var videoSize = FFMpegThumbnailer.ProbeVideoFrameSize(videoFilename, authorizationHeader);
             Size thumbnailBestFitSize;
             // Lossless keeps the probed frame size and ignores the candidate list. Otherwise a
             // non-empty list picks by aspect ratio, and a null or empty list falls back to the
@@ -379,9 +379,8 @@ namespace Talmevel.Media.Thumbnailing
             var accuracy = ThumbnailAccuracy.Default;
 
             // The URL itself is probed for the frame size, so the remote asset is read here as
-            // well as during extraction. The authorization header is passed only to the extraction
-            // call.
-            var size = GetBestThumbnailSize(videoUrl, (List<Size>)null, resizeMode, accuracy);
+            // well as during extraction. The authorization header is passed to both.
+            var size = GetBestThumbnailSize(videoUrl, (List<Size>)null, resizeMode, accuracy, authorizationHeader);
 
             return this.FFMpegThumbnailer.ExtractNonBlackThumbnailFromZoomVideoUrl(videoUrl, thumbnailsPath, thumbnailFilenamePrefix,
                 size, resizeMode, accuracy, authorizationHeader);

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using StandInServers;
 using Talmevel.Common.Media;
 using Talmevel.Media.Common.Encoding;
 using Talmevel.Media.Common.Thumbnailing;
@@ -98,6 +99,21 @@ namespace Talmevel.Tests.Media
             Assert.Equal(new Size(320, 240), thumbnailer.GetReducedPixelCountThumbnailSize(new Size(320, 240)));
             Assert.Equal(new Size(416, 234), thumbnailer.ComputeScaledDimensions(new Size(1920, 1080), 100000));
             Assert.Equal(new Size(16, 9), Thumbnailer.GetAspectRatio(new Size(1280, 720)));
+        }
+
+        [Fact]
+        public void Thumbnailer_ReadsAVideoUrlThatNeedsTheAuthorizationHeader()
+        {
+            var folder = TestMedia.NewFolder();
+            // The stand-in sends a file whole, without ranges, so its index goes first for ffmpeg to read it in one pass.
+            TestMedia.Ffmpeg(folder, $"-i \"{TestMedia.BlackFirst}\" -c copy -movflags +faststart video.mp4");
+            using (var server = new MeetingServicesServer().Start<MeetingServicesServer>())
+            {
+                server.ZoomFiles["video"] = File.ReadAllBytes(Path.Combine(folder, "video.mp4"));
+                var thumbnail = new Thumbnailer(Config).ExtractNonBlackThumbnailFromZoomVideoUrl(server.BaseUrl + "rec/download/video", folder, "nb", "Bearer token");
+                Assert.Equal(new Size(160, 120), ImageSize(thumbnail));
+                Assert.True(Brightness(thumbnail) > 60, "the thumbnail is black");
+            }
         }
     }
 }
