@@ -174,9 +174,12 @@ namespace Talmevel.Media.Composition.NativeJob {
                 PanErr checkError = NativeJob.CheckState(out jobState, out this.position, out this.duration, this.JobHandle);
                 DateTime now = DateTime.Now;
                 if (checkError != PanErr.NoError) {
-                    // Stopping the job before throwing means a failed state check always leaves
-                    // the job marked Failed.
-                    this.FailAndStopCurrentJob();
+                    // A failed check while polling stops the job and marks it Failed before
+                    // throwing; the final check after the wait (a token that can't be cancelled)
+                    // fails once the job has ended, which is no failure of the job.
+                    if (cancellationToken.CanBeCanceled) {
+                        this.FailAndStopCurrentJob();
+                    }
                     throw new JobStateCheckFailedException(checkError);
                 }
                 
