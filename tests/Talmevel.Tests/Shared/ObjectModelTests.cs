@@ -104,6 +104,23 @@ namespace Talmevel.Tests.Shared
         }
 
         [Fact]
+        public void Project_SessionPauses_StartWhereThePauseFallsInTheSession()
+        {
+            var folder = new Folder { Name = "Lectures" };
+            var session = new Session { Name = "Main", Folder = folder };
+            AddStream(session, StreamType.Primary, 0, 600);
+            session.Pauses.Add(new Pause { Session = session, AbsoluteStart = Start.AddSeconds(120), Duration = TimeSpan.FromSeconds(30) });
+            var project = new Project { Name = "Edit", Folder = folder, Session = session };
+            var knownTypes = TalmevelObjects.GetKnownTypes(null).ToArray();
+            var loaded = TalmevelSerializer.Deserialize<Project>(TalmevelSerializer.XSerialize(project, knownTypes), knownTypes);
+
+            var cut = Assert.Single((IEnumerable<Cut>)loaded.Properties[Project.PropertyNames.SessionPauses].Value);
+
+            Assert.Equal(TimeSpan.FromSeconds(120), cut.RelativeStart);
+            Assert.Equal(TimeSpan.FromSeconds(30), cut.Duration);
+        }
+
+        [Fact]
         public void Cut_WithoutATarget_ReportsItNotSet_InsteadOfThrowing()
         {
             var cut = new Cut { Target = null, Duration = TimeSpan.FromSeconds(5) };

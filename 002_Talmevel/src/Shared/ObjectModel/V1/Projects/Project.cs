@@ -180,9 +180,8 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects
                     new[] { PropertyNames.Session, Session.PropertyNames.Description }));
 
             // Each session pause is projected into a Cut owned by this project. RelativeStart is
-            // taken against the current UTC time at evaluation, so the value depends on when it is
-            // computed. For example, a pause that started 10 minutes ago gets a RelativeStart of
-            // minus 10 minutes.
+            // taken against the session's start. For example, a pause that started 10 minutes
+            // into the session gets a RelativeStart of 10 minutes.
             Properties[PropertyNames.SessionPauses].SetValue(
                 new ComputedProperty<IEnumerable<Cut>>(
                     this,
@@ -191,7 +190,7 @@ namespace Talmevel.Shared.ObjectModel.V1.Projects
                                                        CreatorInformation = pause.CreatorInformation,
                                                        Duration = pause.Duration,
                                                        Project = this,
-                                                       RelativeStart = pause.AbsoluteStart - DateTime.UtcNow
+                                                       RelativeStart = pause.AbsoluteStart - Session.AbsoluteStart
                                                    }),
                     new[] { PropertyNames.Session, Session.PropertyNames.Pauses }));
 
