@@ -142,6 +142,17 @@ namespace Talmevel.Tests.Shared
         }
 
         [Fact]
+        public void VolatileProperty_SetValue_WithResetChangeTracking_CountsTheValueAsUnchanged()
+        {
+            var name = new VolatileProperty<string>(Session.PropertyNames.Name, "Week 1");
+
+            name.SetValue("Week 2", true);
+
+            Assert.Equal("Week 2", name.Value);
+            Assert.False(name.Changed);
+        }
+
+        [Fact]
         public void VolatileCollection_Clear_TracksTheClearedItemsAsDeletedOnly_AndStopsListeningToThem()
         {
             var folder = new Folder { Name = "Lectures" };

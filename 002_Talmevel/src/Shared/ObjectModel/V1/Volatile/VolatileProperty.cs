@@ -201,16 +201,15 @@ namespace Talmevel.Shared.ObjectModel.V1.Volatile
                         this.Initialized = true;
                     }
 
-                    // Reset happens after the first-assignment branch, so passing true on the
-                    // first set leaves Changed false.
+                    // The self-listener set up in the constructor sets Changed here.
+                    RaisePropertyChanged();
+
+                    // Reset happens after the first-assignment branch and the self-listener, so
+                    // passing true, on the first set too, leaves Changed false.
                     if (resetChangeTracking)
                     {
                         this.Changed = false;
                     }
-
-                    // The self-listener set up in the constructor sets Changed again here, even
-                    // right after a reset requested by the caller.
-                    RaisePropertyChanged();
 
                     // Hook up the events a computed property or lazy loaded object has to resolve the computation.
                     if (this.value is ComputedProperty<T>)
