@@ -90,10 +90,8 @@ namespace Talmevel.Data
             PackageResult = packageResult;
             PublicID = publicId;
             IsBroadcast = isBroadcast;
-            // The long footprints are narrowed to int with an unchecked cast; a value above
-            // int.MaxValue wraps, for example 3,000,000,000 becomes -1,294,967,296.
-            FrontendStorageFootprint = (int)frontendStorageFootprint;
-            BackendStorageFootprint = (int)backendStorageFootprint;
+            FrontendStorageFootprint = frontendStorageFootprint;
+            BackendStorageFootprint = backendStorageFootprint;
             ModificationTime = modificationTime;
             HasArchivedActivityLogs = hasArchivedActivityLogs;
             HasArchivedJobs = hasArchivedJobs;
@@ -217,14 +215,13 @@ namespace Talmevel.Data
         public bool IsBroadcast { get; set; }
 
         /// <summary>
-        /// Stored as int although the constructor takes a long; see the narrowing cast in the
-        /// constructor.
+        /// Stored as long, as the constructor takes it, so footprints past two gigabytes stay whole.
         /// </summary>
         [DataMember]
-        public int FrontendStorageFootprint { get; set; }
+        public long FrontendStorageFootprint { get; set; }
 
         [DataMember]
-        public int BackendStorageFootprint { get; set; }
+        public long BackendStorageFootprint { get; set; }
 
         /// <summary>
         /// Null when no modification time was supplied.

@@ -32,5 +32,16 @@ namespace Talmevel.Tests.Contracts
             Assert.Equal(("Object_Deleted", "rec-01", "42", null), (parameters.Action, parameters.Machine, parameters.UserId, parameters.Argument));
             Assert.ThrowsAny<JsonException>(() => new JsonRequestBody("{\"Action\":").ParseBody<LogEntryParameters>());
         }
+
+        [Fact]
+        public void ArchivalSession_KeepsStorageFootprintsPastTwoGigabytes()
+        {
+            var session = new Talmevel.Data.ArchivalSession(1, Guid.NewGuid(), Guid.NewGuid(), true, true, true, true, true, "Lecture", null, default, Guid.NewGuid(), false,
+                3000000000, 5000000000, null, false, false, true, false, null, null, null, null, null, null, null, null, default, default,
+                null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+
+            var copy = TalmevelSerializer.Deserialize<Talmevel.Data.ArchivalSession>(TalmevelSerializer.StringSerialize(session));
+            Assert.Equal((3000000000L, 5000000000L), (copy.FrontendStorageFootprint, copy.BackendStorageFootprint));
+        }
     }
 }
