@@ -28,13 +28,20 @@ namespace Talmevel.Network
 
         /// <summary>
         /// Uses the scheme-based binding with no size override, so the 64 MiB default limit and no
-        /// custom timeouts apply.
+        /// custom timeouts apply. BasicHttpBinding carries no callbacks, so http and https go over
+        /// NetHttpBinding (WebSockets) with the same security and limits.
         /// </summary>
         public static BiDirectionalServiceProxy<T> CreateUsingUrl(InstanceContext callbackInstance, string sCurrentSite)
         {
             var endpointAddress = new EndpointAddress(sCurrentSite);
+            var binding = endpointAddress.Uri.GetWCFBinding();
+            var httpBinding = binding as BasicHttpBinding;
+            if (httpBinding != null)
+            {
+                binding = new NetHttpBinding(httpBinding.Security.Mode) { ReaderQuotas = httpBinding.ReaderQuotas, MaxReceivedMessageSize = httpBinding.MaxReceivedMessageSize };
+            }
 
-            var proxy = new BiDirectionalServiceProxy<T>(callbackInstance, endpointAddress.Uri.GetWCFBinding(), endpointAddress);
+            var proxy = new BiDirectionalServiceProxy<T>(callbackInstance, binding, endpointAddress);
 
             return proxy;
         }
