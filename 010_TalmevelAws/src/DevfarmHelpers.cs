@@ -119,7 +119,7 @@ namespace Talmevel.Aws
                 if( instanceProfileAWSCredentials != null )
                 {
                     var immutableCredentials = instanceProfileAWSCredentials.GetCredentials();
-                    credential = new SecurityCredential(immutableCredentials.AccessKey, immutableCredentials.SecretKey);
+                    credential = new SecurityCredential(immutableCredentials.AccessKey, immutableCredentials.SecretKey, immutableCredentials.Token);
                 }
             }
             catch( Exception e )
@@ -496,14 +496,21 @@ namespace Talmevel.Aws
         public string SecretKey { get; }
 
         /// <summary>
+        /// Gets AWS Session Token of temporary (role) credentials; null for an IAM User's keys
+        /// </summary>
+        public string Token { get; }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="SecurityCredential"/> class
         /// </summary>
         /// <param name="accessKey">AWS ACCESS KEY ID Value for an IAM User with appropriate permissions to make AWS calls</param>
         /// <param name="secretKey">AWS SECRET ACCESS KEY Value for an IAM User with appropriate permissions to make AWS calls</param>
-        public SecurityCredential(string accessKey, string secretKey)
+        /// <param name="token">AWS SESSION TOKEN Value that temporary (role) credentials are signed with</param>
+        public SecurityCredential(string accessKey, string secretKey, string token = null)
         {
             this.AccessKey = accessKey;
             this.SecretKey = secretKey;
+            this.Token = token;
         }
     }
 }

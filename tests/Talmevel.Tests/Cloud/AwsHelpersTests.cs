@@ -86,6 +86,24 @@ namespace Talmevel.Tests.Cloud
         }
 
         [Fact]
+        public void GetSecurityCredential_KeepsTheSessionTokenOfTheInstanceProfileRole()
+        {
+            // The SDK reads the instance profile's role credentials from moto's metadata service.
+            Environment.SetEnvironmentVariable("AWS_EC2_METADATA_DISABLED", "false");
+            try
+            {
+                var credential = AwsHelpers.GetSecurityCredential();
+                Assert.Equal("test-key", credential.AccessKey);
+                Assert.Equal("test-secret-key", credential.SecretKey);
+                Assert.Equal("test-session-token", credential.Token);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("AWS_EC2_METADATA_DISABLED", "true");
+            }
+        }
+
+        [Fact]
         public async Task GetObjectsAsync_PagesThroughMoreKeysThanOneListingHolds()
         {
             using (var s3 = new AmazonS3Client(new AmazonS3Config { ForcePathStyle = true }))

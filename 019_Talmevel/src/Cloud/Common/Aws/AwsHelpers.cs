@@ -121,7 +121,7 @@ namespace Talmevel.Cloud.Common.Aws
                 if (credentials != null)
                 {
                     ImmutableCredentials creds = credentials.GetCredentials();
-                    ret = new SecurityCredential(creds.AccessKey, creds.SecretKey);
+                    ret = new SecurityCredential(creds.AccessKey, creds.SecretKey, creds.Token);
                 }
             }
             catch (Exception ex)
