@@ -756,24 +756,17 @@ namespace Talmevel.Tasks.Queue
             }
 
             /// <summary>
-            /// Acknowledges this message, removing it from the queue and sending a copy
-            /// of it to the dead letter queue.
+            /// Sends a copy of this message to the dead letter queue, then acknowledges it,
+            /// removing it from the queue.
             /// </summary>
             public void SendToDeadLetterQueue()
             {
-                try
+                // The original is deleted only once the copy is on the dead-letter queue, so a
+                // failed send (or a missing dead-letter queue, which throws) leaves the message on
+                // its queue. A null body is never forwarded; such a message is only deleted.
+                if (Body == null || this.Source.SendDeadLetter(Body))
                 {
                     this.Acknowledge();
-                }
-                finally
-                {
-                    // The finally block sends the copy even when Acknowledge throws. In that case
-                    // the message can exist both on its original queue and on the dead-letter
-                    // queue. A null body is never forwarded.
-                    if (Body != null)
-                    {
-                        this.Source.SendDeadLetter(Body);
-                    }
                 }
             }
         }

@@ -101,21 +101,14 @@ namespace Talmevel.Tasks.Queue
         }
 
         /// <summary>
-        /// The dead-letter copy is sent even if deleting the original throws; a null body is never
-        /// sent.
+        /// The original is deleted only once the dead-letter copy is sent, so a failed send leaves
+        /// it on its queue; a null body is never sent.
         /// </summary>
         protected override void HandleSendToDeadLetterQueue()
         {
-            try
+            if (MessageBody == null || Source.SendDeadLetter(MessageBody))
             {
                 Acknowledge();
-            }
-            finally
-            {
-                if (MessageBody != null)
-                {
-                    Source.SendDeadLetter(MessageBody);
-                }
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Amazon.SQS;
 using Talmevel.Tasks.Common;
 using Talmevel.Tasks.Queue;
 using Talmevel.Tests.Cloud;
@@ -60,6 +61,26 @@ namespace Talmevel.Tests.Tasks
                 Assert.True(await queue.DestroyQueueAsync(token));
                 Assert.False(await queue.ExistsAsync(Priority.Normal, token));
                 queue.Dispose();
+            }
+        }
+
+        [Fact]
+        public async Task SqsQueueOfT_SendToDeadLetterQueueWithoutADeadLetterQueue_LeavesTheMessageOnItsQueue()
+        {
+            var name = "jobs-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var sqs = new AmazonSQSClient())
+            {
+                await sqs.CreateQueueAsync(name + "-normal");
+            }
+            var timeout = TimeSpan.FromSeconds(5);
+            var queue = QueueFactory<string>.OpenQueue(QueueProvider.SqsSingle, "us-east-1:" + name, "test", "test", timeout);
+            using ((IDisposable)queue)
+            {
+                Assert.True(queue.Send("stuck", Priority.Normal));
+                var message = queue.Receive(timeout);
+                Assert.ThrowsAny<Exception>(() => message.SendToDeadLetterQueue());
+                message.Reject();
+                Assert.Equal("stuck", queue.Receive(timeout)?.Body);
             }
         }
     }
