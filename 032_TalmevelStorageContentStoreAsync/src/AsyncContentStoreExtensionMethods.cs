@@ -314,19 +314,19 @@ namespace Talmevel.Storage.ContentStore.Async
          var targetObjectKey = conditionedTargetFolderKey + '/' +
                                Win32.StripPathPrepend(conditionedSourceFolderKey, FileLocations.ConditionUrlStemPreserveCase(sourceObjectKey));
 
+         //See if the file name should be remapped
+         if (fileNameRemapper != null)
+         {
+            // Remapping happens before the existence check, so the check looks at the key the
+            // object is copied to.
+            targetObjectKey = fileNameRemapper(targetObjectKey);
+         }
+
          // check to see if the target object exists
          if (!skipThisFile && (overwrite || ((await targetStore.GetObjectInfoAsync(targetObjectKey, cancellationToken).ConfigureAwait(false))?.Length != sourceObjectInfo.Length)))
          {
             try
             {
-               //See if the file name should be remapped
-               if (fileNameRemapper != null)
-               {
-                  // Remapping happens after the existence check, so the check looks at the key
-                  // before it is remapped.
-                  targetObjectKey = fileNameRemapper(targetObjectKey);
-               }
-
                // Objects from a UNC source are streamed through a read and a put instead of using
                // the store-to-store copy.
                if (sourceStore is AsyncContentStoreValidator<UNCContentStore>)//UNC -> anything fails with handle error OR "server undefinded" errors, e.g. aws CLI doesn't have this problem

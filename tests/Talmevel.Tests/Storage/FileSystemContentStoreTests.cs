@@ -78,6 +78,20 @@ namespace Talmevel.Tests.Storage
         }
 
         [Fact]
+        public async Task FolderCopyWithoutOverwrite_LeavesAnObjectAlreadyAtTheRemappedKey()
+        {
+            using (var store = AsyncContentStoreFactory.Instance.GetDataContentStore(Arguments))
+            {
+                await store.PutObjectAsync("source/a.txt", Write("local/a.txt", "alpha"), none);
+                await store.PutObjectAsync("target/b.txt", Write("local/b.txt", "kept!"), none);
+                Assert.True(await store.CopyFolderToOtherContentStoreAsync("source", "target", store, false, null, null, key => key.Replace("a.txt", "b.txt"), none));
+                var fetched = Path.Combine(root, "fetched", "b.txt");
+                await store.GetObjectAsync("target/b.txt", fetched, none);
+                Assert.Equal("kept!", File.ReadAllText(fetched));
+            }
+        }
+
+        [Fact]
         public void SyncStore_PutsGetsCopiesMovesEnumeratesAndDeletes()
         {
             using (var store = ContentStoreFactory.Instance.GetDataContentStore(Arguments))
